@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class CarEffectUnit
+{
+public EffectUnit[] mUnits;
+
+public @CarEffectUnit()
+{
+}
+}

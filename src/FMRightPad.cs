@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class FMRightPad : UiControl
+{
+	public UiBox mModeBg;
+	public UiBox mModeTitle;
+	
+	public FMModeButton[] mModeBtn;
+	
+	public UiBoxButton	mBtnChanllenge;
+
+	public FMRightPad ()
+	{
+	
+	}
+
+	/// <summary>
+	/// mModeBtn entries are added as children here; UipFreeMatch reads their buttons directly.
+	/// </summary>
+	public override void CreateChild ()
+	{
+		AddChild(mModeBg);
+		AddChild(mModeTitle);
+		
+		AddChild(mModeBtn);
+		AddChild(mBtnChanllenge);
+	}
+
+}

@@ -1,0 +1,31 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public  class LapManager : Singleton<LapManager> {
+	bool mActivity;
+	
+	public		LapManager () :base() {
+			mActivity = true;
+		}
+	
+	public override void SetActivity (bool active ) {
+		mActivity = active;
+		UpdateUI();
+	}
+	
+	
+	public override bool  IsActivity () {
+		return mActivity;
+	}
+	
+	/// <summary>
+	/// Does nothing while the in-race page is not loaded; the flag is still kept for later.
+	/// </summary>
+	public override void  UpdateUI () {
+			UipInRace i = UiManager.Instance().GetUiPage("UipInRace") as UipInRace;
+		
+			if(i)
+				i.ShowLap(mActivity);
+		}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class PauseManager : Singleton<PauseManager>
+{
+    private bool mActivity = true;
+    public PauseManager(){}
+
+    /// <summary>
+    /// Only pauses during play; it stops game time, opens the pause page if hidden and blocks
+    /// sound.
+    /// </summary>
+    public override void Pause()
+    {
+        if (Singleton<GameCtrlManager>.Instance().GetCurMode() != EGameCtrlMode.NotPlaying)
+        {
+            Time.timeScale = 0;
+
+            UipGamePause gamePauseUi = (UipGamePause)Singleton<UiManager>.Instance().GetUiPage(typeof(UipGamePause));
+            if( gamePauseUi && !gamePauseUi.IsVisible() )
+                gamePauseUi.ShowModal();
+            Singleton<SoundManager>.Instance().SetBlock(true);
+        }
+    }
+
+    /// <summary>
+    /// Same as Pause but leaves sound running.
+    /// </summary>
+    public override void PauseWithOutSound()
+    {
+        if (Singleton<GameCtrlManager>.Instance().GetCurMode() != EGameCtrlMode.NotPlaying)
+        {
+            Time.timeScale = 0;
+
+            UipGamePause gamePauseUi = (UipGamePause)Singleton<UiManager>.Instance().GetUiPage(typeof(UipGamePause));
+            if (gamePauseUi && !gamePauseUi.IsVisible())
+                gamePauseUi.ShowModal();
+        }
+    }
+
+    public override void Resume()
+    {
+        // Time scale is put back only when the mode is NotPlaying; sound is unblocked in every
+        // mode.
+        if (Singleton<GameCtrlManager>.Instance().GetCurMode() == EGameCtrlMode.NotPlaying)
+            Time.timeScale = 1;
+
+        Singleton<SoundManager>.Instance().SetBlock(false);
+    }
+
+    public override void SetActivity(bool active)
+    {
+        mActivity = active;
+        UpdateUI();
+    }
+
+    public override bool IsActivity()
+    {
+        return mActivity;
+    }
+
+    public override void UpdateUI()
+    {
+    }
+}

@@ -1,0 +1,53 @@
+[System.Serializable]
+public class RaceManager : Singleton<RaceManager>
+{
+    public override Race GetRace()
+    {
+        return mCurRace;
+    }
+    
+    public override bool GetIsBeginRace()
+    {
+        return mBeginRace;
+    }
+    
+    /// <summary>
+    /// Always replaces the race object, so each race starts from a fresh Race with the given lap
+    /// count.
+    /// </summary>
+    public override void ReadyNewRace(int totalRace)
+    {
+        mCurRace = new Race();
+        mCurRace.SetTotalLap(totalRace);
+        mBeginRace = false;
+    }
+    
+    public override void BeginRace()
+    {
+        mBeginRace = true;
+    }
+    
+    public override void EndRace()
+    {
+        mBeginRace = false;
+    }
+    
+    /// <summary>
+    /// The race clock only advances between BeginRace and EndRace.
+    /// </summary>
+    public override void Update(float deltaTime)
+    {
+        if((mBeginRace == false))
+        {
+            return;
+        }
+        if((mCurRace != null))
+        {
+            mCurRace.Update(deltaTime);
+        }
+    }
+    
+    private bool mBeginRace;
+    
+    private Race mCurRace;
+}

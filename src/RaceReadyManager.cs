@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RaceReadyManager : Singleton<RaceReadyManager> {
+
+	private ChanllengeData mCD;
+
+	/// <summary>
+	/// Holds the challenge data handed between screens; no copy is made.
+	/// </summary>
+	public override void SetChanllengeData (ChanllengeData cd)
+	{
+        mCD = cd;
+	}
+
+	public override ChanllengeData GetChanllengeData ()
+	{		
+        return mCD;
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class StandaloneLoader : LoaderBase
+{
+    public StandaloneLoader()
+    {
+    }
+
+    /// <summary>
+    /// Starts the standalone game controller. If the manager is not available, it only logs.
+    /// </summary>
+    public override void Load()
+    {
+        if (Singleton<GameCtrlManager>.Instance() == null)
+        {
+            Debug.LogError("Can not load GameCtrlManager");
+            return;
+        }
+        Singleton<GameCtrlManager>.Instance().BeginNewGameCtrl(new GCStandaloneMain());
+    }
+}

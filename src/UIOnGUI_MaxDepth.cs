@@ -1,0 +1,27 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// UIManager的渲染调用
+/// </summary>
+[Serializable]
+public class UIOnGUI_MaxDepth : MonoBehaviour
+{
+    /// <summary>
+    /// Unity draws higher GUI.depth behind lower values, so this hook paints beneath other OnGUI
+    /// scripts.
+    /// </summary>
+    public virtual void Start()
+    {
+        useGUILayout = true;
+    }
+
+    static readonly int DEPTH = Int32.MaxValue - 1;
+
+    public virtual void OnGUI()
+    {
+        // Set before drawing, because Unity reads the depth for this script's OnGUI pass.
+        GUI.depth = DEPTH;
+        Singleton<UiManager>.Instance().OnGUI_MaxDepth();
+    }
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+using PEngine.PSDK;
+
+// edit
+[System.Serializable]
+public class UiEdit : UiControl
+{
+	/// <summary>
+	/// Text entry control; only state is held here, and focus is a flag set by SetFocus.
+	/// </summary>
+	public string _text;
+	public Color _textColor = Color.black;
+	public Font _Font = null;
+	public int _fontSize = 0;
+	public FontStyle _fontStyle = FontStyle.Normal;
+	public bool _readOnly = false;
+	public int _maxLength = -1;
+	public bool _isPassword = false;
+	public char _maskChar = '*';
+	public bool _IsNumber = false;
+	public TextAnchor _textAlignment = TextAnchor.UpperLeft;
+	public EDIT_TYPE _editType = EDIT_TYPE.Normal;
+	public bool _WordWrap = false;
+
+	GUIStyle _guiStyle = new GUIStyle();
+	bool _IsFocus = false;
+
+	public UiEdit()
+		: base()
+	{
+	}
+
+	/// <summary>
+	/// Copies the editable settings but not _editType, and calls the base default constructor, so
+	/// base state is not copied from other.
+	/// </summary>
+	public UiEdit(UiEdit other)
+		: base()
+	{
+		_text = other._text;
+		_textColor = other._textColor;
+		_Font = other._Font;
+		_fontSize = other._fontSize;
+		_fontStyle = other._fontStyle;
+		_readOnly = other._readOnly;
+		_maxLength = other._maxLength;
+		_isPassword = other._isPassword;
+		_maskChar = other._maskChar;
+		_IsNumber = other._IsNumber;
+		_textAlignment = other._textAlignment;
+		_WordWrap = other._WordWrap;
+	}
+
+	public override void Init()
+	{
+		// A control with no name gets a generated id, prefixed with "<pageName>_" when it sits on
+		// a page, so ids stay grouped per page.
+		string name = GetName();
+		if (string.IsNullOrEmpty(name))
+		{
+			string uiid = UiManager.GenerateCtrlID();
+			if (GetParentPage())
+			{
+				string pageName = GetParentPage().GetName();
+				pageName += "_";
+				SetName(pageName + uiid);
+			}
+			else
+				SetName(uiid);
+		}
+
+		// The style font comes from the manager skin, not from _Font.
+		_guiStyle.font = Singleton<UiManager>.Instance().GetSkin().font;
+	}
+
+	public virtual void SetText(string text)
+	{
+		_text = text;
+	}
+	public virtual string GetText()
+	{
+		return this._text;
+	}
+	public virtual void SetPassword(bool isPassword)
+	{
+		_isPassword = isPassword;
+	}
+	public virtual void SetPasswordMask(char maskChar)
+	{
+		_maskChar = maskChar;
+	}
+	public virtual void SetReadOnly(bool readOnly)
+	{
+		_readOnly = readOnly;
+	}
+	public virtual void SetMaxLength(int length)
+	{
+		_maxLength = length;
+	}
+
+	public virtual void SetFocus()
+	{
+		_IsFocus = true;
+	}
+}

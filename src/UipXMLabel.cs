@@ -1,0 +1,14 @@
+[System.Serializable]
+public class @UipXMLabel : UiPage
+{
+	/// <summary>
+	/// Adds only mText to the page, so any other control stays out of the page's child list.
+	/// </summary>
+	public @UipXMLabel()
+	{
+	}
+	public override void CreateChild()
+	{
+		AddControl(mText);
+	}
+}
