@@ -34,7 +34,7 @@ public class CDArray : CfgData
     /// 取得浮点数据.
     /// </summary>
     /// <returns>浮点数据,当且仅当序号合法且为浮点数.</returns>
-    public override float GetFloat(int i)
+    public virtual float GetFloat(int i)
     {
         // Out-of-range indexes, including negatives, give 0 instead of throwing.
         if(i >= 0 && i < mValue.Count)
@@ -53,7 +53,7 @@ public class CDArray : CfgData
     /// 取得字符串数据.
     /// </summary>
     /// <returns>字符串数据,当且仅当序号合法且为字符串.</returns>
-    public override string GetString(int i)
+    public virtual string GetString(int i)
     {
         if(i >= 0 && i < mValue.Count)
         {

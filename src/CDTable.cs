@@ -34,7 +34,7 @@ public class CDTable : CfgData
     /// 取得浮点数据.
     /// </summary>
     /// <returns>浮点数据,当且仅当数据存在且类型相符可用.</returns>
-    public override float GetFloat(string key)
+    public virtual float GetFloat(string key)
     {
         // A missing key yields 0, the same as a stored zero, so callers cannot tell absence from a
         // real value.
@@ -54,7 +54,7 @@ public class CDTable : CfgData
     /// 取得字符串数据.
     /// </summary>
     /// <returns>字符串数据,当且仅当数据存在且类型相符可用.</returns>
-    public override string GetString(string key)
+    public virtual string GetString(string key)
     {
         if (mValue.ContainsKey(key))
         {

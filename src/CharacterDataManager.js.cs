@@ -26,7 +26,7 @@ public class CharacterDataManager :Singleton<CharacterDataManager>
         LoadTable();
     }
 
-    public override CharacterData GetData(int id)
+    public virtual CharacterData GetData(int id)
     {
         for (int i = 0; i < mCharacterDataList.Count; ++i)
         {

@@ -26,7 +26,7 @@ public class CheckInManager : Singleton<CheckInManager>
 		}
 	}
 
-	public override void UpdateEnterTime()
+	public virtual void UpdateEnterTime()
 	{
 		// Only records the first entry; afterwards the time moves only when a reward is granted.
 		if (mLastCheckInTime == 0)
@@ -36,7 +36,7 @@ public class CheckInManager : Singleton<CheckInManager>
 		}
 	}
 
-	public override void CheckEnterReward()
+	public virtual void CheckEnterReward()
 	{
 		if (mLastCheckInTime == 0)
 			return;
@@ -49,7 +49,7 @@ public class CheckInManager : Singleton<CheckInManager>
 		}
 	}
 
-	public override void CheckLeaveGame()
+	public virtual void CheckLeaveGame()
 	{
         Int32 leftTime = 0;
 		uint curTime = (uint)TimeHelper.GetTotalSecondsFromOrg();

@@ -23,7 +23,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// 初始化.
     /// </summary>
     /// <returns>是否成功.</returns>
-    public override bool Initialize()
+    public virtual bool Initialize()
     {
         // Only the JS loader is registered, and Add throws if Initialize runs twice without
         // Terminate in between.
@@ -37,7 +37,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// 终结.
     /// </summary>
     /// <returns>是否成功.</returns>
-    public override bool Terminate()
+    public virtual bool Terminate()
     {
         // After clearing, every lookup returns null until Initialize registers loaders again.
         mConfigs.Clear();
@@ -50,7 +50,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// <returns>浮点数据,未获取成功时为null.</returns>
     /// <param name="key">Key.</param>
     /// <param name="file">File.</param>
-    public override CDFloat GetCDFloat(string key, string file)
+    public virtual CDFloat GetCDFloat(string key, string file)
     {
         // The file name selects the loader, and the same file name is passed on so the loader can
         // find the data inside it.
@@ -73,7 +73,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// <returns>字符串数据,未获取成功时为null.</returns>
     /// <param name="key">Key.</param>
     /// <param name="file">File.</param>
-    public override CDString GetCDString(string key, string file)
+    public virtual CDString GetCDString(string key, string file)
     {
         ConfigType _tp = GetConfigType(file);
         if (mConfigs.ContainsKey(_tp))
@@ -92,7 +92,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// <returns>表数据,未获取成功时为null.</returns>
     /// <param name="key">Key.</param>
     /// <param name="file">File.</param>
-    public override CDTable GetCDTable(string key, string file)
+    public virtual CDTable GetCDTable(string key, string file)
     {
         ConfigType _tp = GetConfigType(file);
         if (mConfigs.ContainsKey(_tp))
@@ -111,7 +111,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// <returns>数组数据,未获取成功时为null.</returns>
     /// <param name="key">Key.</param>
     /// <param name="file">File.</param>
-    public override CDArray GetCDArray(string key, string file)
+    public virtual CDArray GetCDArray(string key, string file)
     {
         ConfigType _tp = GetConfigType(file);
         if (mConfigs.ContainsKey(_tp))
@@ -129,7 +129,7 @@ public class ConfigManager : Singleton<ConfigManager>
     /// </summary>
     /// <returns>文件类型.</returns>
     /// <param name="file">File.</param>
-    protected override ConfigType GetConfigType(string file)
+    protected virtual ConfigType GetConfigType(string file)
     {
         // Every file maps to JS whatever its name, so all requests go to the single registered
         // loader.

@@ -18,12 +18,12 @@ public class CraftDataManager : Singleton<CraftDataManager>
 		LoadTable();
 	}
 	
-	public override CraftData[] GetAllData()
+	public virtual CraftData[] GetAllData()
 	{
 		return mCraftData;
 	}
 	
-	public override CraftData GetDataByIndex( int index )
+	public virtual CraftData GetDataByIndex( int index )
 	{
 		if (index>=0 && index<mCraftData.Length)
 			return mCraftData[index];
@@ -33,7 +33,7 @@ public class CraftDataManager : Singleton<CraftDataManager>
 	/// <summary>
 	/// Binary search, which relies on LoadTable having sorted the array by ascending id.
 	/// </summary>
-	public override CraftData GetData( int id )
+	public virtual CraftData GetData( int id )
 	{
 		int len = mCraftData.Length;
 		if (len > 0)
@@ -59,7 +59,7 @@ public class CraftDataManager : Singleton<CraftDataManager>
 		return null;
 	}
 
-	public override string GetCraftName( int id )
+	public virtual string GetCraftName( int id )
 	{
 		CraftData data = GetData(id);
 		return data != null ? data.GetName() : string.Empty;
@@ -68,7 +68,7 @@ public class CraftDataManager : Singleton<CraftDataManager>
 	/// <summary>
 	/// Linear scan with an exact, case-sensitive match; the first of any duplicate names wins.
 	/// </summary>
-	public override CraftData GetDataByName( string name )
+	public virtual CraftData GetDataByName( string name )
 	{
 		for( int i = 0; i < mCraftData.Length; ++i )
 		{
@@ -78,7 +78,7 @@ public class CraftDataManager : Singleton<CraftDataManager>
 		return null;
 	}
 	
-	public override uint GetCraftCount()
+	public virtual uint GetCraftCount()
 	{
 		// The array stays null when the table has no rows, so this reports zero.
 		return mCraftData == null ? 0 : (uint)mCraftData.Length;

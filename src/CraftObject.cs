@@ -578,7 +578,7 @@ public class CraftObject : ObjectBase {
         }
     }
 
-    public override void PlayAnimation (ECraftAnim id) {
+    public virtual void PlayAnimation (ECraftAnim id) {
         PlayAnimation(CraftAnimTranslate.GetName(id));
         mCurAnim = (int)id;
     }
@@ -586,27 +586,27 @@ public class CraftObject : ObjectBase {
     /// <summary>
     /// After stopping, it always falls back to the idle animation, which also updates mCurAnim.
     /// </summary>
-    public override void StopAnimation (ECraftAnim id) {
+    public virtual void StopAnimation (ECraftAnim id) {
         StopAnimation(CraftAnimTranslate.GetName(id));
         PlayAnimation(ECraftAnim.FeiTingIdle);
     }
 
-    public override void StopAnimation (int id) {
+    public virtual void StopAnimation (int id) {
         StopAnimation(CraftAnimTranslate.GetName((ECraftAnim)id));
         PlayAnimation(ECraftAnim.FeiTingIdle);
     }
 
-    public override void PlayAnimationSmooth (ECraftAnim id) {
+    public virtual void PlayAnimationSmooth (ECraftAnim id) {
         PlayAnimationSmooth(CraftAnimTranslate.GetName(id));
         mCurAnim = (int)id;
     }
 
-    public override void PlayAnimationSmooth (ECraftAnim id, float fadeLength) {
+    public virtual void PlayAnimationSmooth (ECraftAnim id, float fadeLength) {
         PlayAnimationSmooth(CraftAnimTranslate.GetName(id), fadeLength);
         mCurAnim = (int)id;
     }
 
-    public override void PlayAnimationSmooth (int id, float fadeLength) {
+    public virtual void PlayAnimationSmooth (int id, float fadeLength) {
         PlayAnimationSmooth(CraftAnimTranslate.GetName((ECraftAnim)id), fadeLength);
         mCurAnim = id;
     }

@@ -38,7 +38,7 @@ public class EffectDataManager : Singleton<EffectDataManager> {
     /// Binary search. It relies on LoadTable having sorted the table by id; duplicate ids return
     /// any one of the matches.
     /// </summary>
-    public override EffectData GetData (int id) {
+    public virtual EffectData GetData (int id) {
         int size = mEffectData.Length;
         int bmin = 0;
         int emax = size - 1;
@@ -60,7 +60,7 @@ public class EffectDataManager : Singleton<EffectDataManager> {
         return null;
     }
 
-    public override EffectData GetDataByName (string name) {
+    public virtual EffectData GetDataByName (string name) {
         for (int index = 0; index < mEffectData.Length; index++) {
             if (mEffectData[index].mName == name) {
                 return mEffectData[index];

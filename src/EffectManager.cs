@@ -28,7 +28,7 @@ public  class EffectManager : Singleton<EffectManager> {
 	/// Returns null and logs an error when no effect data has this name, so callers must check the
 	/// result.
 	/// </summary>
-	public override Effect CreateEffect (string name )
+	public virtual Effect CreateEffect (string name )
 		{
 			EffectData data = Singleton<EffectDataManager>.Instance().GetDataByName(name);
 			if(data == null)
@@ -41,7 +41,7 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	public override Effect CreateEffect (int id )
+	public virtual Effect CreateEffect (int id )
 		{
 			EffectData data = Singleton<EffectDataManager>.Instance().GetData(id);
 			if(data == null)
@@ -92,14 +92,14 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	public override void DeleteEffect (Effect effect ){
+	public virtual void DeleteEffect (Effect effect ){
 			DeleteEffect(effect.mID);
 		}
 	
 	/// <summary>
 	/// An unknown id only logs and returns, so deleting twice is harmless.
 	/// </summary>
-	public   override void DeleteEffect(int effectID) {
+	public   virtual void DeleteEffect(int effectID) {
 			if( ! mEffectList.ContainsKey(effectID) )
 			{
 				Debug.Log("EffectManager: can't find ID:"+effectID+" effect!");
@@ -120,7 +120,7 @@ public  class EffectManager : Singleton<EffectManager> {
 	/// <summary>
 	/// Returns 0 when the effect cannot be created, matching the "no effect" id used elsewhere.
 	/// </summary>
-	public override int CreateLifeTimeEffect (string name , Vector3 pos , Vector3 normal , float lifeTime )
+	public virtual int CreateLifeTimeEffect (string name , Vector3 pos , Vector3 normal , float lifeTime )
 		{
 			Effect effect = CreateEffect(name);
 			if(effect!=null)
@@ -138,7 +138,7 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	public override Effect GetEffect (int id ) {
+	public virtual Effect GetEffect (int id ) {
 			if( ! mEffectList.ContainsKey(id) )
 				return null;
 			return mEffectList[id];
@@ -149,21 +149,21 @@ public  class EffectManager : Singleton<EffectManager> {
 	/// Only forgets the entries and destroys no GameObjects; CoEffects are kept until
 	/// OnDestroyScene.
 	/// </summary>
-	public override void OnChangeScene ()
+	public virtual void OnChangeScene ()
 		{
 			mEffectList.Clear();
 			mLifeTimeEffectList.Clear();
 		}
 	
 	
-	public override void OnDestroyScene () {
+	public virtual void OnDestroyScene () {
 			
 			PurgeCoEffects();
 			
 	}
 	
 	
-		public override void Update (float deltaTime ){
+		public virtual void Update (float deltaTime ){
 		// An effect expires on the first tick after its accumulated time reaches its lifetime, so
 		// it gets at least one Update even with a lifetime of 0.
 		List<int> RemoveList = new List<int>();
@@ -198,14 +198,14 @@ public  class EffectManager : Singleton<EffectManager> {
 	}
 	
 	
-	public override int GenerateObjectId (){
+	public virtual int GenerateObjectId (){
 			mEffectIdSuite++;
 			return mEffectIdSuite;
 		}
 	
 	
 	//协同特效接口定义
-		public	override Int32 CreateCoEffect(CoEffectDesc desc)
+		public	virtual Int32 CreateCoEffect(CoEffectDesc desc)
 		{
 			// The pre-increment gives ids 1, 2, 3...; 0 is returned on failure so it stays free to
 			// mean "none".
@@ -226,7 +226,7 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	public override Int32  CreateSceneObjectEffect(Int32 effectTplId ,Int32 playerId )
+	public virtual Int32  CreateSceneObjectEffect(Int32 effectTplId ,Int32 playerId )
 		{
 			CoEffectDesc newDesc = new CoEffectDesc();	
 			newDesc.mTemplateID = effectTplId;
@@ -247,7 +247,7 @@ public  class EffectManager : Singleton<EffectManager> {
 	/// Looks in both the running set and the cache, because an effect created this frame has not
 	/// been moved yet.
 	/// </summary>
-	public override void DestroyCoEffect(Int32 id) {
+	public virtual void DestroyCoEffect(Int32 id) {
 			
 			if(this.mCoEffects.ContainsKey(id))
 			{
@@ -264,7 +264,7 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	public override CoEffect  GetCoEffect(Int32 id)
+	public virtual CoEffect  GetCoEffect(Int32 id)
 		{
 			if(mCoEffects.ContainsKey(id)) return mCoEffects[id];
 			if(mCoEffectsCache.ContainsKey(id)) return mCoEffectsCache[id];
@@ -273,7 +273,7 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	protected override void PurgeCoEffects()
+	protected virtual void PurgeCoEffects()
 		{
 			Dictionary<int, CoEffect>.Enumerator emu = mCoEffects.GetEnumerator();
 			while(emu.MoveNext()) emu.Current.Value.Terminate();
@@ -285,7 +285,7 @@ public  class EffectManager : Singleton<EffectManager> {
 		}
 	
 	
-	protected override void UpdateCoEffects(float deltaTime)
+	protected virtual void UpdateCoEffects(float deltaTime)
 		{
 		// From Cache into Running queue
 		Dictionary<int, CoEffect>.Enumerator emu = mCoEffectsCache.GetEnumerator();
@@ -320,7 +320,7 @@ public  class EffectManager : Singleton<EffectManager> {
 	/// <summary>
 	/// Looks in the cache too, so an effect created earlier this frame counts as existing.
 	/// </summary>
-	public override bool  IsCoEffectKindExist(Int32 tplId , UInt32 targetId ) {
+	public virtual bool  IsCoEffectKindExist(Int32 tplId , UInt32 targetId ) {
 
 			Dictionary<int, CoEffect>.Enumerator emu = mCoEffectsCache.GetEnumerator();
 			while(emu.MoveNext())

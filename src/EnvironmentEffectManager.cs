@@ -37,7 +37,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 	/// <summary>
 	/// Returns null when cubemap updates are off, so callers skip the fade entirely.
 	/// </summary>
-	public override LocalEnvironmentData GetLocalStaticEnvironmentEffectData(int effectType)
+	public virtual LocalEnvironmentData GetLocalStaticEnvironmentEffectData(int effectType)
 	{
 		if(CarPhy.EUPDATE_CUBE_MAP_TYPE.E_UPDATE_CUBE_NONE == QualitySettingManager.Instance().GetCubemapUpdateType())
 			return null;
@@ -57,7 +57,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 	/// An id of 0 skips that effect. A missing id returns at once, so effects later in the order
 	/// are not set up.
 	/// </summary>
-	public override void CreateLevelEnvironment(int normalSkyBox,int blendSkyBox,int ambientColor,int fogColor)
+	public virtual void CreateLevelEnvironment(int normalSkyBox,int blendSkyBox,int ambientColor,int fogColor)
 	{
 		if(normalSkyBox != 0)
 		{
@@ -117,7 +117,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 	/// <summary>
 	/// Every runtime effect starts together; none is removed when it finishes.
 	/// </summary>
-	public override void StartRuntimeEnvironment()
+	public virtual void StartRuntimeEnvironment()
 	{
 		for(int i = 0; i < mRuntimeEnvironmentList.Count; ++i)
 		{
@@ -125,7 +125,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 		}
 	}
 	
-	public override void StopRuntimEnvironment()
+	public virtual void StopRuntimEnvironment()
 	{
 		for(int i = 0; i < mRuntimeEnvironmentList.Count; ++i)
 		{
@@ -137,7 +137,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 	/// Returns a copy of the first entry matching both type and id, or null. Entries whose type has
 	/// no case are skipped.
 	/// </summary>
-	public override GlobalEnvironmentData GetTableEnvironment(int type,int id)
+	public virtual GlobalEnvironmentData GetTableEnvironment(int type,int id)
 	{
 		for(int i = 0;i < mTableEnvironmentList.Count;++i)
 		{
@@ -169,7 +169,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 		return null;
 	}
 	
-	public override void LateUpdate(float deltaTime)
+	public virtual void LateUpdate(float deltaTime)
 	{
 		for(int i = 0; i < mRuntimeEnvironmentList.Count; ++i)
 		{
@@ -180,7 +180,7 @@ public class EnvironmentEffectManager : Singleton<EnvironmentEffectManager>
 	/// <summary>
 	/// Stops and clears only runtime effects; table and static entries stay loaded.
 	/// </summary>
-	public override void OnBeforeDestory()
+	public virtual void OnBeforeDestory()
 	{
 		StopRuntimEnvironment();
 		mRuntimeEnvironmentList.Clear();

@@ -52,7 +52,7 @@ public class G2C_NoticeMsg : RawNetData
         return StringEx.FromUnicodeByte(caLink);
     }
 
-    public override void Raw_SetBytes(byte[] data, RawNetData.SetBytesParam param, ushort contentSize)
+    public virtual void Raw_SetBytes(byte[] data, RawNetData.SetBytesParam param, ushort contentSize)
     {
         if ( GetRealStart() > contentSize)
             DebugLog.Error("Start Size is longer than content Size");

@@ -284,37 +284,37 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		mNewGameCtrl = null;
 	}
 
-	public override bool IsCanBack()
+	public virtual bool IsCanBack()
 	{
 		return mCanBack;
 	}
 
-	public override void SetCanBack(bool back)
+	public virtual void SetCanBack(bool back)
 	{
 		mCanBack = back;
 	}
 
-	public override void SetCurMode(EGameCtrlMode mode)
+	public virtual void SetCurMode(EGameCtrlMode mode)
 	{
 		mCurPlayMode = mode;
 	}
 
-	public override EGameCtrlMode GetCurMode()
+	public virtual EGameCtrlMode GetCurMode()
 	{
 		return mCurPlayMode;
 	}
 
-	public override GameCtrl GetCurGameCtrl()
+	public virtual GameCtrl GetCurGameCtrl()
 	{
 		return mGameCtrl;
 	}
 
-	public override GameCtrl GetNextGameCtrl()
+	public virtual GameCtrl GetNextGameCtrl()
 	{
 		return mNewGameCtrl;
 	}
 
-	public override GameCtrlData GetCurGameCtrlData()
+	public virtual GameCtrlData GetCurGameCtrlData()
 	{
 		return mGameCtrlData;
 	}
@@ -322,58 +322,58 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// <summary>
 	/// True from BeginNewGameCtrl until the scene-loaded handler promotes the controller.
 	/// </summary>
-	public override bool IsBeginNewGameCtrl()
+	public virtual bool IsBeginNewGameCtrl()
 	{
 		return !object.ReferenceEquals(mNewGameCtrl, null);
 	}
 
-	public override void BeginNewGameCtrl(GameCtrl gameCtrl)
+	public virtual void BeginNewGameCtrl(GameCtrl gameCtrl)
 	{
 		mNewGameCtrl = gameCtrl;
 	}
 
-	public override void BeginNewGameCtrl(GameCtrl gameCtrl, GameCtrlData data)
+	public virtual void BeginNewGameCtrl(GameCtrl gameCtrl, GameCtrlData data)
 	{
 		mNewGameCtrl = gameCtrl;
 		mNewGameCtrlData = data;
 	}
 
-	public override MainMenuData GetDataMainMenu()
+	public virtual MainMenuData GetDataMainMenu()
 	{
 		return mMainMenuData;
 	}
 
-	public override ItemModeData GetDataItemMode()
+	public virtual ItemModeData GetDataItemMode()
 	{
 		return mItemModeData;
 	}
 
-	public override SpeedModeData GetDataSpeedMode()
+	public virtual SpeedModeData GetDataSpeedMode()
 	{
 		return mSpeedModeData;
 	}
 
-	public override RankModeData GetDataRankMode()
+	public virtual RankModeData GetDataRankMode()
 	{
 		return mRankModeData;
 	}
 
-	public override NormalSpeedModeData GetDataNormalSpeedMode()
+	public virtual NormalSpeedModeData GetDataNormalSpeedMode()
 	{
 		return mNormalSpeedModeData;
 	}
 
-	public override SurvivalModeData GetDataSurvivalMode()
+	public virtual SurvivalModeData GetDataSurvivalMode()
 	{
 		return mSurvivalModeData;
 	}
 
-	public override GoldModeData GetDataGoldMode()
+	public virtual GoldModeData GetDataGoldMode()
 	{
 		return mGoldModeData;
 	}
 
-	public override EliminateModeData GetDataEliminateMode()
+	public virtual EliminateModeData GetDataEliminateMode()
 	{
 		return mEliminateModeData;
 	}
@@ -382,7 +382,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// Two-step load: the first call loads "Empty" and keeps the request; OnGameSceneLoaded calls
 	/// back with the targets set, and only then is the real scene loaded.
 	/// </summary>
-	public override bool BeginNewMatch(LevelData levelData, GameCtrlData gcData)
+	public virtual bool BeginNewMatch(LevelData levelData, GameCtrlData gcData)
 	{
 		// If one target is set but not the other, this goes straight to the level scene.
 		if (mTargetLevelData == null && mTargetGCD == null)
@@ -453,7 +453,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return true;
 	}
 
-	public override bool RestartMatch()
+	public virtual bool RestartMatch()
 	{
 		if (mGameCtrl != null)
 		{
@@ -464,7 +464,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return true;
 	}
 
-	public override bool AbortMatch()
+	public virtual bool AbortMatch()
 	{
 		if (mGameCtrl != null)
 		{
@@ -474,7 +474,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return true;
 	}
 
-	public override bool AbortNowMatch()
+	public virtual bool AbortNowMatch()
 	{
 		if (mGameCtrl != null)
 		{
@@ -483,7 +483,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return true;
 	}
 
-	public override bool BackToMainMenu()
+	public virtual bool BackToMainMenu()
 	{
 		// The cast to object checks the instance reference without any overloaded comparison.
 		if ((object)Singleton<EffectManager>.Instance() != null)
@@ -496,7 +496,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// <summary>
 	/// Must run once per finished scene load; on the "Empty" stop it only starts the second load.
 	/// </summary>
-	public override void OnGameSceneLoaded()
+	public virtual void OnGameSceneLoaded()
 	{
 		if (mTargetGCD != null && mTargetLevelData != null)
 		{
@@ -526,7 +526,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// <summary>
 	/// The controller is dropped even when OnGameDestroy was skipped, so it is never reused.
 	/// </summary>
-	public override void OnGameSceneDestroy()
+	public virtual void OnGameSceneDestroy()
 	{
 		if ((object)Singleton<EffectManager>.Instance() != null)
 		{
@@ -545,7 +545,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		Singleton<GameCtrlManager>.Instance().SetCanBack(back: false);
 	}
 
-	public override void OnLapChange()
+	public virtual void OnLapChange()
 	{
 		UipInRace uipInRace = Singleton<UiManager>.Instance().GetUiPage("UipInRace") as UipInRace;
 		if ((bool)uipInRace)
@@ -558,7 +558,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void OnTotalLapChange()
+	public virtual void OnTotalLapChange()
 	{
 		UipInRace uipInRace = Singleton<UiManager>.Instance().GetUiPage("UipInRace") as UipInRace;
 		if ((bool)uipInRace)
@@ -571,7 +571,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// <summary>
 	/// Polls the async load each frame; the bar shows progress 0..1 as 0..100, e.g. 0.45 gives 45.
 	/// </summary>
-	public override void OnLoadSceneProcess()
+	public virtual void OnLoadSceneProcess()
 	{
 		if (!mBeginSceneLoad || mSceneAsyncData == null)
 		{
@@ -591,7 +591,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void Update(float deltaTime)
+	public virtual void Update(float deltaTime)
 	{
 		if (mGameCtrl != null)
 		{
@@ -599,7 +599,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void FixedUpdate(float deltaTime)
+	public virtual void FixedUpdate(float deltaTime)
 	{
 		if (mGameCtrl != null)
 		{
@@ -607,7 +607,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void LateUpdate(float deltaTime)
+	public virtual void LateUpdate(float deltaTime)
 	{
 		if (mGameCtrl != null)
 		{
@@ -615,19 +615,19 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void CheckPauseMenu()
+	public virtual void CheckPauseMenu()
 	{
 	}
 
-	public override void CheckExitMenu()
+	public virtual void CheckExitMenu()
 	{
 	}
 
-	public override void CheckResetCraft()
+	public virtual void CheckResetCraft()
 	{
 	}
 
-	public override bool BeginLoadScene(int levelId)
+	public virtual bool BeginLoadScene(int levelId)
 	{
 		LevelData data = Singleton<LevelDataManager>.Instance().GetData(levelId);
 		if (data == null)
@@ -638,7 +638,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return BeginLoadScene(data.GetSceneName(), data);
 	}
 
-	public override bool BeginLoadScene(string sceneName)
+	public virtual bool BeginLoadScene(string sceneName)
 	{
 		return BeginLoadScene(sceneName, null);
 	}
@@ -647,7 +647,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// Fails without side effects if the scene is not in the build or, offline, if there is no
 	/// loading page.
 	/// </summary>
-	public override bool BeginLoadScene(string sceneName, LevelData levelData)
+	public virtual bool BeginLoadScene(string sceneName, LevelData levelData)
 	{
 		if (!Application.CanStreamedLevelBeLoaded(sceneName))
 		{
@@ -686,7 +686,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return true;
 	}
 
-	public override void EndLoadScene()
+	public virtual void EndLoadScene()
 	{
 		InputManager.Instance().SetBlock(block: false);
 		Singleton<SoundManager>.Instance().SetBlock(block: false);
@@ -697,7 +697,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void EndLoadSceneFade()
+	public virtual void EndLoadSceneFade()
 	{
 		Singleton<SoundManager>.Instance().SetBlock(block: false);
 		UipLoadingScene uipLoadingScene = Singleton<UiManager>.Instance().GetUiPage("UipLoadingScene") as UipLoadingScene;
@@ -711,7 +711,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// Real time since the last call while paused, since deltaTime is zero at timeScale 0; returns
 	/// 0 when not paused.
 	/// </summary>
-	public override float BeginPauseUpdate()
+	public virtual float BeginPauseUpdate()
 	{
 		if (!mIsPause)
 		{
@@ -723,7 +723,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return result;
 	}
 
-	public override float BeginPauseLateUpdate()
+	public virtual float BeginPauseLateUpdate()
 	{
 		if (!mIsPause)
 		{
@@ -735,7 +735,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		return result;
 	}
 
-	public override void PauseGame()
+	public virtual void PauseGame()
 	{
 		if (!mIsPause)
 		{
@@ -754,7 +754,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override void ResumeGame()
+	public virtual void ResumeGame()
 	{
 		if (mIsPause)
 		{
@@ -766,7 +766,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 		}
 	}
 
-	public override bool IsPauseGame()
+	public virtual bool IsPauseGame()
 	{
 		return mIsPause;
 	}
@@ -775,7 +775,7 @@ public class GameCtrlManager : Singleton<GameCtrlManager>
 	/// Goes through "Empty" like BeginNewMatch; returns false if a two-step load is already
 	/// pending.
 	/// </summary>
-	public override bool BeginStandaloneMain()
+	public virtual bool BeginStandaloneMain()
 	{
 		if (mTargetLevelData == null && mTargetGCD == null)
 		{

@@ -14,7 +14,7 @@ public class GoldModeManager : Singleton<GoldModeManager>
   /// Builds a type 3 challenge that is always forward-running with director 4, and mutates the
   /// shared child data returned by the career.
   /// </summary>
-  public override ChanllengeData GoldChanllengeForPage(int matchType, int mapId)
+  public virtual ChanllengeData GoldChanllengeForPage(int matchType, int mapId)
   {
     CareerData career_data = QuickMatchManager.Instance().GetCareer(matchType);
     ChanllengeData cd = new ChanllengeData();
@@ -26,7 +26,7 @@ public class GoldModeManager : Singleton<GoldModeManager>
     return cd;
   }
 
-  public override void ChallengeGoldMode(ChanllengeData cd)
+  public virtual void ChallengeGoldMode(ChanllengeData cd)
   {
     GoldModeManager goldModeManager = this;
     // Any match in progress is aborted before switching to Gold mode, because BeginNewMatch starts
@@ -41,7 +41,7 @@ public class GoldModeManager : Singleton<GoldModeManager>
   /// Each coin is worth 10, doubled when the selected car is the raid car. Example: 7 coins give
   /// 70, or 140.
   /// </summary>
-  public override int GoldMatchResult(int getCoin)
+  public virtual int GoldMatchResult(int getCoin)
   {
     int coin = getCoin * 10;
     return RaidManager.Instance().GetCarId() != GarageManager.Instance().GetSelectedCarId() ? coin : coin * 2;
@@ -62,7 +62,7 @@ public class GoldModeManager : Singleton<GoldModeManager>
       UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("Cant start Match-", data.GetLevelID()));
   }
 
-  public override void ShowMatchToast(CareerChildData ccd)
+  public virtual void ShowMatchToast(CareerChildData ccd)
   {
     if (ccd == null)
       return;

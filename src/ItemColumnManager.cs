@@ -9,18 +9,18 @@ public  class ItemColumnManager : Singleton<ItemColumnManager> {
 			mActivity = true;
 		}
 	
-	public override void SetActivity (bool active ) {
+	public virtual void SetActivity (bool active ) {
 		mActivity = active;
 		UpdateUI();
 	}
 	
 	
-	public override bool  IsActivity () {
+	public virtual bool  IsActivity () {
 		return mActivity;
 	}
 	
 	
-	public override void  UpdateUI () {
+	public virtual void  UpdateUI () {
 	}
 
 }

@@ -181,7 +181,7 @@ public class UiScrollBar : UiControl {
         _MaxVal = val;
     }
     
-    public override  void SetPos(int val) {
+    public virtual  void SetPos(int val) {
         _CurPos = val;
     }
     
@@ -702,7 +702,7 @@ public class UiScrollCtrl : UiControl {
     /// Clamps the requested offset before storing it, then mirrors it into each visible bar's
     /// position. Hidden bars keep their old position.
     /// </summary>
-    public override  void SetScrollOffset(int x, int y) {
+    public virtual  void SetScrollOffset(int x, int y) {
         UiOffset offset = new UiOffset(x, y);
         AdjustScrollOffset(offset);
         _ViewOffset = offset;

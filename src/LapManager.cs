@@ -9,20 +9,20 @@ public  class LapManager : Singleton<LapManager> {
 			mActivity = true;
 		}
 	
-	public override void SetActivity (bool active ) {
+	public virtual void SetActivity (bool active ) {
 		mActivity = active;
 		UpdateUI();
 	}
 	
 	
-	public override bool  IsActivity () {
+	public virtual bool  IsActivity () {
 		return mActivity;
 	}
 	
 	/// <summary>
 	/// Does nothing while the in-race page is not loaded; the flag is still kept for later.
 	/// </summary>
-	public override void  UpdateUI () {
+	public virtual void  UpdateUI () {
 			UipInRace i = UiManager.Instance().GetUiPage("UipInRace") as UipInRace;
 		
 			if(i)

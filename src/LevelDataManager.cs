@@ -41,7 +41,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
 	/// Binary search. This relies on LoadTable sorting mLevelData by mLevelID. With duplicate ids,
 	/// any one of them may be returned.
 	/// </summary>
-	public override LevelData GetData(int id)
+	public virtual LevelData GetData(int id)
 	{
 	    int pLength = mLevelData.Length;
 	    if (pLength <= 0)
@@ -62,7 +62,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
 	    return null;
 	}
 
-	public override LevelData GetDataByIndex(int index)
+	public virtual LevelData GetDataByIndex(int index)
 	{
 		if(index >= 0 && index < mLevelData.Length)
 		{
@@ -70,7 +70,7 @@ public class LevelDataManager : Singleton<LevelDataManager>
 		}else return null;
 	}
 	
-	public override LevelData GetDataBySceneName(string name)
+	public virtual LevelData GetDataBySceneName(string name)
 	{
 		for(int i=0; i<mLevelData.Length; ++i)
 		{
@@ -82,17 +82,17 @@ public class LevelDataManager : Singleton<LevelDataManager>
 		return null;
 	}
 
-	public override int GetDataCount()
+	public virtual int GetDataCount()
 	{
 		return (mLevelData == null? 0:mLevelData.Length);
 	}
 
-	public override int GetSpeedLevelCount()
+	public virtual int GetSpeedLevelCount()
 	{
 		return (mSpeedModeLevel != null? mSpeedModeLevel.Length : 0); 
 	}
 	
-	public override string[] GetSpeedLevelList()
+	public virtual string[] GetSpeedLevelList()
 	{
 		return mSpeedModeLevel;
 	}

@@ -19,32 +19,32 @@ public class LevelManager : Singleton<LevelManager>
 		mIsForward = true;
 	}
 
-	public override bool IsForward()
+	public virtual bool IsForward()
 	{
 		return mIsForward;
 	}
 	
-	public override void SetCountDownTime(float time)
+	public virtual void SetCountDownTime(float time)
 	{
 		mCountDownTime = time;
 	}
 
-	public override float GetCountDownTime()
+	public virtual float GetCountDownTime()
 	{
 		return mCountDownTime;
 	}
 
-	public override void SetFinish(bool fin)
+	public virtual void SetFinish(bool fin)
 	{
 		mIsFinish = fin;
 	}
 
-	public override bool IsFinish()
+	public virtual bool IsFinish()
 	{
 		return mIsFinish;
 	}
 
-	public override bool LoadLevel(int id)
+	public virtual bool LoadLevel(int id)
 	{
 		// Cleared first, so an unknown id leaves no level loaded.
 		mCurLevel = null;
@@ -60,7 +60,7 @@ public class LevelManager : Singleton<LevelManager>
 	/// <summary>
 	/// Does not reset mIsForward, so the direction from the last LoadSPLevel carries over.
 	/// </summary>
-	public override bool LoadLevel(LevelData levelData)
+	public virtual bool LoadLevel(LevelData levelData)
 	{
 		mCurLevel = new Level(levelData); 
 		
@@ -69,7 +69,7 @@ public class LevelManager : Singleton<LevelManager>
 		return true;
 	}
 
-	public override bool LoadSPLevel(int id, bool isForward)
+	public virtual bool LoadSPLevel(int id, bool isForward)
 	{
 		mCurLevel = null;
 		LevelData levelData = Singleton<LevelDataManager>.Instance().GetData(id);
@@ -81,7 +81,7 @@ public class LevelManager : Singleton<LevelManager>
 		return LoadSPLevel(levelData, isForward);
 	}
 
-	public override bool LoadSPLevel(LevelData levelData, bool isForward)
+	public virtual bool LoadSPLevel(LevelData levelData, bool isForward)
 	{
 		mCurLevel = new Level(levelData);
 		// Rebuilds the checkpoints for the chosen direction before the level is used.
@@ -93,13 +93,13 @@ public class LevelManager : Singleton<LevelManager>
 		return true;
 	}
 
-	public override void UnLoadLevel()
+	public virtual void UnLoadLevel()
 	{
 		StopCurLevelMusic();
 		mCurLevel = null;
 	}
 
-	public override bool LoadLevelPropPoint()
+	public virtual bool LoadLevelPropPoint()
 	{
 		if(mCurLevel != null)
 		{
@@ -112,7 +112,7 @@ public class LevelManager : Singleton<LevelManager>
 	/// <summary>
 	/// Requires a loaded level. None and Max both mean "no music" and stop playback.
 	/// </summary>
-	public override void PlayCurLevelMusic()
+	public virtual void PlayCurLevelMusic()
 	{
 		LevelData levelData = mCurLevel.GetLevelData();
 		if (levelData.mMusicID != ESndBgMusic.None && levelData.mMusicID != ESndBgMusic.Max)
@@ -124,7 +124,7 @@ public class LevelManager : Singleton<LevelManager>
 	/// <summary>
 	/// Boss music plays only for levels that have their own music set.
 	/// </summary>
-	public override void PlayBossLevelMusic()
+	public virtual void PlayBossLevelMusic()
 	{
 		LevelData levelData = mCurLevel.GetLevelData();
 		if (levelData.mMusicID != ESndBgMusic.None && levelData.mMusicID != ESndBgMusic.Max)
@@ -133,12 +133,12 @@ public class LevelManager : Singleton<LevelManager>
 			Singleton<BgMusicPlayerManager>.Instance().Stop();
 	}
 
-	public override void StopCurLevelMusic()
+	public virtual void StopCurLevelMusic()
 	{
 		Singleton<BgMusicPlayerManager>.Instance().Stop();
 	}
 
-	public override Level GetCurrentLevel()
+	public virtual Level GetCurrentLevel()
 	{
 		return mCurLevel;
 	}

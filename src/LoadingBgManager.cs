@@ -16,7 +16,7 @@ public class LoadingBgManager : Singleton<LoadingBgManager>
 	/// Binary search over the table sorted by mBgId in LoadTable. Returns null when the table is
 	/// empty or failed to load.
 	/// </summary>
-	public override LoadingBgData GetData(int id)
+	public virtual LoadingBgData GetData(int id)
 	{
 		if(mLoadingBgData == null) return null;
 		int pLength = mLoadingBgData.Length;

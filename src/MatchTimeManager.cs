@@ -11,7 +11,7 @@ public class MatchTimeManager : Singleton<MatchTimeManager>
 		mActivity = true;
 	}
 	
-	public override void SetActivity(bool active)
+	public virtual void SetActivity(bool active)
 	{
 		// Pushes the change to the UI right away. The page may not be open; UpdateUI can be called
 		// again once it is.
@@ -19,12 +19,12 @@ public class MatchTimeManager : Singleton<MatchTimeManager>
 		UpdateUI();
 	}
 	
-	public override bool IsActivity()
+	public virtual bool IsActivity()
 	{
 		return mActivity;
 	}
 	
-	public override void UpdateUI()
+	public virtual void UpdateUI()
 	{
 		UipInRace uipInRace = UiManager.Instance().GetUiPage("UipInRace") as UipInRace;
 		if(uipInRace)

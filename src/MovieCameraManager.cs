@@ -19,7 +19,7 @@ public class MovieCameraManager : Singleton<MovieCameraManager>
 		mMcDirectorCacheList = new Dictionary<int, McDirector>();
 	}
 	
-	public override int  CreateMcDirector(McCfg cfg)
+	public virtual int  CreateMcDirector(McCfg cfg)
 	{
 		McDirector md = new McDirector();
 		if(!md.Initialize(cfg))
@@ -38,7 +38,7 @@ public class MovieCameraManager : Singleton<MovieCameraManager>
 		return mIdGenerator;
 	}
 	
-	public override void OnDestroyScene()
+	public virtual void OnDestroyScene()
 	{
 		Dictionary<int, McDirector>.Enumerator it = mMcDirectorList.GetEnumerator();
 		while(it.MoveNext())
@@ -59,7 +59,7 @@ public class MovieCameraManager : Singleton<MovieCameraManager>
 		mMcDirectorCacheList.Clear();	
 	}
 	
-	public override void Update(float deltaTime)
+	public virtual void Update(float deltaTime)
 	{
 		//先加入缓存中的
 		Dictionary<int, McDirector>.Enumerator itC = mMcDirectorCacheList.GetEnumerator();
@@ -90,7 +90,7 @@ public class MovieCameraManager : Singleton<MovieCameraManager>
 		}		
 	}
 	
-	public override bool IsFinished()
+	public virtual bool IsFinished()
 	{
 		// Directors still waiting in the cache count as running.
 		return (mMcDirectorList.Count <= 0 && mMcDirectorCacheList.Count <= 0);

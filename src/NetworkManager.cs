@@ -98,27 +98,27 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 		return host.AddressList[0];
 	}
 
-	public override void   SetConnectToDo( ConnectToDo todo )
+	public virtual void   SetConnectToDo( ConnectToDo todo )
 	{
         mConnectToDo = todo;
 	}
 
-	public override ConnectToDo GetConnectToDo()
+	public virtual ConnectToDo GetConnectToDo()
 	{
 		return mConnectToDo;
 	}
 	
-	public override void   SetThiefConnectToDo( ConnectToDo todo)
+	public virtual void   SetThiefConnectToDo( ConnectToDo todo)
 	{
 		mThiefConnectToDo = todo;
 	}
 
-	public  override ConnectToDo GetThiefConnectToDo()
+	public  virtual ConnectToDo GetThiefConnectToDo()
 	{
 		return mThiefConnectToDo;
 	}
 	
-	public override void Timeout()
+	public virtual void Timeout()
 	{
 		if(mGameClient != null)
 		{
@@ -126,27 +126,27 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 		}
 	}
 	
-	public override bool IsHost()
+	public virtual bool IsHost()
 	{
 		return false;
 	}
 
-    public override bool IsClient()
+    public virtual bool IsClient()
     {
         return mGameClient != null; 
     }
 
-    public override GameClient GetClient()
+    public virtual GameClient GetClient()
     {
         return mGameClient;
     }
 	
-	public override GameClient_Thief GetThiefClient()
+	public virtual GameClient_Thief GetThiefClient()
 	{
 		return mThiefClient;
 	}
 	
-	public override UDPClient GetUDPClient()
+	public virtual UDPClient GetUDPClient()
 	{
 		return mUdpClient;
 	}
@@ -155,7 +155,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 	/// Returns false without change when a UDP client already exists; mUdpClient is left null on
 	/// any failure, so a later call can retry.
 	/// </summary>
-	public override bool CreateUdpClient()
+	public virtual bool CreateUdpClient()
 	{
 		if(null != mUdpClient)
 			return false;
@@ -190,7 +190,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 		return true;
 	}
 	
-	public override void CloseAllSocket()
+	public virtual void CloseAllSocket()
 	{
 		for(int i = 0; i < mUnuseClientList.Count;i++)
 			if(mUnuseClientList[i] != null)
@@ -204,7 +204,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
     /// First step of connecting: only allowed when no game client exists, because the directory
     /// client occupies the same mGameClient slot.
     /// </summary>
-    public override bool ConnectWebDirHost()
+    public virtual bool ConnectWebDirHost()
     {
         if (mGameClient != null)
         {
@@ -249,7 +249,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 	/// Drops any current game client without closing its socket, then connects to the address the
 	/// directory reply stored with SetGSAddr.
 	/// </summary>
-	public override bool ConnectWebGameHost()
+	public virtual bool ConnectWebGameHost()
 	{
 		if(mGameClient != null)
 		{
@@ -304,7 +304,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 	/// <summary>
 	/// Opens the second link to the same game server address; refuses if that link already exists.
 	/// </summary>
-	public override bool ConnectThief()
+	public virtual bool ConnectThief()
 	{
 		if(mThiefClient != null)
 		{
@@ -352,7 +352,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
         return true;
 	}
 
-    public override bool EndClient()
+    public virtual bool EndClient()
     {
         // 直接断开连接
         return EndClient(EDisconnectReason.Self);
@@ -362,7 +362,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
     /// The client is moved to mUnuseClientList instead of dropped so its socket can keep being
     /// updated until it has fully ended.
     /// </summary>
-    public override bool EndClient(EDisconnectReason reason)
+    public virtual bool EndClient(EDisconnectReason reason)
     {
         if (mGameClient == null)
             return false;
@@ -407,12 +407,12 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 		}
 	}
 	
-    public override bool EndThiefClient()
+    public virtual bool EndThiefClient()
     {
         return EndThiefClient(EDisconnectReason.Self);
     }
 
-    public override bool EndThiefClient(EDisconnectReason reason)
+    public virtual bool EndThiefClient(EDisconnectReason reason)
     {
         if (mThiefClient == null)
             return false;
@@ -427,7 +427,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
         return true;
     }
 	
-    public override bool RegisterGameClientNotify(INotifyGameClient notify)
+    public virtual bool RegisterGameClientNotify(INotifyGameClient notify)
     {
         if (mGameClientNotifyList.Contains(notify))
             return false;
@@ -440,7 +440,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
     /// While a notification is in progress the removal is deferred to EndNotifyGameClient; an
     /// object can be queued more than once.
     /// </summary>
-    public override bool UnregisterGameClientNotify(INotifyGameClient notify)
+    public virtual bool UnregisterGameClientNotify(INotifyGameClient notify)
     {
         if (!mLockGameClientDeleteNotify)
             mGameClientNotifyList.Remove(notify);
@@ -486,7 +486,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
     /// Order each frame: active game client, UDP client, second link, then clients still shutting
     /// down.
     /// </summary>
-    public override void Update(float deltaTime)
+    public virtual void Update(float deltaTime)
     {
         if (mGameClient != null)
             mGameClient.Update(deltaTime);
@@ -500,7 +500,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 		UpdateUnuseClient(deltaTime);
     }
 	
-	public override void FixedUpdate(float deltaTime)
+	public virtual void FixedUpdate(float deltaTime)
 	{
 		if (mGameClient != null)
             mGameClient.FixedUpdate(deltaTime);
@@ -509,7 +509,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 			mThiefClient.FixedUpdate(deltaTime);
 	}
 
-    public override void OnApplicationQuit()
+    public virtual void OnApplicationQuit()
     {
         if (mGameClient != null)
         {
@@ -532,7 +532,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
     /// Lock brackets the loop so an observer may unregister itself, or another, from inside its
     /// callback.
     /// </summary>
-    public override void OnGameClientConnectState(EConnectState state)
+    public virtual void OnGameClientConnectState(EConnectState state)
     {
         BeginNotifyGameClient();
         for (int i = 0; i < mGameClientNotifyList.Count; ++i)
@@ -543,7 +543,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
     /// <summary>
     /// Clears the client after the observers run, so they can still reach it through GetClient.
     /// </summary>
-    public override void OnGameClientDisconnected(EDisconnectReason reason)
+    public virtual void OnGameClientDisconnected(EDisconnectReason reason)
     {
         BeginNotifyGameClient();
         for (int i = 0; i < mGameClientNotifyList.Count; ++i)
@@ -556,7 +556,7 @@ public class NetworkManager : Singleton<NetworkManager>, IGameClientObserver,
 	/// <summary>
 	/// Only the reference is cleared; the socket is not moved to mUnuseClientList here.
 	/// </summary>
-	public override void OnThiefClientDisconnected(EDisconnectReason reason)
+	public virtual void OnThiefClientDisconnected(EDisconnectReason reason)
 	{
 		mThiefClient = null;
 	}

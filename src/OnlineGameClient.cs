@@ -55,7 +55,7 @@ public class OnlineGameClient : GameClient
         return SendData(cmd, userId, 0, 0, 0, data);
     }
 
-    override public bool SendData(int cmd, int param1, int param2, int param3, NetData data)
+    virtual public bool SendData(int cmd, int param1, int param2, int param3, NetData data)
     {
         return SendData(cmd, param1, param2, param3, data.GetBytes());
     }
@@ -63,7 +63,7 @@ public class OnlineGameClient : GameClient
     /// <summary>
     /// Param1 to param3 are accepted but never written into the packet.
     /// </summary>
-    override public bool SendData(int cmd, int param1, int param2, int param3, byte[] data)
+    virtual public bool SendData(int cmd, int param1, int param2, int param3, byte[] data)
     {
         if (GetSocket() == null)
         {
@@ -96,7 +96,7 @@ public class OnlineGameClient : GameClient
         return SendNetMessage(packet);
     }
 
-    public override bool SendData(int cmd, uint userId, int param1, int param2, int param3, NetData data)
+    public virtual bool SendData(int cmd, uint userId, int param1, int param2, int param3, NetData data)
     {
         return SendData(cmd, userId, param1, param2, param3, data.GetBytes());
     }
@@ -105,7 +105,7 @@ public class OnlineGameClient : GameClient
     /// Unlike the overload without a user id, this path sets no checksum and skips Encode; userId
     /// and params are not written.
     /// </summary>
-    public override bool SendData(int cmd, uint userId, int param1, int param2, int param3, byte[] data)
+    public virtual bool SendData(int cmd, uint userId, int param1, int param2, int param3, byte[] data)
     {
         if (GetSocket() == null)
         {

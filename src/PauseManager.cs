@@ -9,7 +9,7 @@ public class PauseManager : Singleton<PauseManager>
     /// Only pauses during play; it stops game time, opens the pause page if hidden and blocks
     /// sound.
     /// </summary>
-    public override void Pause()
+    public virtual void Pause()
     {
         if (Singleton<GameCtrlManager>.Instance().GetCurMode() != EGameCtrlMode.NotPlaying)
         {
@@ -25,7 +25,7 @@ public class PauseManager : Singleton<PauseManager>
     /// <summary>
     /// Same as Pause but leaves sound running.
     /// </summary>
-    public override void PauseWithOutSound()
+    public virtual void PauseWithOutSound()
     {
         if (Singleton<GameCtrlManager>.Instance().GetCurMode() != EGameCtrlMode.NotPlaying)
         {
@@ -37,7 +37,7 @@ public class PauseManager : Singleton<PauseManager>
         }
     }
 
-    public override void Resume()
+    public virtual void Resume()
     {
         // Time scale is put back only when the mode is NotPlaying; sound is unblocked in every
         // mode.
@@ -47,18 +47,18 @@ public class PauseManager : Singleton<PauseManager>
         Singleton<SoundManager>.Instance().SetBlock(false);
     }
 
-    public override void SetActivity(bool active)
+    public virtual void SetActivity(bool active)
     {
         mActivity = active;
         UpdateUI();
     }
 
-    public override bool IsActivity()
+    public virtual bool IsActivity()
     {
         return mActivity;
     }
 
-    public override void UpdateUI()
+    public virtual void UpdateUI()
     {
     }
 }

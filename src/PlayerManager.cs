@@ -32,20 +32,20 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // How many cars on the screen not just on the Host client
-    public override int GetPlayerNum()
+    public virtual int GetPlayerNum()
     {
         // Always counts the host slot, even when no host player exists.
         return mRemotePlayerMap.Count + mAiPlayerList.Count + 1;
     }
 
     // get host player
-    public override HostPlayer GetHostPlayer()
+    public virtual HostPlayer GetHostPlayer()
     {
         return mHostPlayer;
     }
 
     // Get player or remote player
-    public override Player GetPlayer(int id)
+    public virtual Player GetPlayer(int id)
     {
         if (mHostPlayer != null && mHostPlayer.GetPlayerId() == id)
             return mHostPlayer;
@@ -63,7 +63,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // Get Remote player
-    public override Player GetRemotePlayer(int id)
+    public virtual Player GetRemotePlayer(int id)
     {
         if (mHostPlayer != null && mHostPlayer.GetPlayerId() == id)
             return mHostPlayer;
@@ -77,7 +77,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
     //#############################################
     // the out put is one array made up of host,ai,remote
-    public override Player[] GetAllPlayerArray()
+    public virtual Player[] GetAllPlayerArray()
     {
         int num = 0;
         if (mHostPlayer != null)
@@ -117,7 +117,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // the out put is one list made up of host,ai,remote
-    public override List<Player> GetAllPlayerList()
+    public virtual List<Player> GetAllPlayerList()
     {
         List<Player> playerS = new List<Player>();
 
@@ -139,7 +139,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // the out put is un host
-    public override List<Player> GetAllNonHostPlayerList()
+    public virtual List<Player> GetAllNonHostPlayerList()
     {
         List<Player> playerS = new List<Player>();
 
@@ -158,7 +158,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // The out put is the remote players' ids
-    public override List<int> GetRemotePlayersID()
+    public virtual List<int> GetRemotePlayersID()
     {
         List<int> playerId = new List<int>();
         var iter = mRemotePlayerMap.GetEnumerator();
@@ -169,13 +169,13 @@ public class PlayerManager : Singleton<PlayerManager>
         return playerId;
     }
 
-    public override Player CreateHostPlayer()
+    public virtual Player CreateHostPlayer()
     {
         mHostPlayer = new HostPlayer(HOST_PLAYER_ID);
         return mHostPlayer;
     }
 
-    public override Player CreateHostPlayer(int id)
+    public virtual Player CreateHostPlayer(int id)
     {
         mHostPlayer = new HostPlayer(id);
         return mHostPlayer;
@@ -184,7 +184,7 @@ public class PlayerManager : Singleton<PlayerManager>
     /// <summary>
     /// Repeated ids return the existing player instead of throwing on a duplicate key.
     /// </summary>
-    public override RemotePlayer CreateRemotePlayer(int id)
+    public virtual RemotePlayer CreateRemotePlayer(int id)
     {
         if (mRemotePlayerMap.ContainsKey(id))
             return mRemotePlayerMap[id];
@@ -198,7 +198,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // Create an AI player
-    public override AiPlayer CreateAiPlayer()
+    public virtual AiPlayer CreateAiPlayer()
     {
         AiPlayer ai = new AiPlayer(mAiPlayerID);
         mAiPlayerID++;
@@ -208,14 +208,14 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // Create an Rep player
-    public override RepPlayer CreateRepPlayer()
+    public virtual RepPlayer CreateRepPlayer()
     {
         RepPlayer ai = new RepPlayer(mAiPlayerID);
         return ai;
     }
 
     // Destory all the player besides this.
-    public override void DeleteAllPlayer()
+    public virtual void DeleteAllPlayer()
     {
         // host
         if (mHostPlayer != null)
@@ -244,7 +244,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     /* get enabled host and ai player. e.g. for raceinfo*/
-    public override Player[] GetEnablePlayerList()
+    public virtual Player[] GetEnablePlayerList()
     {
         List<Player> playerS = new List<Player>();
 
@@ -263,7 +263,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // Disable the host or ai player
-    public override void DeletePlayer(int id)
+    public virtual void DeletePlayer(int id)
     {
         // Dereferences mHostPlayer without a null check.
         if (mHostPlayer.GetPlayerId() == id)
@@ -283,7 +283,7 @@ public class PlayerManager : Singleton<PlayerManager>
         }
     }
 
-    public override void DeleteRemotePlayer(int id)
+    public virtual void DeleteRemotePlayer(int id)
     {
         if (mRemotePlayerMap.ContainsKey(id))
         {
@@ -297,7 +297,7 @@ public class PlayerManager : Singleton<PlayerManager>
     }
 
     // traverse player iteration
-    public override bool ForeachPlayerDo(Func<Player, bool> fun)
+    public virtual bool ForeachPlayerDo(Func<Player, bool> fun)
     {
         bool result = false;
         if (mHostPlayer != null)
@@ -327,12 +327,12 @@ public class PlayerManager : Singleton<PlayerManager>
         return result;
     }
 
-    public override void ReadyNewRace()
+    public virtual void ReadyNewRace()
     {
     }
 
     /// ###################################
-    public override void Update(float deltaTime)
+    public virtual void Update(float deltaTime)
     {
         if (mHostPlayer != null)
             mHostPlayer.Update(deltaTime);
@@ -344,7 +344,7 @@ public class PlayerManager : Singleton<PlayerManager>
         }
     }
 
-    public override void PauseGame()
+    public virtual void PauseGame()
     {
         List<Player> playerS = GetAllPlayerList();
         for (int i = 0; i < playerS.Count; i++)
@@ -355,7 +355,7 @@ public class PlayerManager : Singleton<PlayerManager>
         }
     }
 
-    public override void ResumeGame()
+    public virtual void ResumeGame()
     {
         List<Player> playerS = GetAllPlayerList();
         for (int i = 0; i < playerS.Count; i++)
@@ -366,7 +366,7 @@ public class PlayerManager : Singleton<PlayerManager>
         }
     }
 
-    public override void ChangeAimState(int id, byte state)
+    public virtual void ChangeAimState(int id, byte state)
     {
         Player player = GetPlayer(id);
         if (player != null)

@@ -16,18 +16,18 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		mActivity = true;
 	}
 	
-	public override void SetActivity(bool active)
+	public virtual void SetActivity(bool active)
 	{
 		mActivity = active;
 		UpdateUIShow();
 	}
 	
-	public override bool IsActivity()
+	public virtual bool IsActivity()
 	{
 		return mActivity;
 	}
 	
-	public override void ReadyNewRace()
+	public virtual void ReadyNewRace()
 	{
 		// The list comes from PlayerManager and is edited here by Remove and by sorting, so it may
 		// be shared with PlayerManager.
@@ -36,12 +36,12 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		UpdateUIShow();
 	}
 	
-	public override void Update(float deltaTime)
+	public virtual void Update(float deltaTime)
 	{
 		
 	}
 	
-	public override bool IsPlayerFinish(int id)
+	public virtual bool IsPlayerFinish(int id)
 	{
 		for( int i = 0; i < mFinishPlayer.Count; i++ )
 		{
@@ -53,7 +53,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		return false;
 	}
 
-	public override void AddFinishPlayer(Player player)
+	public virtual void AddFinishPlayer(Player player)
 	{
 		// Only players still racing can finish, so a second call for the same player never adds a
 		// duplicate finish entry or shifts the order.
@@ -64,7 +64,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		}
 	}
 	
-	public override void RemovePlayer(Player player)
+	public virtual void RemovePlayer(Player player)
 	{
 		if( mCurPlayerList.Contains(player) )
 		{
@@ -72,7 +72,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		}
 	}
  
-	public override int GetHostPlayerRank()
+	public virtual int GetHostPlayerRank()
 	{
 		Player hostPlayer = Singleton<PlayerManager>.Instance().GetHostPlayer();
 		if( hostPlayer != null )
@@ -106,7 +106,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		return 1;
 	}
 	
-	public override int GetPlayerRank(int id)
+	public virtual int GetPlayerRank(int id)
 	{
 		Player player = Singleton<PlayerManager>.Instance().GetPlayer(id);
 		if( player != null )
@@ -156,7 +156,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		}
 	}
  
-	public override void UpdateUIShow()
+	public virtual void UpdateUIShow()
 	{
 		UipInRace uipOfInRace = Singleton<UiManager>.Instance().GetUiPage( typeof(UipInRace) ) as UipInRace;
 		if( uipOfInRace )
@@ -167,7 +167,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		}
 	}
 
-	public override void UpdateRankUI()
+	public virtual void UpdateRankUI()
 	{
 		// While inactive the rank display is left as it is; SetActivity still refreshes it through
 		// UpdateUIShow.
@@ -184,29 +184,29 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		}
 	}
 	
-	public override bool IsAllPlayerFinish()
+	public virtual bool IsAllPlayerFinish()
 	{
 		// Removed players also leave this list, so this is true once every player has either
 		// finished or been removed.
 		return ( mCurPlayerList.Count == 0 );
 	}
 	
-	public override Player[] GetFinishPlayer()
+	public virtual Player[] GetFinishPlayer()
 	{
 		return mFinishPlayer.ToArray();
 	}
 	
-	public override Player[] GetNotFinishPlayer()
+	public virtual Player[] GetNotFinishPlayer()
 	{
 		return mCurPlayerList.ToArray();
 	}
 	
-	public override int GetPlayerCount()
+	public virtual int GetPlayerCount()
 	{
 		return mCurPlayerList.Count;
 	}
 	
-	public override List<Player> GetRankPlayerList()
+	public virtual List<Player> GetRankPlayerList()
 	{
 		List<Player> rankPlayerList = new List<Player>();
 		if( mFinishPlayer.Count > 0 )
@@ -221,7 +221,7 @@ public class PlayerRankManager : Singleton<PlayerRankManager>
 		return rankPlayerList;
 	}
 	
-	public override List<Player> GetRankEnablePlayerList()
+	public virtual List<Player> GetRankEnablePlayerList()
 	{
 		List<Player> rankPlayerList = new List<Player>();
 		if( mFinishPlayer.Count > 0 )

@@ -648,7 +648,7 @@ public class SceneDirectorManager : Singleton<SceneDirectorManager>
     /// Only the first director entry with a matching script id is used; fog is then turned off on
     /// low quality whatever the entry set.
     /// </summary>
-    public override void CreateLevelDirector (CareerChildData data) {  // 根据比赛数据创建场景环境特效
+    public virtual void CreateLevelDirector (CareerChildData data) {  // 根据比赛数据创建场景环境特效
         if (data == null) {
             return;
         }
@@ -661,7 +661,7 @@ public class SceneDirectorManager : Singleton<SceneDirectorManager>
         this.DetectMobileState ();
     }
     
-    public override SceneDirectorObject GetSceneEffect (int type, int id) {
+    public virtual SceneDirectorObject GetSceneEffect (int type, int id) {
         // Type 1 searches the static effects and type 2 the activity effects; any other type
         // returns null.
         switch (type) {// 从静态场景或者活动场景列表中找出某个效果/
@@ -673,7 +673,7 @@ public class SceneDirectorManager : Singleton<SceneDirectorManager>
         return null;
     }
     
-    public override SceneDirectorObject GetSceneEffectInCurrent(int type, int id)
+    public virtual SceneDirectorObject GetSceneEffectInCurrent(int type, int id)
     {
         // Both the id and the type must match, since static and activity tables reuse ids across
         // types.
@@ -687,13 +687,13 @@ public class SceneDirectorManager : Singleton<SceneDirectorManager>
         return null;
     }
     
-    public override void OnScenceInit () { // 场景初始化
+    public virtual void OnScenceInit () { // 场景初始化
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].OnScenceInit ();
         }
     }
     
-    public override void LateUpdate (float deltaTime) {// 帧调用
+    public virtual void LateUpdate (float deltaTime) {// 帧调用
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].LateUpdate (deltaTime);
         }
@@ -703,32 +703,32 @@ public class SceneDirectorManager : Singleton<SceneDirectorManager>
     /// Effects are told to terminate before the list is cleared, so the next level starts with no
     /// effects.
     /// </summary>
-    public override void Terminate () {                // 结束
+    public virtual void Terminate () {                // 结束
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].Terminate ();
         }
         this.mCurrentSceneEffectList.Clear ();
     }
     
-    public override void Start (ESCENE_EFFECT_CONTROL_TYPE type) {     
+    public virtual void Start (ESCENE_EFFECT_CONTROL_TYPE type) {     
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].Start (type);
         }
     }
     
-    public override void Stop (ESCENE_EFFECT_CONTROL_TYPE type) {
+    public virtual void Stop (ESCENE_EFFECT_CONTROL_TYPE type) {
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].Stop (type);
         }
     }
     
-    public override void Suspend (ESCENE_EFFECT_CONTROL_TYPE type) {   // 对调试有用的暂停 继续
+    public virtual void Suspend (ESCENE_EFFECT_CONTROL_TYPE type) {   // 对调试有用的暂停 继续
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].Suspend (type);
         }
     }
     
-    public override void Resume (ESCENE_EFFECT_CONTROL_TYPE type) {
+    public virtual void Resume (ESCENE_EFFECT_CONTROL_TYPE type) {
         for (int i = 0; i < this.mCurrentSceneEffectList.Count; i++) {
             this.mCurrentSceneEffectList[i].Resume (type);
         }

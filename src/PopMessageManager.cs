@@ -28,7 +28,7 @@ public class PopMessageManager : Singleton<PopMessageManager>
 	/// lucky bag, and neither of those uses the per-gift count. The remaining bags are tried in a
 	/// fixed order while the count stays above zero.
 	/// </summary>
-	public override void PopGiftBag()
+	public virtual void PopGiftBag()
 	{
 		if (!PlayerInfoManager.Instance().GetIsFirstInGame())
 		{	
@@ -83,7 +83,7 @@ public class PopMessageManager : Singleton<PopMessageManager>
 		}
 	}
 
-    public override void ShowPushMessage()
+    public virtual void ShowPushMessage()
     {
         if (GamePusherManager.Instance().IsAutoShow())
         {
@@ -100,7 +100,7 @@ public class PopMessageManager : Singleton<PopMessageManager>
     /// <summary>
     /// Restores the full allowance of three bag pops.
     /// </summary>
-    public override void ResetPopCount()
+    public virtual void ResetPopCount()
     {
         mPopCountPerGift = MAX_POP_GIFT_COUNT;
     }

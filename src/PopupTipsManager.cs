@@ -55,7 +55,7 @@ public class PopupTipsManager : Singleton<PopupTipsManager>
 		mTipsList = new List<PopupTips>();
 	}
 	
-	public override void OnDestroyScene()
+	public virtual void OnDestroyScene()
 	{
 		Clear();
 	}
@@ -64,7 +64,7 @@ public class PopupTipsManager : Singleton<PopupTipsManager>
 	/// The current tip's effect is destroyed only if it still exists. Then the whole queue is
 	/// dropped.
 	/// </summary>
-	public override void Clear()
+	public virtual void Clear()
 	{
 		if(mCurTip != null)
 		{
@@ -79,13 +79,13 @@ public class PopupTipsManager : Singleton<PopupTipsManager>
 		mTipsList.Clear();
 	}
 	
-	public override void Add(int id)
+	public virtual void Add(int id)
 	{
 		PopupTips tips = new PopupTips(id);
 		mTipsList.Add(tips);
 	}
 	
-	public override void Update(float deltaTime) 
+	public virtual void Update(float deltaTime) 
 	{
 		if(mCurTip != null)
 		{

@@ -14,7 +14,7 @@ public class PropActiveManager : Singleton<PropActiveManager>
 	/// A listener that is already registered is rejected, so each one receives each notification
 	/// only once.
 	/// </summary>
-	public override bool RegisterListener(INotifyPropActive listener)
+	public virtual bool RegisterListener(INotifyPropActive listener)
 	{
 		if (mPropActiveListener.Contains(listener))
 			return false;
@@ -24,7 +24,7 @@ public class PropActiveManager : Singleton<PropActiveManager>
 		return true;
 	}
 	
-	public override void UnregisterListener(INotifyPropActive listener)
+	public virtual void UnregisterListener(INotifyPropActive listener)
 	{
 		mPropActiveListener.Remove(listener);
 	}
@@ -33,7 +33,7 @@ public class PropActiveManager : Singleton<PropActiveManager>
 	/// Listeners are called in the order they registered. The list is indexed live, so
 	/// unregistering during a callback can skip a listener.
 	/// </summary>
-	public override void NotifyPropActive(Player player, float propTemplateID)
+	public virtual void NotifyPropActive(Player player, float propTemplateID)
 	{
 		for (int i = 0; i < mPropActiveListener.Count; i++)
 			mPropActiveListener[i].OnPropActive(player, propTemplateID);

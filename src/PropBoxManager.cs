@@ -31,7 +31,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 	/// <summary>
 	/// Registers for triggers before spawning, so boxes created here are tracked from the start.
 	/// </summary>
-	public override bool BeginCreatePropBox()
+	public virtual bool BeginCreatePropBox()
 	{
 		if(!LevelManager.Instance().LoadLevelPropPoint())
 		{
@@ -48,7 +48,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 		return true;
 	}
 
-	public override void End()
+	public virtual void End()
 	{
 		SceneObjectManager.Instance().UnRegisterTriggerNotify(this);
 		
@@ -57,7 +57,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 		mSODictionry.Clear();
 	}
 	
-	public override bool IsListenPropBox()
+	public virtual bool IsListenPropBox()
 	{
 		if (mSOPointList == null)
 			return false;
@@ -66,7 +66,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 	}
 	
 	/// <summary>创建场景物件(注:创建光圈,关联用)</summary>
-	public override void CreateSceneObject()
+	public virtual void CreateSceneObject()
 	{
 		if (mSOPointList == null)
 			return;
@@ -79,7 +79,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 		}
 	}
 	
-	public override void Update(float deltaTime)
+	public virtual void Update(float deltaTime)
 	{
 		if (!IsListenPropBox())
 			return;
@@ -141,7 +141,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 	/// <summary>
 	/// Returns 0 when the point has no live box, which is also the state while it waits to respawn.
 	/// </summary>
-	public override int GetSOID(int index)
+	public virtual int GetSOID(int index)
 	{
 		if(mSODictionry.ContainsKey(index))
 		{
@@ -155,7 +155,7 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 	/// Only box-type objects carrying a sop_id start a respawn timer. The point's mapping is
 	/// removed until the box comes back.
 	/// </summary>
-	public override void NotifyTrigger(SceneObject sceneObj)
+	public virtual void NotifyTrigger(SceneObject sceneObj)
 	{
 		if (!IsListenPropBox())
 			return;

@@ -17,7 +17,7 @@ public class PropManager: Singleton<PropManager>
 		mProps = new Dictionary<uint, Prop>();
 	}
 	
-	public override void PropMgr()
+	public virtual void PropMgr()
 	{
 		Initialize();
 	}
@@ -26,7 +26,7 @@ public class PropManager: Singleton<PropManager>
 	/// Terminates each prop so its effects are destroyed before the map is dropped. The counter
 	/// restarts, so ids are reused after a reset.
 	/// </summary>
-	public override void Reset()
+	public virtual void Reset()
 	{
 		Dictionary<uint, Prop>.Enumerator enumerator = mProps.GetEnumerator();
 		
@@ -38,7 +38,7 @@ public class PropManager: Singleton<PropManager>
 		mPropCounter = 0;
 	}
 	
-	public override bool Initialize()
+	public virtual bool Initialize()
 	{
 		CDArray asset = ConfigManager.Instance().GetCDArray(PropFactory.mKeyStr, typeof(PropFactory).Name);
 		if (RuntimeServices.EqualityOperator(asset, null))
@@ -87,14 +87,14 @@ public class PropManager: Singleton<PropManager>
 		return true;
 	}
 	
-	public override bool Terminate()
+	public virtual bool Terminate()
 	{
 		Reset();
 		
 		return true;
 	}
 	
-	public override void Update(float deltaTime)
+	public virtual void Update(float deltaTime)
 	{
 		Dictionary<uint, Prop>.Enumerator enumerator = mProps.GetEnumerator();
 		
@@ -107,7 +107,7 @@ public class PropManager: Singleton<PropManager>
 		}
 	}
 	
-	public override Prop CreateProp(PropDesc desc)
+	public virtual Prop CreateProp(PropDesc desc)
 	{
 		if (!mPropTemplates.ContainsKey(desc.mTemplateID))
 			return null;
@@ -122,7 +122,7 @@ public class PropManager: Singleton<PropManager>
 		return prop;
 	}
 	
-	public override void DestroyProp(Prop prop)
+	public virtual void DestroyProp(Prop prop)
 	{
 		if (RuntimeServices.EqualityOperator(prop, null))
 			return;
@@ -135,7 +135,7 @@ public class PropManager: Singleton<PropManager>
 		mProps.Remove(prop.GetID());
 	}
 	
-	public override PropTemplate GetPropTemplate(int id)
+	public virtual PropTemplate GetPropTemplate(int id)
 	{
 		return (!mPropTemplates.ContainsKey(id)) ? null : mPropTemplates[id];
 	}

@@ -38,18 +38,18 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// <summary>
     /// Stores the listener for race events and holds updates off until BeginRace.
     /// </summary>
-    public override void ReadyNewRace(INotifyRaceHander notify)
+    public virtual void ReadyNewRace(INotifyRaceHander notify)
     {
         mIsBeginRace = false;
         mNotify = notify;
     }
     
-    public override void BeginRace()
+    public virtual void BeginRace()
     {
         mIsBeginRace = true;
     }
     
-    public override void EndRace()
+    public virtual void EndRace()
     {
         mIsBeginRace = false;
     }
@@ -58,7 +58,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// Players for which InitPlayerRace returns early (null or shadow) keep their previous race
     /// state.
     /// </summary>
-    public override void InitAllPlayerRace()
+    public virtual void InitAllPlayerRace()
     {
         Player[] playerArr = Singleton<PlayerManager>.Instance().GetAllPlayerArray();
         if(playerArr != null)
@@ -74,7 +74,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// Stops silently while the race has not begun or while no level or race exists, so no times
     /// advance in those frames.
     /// </summary>
-    public override void Update(float deltaTime)
+    public virtual void Update(float deltaTime)
     {
         if((!mIsBeginRace))
         {
@@ -110,7 +110,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// Best lap and finish time start at 5999.99 so that any real lap time is smaller. Remaining
     /// distance starts as total laps times lap length, e.g. 3 laps of 1200 gives 3600.
     /// </summary>
-    public override void InitPlayerRace(Player player)
+    public virtual void InitPlayerRace(Player player)
     {
         if(((player == null)
             || player.IsShadow()))
@@ -140,7 +140,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// <summary>
     /// Only local, unfinished, non-shadow players are simulated here; remote players are skipped.
     /// </summary>
-    public override void UpdatePlayerRaceInfo(Player player, Level level, Race race, float deltaTime)
+    public virtual void UpdatePlayerRaceInfo(Player player, Level level, Race race, float deltaTime)
     {
         if(((player == null)
             || (player.GetRaceIsFinished()
@@ -168,7 +168,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// Puts the player back at the deepest checkpoint passed this lap and clears the wrong-way
     /// state.
     /// </summary>
-    public override void ResetPlayer(Player player)
+    public virtual void ResetPlayer(Player player)
     {
         Level level = Singleton<LevelManager>.Instance().GetCurrentLevel();
         if((level == null))
@@ -187,7 +187,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// Puts the player at the given position, facing from checkpoint cpId toward its first next
     /// checkpoint. Unlike the other overload, this also clears the checkpoints passed this lap.
     /// </summary>
-    public override void ResetPlayer(Player player, UnityEngine.Vector3 pos, int cpId)
+    public virtual void ResetPlayer(Player player, UnityEngine.Vector3 pos, int cpId)
     {
         Level level = Singleton<LevelManager>.Instance().GetCurrentLevel();
         if((level == null))
@@ -459,7 +459,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// A lap completion flagged by CheckNewLap is consumed here. Below the total, the lap count
     /// goes up; on the last lap the player is marked finished with the race clock time.
     /// </summary>
-    public override void UpdateLap(float deltaTime, Player player, Race race)
+    public virtual void UpdateLap(float deltaTime, Player player, Race race)
     {
         player.SetRaceCurrentLapTime((player.GetRaceInfo().mCurLapTime + deltaTime));
         if(player.GetRaceInfo().IsNewLap())
@@ -508,7 +508,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     /// crossing it backward at lap 1 returns to lap 0, so reversing over the start right after the
     /// green light does not count as a lap.
     /// </summary>
-    public override void CheckBeginLap(Player player, Level level)
+    public virtual void CheckBeginLap(Player player, Level level)
     {
         CheckPointStatus status = null;
         if((player.GetRaceInfo().IsBeginLap() == false))
@@ -549,7 +549,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
         }
     }
     
-    public override void CheckNewLap(Player player, Level level)
+    public virtual void CheckNewLap(Player player, Level level)
     {
         int id = 0;
         CheckPointStatus status = null;

@@ -1,12 +1,12 @@
 [System.Serializable]
 public class RaceManager : Singleton<RaceManager>
 {
-    public override Race GetRace()
+    public virtual Race GetRace()
     {
         return mCurRace;
     }
     
-    public override bool GetIsBeginRace()
+    public virtual bool GetIsBeginRace()
     {
         return mBeginRace;
     }
@@ -15,19 +15,19 @@ public class RaceManager : Singleton<RaceManager>
     /// Always replaces the race object, so each race starts from a fresh Race with the given lap
     /// count.
     /// </summary>
-    public override void ReadyNewRace(int totalRace)
+    public virtual void ReadyNewRace(int totalRace)
     {
         mCurRace = new Race();
         mCurRace.SetTotalLap(totalRace);
         mBeginRace = false;
     }
     
-    public override void BeginRace()
+    public virtual void BeginRace()
     {
         mBeginRace = true;
     }
     
-    public override void EndRace()
+    public virtual void EndRace()
     {
         mBeginRace = false;
     }
@@ -35,7 +35,7 @@ public class RaceManager : Singleton<RaceManager>
     /// <summary>
     /// The race clock only advances between BeginRace and EndRace.
     /// </summary>
-    public override void Update(float deltaTime)
+    public virtual void Update(float deltaTime)
     {
         if((mBeginRace == false))
         {

@@ -8,12 +8,12 @@ public class RaceReadyManager : Singleton<RaceReadyManager> {
 	/// <summary>
 	/// Holds the challenge data handed between screens; no copy is made.
 	/// </summary>
-	public override void SetChanllengeData (ChanllengeData cd)
+	public virtual void SetChanllengeData (ChanllengeData cd)
 	{
         mCD = cd;
 	}
 
-	public override ChanllengeData GetChanllengeData ()
+	public virtual ChanllengeData GetChanllengeData ()
 	{		
         return mCD;
 	}

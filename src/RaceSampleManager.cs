@@ -6,12 +6,12 @@ using System.Collections.Generic;
 [System.Serializable]
 public class RaceSampleManager : Singleton<RaceSampleManager>
 {
-    public override void ClearSampleList()
+    public virtual void ClearSampleList()
     {
         AISampleList.Instance().Clear();
     }
 
-    public override void CalculateSelftStartSample(AIBase carAi, StartPoint startPoint, CheckPoint endPoint)
+    public virtual void CalculateSelftStartSample(AIBase carAi, StartPoint startPoint, CheckPoint endPoint)
     {
         if (carAi == null || startPoint == null || endPoint == null)
         {
@@ -41,7 +41,7 @@ public class RaceSampleManager : Singleton<RaceSampleManager>
         carAi.AIOFFSET = offSet;
     }
 
-    public override void CalculateRaceSample()
+    public virtual void CalculateRaceSample()
     {
         Level level = Singleton<LevelManager>.Instance().GetCurrentLevel();
         if (level == null)

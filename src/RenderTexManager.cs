@@ -29,7 +29,7 @@ public class RenderTexManager : Singleton<RenderTexManager>
         GameObject.DontDestroyOnLoad(mCameraParent);
     }
     
-    public override RenderTexObject CreateRenderTexObject(int width, int height, int depth)
+    public virtual RenderTexObject CreateRenderTexObject(int width, int height, int depth)
     {
         int id = this.GenerateObjectId();
         // Ids only ever increase, so a collision can only happen after the int counter wraps
@@ -50,7 +50,7 @@ public class RenderTexManager : Singleton<RenderTexManager>
         return newRenderTex;
     }
     
-    public override RenderTexObject CreateRenderTexObject(int size, int depth)
+    public virtual RenderTexObject CreateRenderTexObject(int size, int depth)
     {
         int id = this.GenerateObjectId();
         if(mRenderTexList.ContainsKey(id))
@@ -68,7 +68,7 @@ public class RenderTexManager : Singleton<RenderTexManager>
         return newRenderTex;
     }
     
-    public override RenderTexObject CreateRenderTexObject()
+    public virtual RenderTexObject CreateRenderTexObject()
     {
         int id = this.GenerateObjectId();
         if(mRenderTexList.ContainsKey(id))
@@ -83,7 +83,7 @@ public class RenderTexManager : Singleton<RenderTexManager>
         return newRenderTex;
     }
     
-    public override void DeleteRenderTexObject(int id)
+    public virtual void DeleteRenderTexObject(int id)
     {
         if(mRenderTexList.ContainsKey(id) == false)
         {
@@ -98,12 +98,12 @@ public class RenderTexManager : Singleton<RenderTexManager>
         }
     }
     
-    public override Camera CreateCamera()
+    public virtual Camera CreateCamera()
     {
         return this.CreateCamera(string.Empty);
     }
 
-    public override Camera CreateCamera(string name)
+    public virtual Camera CreateCamera(string name)
     {
         string objName = (string.IsNullOrEmpty(name) == true) 
                 ? DEFAULT_CAMERA_NAME 

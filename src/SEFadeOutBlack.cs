@@ -19,7 +19,7 @@ public class SEFadeOutBlack : ScreenEffect
 		DoUpdate( 0 );
 	}
 	
-	public override void DoUpdate( float deltaTime )
+	protected override void DoUpdate( float deltaTime )
 	{
 		mTickTime += deltaTime;
 		

@@ -31,7 +31,7 @@ public class SEReverseIcon : ScreenEffect
 		mRenderer.ClearRenderList();
 	}
 	
-	public override void DoUpdate( float deltaTime )
+	protected override void DoUpdate( float deltaTime )
 	{
 		mTickTime += deltaTime;
 		// The list is only redrawn on a toggle; between toggles the previous frame's quad stays.

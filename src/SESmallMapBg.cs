@@ -21,7 +21,7 @@ public class SESmallMapBg : ScreenEffect
 		SetAutoDelete( false );
 	}
 	
-	public override void DoUpdate( float deltaTime )
+	protected override void DoUpdate( float deltaTime )
 	{	
 		// The quad is added only once; later frames reuse it.
 		if ( GetRenderer().GetQuadCount() <= 0 )

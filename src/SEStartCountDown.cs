@@ -47,7 +47,7 @@ public class SEStartCountDown : ScreenEffect
 			mSound.Delete();
 	}
 
-	public override void DoUpdate(float deltaTime)
+	protected override void DoUpdate(float deltaTime)
 	{
 		mTickTime += deltaTime;
 		

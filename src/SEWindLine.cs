@@ -68,7 +68,7 @@ public class SEWindLine : ScreenEffect
         }
     }
 
-	public override void DoUpdate( float deltaTime )
+	protected override void DoUpdate( float deltaTime )
 	{
         mTickTime += deltaTime;
 		if( mTickTime >= CHANGE_INV )

@@ -13,20 +13,20 @@ public class SmallMapManager : Singleton<SmallMapManager>
         this.mCamera = null;
     }
 
-    public override void SetActivity(bool active)
+    public virtual void SetActivity(bool active)
     {
     }
 
-    public override bool IsActivity()
+    public virtual bool IsActivity()
     {
         return mActivity;
     }
 
-    public override void UpdateUI()
+    public virtual void UpdateUI()
     {
     }
 
-    public override Camera GetCamera()
+    public virtual Camera GetCamera()
     {
         return null;
     }

@@ -67,7 +67,7 @@ public SoundManager() : base()
         mPauseGuiSound = false;
 }
 /** 当加载新场景的时候会调用 */
-public override void  OnChangeSceneListener ()
+public virtual void  OnChangeSceneListener ()
     {
         // With no main camera the parents stay unparented and mAudioListener keeps its old value,
         // which may be a destroyed object, so CreateSound then returns null.
@@ -97,7 +97,7 @@ public override void  OnChangeSceneListener ()
 }
 
 /** 场景切换完后，在加载还没有开始前 */
-public override void OnBeforeSceneDestroy()
+public virtual void OnBeforeSceneDestroy()
 {
 	// Detaching before the scene is destroyed keeps the DontDestroyOnLoad parents from being
 	// destroyed along with the old camera.

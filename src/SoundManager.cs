@@ -22,7 +22,7 @@ public class BgMusicPlayerManager : Singleton<BgMusicPlayerManager>
 		/// On each scene change, the old player and its object are torn down and rebuilt under the
 		/// main camera, so the music follows the AudioListener.
 		/// </summary>
-		public override void OnChangeScene()
+		public virtual void OnChangeScene()
 		{
 				if (mMusicPlayer != null)
 				{

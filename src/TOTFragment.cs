@@ -11,7 +11,7 @@ public class TOTFragment : TOTEffect
     {
         mTag = "TOTFragment";
     }
-    public override void InternalUpdate(float deltaTime)
+    protected override void InternalUpdate(float deltaTime)
     {
         base.InternalUpdate(deltaTime);
     }

@@ -20,7 +20,7 @@ public class TOTMoney : TOTEffect
     {
         mTag = "TMoney";
     }
-    public override void InternalUpdate(float deltaTime)
+    protected override void InternalUpdate(float deltaTime)
     {
         base.InternalUpdate(deltaTime);
 

@@ -121,7 +121,7 @@ public class TOTSectionVision : TOTrigger
     /// Does nothing until a trigger, Refresh, resume or camera check sets the flag, and clears it
     /// once the sections are rebuilt.
     /// </summary>
-    public override void InternalUpdate(float deltaTime)
+    protected override void InternalUpdate(float deltaTime)
     {
         if (!mNeedToRefresh)
             return;
@@ -154,7 +154,7 @@ public class TOTSectionVision : TOTrigger
 
         mNeedToRefresh = false;
     }
-    public override void InternalSuspendUpdate(float deltaTime)
+    protected override void InternalSuspendUpdate(float deltaTime)
     {
         // While suspended there are no trigger events, so the current section is worked out again
         // from the camera positions every frame.

@@ -72,7 +72,7 @@ public class TOTWeatherEx : TOTrigger {
 		mNeedToRefresh = true;
 	}
 	
-	public override void InternalUpdate(float deltaTime) {
+	protected override void InternalUpdate(float deltaTime) {
 		// The weather manager is called only after membership changed, not every frame.
 		if (!mNeedToRefresh) {
 			return;
@@ -98,7 +98,7 @@ public class TOTWeatherEx : TOTrigger {
 	/// While suspended, trigger events are not relied on, so membership is rebuilt from the camera
 	/// position.
 	/// </summary>
-	public override void InternalSuspendUpdate(float deltaTime) {
+	protected override void InternalSuspendUpdate(float deltaTime) {
 		CheckSectionChange();
 		InternalUpdate(deltaTime);
 	}

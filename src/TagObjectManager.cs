@@ -13,7 +13,7 @@ public class TagObjectManager : Singleton<TagObjectManager> {
 		mObjects = new List<TagObject>();
 	}
 	
-	public override void Initialize() {
+	public virtual void Initialize() {
 		TagObject tagObject = null;
 		tagObject = new TODAAlpha1();
 		mObjects.Add(tagObject);
@@ -57,7 +57,7 @@ public class TagObjectManager : Singleton<TagObjectManager> {
 	/// Null is rejected with false. Duplicates are not checked; an added object is initialized at
 	/// once.
 	/// </summary>
-	public override bool AddTagObject(TagObject obj) {
+	public virtual bool AddTagObject(TagObject obj) {
 		if (obj != null) {
 			mObjects.Add(obj);
 			obj.Initialize();
@@ -69,7 +69,7 @@ public class TagObjectManager : Singleton<TagObjectManager> {
 	/// <summary>
 	/// Linear search returning the first tag-name match, or null when none matches.
 	/// </summary>
-	public override TagObject GetTagObject(string name) {
+	public virtual TagObject GetTagObject(string name) {
 		foreach (TagObject tagObject in mObjects) {
 			if (tagObject.GetTagName() == name) {
 				return tagObject;
@@ -78,7 +78,7 @@ public class TagObjectManager : Singleton<TagObjectManager> {
 		return null;
 	}
 	
-	public override void Terminate() {
+	public virtual void Terminate() {
 		foreach (TagObject mObject in mObjects) {
 			mObject.Terminate();
 		}
@@ -86,13 +86,13 @@ public class TagObjectManager : Singleton<TagObjectManager> {
 		mObjects.Clear();
 	}
 	
-	public override void Update(float deltaTime) {
+	public virtual void Update(float deltaTime) {
 		foreach (TagObject mObject in mObjects) {
 			mObject.Update(deltaTime);
 		}
 	}
 	
-	public override void OnShiftCameraToOBMode() {
+	public virtual void OnShiftCameraToOBMode() {
 		foreach (TagObject tagObject in mObjects) {
 			Type type = tagObject.GetType();
 			// Exact type match: subclasses are excluded, and snow is the only weather zone
@@ -103,7 +103,7 @@ public class TagObjectManager : Singleton<TagObjectManager> {
 		}
 	}
 	
-	public override void OnShiftCameraFromOBMode() {
+	public virtual void OnShiftCameraFromOBMode() {
 		foreach (TagObject tagObject in mObjects) {
 			Type type = tagObject.GetType();
 			// Must list the same types as OnShiftCameraToOBMode, or suspended objects stay

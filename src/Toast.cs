@@ -26,12 +26,12 @@ public class UitSysTips : UiTips
 	private Vector2 mStartPos;
 	
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mLabel);
 	}
 
-	public override void SetupTips(string str, EToastType posType, float showTime)
+	public virtual void SetupTips(string str, EToastType posType, float showTime)
 	{
 		mShowType = posType;
 		mShowTime = showTime;
@@ -54,13 +54,13 @@ public class UitSysTips : UiTips
 		this.Show();
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		
 		mLabel.DeleteTexutre();
 	}
 
-	public override void Tick(float deltaTime)
+	protected override void Tick(float deltaTime)
 	{
 		// A zero delta is replaced by fixedDeltaTime so the toast keeps advancing when the caller
 		// passes no elapsed time.
@@ -201,7 +201,7 @@ public class UipAgainstSpeedTips : UiDialogValteLin
 	public UiBox mText;
 	public UiBoxButton mOKBtn;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mBgDi);
@@ -212,7 +212,7 @@ public class UipAgainstSpeedTips : UiDialogValteLin
 		AddControl(mOKBtn);
 	}
 	
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		Singleton<UiPageAnimationManager>.Instance().AnimPageFadeInWithOutDependsTime(this, "Show", UiPageAnimationManager.EaseType.linear);
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopupWithOutDependTime(this, "Show",	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);	
@@ -270,7 +270,7 @@ public class UipEliminateTips : UiDialogValteLin
 	public UiBox mText;
 	public UiBoxButton mOKBtn;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mBgDi);
@@ -282,7 +282,7 @@ public class UipEliminateTips : UiDialogValteLin
 		AddControl(mOKBtn);
 	}
 	
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		Singleton<UiPageAnimationManager>.Instance().AnimPageFadeInWithOutDependsTime(this, "Show", UiPageAnimationManager.EaseType.linear);
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopupWithOutDependTime(this, "Show",	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);	
@@ -334,7 +334,7 @@ public class UipNormalSpeedTips : UiDialogValteLin
 	public UiBox mText;
 	public UiBoxButton mOKBtn;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mBgDi);
@@ -345,7 +345,7 @@ public class UipNormalSpeedTips : UiDialogValteLin
 		AddControl(mOKBtn);
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		Singleton<UiPageAnimationManager>.Instance().AnimPageFadeInWithOutDependsTime(this, "Show", UiPageAnimationManager.EaseType.linear);
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopupWithOutDependTime(this, "Show",	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);	
@@ -402,7 +402,7 @@ public class UipSurvivalTips : UiDialogValteLin
 	public UiBox mText;
 	public UiBoxButton mOKBtn;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mBgDi);
@@ -413,7 +413,7 @@ public class UipSurvivalTips : UiDialogValteLin
 		AddControl(mOKBtn);
 	}
 	
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		Singleton<UiPageAnimationManager>.Instance().AnimPageFadeInWithOutDependsTime(this, "Show", UiPageAnimationManager.EaseType.linear);
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopupWithOutDependTime(this, "Show",	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);	

@@ -30,32 +30,32 @@ using UnityEngine;
 			_Font = other._Font;
 		}
 		
-		public override int GetFontSize()
+		public virtual int GetFontSize()
 		{
 			return _FontSize;
 		}
 		
-		public override void SetFontSize( int size )
+		public virtual void SetFontSize( int size )
 		{
 			_FontSize = size;
 		}
 		
-		public override Font GetFont()
+		public virtual Font GetFont()
 		{
 			return _Font;
 		}
 		
-		public override void SetFont( Font font )
+		public virtual void SetFont( Font font )
 		{
 			_Font = font;
 		}
 		
-		public override FontStyle GetFontStyle()
+		public virtual FontStyle GetFontStyle()
 		{
 			return _FontStyle;
 		}
 		
-		public override void SetFontStyle( FontStyle fontStyle )
+		public virtual void SetFontStyle( FontStyle fontStyle )
 		{
 			_FontStyle = fontStyle;
 		}

@@ -26,22 +26,22 @@ using UnityEngine;
 			_FontName = other._FontName;
 		}
 
-		public override int GetFontSize()
+		public virtual int GetFontSize()
 		{
 			return _FontSize;
 		}
 		
-		public override string GetFontName()
+		public virtual string GetFontName()
 		{
 			return _FontName;
 		}
 		
-		public override FontStyle GetFontStyle()
+		public virtual FontStyle GetFontStyle()
 		{
 			return _FontStyle;
 		}
 		
-		public override void SetFontStyle( FontStyle fontStyle )
+		public virtual void SetFontStyle( FontStyle fontStyle )
 		{
 			_FontStyle = fontStyle;
 		}

@@ -326,7 +326,7 @@ public class UiComboBoxList : UiPage
 		_ListButtonGuiStyle = new GUIStyle();
 	}
 	
-	public override void SetComboBox(UiComboBox comboBox)
+	public virtual void SetComboBox(UiComboBox comboBox)
 	{
 	    _ComboBoxSlot = comboBox;
 	}
@@ -335,7 +335,7 @@ public class UiComboBoxList : UiPage
 	/// Key events are dropped here, unlike the combo box itself, so the popup reacts only to the
 	/// mouse.
 	/// </summary>
-	public override void DrawPage(UiRenderState renderState)
+	protected override void DrawPage(UiRenderState renderState)
 	{
 		if(Event.current.type!=EventType.Repaint && Event.current.type!=EventType.Layout && 
 		   Event.current.type!=EventType.MouseDown && Event.current.type!=EventType.MouseUp && 
@@ -410,7 +410,7 @@ public class UiComboBoxList : UiPage
 		}
 	}
 	
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		// The popup captures left-button input while it is open, so a click outside it reaches
 		// UiEvent_MouseDown.

@@ -70,7 +70,7 @@ public class UiCommandMenu : UiMenu
 	//
 	// Adjust the button's gui-rect to fit the size.
 	//
-	protected override void MakeupMenuItem()
+	protected virtual void MakeupMenuItem()
 	{
 		// Here "width" is the running y position and "height" the x position: the border's height
 		// is the top margin and its width the left margin.
@@ -96,7 +96,7 @@ public class UiCommandMenu : UiMenu
 			SetHeight(width + _Border.height);
 	}
 	
-	protected override void SetCommand(int index, int cmd)
+	protected virtual void SetCommand(int index, int cmd)
 	{
 		if( index >= 0 && index < _CommandList.Count )
 		{
@@ -108,7 +108,7 @@ public class UiCommandMenu : UiMenu
 	//
 	// Find the corresponding button is clicked.
 	//
-	protected override void DoMeneuButton(UiButtonEx button)
+	protected virtual void DoMeneuButton(UiButtonEx button)
 	{
 		for(int i = 0; i < _CmdBtnList.Count; ++i)
 		{
@@ -128,7 +128,7 @@ public class UiCommandMenu : UiMenu
 		}
 	}
 	
-	protected override bool DoMenuCommand(int index, int cmd)
+	protected virtual bool DoMenuCommand(int index, int cmd)
 	{
 		return true;
 	}

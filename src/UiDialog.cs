@@ -100,7 +100,7 @@ public class UiDialog :  UiPage {
 	{
 	}
 			
-	public override  bool  		IsModal(  )    
+	public virtual  bool  		IsModal(  )    
 	{
 			return _IsModal;
 	}
@@ -110,7 +110,7 @@ public class UiDialog :  UiPage {
 	/// The flag is set before the manager and the base page run, so anything they call back sees
 	/// this dialog as modal.
 	/// </summary>
-	public override  void  		ShowModal(  ) 
+	public virtual  void  		ShowModal(  ) 
 	{
 				_IsModal = true;			
 				Singleton<UiManager>.Instance().OpenModal(this);			
@@ -121,7 +121,7 @@ public class UiDialog :  UiPage {
 	/// The page is hidden first, and the flag is cleared only after the manager has closed the
 	/// modal. The darkening is reset last, so it restarts from 0.
 	/// </summary>
-	public override  void  		CloseModal(  ) 
+	public virtual  void  		CloseModal(  ) 
 	{					
 				base.Hide();
 				Singleton<UiManager>.Instance().CloseModal(this);

@@ -24,14 +24,14 @@ public class UiDialogValteLin :  UiPageValteLin {
 	/// The modal flag is set before opening and cleared after closing, in the same order as
 	/// UiDialog.
 	/// </summary>
-	public override  void		ShowModal(  ) 
+	public virtual  void		ShowModal(  ) 
 	{
 		_IsModal = true;		
 		Singleton<UiManager>.Instance().OpenModal(this);			
 		base.Show();
 	}
 	
-	public override  void  		CloseModal(  ) 
+	public virtual  void  		CloseModal(  ) 
 	{					
 		base.Hide();
 		Singleton<UiManager>.Instance().CloseModal(this);
@@ -68,7 +68,7 @@ public class UiDialogValteLin :  UiPageValteLin {
 	/// Changes only the target alpha. The fade progress is kept, so the next Tick moves toward the
 	/// new value.
 	/// </summary>
-	public override  void  		SetModalAlpha(  float alpha ) 
+	public virtual  void  		SetModalAlpha(  float alpha ) 
 	{
 		_ModalProperty._BackDark._DarkAlpha = alpha;
 	}

@@ -51,7 +51,7 @@ public class UiFrameAnim : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float duration, float deltaGap)
+	public virtual bool InitWithDuration(float duration, float deltaGap)
 	{
 		if(base.InitWithDuration(duration))
 		{

@@ -34,7 +34,7 @@ public class UiJumpBy : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float duration, Vector2 deltaPos, float height, uint jumps)
+	public virtual bool InitWithDuration(float duration, Vector2 deltaPos, float height, uint jumps)
 	{
 		if(base.InitWithDuration(duration))
 		{

@@ -35,7 +35,7 @@ public class UiMoveBy : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float duration, Vector2 deltaPos)
+	public virtual bool InitWithDuration(float duration, Vector2 deltaPos)
 	{
 		if(base.InitWithDuration(duration))
 		{

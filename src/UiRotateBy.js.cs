@@ -37,7 +37,7 @@ public class UiRotateBy : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float d, float deltaAngleX, float deltaAngleY)
+	public virtual bool InitWithDuration(float d, float deltaAngleX, float deltaAngleY)
 	{
 		if(base.InitWithDuration(d))
 		{
@@ -51,7 +51,7 @@ public class UiRotateBy : UiIntervalAction
 	/// <summary>
 	/// A single angle is used for both axes.
 	/// </summary>
-	public override bool InitWithDuration(float d, float deltaAngle)
+	public virtual bool InitWithDuration(float d, float deltaAngle)
 	{
 		return InitWithDuration(d, deltaAngle, deltaAngle);
 	}

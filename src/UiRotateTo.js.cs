@@ -42,7 +42,7 @@ public class UiRotateTo : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float d, float deltaAngleX, float deltaAngleY)
+	public virtual bool InitWithDuration(float d, float deltaAngleX, float deltaAngleY)
 	{
 		if(base.InitWithDuration(d))
 		{
@@ -54,7 +54,7 @@ public class UiRotateTo : UiIntervalAction
 		return false;
 	}
 
-	public override bool InitWithDuration(float d, float deltaAngle)
+	public virtual bool InitWithDuration(float d, float deltaAngle)
 	{
 		return InitWithDuration(d, deltaAngle, deltaAngle);
 	}

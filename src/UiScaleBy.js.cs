@@ -38,7 +38,7 @@ public class UiScaleBy : UiScaleTo
 	//------------------------------------------------------------
 	//! Recerse
 	//------------------------------------------------------------
-	public override UiFiniteTimeAction Reverse()
+	public virtual UiFiniteTimeAction Reverse()
 	{
 		UiScaleBy pScaleBy;
 		

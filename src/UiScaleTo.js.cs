@@ -55,13 +55,13 @@ public class UiScaleTo : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float duration, float s)
+	public virtual bool InitWithDuration(float duration, float s)
 	{
 		// A single value scales both axes equally.
 		return InitWithDuration(duration, s, s);
 	}
 	
-	public override bool InitWithDuration(float duration, float sx, float sy)
+	public virtual bool InitWithDuration(float duration, float sx, float sy)
 	{
 		if(base.InitWithDuration(duration))
 		{

@@ -55,12 +55,12 @@ public class UiSizeTo : UiIntervalAction
 	//------------------------------------------------------------
 	//! InitWithDuration
 	//------------------------------------------------------------
-	public override bool InitWithDuration(float duration, float s)
+	public virtual bool InitWithDuration(float duration, float s)
 	{
 		return InitWithDuration(duration, s, s);
 	}
 	
-	public override bool InitWithDuration(float duration, float sx, float sy)
+	public virtual bool InitWithDuration(float duration, float sx, float sy)
 	{
 		if(base.InitWithDuration(duration))
 		{

@@ -14,7 +14,7 @@ public class UiTips : UiPage
     {
         this._FadeShow = new UiTips.FadeShow();
     }
-    public override void BeforeOnShow()
+    protected override void BeforeOnShow()
     {
         // Starts fully transparent so each showing fades in from zero.
         this.SetAlpha(0f);

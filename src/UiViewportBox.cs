@@ -495,7 +495,7 @@ public class UiViewportBox : UiControl
         OneShotInit();
     }
     
-    public override  void BeforeDraw()
+    protected override  void BeforeDraw()
     {
         if (IsVisible())
         {

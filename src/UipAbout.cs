@@ -26,7 +26,7 @@ public class UipAbout : UiPage
     public UiLabel mSPIDLbl;
     public UiLabel mIdentifyLbl;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mDecorate1);
         AddControl(mDecorate2);
@@ -52,7 +52,7 @@ public class UipAbout : UiPage
         return true;
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         mSpCode.SetText(CheatManager.Instance().GetSMString());
 

@@ -24,7 +24,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 	private UiControl mCurSelBtn;
 	private IPageHideCallback mPageCallback;
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mLeftBg);
@@ -39,13 +39,13 @@ public class UipActivity : UiDialogValteLin, IActivity
 		AddControl(mStateLbl);
 	}
 
-	public override void Init()
+	protected override void Init()
 	{
 		mCurActUnit = null;
 		mCurSelBtn = null;
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		UiPageAnimationManager.AnimInfo mA = null;
 		mA = UiPageAnimationManager.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
@@ -61,7 +61,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 			mPageCallback.OnPageShowed();
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		ActivityManager.Instance().UnRegisterNotify(this);
 
@@ -72,7 +72,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 		}
 	}
 
-	public override void InitScrollList()
+	public virtual void InitScrollList()
 	{
 		List<ActivityUnit> lActUnits = ActivityManager.Instance().GetActivityList();
 		List<ActivityUnit> lWaitForRewardUnits = new List<ActivityUnit>();
@@ -113,7 +113,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 		lOtherUnits.Clear();
 	}
 
-	public override void SetPageHideCallBack(IPageHideCallback callback)
+	public virtual void SetPageHideCallBack(IPageHideCallback callback)
 	{
 		mPageCallback = callback;
 	}
@@ -295,7 +295,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 		}
 	}
 
-	public override void OnActivityAccepted(ActivityUnit unit)
+	public virtual void OnActivityAccepted(ActivityUnit unit)
 	{
 		// Notifications for units other than the one on display are ignored.
 		if (unit == null || unit != mCurActUnit)
@@ -303,7 +303,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 		FlushActContent(mCurActUnit);
 	}
 
-	public override void OnActivityRefreshed(uint waitAcptCnt)
+	public virtual void OnActivityRefreshed(uint waitAcptCnt)
 	{
 		// A refresh can change any entry's reward marker, so every list entry is refreshed, not
 		// just the selected one.

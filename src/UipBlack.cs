@@ -7,13 +7,13 @@ public class UipBlack : UiPage
 
 	private float mTimePass = 0;
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBox);
 		mBox.SetTexture(UiManager.Instance().GetBlackTexture());
 	}
 
-	public override void Tick(float deltaTime)
+	protected override void Tick(float deltaTime)
 	{
 		// mTimePass is never reset here, so after it reaches mStayTime later ticks keep calling
 		// Hide.

@@ -9,13 +9,13 @@ public class UipBlockDialog : UiDialog
     public UiLabel mText;
     public UiBox mLogo;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mLogo);
         AddControl(mText);
     }
 
-    public override void ShowMsg(string text)
+    public virtual void ShowMsg(string text)
     {
         mText.SetText(text);
         base.ShowModal();

@@ -26,7 +26,7 @@ public class UipDaySignIn : UiPageValteLin
 	/// <summary>
 	/// mSkip is not added, so it never receives input or draws through this page.
 	/// </summary>
-	public override void CreateChild ()
+	protected override void CreateChild ()
 	{
 		AddControl (mBlackBg);
 		AddControl (mBg);
@@ -42,11 +42,11 @@ public class UipDaySignIn : UiPageValteLin
 		
 	}
 
-	public override void Init ()
+	protected override void Init ()
 	{
 			
 	}
-	public override void OnShow ()
+	protected override void OnShow ()
 	{
 		mBlackBg.SetTexture(UiManager.Instance().GetBlackTexture());
 		SetupPage();

@@ -49,7 +49,7 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 	private	int			mCurSelectIndex			= 0;
 	private int			mLastSelectIndex		= 0;
 
-	public override void	CreateChild()
+	protected override void	CreateChild()
 	{
 		AddControl(mBg);
 		
@@ -76,7 +76,7 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 		AddControl(mRightPad);
 	}
 	
-	public override void	OnShow()
+	protected override void	OnShow()
 	{
 		QuickMatchManager.Instance().RegisterNotify(this);
 
@@ -120,7 +120,7 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 	/// Ignores a null career so the page stays as it was; otherwise rebuilds the map list and shows
 	/// the page.
 	/// </summary>
-	public override void SetupPage(CareerData careerData)
+	public virtual void SetupPage(CareerData careerData)
 	{
 		if ( careerData == null )
 			return;
@@ -130,7 +130,7 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 		Show();
 	}
 	
-	public	override void	OnHide()
+	protected override void	OnHide()
 	{
 		QuickMatchManager.Instance().UnRegisterNotify(this);
 	}
@@ -139,7 +139,7 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 	/// Re-enables all three, then disables the pressed one; a disabled button shows its box,
 	/// marking the active mode.
 	/// </summary>
-	public	override void	UpdateSideButton(UiButton button)
+	public	virtual void	UpdateSideButton(UiButton button)
 	{
 		mBtnNormalSpeed.Enable(true);
 		mBtnEliminate.Enable(true);
@@ -336,7 +336,7 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 	/// SetupPage resets the index through InitializeMapUI, so the saved index is restored
 	/// afterwards and the UI refreshed again.
 	/// </summary>
-	public override void OnUnlockAllLevel ()
+	public virtual void OnUnlockAllLevel ()
 	{
 		SetupPage(mCareerData);
 		mCurSelectIndex = mLastSelectIndex;

@@ -22,12 +22,12 @@ public class UipGameCountDown : UiPage
 	
 	INotifyMatchBeginCountDown mNotify = null;
 	
-	override public void SetNotifyMatchBeginCountDown(INotifyMatchBeginCountDown notify)
+	virtual public void SetNotifyMatchBeginCountDown(INotifyMatchBeginCountDown notify)
 	{
 		mNotify = notify;
 	}
 	
-	override public void CreateChild()
+	override protected void CreateChild()
 	{
 		AddControl (mCountDownBg);
 		AddControl (mCDNumber1);
@@ -36,7 +36,7 @@ public class UipGameCountDown : UiPage
 		AddControl (mCDStart);
 	}
 	
-	override public void Init()
+	override protected void Init()
 	{
 		mScale = new Vector2(1, 1);
 		mCurNum = 0;
@@ -46,12 +46,12 @@ public class UipGameCountDown : UiPage
 		mProcessVal = 0;
 	}
 	
-	override public void OnShow()
+	override protected void OnShow()
 	{
 		mScale = new Vector2(1, 1);
 	}
 	
-	override public void OnHide()
+	override protected void OnHide()
 	{
 		mNotify = null;
 	}
@@ -172,7 +172,7 @@ public class UipGameCountDown : UiPage
 		
 	}
 	
-	override public void BeginCountDown()
+	virtual public void BeginCountDown()
 	{
 		Start();
 		mCurNum = 3;
@@ -184,12 +184,12 @@ public class UipGameCountDown : UiPage
 		Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.Begin_Three);
 	}
 	
-	override public bool IsBegin()
+	virtual public bool IsBegin()
 	{
 		return mBeginCount;
 	}
 	
-	override public void EndCountDown()
+	virtual public void EndCountDown()
 	{
 		if (mNotify != null)
 		{

@@ -42,7 +42,7 @@ public class UipGetNewPet : UiDialogValteLin {
 		mIsNewPet			= true;
 	}
 
-	public override void CreateChild ()
+	protected override void CreateChild ()
 	{
 		AddControl(mEggBg);
 		AddControl(mEggImg);
@@ -51,7 +51,7 @@ public class UipGetNewPet : UiDialogValteLin {
 		AddControl(mTouchBtn);
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		UiPageAnimationManager.AnimInfo anim	= null;
 		
@@ -65,7 +65,7 @@ public class UipGetNewPet : UiDialogValteLin {
 		anim.mDependsTime		= false;
 	}
 	
-	public override void	ShowGetNewPet(PetInfo petInfo, ELastOperation lastOper, bool isNewPet, bool isMaxLevel)
+	public virtual void	ShowGetNewPet(PetInfo petInfo, ELastOperation lastOper, bool isNewPet, bool isMaxLevel)
 	{
 		if ( petInfo == null )
 			return;

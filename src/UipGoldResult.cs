@@ -42,7 +42,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 	uint mPickMoneyCount;
 	uint mAdditionMoneyCount;
 	private UipTutorial mTalkTutorial;
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBackGroundImage);
 		AddControl(mItemEffect);
@@ -103,7 +103,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		mWXReward.SetVisible(!ShareManager.Instance().isShareToday());
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		PlayerRankerManager.Instance().UnRegisterNotify(this);
 		PrivilegeManager.Instance().UnRegisterNotify(this);
@@ -113,7 +113,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		ChestManager.Instance().UnRegisterNotify(this);
 	}
 
-	public override void ShowContinueButton()
+	public virtual void ShowContinueButton()
 	{
 	}
 
@@ -151,7 +151,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void Tick(float deltaTime)
+	protected override void Tick(float deltaTime)
 	{
 		if (mPlay)
 		{
@@ -159,7 +159,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void ShowTutorialResult(float time, int rank, int getMoney, float bestTime)
+	public virtual void ShowTutorialResult(float time, int rank, int getMoney, float bestTime)
 	{
 		// A tutorial result always counts as a win with three stars, rank texture 0 and one chest
 		// added.
@@ -182,7 +182,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		Show();
 	}
 
-	public override void ShowQuickResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime)
+	public virtual void ShowQuickResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime)
 	{
 		mIsWin = isWin;
 		mGetMoneyCount = (uint)getMoney;
@@ -231,7 +231,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		QuickMatchManager.Instance().CheckCarBag(lastCareerChildData, mIsWin);
 	}
 
-	public override void ShowResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime)
+	public virtual void ShowResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime)
 	{
 		// mStroyMode true routes DoNext, DoBackToMainMenu, ShowToast and RemindLoseTip to
 		// CareerManager data.
@@ -298,23 +298,23 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void ShowResult(bool isWin)
+	public virtual void ShowResult(bool isWin)
 	{
 		mMidPad.mResultTime.Hide();
 		Show();
 	}
 
-	public override void SetGetMoney(int getMoney)
+	public virtual void SetGetMoney(int getMoney)
 	{
 		mGetMoneyCount = (uint)getMoney;
 	}
 
-	public override void SetPickMoney(int pickMoney)
+	public virtual void SetPickMoney(int pickMoney)
 	{
 		mPickMoneyCount = (uint)pickMoney;
 	}
 
-	public override void SetRank(int rank)
+	public virtual void SetRank(int rank)
 	{
 		this.mRank.SetCurValue(rank);
 	}
@@ -641,7 +641,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void PlayWinGameAnim()
+	public virtual void PlayWinGameAnim()
 	{
 		mMidPad.mNotFinish.SetVisible(false);
 		PlayDiAnim();
@@ -693,7 +693,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		PlayRankTextAnim();
 	}
 
-	public override void PlayRankTextAnim()
+	public virtual void PlayRankTextAnim()
 	{
 		UiCallFunc uiCallFunc = UiCallFunc.Create(this);
 		uiCallFunc.mCallFunc = delegate
@@ -710,12 +710,12 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		PlayMoneyAnimm();
 	}
 
-	public override void PlayMoneyAnimm()
+	public virtual void PlayMoneyAnimm()
 	{
 		mMidPad.mPickUpMoney.SetTargetNum((int)mPickMoneyCount);
 	}
 
-	public override void ReFlashChest()
+	public virtual void ReFlashChest()
 	{
 		int num = (int)PlayerInfoManager.Instance().GetChestCount();
 		string text = num.ToString();
@@ -739,15 +739,15 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void UpdateRanker(G2C_TopList lisr)
+	public virtual void UpdateRanker(G2C_TopList lisr)
 	{
 	}
 
-	public override void UpdateWinnerList(G2C_WinnerList lisr)
+	public virtual void UpdateWinnerList(G2C_WinnerList lisr)
 	{
 	}
 
-	public override void GetIMSI(string str)
+	public virtual void GetIMSI(string str)
 	{
 		// The chest page opens here only after a code has been obtained.
 		if (PlayerRankerManager.Instance().IsGetCode())
@@ -756,15 +756,15 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void UpdateRankerText(G2C_GetRankInfo info)
+	public virtual void UpdateRankerText(G2C_GetRankInfo info)
 	{
 	}
 
-	public override void UpdateRankScore(int result)
+	public virtual void UpdateRankScore(int result)
 	{
 	}
 
-	public override void OnTutorialAction(int step)
+	public virtual void OnTutorialAction(int step)
 	{
 		// Tutorial steps are handled only during the first game.
 		if (!PlayerInfoManager.Instance().GetIsFirstInGame())
@@ -789,43 +789,43 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		}
 	}
 
-	public override void OnPurchaseDoubleReward(bool isFinished)
+	public virtual void OnPurchaseDoubleReward(bool isFinished)
 	{
 		mBtnPurchase.SetVisible(!WalletManager.Instance().CanDoubleReward());
 	}
 
-	public override void onPurchaseSuccessed(int type)
+	public virtual void onPurchaseSuccessed(int type)
 	{
 		// Success and failure of a purchase both end the gift dispatch, so a button action waiting
 		// on it can still run.
 		GiftDispatcher.Instance().EndDispatchGift();
 	}
 
-	public override void onPurchaseFailed()
+	public virtual void onPurchaseFailed()
 	{
 		GiftDispatcher.Instance().EndDispatchGift();
 	}
 
-	public override void AcceptTestDrive()
+	public virtual void AcceptTestDrive()
 	{
 		DoRestart();
 	}
 
-	public override void OnFinishShare()
+	public virtual void OnFinishShare()
 	{
 		mWXReward.SetVisible(!ShareManager.Instance().isShareToday());
 	}
 
-	public override void OnRefreshChest()
+	public virtual void OnRefreshChest()
 	{
 		ReFlashChest();
 	}
 
-	public override void OnUploadPhoneNum()
+	public virtual void OnUploadPhoneNum()
 	{
 	}
 
-	public override void OnGiveUpUploadPhoneNum()
+	public virtual void OnGiveUpUploadPhoneNum()
 	{
 	}
 }

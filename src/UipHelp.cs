@@ -24,7 +24,7 @@ public class UipHelp : UiPage
     public UiBox mTitle;
     public UiBoxButton mBack;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mDecorate1);
         AddControl(mDecorate2);

@@ -63,7 +63,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     private bool mIsExtend = false;
 #endregion
 	
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mUiBg);
 
@@ -85,12 +85,12 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         AddControl(mRaidTip);
     }
 
-    public override void Init()
+    protected override void Init()
     {
 
     }
 
-    public override void OnChangeCarCount(int curValue)
+    public virtual void OnChangeCarCount(int curValue)
     {
 
     }
@@ -110,7 +110,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// returns early when there is no car data or no car is selected. Because of that early return,
     /// the pad animations, the decoration loops and the lock UI are skipped when data is missing.
     /// </summary>
-    public override void OnShow()
+    protected override void OnShow()
     {
         Singleton<PopMessageManager>.Instance().PopGiftBag();
         PlayerInfoManager.Instance().RegisterNotify(this);
@@ -282,7 +282,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// Unregisters from every manager that may hold this page, including ones OnShow does not
     /// register with, so no callbacks reach a hidden page.
     /// </summary>
-    public override void OnHide()
+    protected override void OnHide()
     {
         PlayerInfoManager.Instance().UnRegisterNotify(this);
         WalletManager.Instance().UnRegisterNotify(this);
@@ -304,7 +304,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// The pet button counts as active once career child (1,2) is unlocked. Clicks, the lock badge
     /// and the toast all go by this check.
     /// </summary>
-    public override bool IsPetBtnActive()
+    public virtual bool IsPetBtnActive()
     {
         return !CareerManager.Instance().GetCareerChildIsLock(1,2);
     }
@@ -312,7 +312,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// <summary>
     /// The stations button counts as active once career child (1,3) is unlocked.
     /// </summary>
-    public override bool IsStationsBtnActive()
+    public virtual bool IsStationsBtnActive()
     {
         return !CareerManager.Instance().GetCareerChildIsLock(1, 3);
     }
@@ -321,7 +321,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// Shows the pet unlock toast only once per player: the flag is read with default false and set
     /// to true after the first toast, so later visits skip it.
     /// </summary>
-    public override void ShowUnLockPetToast()
+    public virtual void ShowUnLockPetToast()
     {
         if (PlayerSettingsManager.Instance().GetBoolean(Show_UnLockPet_Toast, false)) return;
         SystemCaller.Instance().CreateToast(GameMessageManager.Instance().GetString(1259));
@@ -332,7 +332,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	/// Same once-only rule as the pet toast, under its own settings key, so each toast is tracked
 	/// separately.
 	/// </summary>
-	public override void ShowUnLockStationsToast()
+	public virtual void ShowUnLockStationsToast()
     {
 		if (PlayerSettingsManager.Instance().GetBoolean(Show_UnLock_Stations_Toast, false)) return;
 		SystemCaller.Instance().CreateToast(GameMessageManager.Instance().GetString(1260));
@@ -344,7 +344,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	/// action on mUiBg rather than called directly, so it fires on the UI action tick after the
 	/// page is set up.
 	/// </summary>
-	public override void UpdateLockPetUi()
+	public virtual void UpdateLockPetUi()
     {
 		if(IsPetBtnActive())
         {
@@ -359,7 +359,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 		}
 	}
 	
-	public override void UpdateLockStationsUi()
+	public virtual void UpdateLockStationsUi()
     {
 		if(IsStationsBtnActive())
         {
@@ -384,7 +384,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// Rebuilds the gift list from scratch on every call, so a pack whose condition no longer holds
     /// drops out. Order of AddControl is the display order.
     /// </summary>
-    public override void ReFlashGiftList()
+    public virtual void ReFlashGiftList()
 	{
 		mRightPad.mGiftList.DelAllControl();		
 		if(PlayerInfoManager.Instance().canBuySuperGift()) mRightPad.mGiftList.AddControl(mSuperGiftBtn);
@@ -420,7 +420,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         mRightPad.mBotBg2.SetHeight(h + mRightPad.mBotBgOffset);
 	}
 
-    public override void ReFlashChest()
+    public virtual void ReFlashChest()
     {
         // Badge count and visibility are set together; a count of zero hides both label and
         // backing.
@@ -430,7 +430,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         mExtentRightContainer.mChestCount.SetVisible(chest > 0);
     }
 
-    public override void ReFlashRaidTip()
+    public virtual void ReFlashRaidTip()
     {
         mRaidBg.SetVisible(HomeManager.Instance().IsShowRaidTip());
         mRaidTip.SetVisible(HomeManager.Instance().IsShowRaidTip());
@@ -440,7 +440,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// Only chest changes are handled. It updates the chest badge from the pushed count without
     /// asking the manager.
     /// </summary>
-    public override void OnChangeProperty(int propType, int count)
+    public virtual void OnChangeProperty(int propType, int count)
     {
         switch (propType)
         {
@@ -740,7 +740,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 		}
     }
     
-    public override void ShowGarage()
+    public virtual void ShowGarage()
     {
         ShowGarage(null);
     }
@@ -749,7 +749,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// At tutorial step 13, with the mask visible, opening the garage clears the mask and moves to
     /// step 14.
     /// </summary>
-    public override void ShowGarage(string msg)
+    public virtual void ShowGarage(string msg)
     {
         Hide();
         Singleton<UiManager>.Instance().ShowNextPage(GetType(), "UipCarShop");
@@ -767,7 +767,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         }
     }
 
-    public override void ShowRaid()
+    public virtual void ShowRaid()
     {
         // The raid tip is cleared before the raid page opens, so it stays hidden on the way back.
         HomeManager.Instance().SetShowRaidTip(false);
@@ -775,25 +775,25 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         Singleton<UiManager>.Instance().ShowNextPage(GetType(), "UipRaid");
     }
 
-    public override void ShowCharacter()
+    public virtual void ShowCharacter()
     {
         Hide();
         Singleton<UiManager>.Instance().ShowNextPage(GetType(), "UipCharacter");
     }
 
-    public override void ShowPetShop()
+    public virtual void ShowPetShop()
     {
         Hide();
         Singleton<UiManager>.Instance().ShowNextPage(GetType(), "UipPetShop");
     }
 
-    public override void ShowStations()
+    public virtual void ShowStations()
     {
         Hide();
         Singleton<UiManager>.Instance().ShowNextPage(GetType(), "UipStations");
     }
 
-    public override void ShowFreeMode()
+    public virtual void ShowFreeMode()
     {
         Hide();
         Singleton<UiManager>.Instance().ShowNextPage(GetType(), "UipFreeMatch");
@@ -814,27 +814,27 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         mCarView.Destroy();
     }
 
-    public override void OnChangeWallet(int curValue)
+    public virtual void OnChangeWallet(int curValue)
     {
         
     }
 
-    public override void OnChangeGem(int curValue)
+    public virtual void OnChangeGem(int curValue)
     {
         
     }
 
-    public override void OnExchangeGoldSuccess(int curValue)
+    public virtual void OnExchangeGoldSuccess(int curValue)
     {
         
     }
 
-    public override void OnExchangeGoldFail()
+    public virtual void OnExchangeGoldFail()
     {
         
     }
 	
-	public override void OnAchieveFinished(uint id)
+	public virtual void OnAchieveFinished(uint id)
 	{
 		int num = (int)AchievementManager.Instance().GetCanAcceptCnt();
 		mExtentDownContainer.mAchievementCount.SetText(num.ToString());
@@ -844,7 +844,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 		RefreshExtendButtonMsg();
 	}
 	
-	public override void OnAchieveAccepted(uint id)
+	public virtual void OnAchieveAccepted(uint id)
 	{
 		int num = (int)AchievementManager.Instance().GetCanAcceptCnt();
 		mExtentDownContainer.mAchievementCount.SetText(num.ToString());
@@ -853,7 +853,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 		RefreshExtendButtonMsg();
 	}
 	
-	public override void OnTaskFinished(uint id)
+	public virtual void OnTaskFinished(uint id)
 	{
 		int num = (int)TaskManager.Instance().GetCanAcceptCnt();
 		mExtentDownContainer.mMissionCount.SetText(num.ToString());
@@ -863,7 +863,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 		RefreshExtendButtonMsg();
 	}
 	
-	public override void OnTaskAccepted(uint id)
+	public virtual void OnTaskAccepted(uint id)
 	{
 		int num = (int)TaskManager.Instance().GetCanAcceptCnt();
 		mExtentDownContainer.mMissionCount.SetText(num.ToString());
@@ -875,7 +875,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	/// <summary>
 	/// Overdue tasks clear the mission badge without asking the manager again.
 	/// </summary>
-	public override void OnTaskOverDue()
+	public virtual void OnTaskOverDue()
 	{
 		mExtentDownContainer.mMissionCount.SetText("0");
 		mExtentDownContainer.mMissionCount.SetVisible(false);
@@ -887,7 +887,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	/// Called by the tutorial mask manager during the first run only. Steps 13 and 19 point the
 	/// mask arrow at the garage or story control. Step 18 starts the talk that leads to 19.
 	/// </summary>
-	public override void OnTutorialAction(int step)
+	public virtual void OnTutorialAction(int step)
 	{
 		if(PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
@@ -918,7 +918,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// <summary>
     /// At most one popup: achievements win over tasks.
     /// </summary>
-    public override void CheckAutoShowUI()
+    public virtual void CheckAutoShowUI()
     {
         if (AchievementManager.Instance().CheckIFPopAchivUI())
             AchievementManager.Instance().PopAchivUI();
@@ -926,33 +926,33 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
             TaskManager.Instance().PopTaskUI();
     }
 
-    public override void OnPageHidden()
+    public virtual void OnPageHidden()
     {
         mCarView.Show();
     }
 
-    public override void OnPageShowed()
+    public virtual void OnPageShowed()
     {
         mCarView.Hide();
     }
 
-    public override void OnRefreshChest()
+    public virtual void OnRefreshChest()
     {
         ReFlashChest();
         RefreshExtendButtonMsg();
     }
 
-    public override void OnUploadPhoneNum()
+    public virtual void OnUploadPhoneNum()
     {
         
     }
 
-    public override void OnGiveUpUploadPhoneNum()
+    public virtual void OnGiveUpUploadPhoneNum()
     {
         
     }
 
-    public override void OnActivityAccepted(ActivityUnit unit)
+    public virtual void OnActivityAccepted(ActivityUnit unit)
     {
         
     }
@@ -961,7 +961,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
     /// The count is cast to int, so a value above int.MaxValue would turn negative and be treated
     /// as zero.
     /// </summary>
-    public override void OnActivityRefreshed(uint waitAcptCnt)
+    public virtual void OnActivityRefreshed(uint waitAcptCnt)
     {
         if ((int)waitAcptCnt > 0)
         {

@@ -112,7 +112,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 	{
 	}
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mRankBg);
 		AddControl(mRankNumber);
@@ -200,7 +200,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		BeginHide();
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		PlayerInfoManager.Instance().UnRegisterNotify(this);
 		ComboDataCollector.Instance().UnRegisterObserver();
@@ -215,7 +215,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		mShieldBtn.SetPropNumber(PlayerInfoManager.Instance().GetPropCount(4));
 	}
 
-	public override void OnChangeProperty(int propType, int count)
+	public virtual void OnChangeProperty(int propType, int count)
 	{
 		switch (propType)
 		{
@@ -234,7 +234,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void OpenAgainstDistance()
+	public virtual void OpenAgainstDistance()
 	{
 		mOpenAgainstDistance = true;
 		mAgainstDistanceFont.SetVisible(true);
@@ -242,14 +242,14 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		mAgainstDistanceNum.SetText("0");
 	}
 
-	public override void CloseAgainstDistance()
+	public virtual void CloseAgainstDistance()
 	{
 		mOpenAgainstDistance = false;
 		mAgainstDistanceFont.SetVisible(false);
 		mAgainstDistanceNum.SetVisible(false);
 	}
 
-	public override int GetAgainstDistance()
+	public virtual int GetAgainstDistance()
 	{
 		Player hostPlayer = Singleton<PlayerManager>.Instance().GetHostPlayer();
 		Player[] allPlayerArray = Singleton<PlayerManager>.Instance().GetAllPlayerArray();
@@ -267,7 +267,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		return 0;
 	}
 
-	public override int GetFinalAgainstDistance()
+	public virtual int GetFinalAgainstDistance()
 	{
 		return mFinalLeadDistance;
 	}
@@ -322,7 +322,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		UpdateRankAnimation(deltaTime);
 	}
 
-	public override void OnTutorialAction(int step)
+	public virtual void OnTutorialAction(int step)
 	{
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
@@ -374,13 +374,13 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void SetN2oBarMaxValue(int maxValue)
+	public virtual void SetN2oBarMaxValue(int maxValue)
 	{
 		// The int is cast to uint, so a negative value would wrap to a very large number.
 		mN2oBar.SetMaxValue((uint)maxValue);
 	}
 
-	public override void SetN2oBarCurValue(int curValue)
+	public virtual void SetN2oBarCurValue(int curValue)
 	{
 		mN2oBar.SetCurValue((uint)curValue);
 	}
@@ -396,7 +396,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void PlayN2oBarAnim(float time)
+	public virtual void PlayN2oBarAnim(float time)
 	{
 		mPlayN2oAnim = true;
 		mPlayN2oTime = time;
@@ -410,7 +410,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		mN2oFull.Hide();
 	}
 
-	public override void SetPropIcon(int i, string path)
+	public virtual void SetPropIcon(int i, string path)
 	{
 		if (i == 0)
 		{
@@ -428,7 +428,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ClearUi()
+	public virtual void ClearUi()
 	{
 		mN2oBar.SetCurValue(0u);
 		EndN2oBarAnim();
@@ -437,27 +437,27 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		mUseItemTouch.SetTextureNormal(null);
 	}
 
-	public override void UpdateLap(int curLap)
+	public virtual void UpdateLap(int curLap)
 	{
 		mRoundNumber.SetCurRound((uint)curLap);
 	}
 
-	public override void UpdateTotalLap(int totalLap)
+	public virtual void UpdateTotalLap(int totalLap)
 	{
 		mRoundNumber.SetTotalRound((uint)totalLap);
 	}
 
-	public override void UpdateRank(int rank)
+	public virtual void UpdateRank(int rank)
 	{
 		mRankNumber.SetCurRound((uint)rank);
 	}
 
-	public override int GetRank()
+	public virtual int GetRank()
 	{
 		return (int)mRankNumber.GetCurRound();
 	}
 
-	public override void UpdateRank(int rank, int totalNum)
+	public virtual void UpdateRank(int rank, int totalNum)
 	{
 		uint curRound = mRankNumber.GetCurRound();
 		mRankNumber.SetCurRound((uint)rank);
@@ -474,7 +474,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void UpdateRankAnimation(float deltaTime)
+	public virtual void UpdateRankAnimation(float deltaTime)
 	{
 		uint curRound = mRankNumber.GetCurRound();
 		// Zero marks "no rank seen yet": the first call only records the current rank and plays
@@ -496,7 +496,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void RunRankChangeAnimation(int rank)
+	public virtual void RunRankChangeAnimation(int rank)
 	{
 		// Rank is 1-based and must have a matching picture; out-of-range ranks show nothing.
 		if (rank <= mRankChangePic.Length && rank >= 1)
@@ -530,28 +530,28 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void RunRankChangeAnimaEnd()
+	public virtual void RunRankChangeAnimaEnd()
 	{
 		mRankChangeFont.SetVisible(false);
 		mIsRankChangeAnimEnd = false;
 	}
 
-	public override void SetSmallMapTexture(RenderTexture renderTexture)
+	public virtual void SetSmallMapTexture(RenderTexture renderTexture)
 	{
 		mMapRender.SetTexture(renderTexture);
 	}
 
-	public override void SetGoldCoinNumber(int goldCnt)
+	public virtual void SetGoldCoinNumber(int goldCnt)
 	{
 		mRaceDataPad.SetGold(goldCnt);
 	}
 
-	public override void AdditionGoldNumber(int addition)
+	public virtual void AdditionGoldNumber(int addition)
 	{
 		mRaceDataPad.SetGold(mRaceDataPad.GetGold() + addition);
 	}
 
-	public override void ShowItemBox(bool show)
+	public virtual void ShowItemBox(bool show)
 	{
 		if (show)
 		{
@@ -582,7 +582,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowAcceleratePanel(bool show)
+	public virtual void ShowAcceleratePanel(bool show)
 	{
 		if (show)
 		{
@@ -596,7 +596,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowN2OBar(bool show)
+	public virtual void ShowN2OBar(bool show)
 	{
 		if (show)
 		{
@@ -608,7 +608,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowRank(bool show)
+	public virtual void ShowRank(bool show)
 	{
 		if (show)
 		{
@@ -620,7 +620,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowSmallMap(bool show)
+	public virtual void ShowSmallMap(bool show)
 	{
 		if (show)
 		{
@@ -634,7 +634,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowMatchTime(bool show)
+	public virtual void ShowMatchTime(bool show)
 	{
 		if (show)
 		{
@@ -646,7 +646,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowLap(bool show)
+	public virtual void ShowLap(bool show)
 	{
 		if (show)
 		{
@@ -660,7 +660,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowPause(bool show)
+	public virtual void ShowPause(bool show)
 	{
 		if (show)
 		{
@@ -684,22 +684,22 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void ShowRacingProgress(bool show)
+	public virtual void ShowRacingProgress(bool show)
 	{
 		mRacingPro.SetVisible(show);
 	}
 
-	public override void SetRaceLength(float raceLength)
+	public virtual void SetRaceLength(float raceLength)
 	{
 		mRacingPro.SetRaceLength(raceLength);
 	}
 
-	public override void RegisterRacePlayer(Player player)
+	public virtual void RegisterRacePlayer(Player player)
 	{
 		mRacingPro.RegisterPlayer(player);
 	}
 
-	public override void UnregisterRacePlayer(Player player)
+	public virtual void UnregisterRacePlayer(Player player)
 	{
 		mRacingPro.UnregisterPlayer(player);
 	}
@@ -976,13 +976,13 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		mItemBg.RunUiAction(easeAction);
 	}
 
-	public override void StopItemAnim()
+	public virtual void StopItemAnim()
 	{
 		mItemBg.SetPivotScale(1f, 1f);
 		mItemBg.StopAllActions();
 	}
 
-	public override void SetPickupProp(int mId)
+	public virtual void SetPickupProp(int mId)
 	{
 		mPickupItemID = mId;
 		if (mPickupItemID > 0)
@@ -997,17 +997,17 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		}
 	}
 
-	public override void OnPickUpChest()
+	public virtual void OnPickUpChest()
 	{
 		PlayUseItemAnim(mItemPropPic[4]);
 	}
 
-	public override void OnPickUpFragment()
+	public virtual void OnPickUpFragment()
 	{
 		PlayUseItemAnim(mItemPropPic[5]);
 	}
 
-	public override void PlayWarningAnim()
+	public virtual void PlayWarningAnim()
 	{
 		mShieldBtn.SetPivotScale(new Vector2(1f, 1f));
 		UiScaleTo[] actions = new UiScaleTo[2]
@@ -1021,7 +1021,7 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 		Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.Warn_BeAimed);
 	}
 
-	public override void EndWarningAnim()
+	public virtual void EndWarningAnim()
 	{
 		mShieldBtn.SetPivotScale(new Vector2(1f, 1f));
 		mShieldBtn.StopAllActions();

@@ -40,7 +40,7 @@ public class UipLoadingScene : UiPage
         mCurCount = MAX_DOT_COUNT;
     }
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mLoadingBG);
         AddControl(mLoadingLbl);
@@ -50,7 +50,7 @@ public class UipLoadingScene : UiPage
         AddControl(mLoadingText);
     }
 
-    public override void Init()
+    protected override void Init()
     {
         mLoadBar.SetMinValue(0);
         // Progress is a percentage from 0 to 100.
@@ -59,7 +59,7 @@ public class UipLoadingScene : UiPage
         mRotate = 0;
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         // The tip is chosen by match type, converted from the current game control mode.
         mLoadingTips.SetText(HelpTipsManager.Instance().GetLoadingTips(CareerManager.Instance().ChangeGCModeToMatchType((int)GameCtrlManager.Instance().GetCurMode())));
@@ -92,7 +92,7 @@ public class UipLoadingScene : UiPage
     /// <summary>
     /// Values arriving while the bar is hidden are dropped, not stored.
     /// </summary>
-    public override void SetLoadBarValue(int val)
+    public virtual void SetLoadBarValue(int val)
     {
         if (mLoadBar.IsVisible())
         {
@@ -104,7 +104,7 @@ public class UipLoadingScene : UiPage
     /// Bar setup order: level data texture, else the default fill, else no bar. The bar and fill
     /// take the texture's own pixel size.
     /// </summary>
-    public override void StartShow(int type)
+    public virtual void StartShow(int type)
     {
         UiBox fill = null;
 
@@ -165,7 +165,7 @@ public class UipLoadingScene : UiPage
         Show();
     }
 
-    public override void HideFade()
+    public virtual void HideFade()
     {
         UiPageAnimationManager.Instance().AnimPageFadeOut(this, "HideFade", UiPageAnimationManager.EaseType.easeOutQuad);
     }

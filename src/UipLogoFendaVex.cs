@@ -20,12 +20,12 @@ public class UipLogoFendaVex : UiPage
         mFadeTime = 0.5f;
     }
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mLogo);
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         UiFiniteTimeAction delayShow = UiDelayTime.Create(mShowTime);
 

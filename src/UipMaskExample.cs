@@ -26,7 +26,7 @@ public class UipMaskExample : UiPage
         }
     }
 
-    protected override void MakeExample()
+    protected virtual void MakeExample()
     {
         // The example shows only when a UipFirstMain page exists.
         UiPage page = UiManager.Instance().GetUiPage(typeof(UipFirstMain));

@@ -6,7 +6,7 @@ public class UipMatchResult : UiPage
 	public UiBox winBox;
 	public UiBox loseBox;
 	
-	override public void CreateChild()
+	override protected void CreateChild()
 	{
 		AddControl( winBox );
 		AddControl( loseBox );
@@ -15,13 +15,13 @@ public class UipMatchResult : UiPage
 	/// <summary>
 	/// Exactly one of the two banners is visible at a time.
 	/// </summary>
-	override public void ShowSuccess()
+	virtual public void ShowSuccess()
 	{
 		winBox.Show();
 		loseBox.Hide();
 	}
 	
-	override public void ShowFailed()
+	virtual public void ShowFailed()
 	{
 		winBox.Hide();
 		loseBox.Show();
@@ -37,7 +37,7 @@ public class UipMatchResult : UiPage
 		}
 	}
 	
-	override public void BeginHide()
+	virtual public void BeginHide()
 	{
 		UiPageAnimationManager.AnimInfo info = null;
 		info = Singleton<UiPageAnimationManager>.Instance().AnimPageFadeOut(this, "Hide", UiPageAnimationManager.EaseType.linear);
@@ -47,7 +47,7 @@ public class UipMatchResult : UiPage
 		info.mDependsTime = false;
 	}
 	
-	override public void OnShow()
+	override protected void OnShow()
 	{
 		UiPageAnimationManager.AnimInfo info = null;
 		info = Singleton<UiPageAnimationManager>.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
@@ -57,7 +57,7 @@ public class UipMatchResult : UiPage
 		info.mDependsTime = false;
 	}
 	
-	override public void OnHide()
+	override protected void OnHide()
 	{
 	}
 }

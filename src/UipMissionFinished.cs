@@ -24,7 +24,7 @@ public class UipMissionFinished : UiDialog
         mTimeInterval = 2.0f;
     }
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mFontBox);
     }
@@ -40,7 +40,7 @@ public class UipMissionFinished : UiDialog
     }
 
 
-    public override void BeginHide()
+    public virtual void BeginHide()
     {
         mBeginHide = true;
         UiPageAnimationManager.AnimInfo animInfo = null;
@@ -55,7 +55,7 @@ public class UipMissionFinished : UiDialog
         animInfo.mDependsTime = false;
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         UiPageAnimationManager.AnimInfo animInfo1 = null;
 
@@ -66,7 +66,7 @@ public class UipMissionFinished : UiDialog
         animInfo1.mDependsTime = false;
     }
 
-    public override void IsAchievementResult(bool isAchvResult)
+    public virtual void IsAchievementResult(bool isAchvResult)
     {
         // Needs at least four textures and two boxes; otherwise the current textures stay as they
         // are.

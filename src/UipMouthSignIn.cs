@@ -36,7 +36,7 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 	IPageHideCallback mPageCallback = null;
 	
 	
-	public override void  CreateChild()
+	protected override void  CreateChild()
 	{
 		AddControl(mBgDi);			//0
 		AddControl(mBlackBg);		//黑背景
@@ -55,12 +55,12 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 		AddControl(mLeftPad);
 	}
 	
-	public override void Init ()
+	protected override void Init ()
 	{
 	}
 	
 	
-	public override void OnShow ()
+	protected override void OnShow ()
 	{
 		// The black backdrop texture is set on every show rather than once in Init.
 		mBlackBg.SetTexture(Singleton<UiManager>.Instance().GetBlackTexture());
@@ -74,7 +74,7 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 		}
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		// Unregister before firing the hide callback, and clear the callback so a later show
 		// without a new one does not call a stale listener.
@@ -124,7 +124,7 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 	
 
 	 
-	public override void SetPageHideCallBack (IPageHideCallback callback)
+	public virtual void SetPageHideCallBack (IPageHideCallback callback)
 	{
 		mPageCallback = callback;
 	}
@@ -326,11 +326,11 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 
     }
 	 
-	public override void OnSignInGetAward ()
+	public virtual void OnSignInGetAward ()
 	{
 	}
 	
-	public override void OnSignInFinished ()
+	public virtual void OnSignInFinished ()
 	{		
 		Hide();
 		

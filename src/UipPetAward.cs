@@ -21,7 +21,7 @@ public class UipPetAward : UiPageValteLin, IPet
 	private PetManager mPetMgr;
 	private ELastOperation mLastOperation = ELastOperation.LO_None;
 
-	public override void CreateChild ()
+	protected override void CreateChild ()
 	{
 		AddControl(mBg);
 		AddControl(mDecorate1);
@@ -116,7 +116,7 @@ public class UipPetAward : UiPageValteLin, IPet
 		FlushJuniorTime();
 	}
 	
-	public override void DoLastOperation()
+	public virtual void DoLastOperation()
 	{
 		// Replays the last award button press, e.g. after a purchase tops up funds.
 		if(mLastOperation == ELastOperation.LO_ClickJuniorBtn)
@@ -314,12 +314,12 @@ public class UipPetAward : UiPageValteLin, IPet
 		}
 	}
 
-	public override void OnFreePetTimeEnd ()
+	public virtual void OnFreePetTimeEnd ()
 	{
 		mJuniorElem.OnFreePetTimeEnd();
 	}
 
-	public override void OnPetUnlocked(uint petId, bool isNewPet, bool isMaxLevel)
+	public virtual void OnPetUnlocked(uint petId, bool isNewPet, bool isMaxLevel)
 	{
 		mSeniorElem.SetSRarityTime(mPetMgr.GetSRarityPetTimes());
 		FlushJuniorTime();

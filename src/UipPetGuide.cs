@@ -25,7 +25,7 @@ public class UipPetGuide : UiDialogValteLin
 	private List<PetInfo> mPetInfoList;
 	
 	#region override from UiDialog
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mContentBg);
@@ -34,13 +34,13 @@ public class UipPetGuide : UiDialogValteLin
 		AddControl(mPetGuideContainer);
 	}
 	
-	public override void Init()
+	protected override void Init()
 	{
 
 
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		// The list is fetched again on every show, so the grid is rebuilt from scratch each time
 		// the gallery opens.
@@ -160,12 +160,12 @@ public class UipPetGuide : UiDialogValteLin
 
 	}
 
-	public override void HidePetList()
+	public virtual void HidePetList()
 	{
 		mPetGuideContainer.Hide();
 	}
 	
-	public override void ShowPetList()
+	public virtual void ShowPetList()
 	{
 		mPetGuideContainer.Show();
 	}

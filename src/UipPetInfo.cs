@@ -36,7 +36,7 @@ public class UipPetInfo : UiDialogValteLin
 
 
 	#region override from UiDialog
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mTitleImg);
@@ -52,12 +52,12 @@ public class UipPetInfo : UiDialogValteLin
 		AddControl(mLvlUpCenterBtn);
 	}
 	
-	public override void Init()
+	protected override void Init()
 	{
 
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		SetupPage();
 		
@@ -79,7 +79,7 @@ public class UipPetInfo : UiDialogValteLin
 		info.mDependsTime = false;
 	}
 	
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		base.OnHide();
 		mPetLeftLayout.OnHide();
@@ -94,7 +94,7 @@ public class UipPetInfo : UiDialogValteLin
 	#endregion
 
 	#region override from UiDialogValteLin
-	public override void ShowUpgradePage(PetInfo petInfo)
+	public virtual void ShowUpgradePage(PetInfo petInfo)
 	{
 		if (!IsVisible())
 		{
@@ -110,7 +110,7 @@ public class UipPetInfo : UiDialogValteLin
 
 	}
 
-	public override void ShowAwardPage(PetInfo petInfo, ELastOperation lastOper)
+	public virtual void ShowAwardPage(PetInfo petInfo, ELastOperation lastOper)
 	{
 		if (!IsVisible())
 		{
@@ -139,7 +139,7 @@ public class UipPetInfo : UiDialogValteLin
 		mLastOperation = lastOper;
 	}
 	
-	public override void ShowGetPage(PetInfo petInfo)
+	public virtual void ShowGetPage(PetInfo petInfo)
 	{
 		if (!IsVisible())
 		{
@@ -152,7 +152,7 @@ public class UipPetInfo : UiDialogValteLin
 		ReFreashUI();
 	}
 
-	public override void SetUPWithPetInfo(PetInfo petInfo)
+	public virtual void SetUPWithPetInfo(PetInfo petInfo)
 	{
 		if (petInfo == null)
 		{
@@ -165,14 +165,14 @@ public class UipPetInfo : UiDialogValteLin
 		mPetDescrbeLayout.SetUPWithPetInfo(petInfo);
 	}
 	
-	public override void PlayLevelUPEffect()
+	public virtual void PlayLevelUPEffect()
 	{
 		// The flag is read when the "Show" animation ends, so call this before the dialog finishes
 		// showing.
 		mShowLevelUP = true;
 	}
 	
-	public override void SetParentPage(UiPage parent)
+	public virtual void SetParentPage(UiPage parent)
 	{
 		mParentPage = parent;
 	}

@@ -19,7 +19,7 @@ public class UipPetMain : UiPageValteLin
 	public UiPetMainElem mOwnPetElem;
 	public UiPetMainElem mGetPetElem;
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mDecorate1);
@@ -31,11 +31,11 @@ public class UipPetMain : UiPageValteLin
 		AddControl(mGetPetElem);
 	}
 
-	public override void Init()
+	protected override void Init()
 	{
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		// Each ornament swings forever between the angle and its negation, eased on the outward
 		// leg: -35° to 35° at 3 s per leg gives a 6 s cycle.
@@ -70,7 +70,7 @@ public class UipPetMain : UiPageValteLin
 
 	}
 
-	public override void OnCallBackJumpAction()
+	public virtual void OnCallBackJumpAction()
 	{
 		// Jump for 0.6 s, then rest for 0.8 s. The other element rests first, so the two bounce in
 		// turn on a 1.4 s cycle each.
@@ -84,7 +84,7 @@ public class UipPetMain : UiPageValteLin
 		mGetPetElem.mShowImage.RunUiAction(UiRepeatForever.Create(UiEaseSineIn.Create(getPetJumpAction)));
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 	}
 

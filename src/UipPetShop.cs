@@ -53,7 +53,7 @@ public class UipPetShop : UiPageValteLin, IWallet
 	{
 	}
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mDecorate1);
@@ -101,7 +101,7 @@ public class UipPetShop : UiPageValteLin, IWallet
 	/// A pet not in the list maps to 0, so the selection falls back to the first (highest-rarity)
 	/// entry.
 	/// </summary>
-	public override int GetPetInfoIndex(PetInfo petInfo)
+	public virtual int GetPetInfoIndex(PetInfo petInfo)
 	{
 		if (mMyPetList == null)
 			return 0;
@@ -115,7 +115,7 @@ public class UipPetShop : UiPageValteLin, IWallet
 		return 0;
 	}
 
-	public override uint GetMyPetCount()
+	public virtual uint GetMyPetCount()
 	{
 		return (uint)(mMyPetList == null ? 0 : mMyPetList.Count);
 	}
@@ -209,7 +209,7 @@ public class UipPetShop : UiPageValteLin, IWallet
 		base.Tick(deltaTime);
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{				
 		WalletManager.Instance().UnRegisterNotify(this);
 
@@ -626,14 +626,14 @@ public class UipPetShop : UiPageValteLin, IWallet
 			DoButtonAction(button);
 	}
 
-	public override void OnChangeWallet(int curValue){}
+	public virtual void OnChangeWallet(int curValue){}
 
-	public override void OnChangeGem(int curValue){}
+	public virtual void OnChangeGem(int curValue){}
 
 	/// <summary>
 	/// After a successful gold exchange, any pending buy or upgrade is retried once.
 	/// </summary>
-	public override void OnExchangeGoldSuccess(int curValue)
+	public virtual void OnExchangeGoldSuccess(int curValue)
 	{ 
 		if (mWannaBuyGoldPet || mWannaBuyGemPet)
 		{
@@ -648,7 +648,7 @@ public class UipPetShop : UiPageValteLin, IWallet
 	/// <summary>
 	/// A failed exchange drops all pending intents, so a later success does not act on them.
 	/// </summary>
-	public override void OnExchangeGoldFail()
+	public virtual void OnExchangeGoldFail()
 	{			
 		mWannaBuyGoldPet = false;
 		mWannaBuyGemPet = false;

@@ -18,7 +18,7 @@ public class UipPrivilege : UiDialogValteLin
     public UnityEngine.Texture2D mOKTexture;
     public UnityEngine.Texture2D mPurchaseTexture;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBg);
         AddControl(mLine);
@@ -34,7 +34,7 @@ public class UipPrivilege : UiDialogValteLin
     /// A null call leaves the dialog unshown. Otherwise the title, body and content title are
     /// filled before ShowModal, so the text is already in place when the show animation starts.
     /// </summary>
-    public override void SetupDialog(CallSysDialog csd)
+    public virtual void SetupDialog(CallSysDialog csd)
     {
         if (csd == null)
             return;
@@ -48,7 +48,7 @@ public class UipPrivilege : UiDialogValteLin
         ShowModal();
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         UiPageAnimationManager.AnimInfo animInfo = null;
         // The fade's AnimInfo is overwritten by the scale popup below, so mDependsTime is cleared

@@ -17,7 +17,7 @@ public class UipPromotePage : UiDialogValteLin
 
     private readonly string DEFULT_CONTENT_PATH = "config/PromoteInfo/DefultPromoteInfo";
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBg);
         AddControl(mTitle);
@@ -33,7 +33,7 @@ public class UipPromotePage : UiDialogValteLin
     /// str must not be null, because Length is read directly. An empty string falls back to the
     /// bundled default text.
     /// </summary>
-    public override void SetContent(string str)
+    public virtual void SetContent(string str)
     {
         if(str.Length != 0)
         {
@@ -50,7 +50,7 @@ public class UipPromotePage : UiDialogValteLin
     /// If the resource is missing, Load returns null and reading .text throws. The exception is
     /// logged and the previous text stays.
     /// </summary>
-    public override void SetContent()
+    public virtual void SetContent()
     {
         try
         {
@@ -64,7 +64,7 @@ public class UipPromotePage : UiDialogValteLin
         }
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         Singleton<UiPageAnimationManager>.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
         Singleton<UiPageAnimationManager>.Instance().AnimScalePopup(

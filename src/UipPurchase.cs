@@ -21,7 +21,7 @@ public class UipPurchase : UiDialogValteLin
     {
         mTotalWaitTime = 5.0f;
     }
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBox);
         AddControl(mLoading);
@@ -29,7 +29,7 @@ public class UipPurchase : UiDialogValteLin
         AddControl(mProcessLabel);
     }
 
-    public override void Tick(float deltaTime)
+    protected override void Tick(float deltaTime)
     {
         if (mPlay)
         {
@@ -45,7 +45,7 @@ public class UipPurchase : UiDialogValteLin
         }
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         mRemind.Hide();
 
@@ -55,7 +55,7 @@ public class UipPurchase : UiDialogValteLin
     /// <summary>
     /// Replaces the progress text with the reminder text.
     /// </summary>
-    public override void DelayHide()
+    public virtual void DelayHide()
     {
         mProcessLabel.Hide();
         mRemind.Show();

@@ -14,7 +14,7 @@ public class UipPurchaseConfirm : UiDialogValteLin
     public UiBoxButton mOK;
     private CallSysDialog mCSD;
     
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBg);
         AddControl(mTitle);
@@ -26,7 +26,7 @@ public class UipPurchaseConfirm : UiDialogValteLin
     /// <summary>
     /// The call is kept in mCSD because the button handlers read its object and callbacks later.
     /// </summary>
-    public override void SetupDialog(CallSysDialog call)
+    public virtual void SetupDialog(CallSysDialog call)
     {
         if (call == null)
             return;
@@ -35,7 +35,7 @@ public class UipPurchaseConfirm : UiDialogValteLin
         ShowModal();
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         UiPageAnimationManager.AnimInfo animInfo = null;
         animInfo = Singleton<UiPageAnimationManager>.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);

@@ -28,7 +28,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	private ChanllengeData mCD;
 	public Texture2D mUnkonwDriverBg;
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBackground);
 		AddControl(mTitleBg);
@@ -39,7 +39,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		AddControl(mRRRightPad);
 	}
 
-	public override void Init()
+	protected override void Init()
 	{
 	}
 
@@ -47,7 +47,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// Registrations here are undone in OnHide, and the tutorial registration uses the same
 	/// first-in-game check on both sides so they stay paired.
 	/// </summary>
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		UipRaceReady uipRaceReady = this;
 		uipRaceReady.SetChanllengeData(Singleton<RaceReadyManager>.Instance().GetChanllengeData());
@@ -145,7 +145,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		mCD = cd;
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
@@ -169,7 +169,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// Fills one label per skill in the character's skill list; a list longer than mDriverAttrValue
 	/// would index past its end. Labels beyond the skill count keep their previous text.
 	/// </summary>
-	public override void ReFlashDriverInfo()
+	public virtual void ReFlashDriverInfo()
 	{
 		Character curCharacter = CharacterManager.Instance().GetCurCharacter();
 		if (!RuntimeServices.EqualityOperator(curCharacter, null))
@@ -201,7 +201,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// Tutorial steps 24 and 25 show dialogue and point to the next step; 26 masks everything but
 	/// the StartMatch control; 27 ends the first-game flag.
 	/// </summary>
-	public override void OnTutorialAction(int step)
+	public virtual void OnTutorialAction(int step)
 	{
 		if (!PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
@@ -252,7 +252,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// <summary>
 	/// Ids outside 1 to 4 are ignored.
 	/// </summary>
-	public override void OnChangeProperty(int propType, int count)
+	public virtual void OnChangeProperty(int propType, int count)
 	{
 		int num = propType;
 		if (num == 1)
@@ -490,13 +490,13 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	{
 	}
 
-	public override void OnChangeWallet(int curValue)
+	public virtual void OnChangeWallet(int curValue)
 	{
 		UipRaceReady uipRaceReady = this;
 		uipRaceReady.ReFlashItemPrice();
 	}
 
-	public override void OnChangeGem(int curValue)
+	public virtual void OnChangeGem(int curValue)
 	{
 		UipRaceReady uipRaceReady = this;
 		uipRaceReady.ReFlashItemPrice();
@@ -506,7 +506,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// Retries the pending booster purchase once, then clears it whether or not a purchase was
 	/// pending.
 	/// </summary>
-	public override void OnExchangeGoldSuccess(int curValue)
+	public virtual void OnExchangeGoldSuccess(int curValue)
 	{
 		if (mWannaBuyItemId != 0)
 		{
@@ -515,20 +515,24 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		mWannaBuyItemId = 0;
 	}
 
-	public override void OnExchangeGoldFail()
+	public virtual void OnExchangeGoldFail()
 	{
 		mWannaBuyItemId = 0;
 	}
 
-	public override void UpdateRanker(G2C_TopList lisr)
+	public virtual void UpdateRankerText(G2C_GetRankInfo info)
 	{
 	}
 
-	public override void UpdateWinnerList(G2C_WinnerList lisr)
+	public virtual void UpdateRanker(G2C_TopList lisr)
 	{
 	}
 
-	public override void GetIMSI(string str)
+	public virtual void UpdateWinnerList(G2C_WinnerList lisr)
+	{
+	}
+
+	public virtual void GetIMSI(string str)
 	{
 		if (PlayerRankerManager.Instance().IsGetCode())
 		{
@@ -540,7 +544,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// Message code 1008 starts the raid only when the challenge is a raid and this page is
 	/// visible; mCD must be set or this dereference fails.
 	/// </summary>
-	public override void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
+	public virtual void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
 	{
 		uint num = msgCode;
 		if (num == 1008u)
@@ -556,40 +560,40 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		}
 	}
 
-	public override void UpdateRankScore(int result)
+	public virtual void UpdateRankScore(int result)
 	{
 	}
 
-	public override void OnCountDownFinished()
+	public virtual void OnCountDownFinished()
 	{
 	}
 
-	public override void OnAchieveFinished(uint id)
-	{
-		CheckAutoShowUI();
-	}
-
-	public override void OnAchieveAccepted(uint id)
-	{
-	}
-
-	public override void OnTaskFinished(uint id)
+	public virtual void OnAchieveFinished(uint id)
 	{
 		CheckAutoShowUI();
 	}
 
-	public override void OnTaskAccepted(uint id)
+	public virtual void OnAchieveAccepted(uint id)
 	{
 	}
 
-	public override void OnTaskOverDue()
+	public virtual void OnTaskFinished(uint id)
+	{
+		CheckAutoShowUI();
+	}
+
+	public virtual void OnTaskAccepted(uint id)
+	{
+	}
+
+	public virtual void OnTaskOverDue()
 	{
 	}
 
 	/// <summary>
 	/// At most one popup per call, achievements before tasks.
 	/// </summary>
-	public override void CheckAutoShowUI()
+	public virtual void CheckAutoShowUI()
 	{
 		if (AchievementManager.Instance().CheckIFPopAchivUI())
 		{

@@ -60,7 +60,7 @@ using UnityEngine;
 		
 		private UipTutorial mTalkTutorial;
 
-		public override void CreateChild()
+		protected override void CreateChild()
 		{
 		    AddControl(mBackGroundImage);
 		    AddControl(mItemEffect);
@@ -131,7 +131,7 @@ using UnityEngine;
 			mWXReward.SetVisible(!ShareManager.Instance().isShareToday());
 		}
 
-		public override void OnHide()
+		protected override void OnHide()
 		{
 			PlayerRankerManager.Instance().UnRegisterNotify(this);
 			PrivilegeManager.Instance().UnRegisterNotify(this);
@@ -142,7 +142,7 @@ using UnityEngine;
 			TutorialMaskManager.Instance().UnRegisterNotify(this);
 		}
 		
-		public override void ShowContinueButton()
+		public virtual void ShowContinueButton()
 		{
 		}
 		
@@ -177,7 +177,7 @@ using UnityEngine;
 			}
 		}
 		
-		public override void Tick(float deltaTime)
+		protected override void Tick(float deltaTime)
 		{
 			if (mPlay)
 				mTimePass += deltaTime;
@@ -187,7 +187,7 @@ using UnityEngine;
 		/// The tutorial result is always treated as a 3-star win that uses texture slot 0 and adds
 		/// one chest. It sets no level money.
 		/// </summary>
-		public override void ShowTutorialResult(float time, int rank, int getMoney, float bestTime, int getFragment)
+		public virtual void ShowTutorialResult(float time, int rank, int getMoney, float bestTime, int getFragment)
 		{
 			mIsWin = true;
 
@@ -218,7 +218,7 @@ using UnityEngine;
 			Show();
 		}
 		
-		public override void ShowQuickResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int getFragment)
+		public virtual void ShowQuickResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int getFragment)
 		{
 			mIsWin = isWin;
 			
@@ -280,7 +280,7 @@ using UnityEngine;
 			QuickMatchManager.Instance().CheckCarBag(curData, mIsWin);
 		}
 		
-		public override void ShowAgainstResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int starCnt, int getFragment)
+		public virtual void ShowAgainstResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int starCnt, int getFragment)
 		{
 			mStroyMode = true;
 			mIsWin = isWin;
@@ -356,7 +356,7 @@ using UnityEngine;
 				mPopTestDrive = true;
 		}
 		
-		public override void ShowResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int getFragment)
+		public virtual void ShowResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int getFragment)
 		{
 			mStroyMode = true;
 			mIsWin = isWin;
@@ -432,23 +432,23 @@ using UnityEngine;
 		/// This overload hides the race time and shows the page. mIsWin, the stars and the money
 		/// are left as the last call set them.
 		/// </summary>
-		public override void ShowResult(bool isWin)
+		public virtual void ShowResult(bool isWin)
 		{
 		    mMidPad.mResultTime.Hide();
 		    Show();
 		}
 		
-		public override void SetGetMoney(int getMoney)
+		public virtual void SetGetMoney(int getMoney)
 		{
 			mGetMoneyCount = (uint)getMoney;
 		}
 		
-		public override void SetPickMoney(int pickMoney)
+		public virtual void SetPickMoney(int pickMoney)
 		{
 			mPickMoneyCount = (uint)pickMoney;
 		}
 		
-		public override void SetRank(int rank)
+		public virtual void SetRank(int rank)
 		{
 			mRank.SetCurValue(rank);
 		}
@@ -754,7 +754,7 @@ using UnityEngine;
 			}
 		}
 
-		public override void PlayWinGameAnim()
+		public virtual void PlayWinGameAnim()
 		{
 		    // Rank is hidden here so PlayRankTextAnim can reveal it with UiShow once the layout
 		    // has popped in.
@@ -821,7 +821,7 @@ using UnityEngine;
 			PlayRankTextAnim();
 		}
 		
-		public override void PlayRankTextAnim()
+		public virtual void PlayRankTextAnim()
 		{
 			UiCallFunc callBack = UiCallFunc.Create(this);
 			callBack.mCallFunc = OnPlayRankTextAnimmCallBack;
@@ -850,14 +850,14 @@ using UnityEngine;
 		/// Counters are given their targets only here, after the rank animation, so they count up
 		/// last.
 		/// </summary>
-		public override void PlayMoneyAnimm()
+		public virtual void PlayMoneyAnimm()
 		{
 			mMidPad.mLvlMoney.SetTargetNum((int)mGetMoneyCount);
 			mMidPad.mPickUpMoney.SetTargetNum((int)mPickMoneyCount);
 			mMidPad.mPickUpFragment.SetTargetNum((int)mGetFragmentCount);
 		}
 
-		public override void ReFlashChest()
+		public virtual void ReFlashChest()
 		{
 			int chestCount = (int)PlayerInfoManager.Instance().GetChestCount();
 			
@@ -879,30 +879,30 @@ using UnityEngine;
 		        DoButtonAction(button);
 		}
 
-		public override void UpdateRanker(G2C_TopList lisr)
+		public virtual void UpdateRanker(G2C_TopList lisr)
 		{
 		}
 
-		public override void UpdateWinnerList(G2C_WinnerList lisr)
+		public virtual void UpdateWinnerList(G2C_WinnerList lisr)
 		{
 		}
 
-		public override void GetIMSI(string str)
+		public virtual void GetIMSI(string str)
 		{
 			// The chest page opens only when IsGetCode reports true.
 			if (PlayerRankerManager.Instance().IsGetCode())
 				ChestManager.Instance().ShowChestPage();
 		}
 
-		public override void UpdateRankerText(G2C_GetRankInfo info)
+		public virtual void UpdateRankerText(G2C_GetRankInfo info)
 		{
 		}
 
-		public override void UpdateRankScore(int result)
+		public virtual void UpdateRankScore(int result)
 		{
 		}
 
-		public override void OnTutorialAction(int step)
+		public virtual void OnTutorialAction(int step)
 		{
 			// The braceless if covers the whole else-if chain, so steps 10 and 11 react only
 			// during the first play.
@@ -925,43 +925,43 @@ using UnityEngine;
 			}
 		}
 
-		public override void OnPurchaseDoubleReward(bool isFinished)
+		public virtual void OnPurchaseDoubleReward(bool isFinished)
 		{
 			mBtnPurchase.SetVisible(!WalletManager.Instance().CanDoubleReward());
 		}
 
-		public override void onPurchaseSuccessed(int type)
+		public virtual void onPurchaseSuccessed(int type)
 		{
 			// Whether the purchase succeeds or fails, the gift dispatch is ended. This lets the
 			// callback stored in mCallFunc continue.
 			GiftDispatcher.Instance().EndDispatchGift();
 		}
 
-		public override void onPurchaseFailed()
+		public virtual void onPurchaseFailed()
 		{
 			GiftDispatcher.Instance().EndDispatchGift();
 		}
 
-		public override void AcceptTestDrive()
+		public virtual void AcceptTestDrive()
 		{
 			DoRestart();
 		}
 
-		public override void OnFinishShare()
+		public virtual void OnFinishShare()
 		{
 			mWXReward.SetVisible(!ShareManager.Instance().isShareToday());
 		}
 
-		public override void OnRefreshChest()
+		public virtual void OnRefreshChest()
 		{
 			ReFlashChest();
 		}
 
-		public override void OnUploadPhoneNum()
+		public virtual void OnUploadPhoneNum()
 		{
 		}
 
-		public override void OnGiveUpUploadPhoneNum()
+		public virtual void OnGiveUpUploadPhoneNum()
 		{
 		}
 	}

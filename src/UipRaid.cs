@@ -25,7 +25,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
 	
     public UiBoxButton mGoOnBtn;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBackground);
 		AddControl(mLeftFrameBg);
@@ -46,7 +46,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
 		
 	}
 
-    public override void Init()
+    protected override void Init()
     {
         
     }
@@ -55,7 +55,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
     /// Registers for raid updates before requesting raid info, so the reply reaches this page
     /// through UpdateRaidState.
     /// </summary>
-    public override void OnShow()
+    protected override void OnShow()
     {
         RaidManager.Instance().RegisterNotify(this);
         RaidManager.Instance().PageRequestRaidInfo();
@@ -73,7 +73,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
     /// same first-in-game flag, so a change to that flag while shown would leave the two calls
     /// unbalanced.
     /// </summary>
-    public override void OnHide()
+    protected override void OnHide()
     {
         if(PlayerInfoManager.Instance().GetIsFirstInGame()){
 			TutorialMaskManager.Instance().UnRegisterNotify(this);
@@ -115,7 +115,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
 	
 	private float mCheckTimePass ;
 
-    public override void ReFlashCarName()
+    public virtual void ReFlashCarName()
     {
         // The id is cast to uint and back to int. Any id read through this round trip reaches the
         // lookup unchanged.
@@ -127,7 +127,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
             mCarNameTxt.SetText(data.GetDisplayName());
     }
 
-    public override void ReFlashMap()
+    public virtual void ReFlashMap()
     {
         int mapId = RaidManager.Instance().GetMapId();
 
@@ -151,7 +151,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
         }
     }
 
-    public override void ReFlashCountDown(float time)
+    public virtual void ReFlashCountDown(float time)
     {
         mCountDown.SetTime(time);
     }
@@ -305,7 +305,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
     }
 
 
-    public override void OnTutorialAction(int step)
+    public virtual void OnTutorialAction(int step)
     {
         if (PlayerInfoManager.Instance().GetIsFirstInGame())
         {
@@ -314,24 +314,24 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
         }
     }
 
-    public override void OnChangeProperty(int propType, int count)
+    public virtual void OnChangeProperty(int propType, int count)
     {
         
     }
-    public override void OnChangeWallet(int curValue)
+    public virtual void OnChangeWallet(int curValue)
     {
     }
 
-    public override void OnChangeGem(int curValue)
+    public virtual void OnChangeGem(int curValue)
     {
     }
 
 
-    public override void OnExchangeGoldSuccess(int curValue)
+    public virtual void OnExchangeGoldSuccess(int curValue)
     {
     }
 
-    public override void OnExchangeGoldFail()
+    public virtual void OnExchangeGoldFail()
     {
     }
 
@@ -339,7 +339,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
     /// OK and NEW_OPEN show the server's remaining time, while NOT_OPEN forces zero. All three then
     /// refresh the map and car name; other codes change nothing.
     /// </summary>
-    public override void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
+    public virtual void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
     {
         switch (msgCode)
         {
@@ -367,7 +367,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
         }
     }
 
-    public   override void OnCountDownFinished()
+    public   virtual void OnCountDownFinished()
     {
     }
 }

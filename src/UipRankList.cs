@@ -32,7 +32,7 @@ public class UipRankList : UiPageValteLin, IRanker
     /// The private fields are aliases taken from the pads' controls, so mLeftPad and mRightPad must
     /// be assigned before CreateChild runs.
     /// </summary>
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddLeftPadControl();
         AddRightPadControl();
@@ -65,7 +65,7 @@ public class UipRankList : UiPageValteLin, IRanker
         AddControl(mRightPad);
     }
 
-    public override void Init()
+    protected override void Init()
     {
     }
 
@@ -73,7 +73,7 @@ public class UipRankList : UiPageValteLin, IRanker
     /// Registering comes before the request so the manager's UpdateRanker notification reaches this
     /// page. FlushRankingUI first shows whatever data is already cached.
     /// </summary>
-    public override void OnShow()
+    protected override void OnShow()
     {
         PlayerRankerManager.Instance().RegisterNotify(this);
         PlayerRankerManager.Instance().RequestRankingList();
@@ -99,7 +99,7 @@ public class UipRankList : UiPageValteLin, IRanker
     /// <summary>
     /// Unregistering keeps a hidden page from refreshing on ranking updates.
     /// </summary>
-    public override void OnHide()
+    protected override void OnHide()
     {
         PlayerRankerManager.Instance().UnRegisterNotify(this);
     }
@@ -218,21 +218,21 @@ public class UipRankList : UiPageValteLin, IRanker
     }
 
     //IRaner Callback
-    public override void UpdateRanker(G2C_TopList lisr)
+    public virtual void UpdateRanker(G2C_TopList lisr)
     {
         // Any top-list update rebuilds the whole page, including the player's own panel.
         FlushRankingUI();
     }
-    public override void UpdateWinnerList(G2C_WinnerList lisr)
+    public virtual void UpdateWinnerList(G2C_WinnerList lisr)
     {
     }
-    public override void GetIMSI(string str)
+    public virtual void GetIMSI(string str)
     {
     }
-    public override void UpdateRankerText(G2C_GetRankInfo info)
+    public virtual void UpdateRankerText(G2C_GetRankInfo info)
     {
     }
-    public override void UpdateRankScore(int result)
+    public virtual void UpdateRankScore(int result)
     {
     }
 }

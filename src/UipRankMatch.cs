@@ -14,7 +14,7 @@ public class UipRankMatch : UiPageValteLin, IRanker
     public UiLabel mRankInfo;
     private UipRankList mUipRankList;
     
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBackground);
         AddControl(mBox);
@@ -22,7 +22,7 @@ public class UipRankMatch : UiPageValteLin, IRanker
         AddControl(mConfirmBtn);
         AddControl(mRankInfo);
     }
-    public override void Init()
+    protected override void Init()
     {
     }
 
@@ -30,14 +30,14 @@ public class UipRankMatch : UiPageValteLin, IRanker
     /// Registering comes before RequestInfo so the reply reaches this page. The leaderboard page is
     /// looked up now for the later switch.
     /// </summary>
-    public override void OnShow()
+    protected override void OnShow()
     {
         PlayerRankerManager.Instance().RegisterNotify(this);
         mUipRankList = (UipRankList)Singleton<UiManager>.Instance().GetUiPage(typeof(UipRankList));
         PlayerRankerManager.Instance().RequestInfo();
     }
 
-    public override void OnHide()
+    protected override void OnHide()
     {
         PlayerRankerManager.Instance().UnRegisterNotify(this);
     }
@@ -73,7 +73,7 @@ public class UipRankMatch : UiPageValteLin, IRanker
     /// The switch happens only while the leaderboard is hidden, so repeated notifications don't
     /// show it again.
     /// </summary>
-    public override void UpdateRanker(G2C_WinnerList lisr)
+    public virtual void UpdateRanker(G2C_WinnerList lisr)
     {
         if (mUipRankList != null && !mUipRankList.IsVisible())
         {
@@ -86,7 +86,7 @@ public class UipRankMatch : UiPageValteLin, IRanker
     /// Nothing happens until a code exists. OpenRankMatch then decides between requesting the list
     /// and reporting a list failure.
     /// </summary>
-    public override void GetIMSI(string str)
+    public virtual void GetIMSI(string str)
     {
         if (PlayerRankerManager.Instance().IsGetCode())
         {
@@ -100,19 +100,19 @@ public class UipRankMatch : UiPageValteLin, IRanker
             }
         }
     }
-    public override void UpdateRankerText(G2C_GetRankInfo info)
+    public virtual void UpdateRankerText(G2C_GetRankInfo info)
     {
         if (info != null)
         {
         }
     }
-    public override void UpdateRanker(G2C_TopList lisr)
+    public virtual void UpdateRanker(G2C_TopList lisr)
     {
     }
-    public override void UpdateWinnerList(G2C_WinnerList lisr)
+    public virtual void UpdateWinnerList(G2C_WinnerList lisr)
     {
     }
-    public override void UpdateRankScore(int result)
+    public virtual void UpdateRankScore(int result)
     {
     }
 }

@@ -14,7 +14,7 @@ public class UipRankTips : UiDialogValteLin
 	public UiBoxButton mOKBtn;
     
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mTitle);
@@ -25,11 +25,11 @@ public class UipRankTips : UiDialogValteLin
        
 	}
 
-	public override void Init()
+	protected override void Init()
 	{
 	}
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         UiPageAnimationManager.AnimInfo animInfo = null;
         animInfo = UiPageAnimationManager.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
@@ -72,7 +72,7 @@ public class UipRankTips : UiDialogValteLin
 		}
 	}
 
-    public override void OnHide()
+    protected override void OnHide()
     {
     }
 

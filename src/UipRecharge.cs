@@ -39,7 +39,7 @@ using UnityScript.Lang;
 		/// Each item is a copy of the mBuyCoinItem template. Items are spread from mItemStartX
 		/// toward mItemEndX, and each one's user data holds its IAP code for the purchase call.
 		/// </summary>
-		public override void CreateChild()
+		protected override void CreateChild()
 		{
 			AddControl( mBg );
 			AddControl( mTitleDiTex );
@@ -80,7 +80,7 @@ using UnityScript.Lang;
 			AddControl( mBuyCoinItemList.ToArray() );		
 		}
 			
-		public override void Init()
+		protected override void Init()
 		{
 		}
 		
@@ -89,7 +89,7 @@ using UnityScript.Lang;
 		/// wallet changes until OnHide. The title texture and position depend on whether a first
 		/// purchase is still possible.
 		/// </summary>
-		public override void OnShow()
+		protected override void OnShow()
 		{
 			RefreshBonus();
 			UiPageAnimationManager.AnimInfo animInfo = null;
@@ -115,7 +115,7 @@ using UnityScript.Lang;
 			}
 		}
 		
-		public override void OnHide()
+		protected override void OnHide()
 		{
 			WalletManager.Instance().UnRegisterNotify( this );
 		}
@@ -154,7 +154,7 @@ using UnityScript.Lang;
 		/// <summary>
 		/// This walks mRechargeItem, not mBuyCoinItemList.
 		/// </summary>
-		public override void SetBonusIsShow( bool isShow )
+		public virtual void SetBonusIsShow( bool isShow )
 		{
 			foreach( UiRecharge ctrl in mRechargeItem )
 			{

@@ -60,7 +60,7 @@ public class UipStations : UiPageValteLin, IRanker
 
 	private bool isRemindMobile;
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 		AddControl(mDecorate1);
@@ -94,7 +94,7 @@ public class UipStations : UiPageValteLin, IRanker
 		AddControl(mRightPad);
 	}
 
-	public override void Init()
+	protected override void Init()
 	{
 	}
 
@@ -102,7 +102,7 @@ public class UipStations : UiPageValteLin, IRanker
 	/// The pads start off screen, 500 above for the left pad and 500 below the page height for the
 	/// right, then slide to the origin with an elastic ease while fading in.
 	/// </summary>
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		isRemindMobile = false;
 		// Registers before requesting so that the reply reaches UpdateRankerText on this page.
@@ -120,7 +120,7 @@ public class UipStations : UiPageValteLin, IRanker
 		(mDecorate2 as UiControl).RunUiAction(UiRepeatForever.Create(rotateAction2));
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		PlayerRankerManager.Instance().UnRegisterNotify(this);
 	}
@@ -168,7 +168,7 @@ public class UipStations : UiPageValteLin, IRanker
 	/// Needs the ranking info first, then the ranking list; with no list it requests one and sets a
 	/// flag so UpdateRanker retries this method once the list arrives.
 	/// </summary>
-	public override void DoChanllenge()
+	public virtual void DoChanllenge()
 	{
 		if (PlayerRankerManager.Instance().IsGotRankingInfo())
 		{
@@ -286,7 +286,7 @@ public class UipStations : UiPageValteLin, IRanker
 	/// Fires on every ranking list update while mReadyGoToChallenge is set; the flag is never
 	/// cleared here, so later updates call DoChanllenge again.
 	/// </summary>
-	public override void UpdateRanker(G2C_TopList lisr)
+	public virtual void UpdateRanker(G2C_TopList lisr)
 	{
 		if (mReadyGoToChallenge)
 		{
@@ -294,18 +294,18 @@ public class UipStations : UiPageValteLin, IRanker
 		}
 	}
 
-	public override void UpdateWinnerList(G2C_WinnerList lisr)
+	public virtual void UpdateWinnerList(G2C_WinnerList lisr)
 	{
 	}
 
-	public override void GetIMSI(string str)
+	public virtual void GetIMSI(string str)
 	{
 		if (PlayerRankerManager.Instance().IsGetCode() && CheatManager.Instance().OpenRankMatch())
 		{
 		}
 	}
 
-	public override void UpdateRankerText(G2C_GetRankInfo info)
+	public virtual void UpdateRankerText(G2C_GetRankInfo info)
 	{
 		FlushRankingMap();
 		FlushRankingCar();
@@ -318,7 +318,7 @@ public class UipStations : UiPageValteLin, IRanker
 		}
 	}
 
-	public override void UpdateRankScore(int result)
+	public virtual void UpdateRankScore(int result)
 	{
 	}
 }

@@ -39,7 +39,7 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 	public float mFacebookScaleFrom = 3;
 	private bool mAfterShow;
 
-	public override void CreateChild(){
+	protected override void CreateChild(){
 		AddControl(mBigBoard);
 		AddControl(mCartoonBg);
 		AddControl(mCartoonTitle);
@@ -57,14 +57,14 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		AddControl(mGoBtn);
 	}
 
-	public override void Init(){
+	protected override void Init(){
 	}
 
 	/// <summary>
 	/// Tutorial callbacks are registered only while the first-in-game flag is set; OnHide checks
 	/// the same flag to unregister.
 	/// </summary>
-	public override void OnShow(){
+	protected override void OnShow(){
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
 			TutorialMaskManager.Instance().RegisterNotify(this);
@@ -77,7 +77,7 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		PlayShowAnim();
 	}
 
-	public override void OnHide(){
+	protected override void OnHide(){
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
 			TutorialMaskManager.Instance().UnRegisterNotify(this);
@@ -430,13 +430,13 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		}
 	}
 
-	public override void OnUnlockAllLevel(){
+	public virtual void OnUnlockAllLevel(){
 		RefreshAllCareers();
 		int selectedFeet = PlayerInfoManager.Instance().GetSelectedFeet();
 		ShowFleetInfo(selectedFeet);
 	}
 
-	public override void OnTutorialAction(int step){
+	public virtual void OnTutorialAction(int step){
 		if (!PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
 			return;

@@ -17,7 +17,7 @@ public class UipStroy : UiPageValteLin , IUnlockAllLevel , ITutorial {
 
 	public int			mMaxStageCount = 4;		//	最大关卡个数
 
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBackground);
 		AddControl(mContentBg);
@@ -29,13 +29,13 @@ public class UipStroy : UiPageValteLin , IUnlockAllLevel , ITutorial {
 		AddControl(mBestTime);
 	}
 
-	public override void Init()
+	protected override void Init()
 	{
 		HideAllLogo();
 		HideAllCover();
 	}
 
-	public override void OnShow()
+	protected override void OnShow()
 	{
 		// The page registers for tutorial callbacks only during the first run; OnHide checks the
 		// same flag, so registering and unregistering stay paired.
@@ -54,7 +54,7 @@ public class UipStroy : UiPageValteLin , IUnlockAllLevel , ITutorial {
         CareerManager.Instance().RegisterNotify(this);
 	}
 
-	public override void OnHide()
+	protected override void OnHide()
 	{
         if (PlayerInfoManager.Instance().GetIsFirstInGame()){
             TutorialMaskManager.Instance().UnRegisterNotify(this);
@@ -71,7 +71,7 @@ public class UipStroy : UiPageValteLin , IUnlockAllLevel , ITutorial {
 
 	}
 
-	public override void OnTutorialAction(int step){
+	public virtual void OnTutorialAction(int step){
 		if (PlayerInfoManager.Instance().GetIsFirstInGame()){
 			// Step 20 shows the hint text and gives 21 as the step that follows. Step 21 then puts
 			// the mask on the "Battle" control, so only that button can be clicked.
@@ -192,7 +192,7 @@ public class UipStroy : UiPageValteLin , IUnlockAllLevel , ITutorial {
 		}
 	}
 
-	public override void OnUnlockAllLevel()
+	public virtual void OnUnlockAllLevel()
 	{
 
 	}

@@ -45,7 +45,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
         mMapBoxDataList = new List<UiMapBoxData>();
     }
     
-    public override void CreateChild()
+    protected override void CreateChild()
     {
 		AddControl( mBg );
 		AddControl( mDecorate1 );
@@ -58,7 +58,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
         AddControl(mCareerLogoBox);
     }
     
-	public override void OnHide()
+	protected override void OnHide()
 	{
         if (PlayerInfoManager.Instance().GetIsFirstInGame()){
             TutorialMaskManager.Instance().UnRegisterNotify(this);
@@ -68,7 +68,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
         CareerManager.Instance().UnRegisterNotify(this);
 	}
 	
-	public override void OnShow()
+	protected override void OnShow()
 	{
         if (PlayerInfoManager.Instance().GetIsFirstInGame()){
             TutorialMaskManager.Instance().RegisterNotify(this);
@@ -113,7 +113,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
         this.mDecorate2.RunUiAction(UiRepeatForever.Create(decorate2Action));
     }
 
-	public override void SetupPage(CareerData careerData)
+	public virtual void SetupPage(CareerData careerData)
 	{
 		if (careerData == null){
 			return;
@@ -340,7 +340,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
 		}
 	}
 
-	public override void OnUnlockAllLevel()
+	public virtual void OnUnlockAllLevel()
 	{
 		// The rebuild reloads lock states and resets the index. The saved index is then put back
 		// and the page redrawn.
@@ -349,7 +349,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
 		UpdateUI();
 	}
 
-	public override void OnTutorialAction(int step){
+	public virtual void OnTutorialAction(int step){
 		if (PlayerInfoManager.Instance().GetIsFirstInGame()){
 			string langWord = string.Empty;
 			// Step 22 shows the hint and gives 23 as the next step. Step 23 then puts the mask on

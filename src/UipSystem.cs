@@ -27,7 +27,7 @@ public class UipSystem : UiPageValteLin
     UipAbout mAboutPage;
     UipHelp mHelpPage;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBackground);
         AddControl(mTitle);
@@ -41,7 +41,7 @@ public class UipSystem : UiPageValteLin
         AddControl(mHelp);
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         // The boxes are refreshed from stored settings each time the page opens.
         mSoundSetting.SetCheck(PlayerSetting.GetSoundOn());
@@ -54,7 +54,7 @@ public class UipSystem : UiPageValteLin
         mHelpPage = (UipHelp)UiManager.Instance().GetUiPage(typeof(UipHelp));
     }
 
-    public override void OnHide()
+    protected override void OnHide()
     {
         // Settings are written to storage when the page is closed, and the sub pages are closed
         // with it.

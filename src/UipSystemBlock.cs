@@ -14,7 +14,7 @@ public class UipSystemBlock : UiDialogValteLin
     public UiLabel mTitle;
     public UiLabel mContext;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
     {
         AddControl(mBg);
         AddControl(mLoading);
@@ -24,14 +24,14 @@ public class UipSystemBlock : UiDialogValteLin
         AddControl(mContext);
     }
 	
-    public override void Tick(float deltaTime)
+    protected override void Tick(float deltaTime)
     {
         // The context text alpha follows the label alpha each tick, so the text fades with the
         // page.
         mContext._textColor.a = mContext._Alpha;		
     }
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         UiPageAnimationManager.AnimInfo animInfo1 = null;
         animInfo1 = UiPageAnimationManager.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
@@ -51,7 +51,7 @@ public class UipSystemBlock : UiDialogValteLin
             SetAlpha(1.0f);
         }
     }
-    public override void BeginHide()
+    public virtual void BeginHide()
     {
         UiPageAnimationManager.AnimInfo animInfo = null;
 

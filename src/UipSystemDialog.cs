@@ -16,7 +16,7 @@ public partial class UipSystemDialog : UiDialogValteLin
 	
 	private CallSysDialog mCallDialogParam;
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBg);
 
@@ -33,7 +33,7 @@ public partial class UipSystemDialog : UiDialogValteLin
 	/// Returns without showing anything when call is null. showType is cast straight to
 	/// SystemDialogType, and OnShow hides the dialog again for any value other than OKCANCEL or OK.
 	/// </summary>
-	public override void SetupDialog(CallSysDialog call, int showType)
+	public virtual void SetupDialog(CallSysDialog call, int showType)
 	{
 		if (call == null) 
 			return;
@@ -49,7 +49,7 @@ public partial class UipSystemDialog : UiDialogValteLin
 		this.ShowModal(); 
 	}
 	
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		mCallDialogParam = null;
 	}
@@ -67,7 +67,7 @@ public partial class UipSystemDialog : UiDialogValteLin
 		public UiOffset mOKPos;
 	}
 	
-	override public void OnShow()
+	override protected void OnShow()
 	{
 		if (mDialogType == SystemDialogType.OKCANCEL) 
 			SetupOKCancelStyle();

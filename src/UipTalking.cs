@@ -29,7 +29,7 @@ public class UipTalking : UiDialogValteLin
     StroyData mStroyData;
     bool mFinish = false;
 
-    public override void CreateChild()
+    protected override void CreateChild()
     {
         AddControl(mBg);
         AddControl(mTalkBg);
@@ -42,13 +42,13 @@ public class UipTalking : UiDialogValteLin
         mBg.SetTexture(UiManager.Instance().GetBlackTexture());
     }
 
-    public override void OnHide()
+    protected override void OnHide()
     {
         mStroyData = null;
         mCanClick = false;
     }
 
-    public override void Setup(int levelId)
+    public virtual void Setup(int levelId)
     {
         StroyData data = StroyDataManager.Instance().GetStroyDate(levelId);
 
@@ -72,7 +72,7 @@ public class UipTalking : UiDialogValteLin
         UiPageAnimationManager.Instance().AnimPagePopupOut(this, string.Empty);
     }
 
-    public override void RemindFinishLevel(int levelId)
+    public virtual void RemindFinishLevel(int levelId)
     {
         StroyData data = StroyDataManager.Instance().GetStroyDate(levelId);
 

@@ -20,7 +20,7 @@ public class UipTask : UiDialog , ITask
 	{
 	}
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl( mBG );
 		AddControl( mTitleLeft );
@@ -59,7 +59,7 @@ public class UipTask : UiDialog , ITask
 		mTimeInterval += deltaTime;
 	}
 	
-	public override void OnHide()
+	protected override void OnHide()
 	{
 		mTaskList.DelAllControl();
 		TaskManager.Instance().UnRegisterNotify( this );
@@ -181,15 +181,15 @@ public class UipTask : UiDialog , ITask
 		}
 	}
 
-	public override void OnTaskFinished(uint id)
+	public virtual void OnTaskFinished(uint id)
 	{
 	}
 
-	public override void OnTaskAccepted(uint id)
+	public virtual void OnTaskAccepted(uint id)
 	{
 	}
 
-	public override void OnTaskOverDue()
+	public virtual void OnTaskOverDue()
 	{
 		CreateTaskUI();
 	}

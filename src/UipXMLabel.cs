@@ -7,7 +7,7 @@ public class @UipXMLabel : UiPage
 	public @UipXMLabel()
 	{
 	}
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mText);
 	}

@@ -21,7 +21,7 @@ public class UitTips : UiTips
     /// The label's width and height, and this control's size, are all recomputed from the text on
     /// every call.
     /// </summary>
-    public override void SetContain(UiTipsInfo info)
+    public virtual void SetContain(UiTipsInfo info)
     {
         mContain.SetText(info.GetContain());
         mContain.SetTextColor(info.GetContainColor());

@@ -24,7 +24,7 @@ public class UnityDrawManager : Singleton<UnityDrawManager>
 	
 	Matrix4x4 mScaleMat;
 
-    public override void UnityDraw2DManager()
+    public virtual void UnityDraw2DManager()
     {
         MakeScaleMatrix();
     }
@@ -33,7 +33,7 @@ public class UnityDrawManager : Singleton<UnityDrawManager>
     /// At exactly 1200x720 no matrix is applied and false is returned; otherwise the matrix is
     /// rebuilt only when the screen size changes.
     /// </summary>
-    public override bool SetupScaleMatrix()
+    public virtual bool SetupScaleMatrix()
     {
         if (Screen.width != 1200f || Screen.height != 720f)
         {
@@ -50,7 +50,7 @@ public class UnityDrawManager : Singleton<UnityDrawManager>
     /// Converts a screen point back to reference units, e.g. x 1800 on a 2400-wide screen becomes
     /// 900; a zero scale leaves the axis unchanged.
     /// </summary>
-    public override Vector2 SetupScaleVector2(Vector2 point)
+    public virtual Vector2 SetupScaleVector2(Vector2 point)
     {
         if (mScaleMat[0, 0] != 0)
             point.x = point.x / mScaleMat[0, 0];

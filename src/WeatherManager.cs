@@ -266,7 +266,7 @@ public class WeatherManager : Singleton<WeatherManager>
 {
     private List<Weather> mWeathers;
     public WeatherManager() => mWeathers = new List<Weather>();
-    public override void Initialize()
+    public virtual void Initialize()
     {
         // Rain and yellow are not registered, so only these four ever start.
         mWeathers.Add( new WFSnow() );
@@ -277,9 +277,9 @@ public class WeatherManager : Singleton<WeatherManager>
     /// <summary>
     /// Every registered weather runs together while a scene is active.
     /// </summary>
-    public override void EnterScene() => Start();
-    public override void ExitScene() => Stop();
-    public override void Start()
+    public virtual void EnterScene() => Start();
+    public virtual void ExitScene() => Stop();
+    public virtual void Start()
     {
         using ( var enumerator = mWeathers.GetEnumerator() )
         {
@@ -289,7 +289,7 @@ public class WeatherManager : Singleton<WeatherManager>
             }
         }
     }
-    public override void Stop()
+    public virtual void Stop()
     {
         using ( var enumerator = mWeathers.GetEnumerator() )
         {
@@ -299,13 +299,13 @@ public class WeatherManager : Singleton<WeatherManager>
             }
         }
     }
-    public override void Suspend( string tagName )
+    public virtual void Suspend( string tagName )
     {
     }
-    public override void Resume( string tagName )
+    public virtual void Resume( string tagName )
     {
     }
-    public override void Update( float deltaTime )
+    public virtual void Update( float deltaTime )
     {
     }
 }

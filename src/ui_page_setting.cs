@@ -29,7 +29,7 @@ public class UipSetting : UiPageValteLin
 	public UiSettingBox mHelpBox;
 	
 	
-	public override void CreateChild()
+	protected override void CreateChild()
 	{
 		AddControl(mBackground);
         AddControl(mDecorate1);
@@ -46,7 +46,7 @@ public class UipSetting : UiPageValteLin
 	}
 
 
-    public override void OnShow()
+    protected override void OnShow()
     {
         // Checkboxes are synced from stored settings on every show, so changes made elsewhere are
         // reflected.
@@ -113,7 +113,7 @@ public class UipSetting : UiPageValteLin
         }
     }
 
-    public override void OnHide()
+    protected override void OnHide()
     {
         // Settings are written to storage only when the page hides.
         PlayerSettingsManager.Instance().Save();

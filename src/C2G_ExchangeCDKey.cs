@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public class C2G_ExchangeCDKey
+{
+}

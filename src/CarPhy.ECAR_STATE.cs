@@ -1,0 +1,6 @@
+namespace CarPhy
+{
+	public enum ECAR_STATE
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace CarPhy
+{
+	public enum EUPDATE_CUBE_MAP_TYPE
+	{
+	}
+}

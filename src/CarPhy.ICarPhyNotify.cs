@@ -1,0 +1,6 @@
+namespace CarPhy
+{
+	public interface ICarPhyNotify
+	{
+	}
+}

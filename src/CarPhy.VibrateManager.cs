@@ -1,0 +1,9 @@
+namespace CarPhy
+{
+	using System;
+
+	[Serializable]
+	public class VibrateManager
+	{
+	}
+}

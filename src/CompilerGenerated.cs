@@ -1,0 +1,4 @@
+public static class CompilerGenerated
+{
+	public delegate void ae();
+}

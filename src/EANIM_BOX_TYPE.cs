@@ -1,0 +1,3 @@
+public enum EANIM_BOX_TYPE
+{
+}

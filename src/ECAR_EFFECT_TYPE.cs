@@ -1,0 +1,3 @@
+public enum ECAR_EFFECT_TYPE
+{
+}

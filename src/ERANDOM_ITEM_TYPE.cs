@@ -1,0 +1,3 @@
+public enum ERANDOM_ITEM_TYPE
+{
+}

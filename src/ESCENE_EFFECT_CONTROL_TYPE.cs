@@ -1,0 +1,3 @@
+public enum ESCENE_EFFECT_CONTROL_TYPE
+{
+}

@@ -1,0 +1,6 @@
+using System;
+
+[Serializable]
+public class G2C_GetRaidInfo
+{
+}

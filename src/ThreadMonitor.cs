@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class ThreadMonitor
+{
+	public class ThreadMonitorEvent
+	{
+	}
+}

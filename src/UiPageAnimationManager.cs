@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class UiPageAnimationManager
+{
+	[Serializable]
+	public class AnimInfo
+	{
+	}
+}
