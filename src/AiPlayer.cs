@@ -17,6 +17,11 @@ public class AiPlayer : Player
         mRaceInfo = new AiRaceInfo();
     }
 
+    public override bool IsAI()
+    {
+        return true;
+    }
+
     /// <summary>
     /// Only the host player is blinded, and only when it is not invincible to items.
     /// </summary>

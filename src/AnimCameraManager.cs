@@ -12,6 +12,12 @@ public partial class AnimCameraManager : Singleton<AnimCameraManager> {
         public AnimCameraBaseBehaviour mAnimBehaviour;
         public AnimCamera mAnimCamera;
     }
+
+	protected Dictionary<int, AnimCameraData> mDictAnimCamera;
+	protected List<int> mPendingDelIdList;
+	protected Dictionary<int, ParamTable> mDictAnimParam;
+	protected int mAnimDataIndex;
+	protected int mCameraId;
 	
 	/// <summary>
 	/// Preset parameter tables are built once here and keyed from mAnimDataIndex + 1 upward. With

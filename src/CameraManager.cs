@@ -305,6 +305,12 @@ public class CameraManager
 			return;
 		}
 		mainCameraPfb.name							= "Main Camera";
+		// The prefab is the scene's main camera: a camera tagged MainCamera, with the listener.
+		if (!mainCameraPfb.GetComponent<Camera>())
+			mainCameraPfb.AddComponent<Camera>();
+		if (!mainCameraPfb.GetComponent<AudioListener>())
+			mainCameraPfb.AddComponent<AudioListener>();
+		mainCameraPfb.tag							= "MainCamera";
 		GameObject.DontDestroyOnLoad(mainCameraPfb);
 	}
 }

@@ -1,3 +1,6 @@
 public enum CameraMode
 {
+	Player,
+	Free,
+	Movie
 }

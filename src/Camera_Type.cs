@@ -1,3 +1,5 @@
 public enum Camera_Type
 {
+	Perspective,
+	Orthographic
 }

@@ -27,6 +27,7 @@ public partial class CharacterObject : ObjectBase
     }
 
     protected ECharacterAnimType mAnimType;
+    COMBINE_TYPE mCombineToMesh = COMBINE_TYPE.None;
     protected Animation mAnimator;
     //记录 每个人物的每个mesh，每个顶点对应的骨骼和偏移量
     protected Dictionary<string, List<CG_MESH_BONE[]>> mBoneList;

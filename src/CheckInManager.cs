@@ -1,5 +1,3 @@
-using ConfigData;
-using GameCmn;
 using System;
 
 /// <summary>

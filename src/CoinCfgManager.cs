@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Mono.Xml;
 using UnityEngine;
 
 /// <summary>

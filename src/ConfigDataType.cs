@@ -1,3 +1,8 @@
 public enum ConfigDataType
 {
+	Undefined,
+	Float,
+	String,
+	Table,
+	Array,
 }

@@ -70,10 +70,6 @@ public class ControllerBase : ControllerData
 
 	public virtual CarPhy.CarController CopyToCarController()
 	{
-
-		// Returns a default controller value, so no key state is carried over.
-		CarPhy.CarController dst = default( CarPhy.CarController );
-
-		return dst;
+		return new CarPhy.CarController( this );
 	}
 }

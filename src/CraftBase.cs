@@ -206,8 +206,8 @@ public class CraftBase : CraftObject {
         vEffectGO.transform.localRotation = Quaternion.identity;
       }
     }
-	// Controller targets are set up after the AI is created for both car types, but mCarAi stays
-	// null for any other physics type, and SetNotify below would then throw.
+	// Controller targets are set up after the AI is created for both car types; mCarAi stays
+	// null for any other physics type.
 	if (mController != null) mController.InitTarget();
     BoxCollider vCollider = tranform.gameObject.GetComponentInChildren<BoxCollider>();
     if (vCollider)
@@ -224,7 +224,7 @@ public class CraftBase : CraftObject {
 
     mCarPhyNotify = new CarPhyNotify();
     mCarPhyNotify.Initialize(this);
-    mCarAi.SetNotify(mCarPhyNotify);
+    if (mCarAi != null) mCarAi.SetNotify(mCarPhyNotify);
 	// Skill-based boost multipliers apply only to the player car, after the AI and its notifier
 	// exist.
 	if(phsType == (int)PhsType.Player) this.SetupCarSpeedupMul();

@@ -238,6 +238,7 @@ public class CraftObject : ObjectBase {
     public virtual void SetCenterOffset (float offset) {
         Transform child;
         Vector3 vec;
+        if (!GetCarNode()) return;
 
         vec = GetCarNode().localPosition;
         vec.z = offset;

@@ -1,6 +1,11 @@
 using System;
 
+/// <summary>
+/// The coders the network packets use.
+/// </summary>
 [Serializable]
 public class DataEncoder
 {
+	[NonSerialized]
+	public static readonly FendaVexEncode FendaVexEncode = new FendaVexEncode();
 }

@@ -1,3 +1,5 @@
 public enum EAActorType
 {
+	Player = 1,
+	SceneObject = 2
 }

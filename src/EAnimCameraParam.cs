@@ -1,3 +1,4 @@
 public enum EAnimCameraParam
 {
+	EACP_LOOK_AROUND = 10002
 }

@@ -1,3 +1,5 @@
 public enum EAnimCamera_Type
 {
+	StartARoundCamera,
+	LookOtherARoundCamera
 }

@@ -1,3 +1,7 @@
 public enum ECAR_EFFECT_TYPE
 {
+	SpeedUp = 1,
+	SceneSpeedUp,
+	SmallJet,
+	DRIFTING
 }

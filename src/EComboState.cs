@@ -1,3 +1,5 @@
 public enum EComboState
 {
+	ECS_Suspend,
+	ECS_Begin
 }

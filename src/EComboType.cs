@@ -1,3 +1,7 @@
 public enum EComboType
 {
+	ECT_None,
+	ECT_CraftDrift,
+	ECT_CraftCrash,
+	ECT_CraftSurpass
 }

@@ -1,3 +1,5 @@
 public enum EConnectState
 {
+	Succeed,
+	Fail,
 }

@@ -1,3 +1,6 @@
 public enum ECpPassStatus
 {
+	ECPS_NONE,
+	ECPS_POSITIVE,
+	ECPS_NAGATIVE
 }

@@ -1,3 +1,4 @@
 public enum EDIT_TYPE
 {
+	Normal = 0,
 }

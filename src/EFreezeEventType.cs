@@ -1,3 +1,6 @@
 public enum EFreezeEventType
 {
+	FreezePropHitSound,
+	FreezePetSkillEffect,
+	FreezeRequestActivity
 }

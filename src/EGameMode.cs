@@ -1,3 +1,6 @@
 public enum EGameMode
 {
+	None,
+	Standalone,
+	Online
 }

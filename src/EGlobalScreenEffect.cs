@@ -1,3 +1,6 @@
 public enum EGlobalScreenEffect
 {
+	WindLine,
+	ReverseIcon,
+	SmallMapBg
 }

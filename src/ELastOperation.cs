@@ -1,3 +1,6 @@
 public enum ELastOperation
 {
+	LO_None,
+	LO_ClickJuniorBtn,
+	LO_ClickSeniorBtn
 }

@@ -1,3 +1,6 @@
+// The system the game runs on.
 public enum EPlatform
 {
+	Win,
+	Android,
 }

@@ -1,3 +1,8 @@
 public enum ERANDOM_ITEM_TYPE
 {
+	Acc,
+	Money,
+	Hinder,
+	Chest,
+	Fragment
 }

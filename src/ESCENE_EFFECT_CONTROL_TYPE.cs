@@ -1,3 +1,6 @@
 public enum ESCENE_EFFECT_CONTROL_TYPE
 {
+	All,
+	SceneEffect,
+	Weather
 }

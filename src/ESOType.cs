@@ -1,3 +1,4 @@
 public enum ESOType
 {
+	ESOT_Box = 1
 }

@@ -1,3 +1,5 @@
 public enum EScreenEffectLife
 {
+	Alway,
+	LimitTime
 }

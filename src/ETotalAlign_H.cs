@@ -1,3 +1,6 @@
 public enum ETotalAlign_H
 {
+	Left = 0,
+	Center,
+	Right,
 }

@@ -1,3 +1,6 @@
 public enum ETotalAlign_V
 {
+	Top = 0,
+	Center,
+	Bottom,
 }

@@ -1,3 +1,6 @@
 public enum EUITexAlign_H
 {
+	Left = 0,
+	Center,
+	Right,
 }

@@ -1,3 +1,6 @@
 public enum EUITexAlign_V
 {
+	Top = 0,
+	Center,
+	Bottom,
 }

@@ -1,3 +1,4 @@
 public enum EffectDefine
 {
+	EAS_PropFakeHit = 2
 }

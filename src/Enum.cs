@@ -222,7 +222,7 @@ public enum RAID_REQUEST_TYPE {
     RaidQuery, RaidStart
 }
 public enum PhsType {
-    Real, Fake, Remote, AI
+    Real, Fake, Remote, AI, Player = Real
 }
 public enum UiPageSizeType {
     Normal, FullScreenWidth, FullScreenHeight, FullScreenBoth
@@ -438,6 +438,7 @@ public interface IWallet {
 }
 public interface IXMObjectHost {
     XMTextStyle XMObjectHost_GetDefaultTextStyle();
+    void XMObjectHost_OnTextBtnClick(XMObject_TextBtn textBtn, int fingerIndex);
 }
 public interface IComboNotify {
     void NotifyComboType(EComboType comboType, float param);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Mono.Xml;
 
 [System.Serializable]
 public class FirstManager

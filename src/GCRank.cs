@@ -244,8 +244,8 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 				Singleton<RaceSampleManager>.Instance().CalculateRaceSample();
 				// Counts a join for task ids 13 and 15 once per loaded race, so a restart counts
 				// again.
-				TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Join, 13u, 1u);
-				TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Join, 15u, 1u);
+				TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Join, 13, 1u);
+				TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Join, 15, 1u);
 				ComboDataCollector.Instance().InitCollector();
 			}
 		}
@@ -368,8 +368,8 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		if (flag)
 		{
 			AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_Victor, 1u);
-			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 13u, 1u);
-			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 15u, 1u);
+			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 13, 1u);
+			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 15, 1u);
 		}
 		// The coin-pick achievement counts the whole payout, bonus included.
 		AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_CoinPick, (uint)money);
@@ -640,7 +640,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			}
 			// 10001 is the parameter table passed to the start-round animation camera, which
 			// targets the host player.
-			ParamTable paramTable = Singleton<AnimCameraManager>.Instance().GetParamTable(10001u);
+			ParamTable paramTable = Singleton<AnimCameraManager>.Instance().GetParamTable(10001);
 			paramTable.SetInt("TargetId", ((Player)Singleton<PlayerManager>.Instance().GetHostPlayer()).GetPlayerId());
 			Singleton<AnimCameraManager>.Instance().CreateAnimCamera(EAnimCamera_Type.StartARoundCamera, paramTable);
 			rank.InitPos();

@@ -18,6 +18,8 @@ public class HotBloodRacing : MonoBehaviour
 		Ngsteam,
 		SelfTest,
 		FeiFan,
+		Lanrilio,
+		CyveLia,
 	}
 	
 	public bool MainThreadMonitor = false;

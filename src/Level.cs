@@ -60,7 +60,8 @@ public class Level
 			{
 				c = (mStartPointId+i)%mCheckPointCount;
 				temp = mCheckPointList[c].Clone();
-				temp.SetRestDistance(0);
+				// Rest distances only shrink in CalculateRestDistance, so they start high.
+				temp.SetRestDistance(RaceHandlerManager.MAX_REST_DISTANCE);
 				// Links are taken from the old checkpoint at position i, not at c. The link layout
 				// stays fixed by index while positions and rotations shift.
 				temp.mNextPoint = mCheckPointList[i].mNextPoint;
@@ -74,6 +75,7 @@ public class Level
 			{
 				c = (mStartPointId+i)%mCheckPointCount;
 				temp = mCheckPointList[c].Clone();
+				temp.SetRestDistance(RaceHandlerManager.MAX_REST_DISTANCE);
 				// In reverse, next and prev are swapped and each checkpoint is turned 180 degrees
 				// about Y, so the same graph runs the other way.
 				temp.mNextPoint = mCheckPointList[i].mPrevPoint;

@@ -18,6 +18,11 @@ public class MovieCamera
 		return mCamera;
 	}
 	
+	public virtual bool IsBegin()
+	{
+		return mCamera != null;
+	}
+	
 	public virtual void Begin(Camera camera)
 	{
 		Attach(camera);

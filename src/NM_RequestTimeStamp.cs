@@ -1,5 +1,4 @@
 using System;
-using SA.Common.Base;
 using UnityEngine;
 using UnityScript.Lang;
 

@@ -53,6 +53,12 @@ public partial class ObjectBase
 	{
 		return mNative;
 	}
+
+	// The native object exists (not destroyed).
+	public virtual bool IsVaild()
+	{
+		return mNative ? true : false;
+	}
 	
 	public virtual GameObject GetNativeObj()
 	{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoBuffer;
 
 /// <summary>
 /// Panel showing the base skill's current and next values and a progress bar up to its last value.

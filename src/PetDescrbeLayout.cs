@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoBuffer;
 
 /// <summary>
 /// Panel holding the pet's long description text; a null pet leaves the previous text in place.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoBuffer;
 
 /// <summary>
 /// Panel showing the partner character and the combined bonus skill for the pet.

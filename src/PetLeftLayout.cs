@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoBuffer;
 
 /// <summary>
 /// Left panel of the detail dialog: 3D pet view, name, level bar and rarity badge.

@@ -40,6 +40,7 @@ public partial class PetObject : ObjectBase
 		Ready,
 		Done, 
 	}
+	COMBINE_TYPE mCombineToMesh = COMBINE_TYPE.None;
 	
     protected PetObject(UnityEngine.Transform obj, PetInfo petInfo)
         : base(obj)

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BroadPlatform;
-using BroadPlatform.GameCenter.Achievement;
 using UnityEngine;
 using UnityScript.Lang;
 

@@ -15,12 +15,11 @@ public class RNDString : RawNetData
     }
 
     /// <summary>
-    /// Counts one byte per char, while ByteCount.Char is 2, so the size depends on how Raw_GetBytes
-    /// writes a char array.
+    /// Counts ByteCount.Char bytes per char, as Raw_GetBytes writes a char array.
     /// </summary>
     public override int GetSize()
     {
-        return sizeof(UInt32) + chars.Length;
+        return sizeof(UInt32) + chars.Length * (int)ByteCount.Char;
     }
 
     public override int GetBytes(byte[] data, int start)
@@ -38,10 +37,9 @@ public class RNDString : RawNetData
     {
         SetBytesParam param = new SetBytesParam(start);
         length = RawNetData.Raw_SetBytes_Int(data, param);
-        // Bytes left after the length prefix; with one byte per char, a 4-byte prefix and 3 bytes
-        // left, any length above 3 is rejected.
+        // Bytes left after the length prefix; each char takes ByteCount.Char of them.
         int remaining = data.Length - (start + param.GetTotalSize());
-        if (length < 0 || length > remaining)
+        if (length < 0 || length * (int)ByteCount.Char > remaining)
         {
             throw new ArgumentOutOfRangeException("data", "String length " + length + " exceeds available data.");
         }

@@ -15,6 +15,11 @@ public class RepPlayer : Player
     {
     }
 
+    public override bool IsReplay()
+    {
+        return true;
+    }
+
     /// <summary>
     /// Shadow replay players never update items.
     /// </summary>

@@ -1,3 +1,4 @@
 public enum SCENE_EFFECT
 {
+	YELLOW = 1
 }

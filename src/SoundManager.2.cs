@@ -481,6 +481,10 @@ void Initialize()
         GameObject soundSetupPrefab = ObjectLoader.LoadGameObject(SOUND_SETUP_PATH);
         if (soundSetupPrefab)
             soundSetup = soundSetupPrefab.GetComponent<SoundSetup>();
+        // A placeholder setup object carries no SoundSetup; one is added, and LoadClip fills its
+        // empty slots.
+        if (soundSetup == null && soundSetupPrefab)
+            soundSetup = soundSetupPrefab.AddComponent<SoundSetup>();
 
         if ((soundSetup == null))
             return;
@@ -496,6 +500,17 @@ void Initialize()
             Debug.Log("SoundManager: sound Loaded.");
         }
     }
+}
+/// <summary>
+/// The clip set in slot i, or, for a slot left empty, the clip loaded from Sound/ plus the field's
+/// name. Slot 0 (None) stays empty.
+/// </summary>
+static AudioClip LoadClip(System.Reflection.FieldInfo field, object setup, int i)
+{
+    AudioClip clip = field.GetValue(setup) as AudioClip;
+    if (clip || i == 0)
+        return clip;
+    return Resources.Load("Sound/" + field.Name, typeof(AudioClip)) as AudioClip;
 }
 void LoadBackgroundMusic(SndBgMusic _soundBgMusic)
 {
@@ -513,7 +528,7 @@ void LoadBackgroundMusic(SndBgMusic _soundBgMusic)
     int count = Mathf.Min((int)ESndBgMusic._size, fields.Length);
     for (i = 0; i < count; i++)
     {
-        mSndBgMusic[i] = fields[i].GetValue(_soundBgMusic) as AudioClip;
+        mSndBgMusic[i] = LoadClip(fields[i], _soundBgMusic, i);
     }
     if (Debug.isDebugBuild)
     {
@@ -536,7 +551,7 @@ void LoadGameSound(SndGameSound _soundGameSound)
     int count = Mathf.Min((int)ESndGameSound._size, fields.Length);
     for (i = 0; i < count; i++)
     {
-        mSndGame[i] = fields[i].GetValue(_soundGameSound) as AudioClip;
+        mSndGame[i] = LoadClip(fields[i], _soundGameSound, i);
     }
     if (Debug.isDebugBuild)
     {
@@ -560,7 +575,7 @@ void LoadCharacterSound(SndCharacterSound _characterSound)
         int count = Mathf.Min((int)ESndCharacterSound._size, fields.Length);
         for (i = 0; i < count; i++)
         {
-            mSndCharacter[i] = fields[i].GetValue(_characterSound) as AudioClip;
+            mSndCharacter[i] = LoadClip(fields[i], _characterSound, i);
         }
         if (Debug.isDebugBuild)
         {
@@ -583,7 +598,7 @@ void LoadUiSound(SndUiSound _soundUiSound)
     int count = Mathf.Min((int)ESndUiSound._size, fields.Length);
     for (i = 0; i < count; i++)
     {
-        mSndUi[i] = fields[i].GetValue(_soundUiSound) as AudioClip;
+        mSndUi[i] = LoadClip(fields[i], _soundUiSound, i);
     }
     if (Debug.isDebugBuild)
     {

@@ -3,7 +3,7 @@ using System;
 
 
 [Serializable]
-public class StringEx
+public static class StringEx
 {
 	/// <summary>
 	/// 将文字转化为Unicode字节流
@@ -239,6 +239,10 @@ public class StringEx
 			objParam[i] = param.GetValue(i).ToString() ;
 
 		return string.Format( format, objParam ) ;
+	}
+	static public string ComposeString( this string format, params object[] param )
+	{
+		return ComposeString( format, (System.Array)param ) ;
 	}
 	static public byte[] HexNumberToByte(string str)
 	{

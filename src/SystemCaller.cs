@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using RealRace;
 
 [System.Serializable]
 public class SystemCaller

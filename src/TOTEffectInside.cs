@@ -160,11 +160,12 @@ public partial class TOTEffectInside : TOTrigger
     protected int mTriggerEffectTemplateID;
     protected string mBindingEffectRes = string.Empty;
     protected List<GameObject> mStayInSections = new List<GameObject>();
+    private Dictionary<uint, TriggerEffectMap> mEffects;
 
     public TOTEffectInside()
         : base()
     {
-        // mEffects is keyed by player id and is not declared in this file.
+        // mEffects is keyed by player id.
         mEffects = new Dictionary<uint, TriggerEffectMap>();
     }
     protected override void InternalTerminate()

@@ -219,7 +219,7 @@ public class UipAgainstSpeedTips : UiDialogValteLin
 		// Moves 30 right and 30 up in 0.3s, then reverses, forever. Each cycle ends where it
 		// began, so the arrow does not drift.
 		UiMoveBy moveUp = UiMoveBy.Create (0.3f, new Vector2(30, -30));
-		UiActionInterval moveDown = moveUp.Reverse ();
+		UiFiniteTimeAction moveDown = moveUp.Reverse ();
 		UiAction repeat  = UiRepeatForever.Create(UiSequence.CreateWithTwoActions (moveUp,moveDown));
 		mArrow.RunUiAction (repeat);
 	}
@@ -351,7 +351,7 @@ public class UipNormalSpeedTips : UiDialogValteLin
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopupWithOutDependTime(this, "Show",	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);	
 		// The same bounce as in the other tips, but 30 left and 30 up.
 		UiMoveBy moveUp = UiMoveBy.Create (0.3f, new Vector2(-30, -30));
-		UiActionInterval moveDown = moveUp.Reverse ();
+		UiFiniteTimeAction moveDown = moveUp.Reverse ();
 		UiAction repeat  = UiRepeatForever.Create(UiSequence.CreateWithTwoActions (moveUp,moveDown));
 		mArrow.RunUiAction (repeat);
 	}
@@ -419,7 +419,7 @@ public class UipSurvivalTips : UiDialogValteLin
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopupWithOutDependTime(this, "Show",	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);	
 		// A straight vertical bounce of 30 units up and back.
 		UiMoveBy moveUp = UiMoveBy.Create (0.3f, new Vector2(0, -30));
-		UiActionInterval moveDown = moveUp.Reverse ();
+		UiFiniteTimeAction moveDown = moveUp.Reverse ();
 		UiAction repeat  = UiRepeatForever.Create(UiSequence.CreateWithTwoActions (moveUp,moveDown));
 		mArrow.RunUiAction (repeat);
 	}	

@@ -1,8 +1,10 @@
 using System;
 using UnityEngine;
 
-// SKELETON: declarations only, so that the build reaches the method bodies; the members are
-// written for real from their callers.
+/// <summary>
+/// Base of the UI settings components (fonts): the hooks a component fills in to set itself up,
+/// load its resources, tell whether it is usable, and let go before it is destroyed.
+/// </summary>
 [Serializable]
 public class UIComponentBase
 {

@@ -58,6 +58,30 @@ public partial class UIXMLabel : UiControl, IXMObjectHost
 
 	#endregion Constructors and Destructors
 
+	#region Fields
+
+	public int _DefaultLineHeight;
+	public int _DefaultLineSpace;
+	[SerializeField] private AutoSize _AutoSize;
+	public ELineAlign _LineAlign;
+	public TotalAlign _TotalAlign;
+	public string _Text;
+	public UIFont _Font;
+	public UITextStyle _TextStyle;
+	public bool _IsMultiline;
+	public UITexDrawType _TextureDrawType;
+	public UITexAlphaSetting _TextureAlphaSetting;
+	public bool _RefreshWhenSizeChanged;
+
+	[NonSerialized] private IXMLabelCallback _Callback;
+	[NonSerialized] private XMParser _XMParser;
+	[NonSerialized] private List<XMObject> _XMObjectList;
+	[NonSerialized] private List<XMLineData> _XMLineDataList;
+	[NonSerialized] private XMTextStyle _DefaultXMTextStyle;
+	[NonSerialized] private XMTextureStyle _DefaultXMTextureStyle;
+
+	#endregion Fields
+
 	#region Methods
 
 	public virtual void RegisterCallback(IXMLabelCallback callback)
@@ -1030,6 +1054,13 @@ public partial class UIXMLabel : UiControl, IXMObjectHost
 
 		#endregion Constructors and Destructors
 
+		private int mIndex;
+		private int mMaxWidth;
+		private int mMaxHeight;
+		private int mFisrtObjectIndex;
+		private int mLastObjectIndex;
+		private int mObjectCount;
+
 		#region Methods
 
 		public virtual void SetIndex(int index)
@@ -1124,6 +1155,18 @@ public partial class UIXMLabel : UiControl, IXMObjectHost
 		}
 
 		#endregion Constructors and Destructors
+
+		private int mLineMaxWidth;
+		private int mLineSpace;
+		private int mLineIndex;
+		private int mRowCount;
+		private int mCurX;
+		private int mCurY;
+		private int mCurLineWidth;
+		private int mCurMaxHeight;
+		private bool mAutoSizeWidth;
+		private XMTextStyle mCurXMTextStyle;
+		private XMTextureStyle mCurXMTextureStyle;
 
 		#region Methods
 
@@ -1273,6 +1316,9 @@ public partial class UIXMLabel : UiControl, IXMObjectHost
 			_Height = false;
 		}
 
+		public bool _Width;
+		public bool _Height;
+
 		public AutoSize(AutoSize other)
 		{
 			_Width = other._Width;
@@ -1288,6 +1334,9 @@ public partial class UIXMLabel : UiControl, IXMObjectHost
 			_Horizontal = ETotalAlign_H.Left;
 			_Vertical = ETotalAlign_V.Top;
 		}
+
+		public ETotalAlign_H _Horizontal;
+		public ETotalAlign_V _Vertical;
 
 		public TotalAlign(TotalAlign other)
 		{

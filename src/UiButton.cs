@@ -41,6 +41,17 @@ public class UiButton : UiControl
 		Press,
 		Disable
 	}
+
+	// The type a button passes to OnButtonClick; a left click is 0.
+	public enum CLICK_TYPE
+	{
+		CLICK = 0
+	}
+
+	public enum eAction
+	{
+		UIACTION_CLICK = 0
+	}
 	
 	[SerializeField]
 	public Texture2D mNormalTexture;

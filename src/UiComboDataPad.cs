@@ -161,6 +161,12 @@ public class UiComboDataPad : UiControl, IComboNotify
     /// Each notification extends the hide timer and the shake timer, so a drift combo shakes only
     /// while notifications arrive at least every mDeltaStopTrembTime seconds.
     /// </summary>
+    // The texture of a combo slot; none when the page was given fewer textures.
+    private Texture2D ComboTex(int index)
+    {
+        return mComboTex != null && index < mComboTex.Length ? mComboTex[index] : null;
+    }
+
     public virtual void NotifyComboType(EComboType comboType, float param)
     {
         if (mCurType != comboType)
@@ -176,19 +182,19 @@ public class UiComboDataPad : UiControl, IComboNotify
             {
                 // mComboTex needs at least five entries: 0 crash name, 1 drift name, 2 surpass
                 // name, 3 drift unit, 4 unit for the others.
-                mComboName.SetTexture(mComboTex[1]);
-                mComboUnit.SetTexture(mComboTex[3]);
+                mComboName.SetTexture(ComboTex(1));
+                mComboUnit.SetTexture(ComboTex(3));
             }
             else
             {
-                mComboUnit.SetTexture(mComboTex[4]);
+                mComboUnit.SetTexture(ComboTex(4));
                 if (comboType == EComboType.ECT_CraftCrash)
                 {
-                    mComboName.SetTexture(mComboTex[0]);
+                    mComboName.SetTexture(ComboTex(0));
                 }
                 else if (comboType == EComboType.ECT_CraftSurpass)
                 {
-                    mComboName.SetTexture(mComboTex[2]);
+                    mComboName.SetTexture(ComboTex(2));
                 }
             }
             

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PEngine.PSDK;
 
 // edit
 [System.Serializable]

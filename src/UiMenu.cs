@@ -1,6 +1,5 @@
 // UiMenu
 using UnityEngine;
-using PEngine.PSDK;
 
 /// <summary>
 /// Pop-up menu page that closes when clicked outside while holding mouse capture.

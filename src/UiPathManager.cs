@@ -66,12 +66,18 @@ public class UiPathManager
                 if (this.mDictUiPath.ContainsKey(temp))
                 {
                     Debug.LogError("Erro-Ui Object had Same Name-" + temp);
+                    csv.NextLine();
                 }
                 else
                 {
                     this.mDictUiPath.Add(temp, csv.ReadString());
                     csv.NextLine();
                 }
+            }
+            else
+            {
+                // A row without a name is skipped; reading on would never leave it.
+                csv.NextLine();
             }
         }
         csv.Close();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoBuffer;
 
 /// <summary>
 /// Gallery cell for a single pet: picture, name, description, rarity badge and a mask shown when

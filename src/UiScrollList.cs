@@ -37,6 +37,7 @@ public class UiScrollList : UiControl
     public UiScrollList()
     {
         _containRect = new UiRect();
+        _ctrlRect = new UiRect();
     }
 
     //! Add a control to list

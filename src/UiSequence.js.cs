@@ -61,6 +61,10 @@ public class UiSequence : UiIntervalAction
 	public static UiSequence Create(System.Array actionsArray) {
 		return CreateWithArray(actionsArray);
 	}
+
+	public static UiSequence Create(params UiFiniteTimeAction[] actions) {
+		return CreateWithArray(actions);
+	}
 	
 	public static UiSequence CreateWithArray(System.Array actionsArray) {
 		UiSequence pSeq = null;

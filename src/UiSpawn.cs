@@ -19,6 +19,11 @@ public class UiSpawn : UiIntervalAction
 		return CreateWithArray(actionsArray);
 	}
 
+	public static UiSpawn Create(params UiFiniteTimeAction[] actions)
+	{
+		return CreateWithArray(actions);
+	}
+
 	/// <summary>
 	/// Returns null for an empty array. Several actions are folded left into nested two-action
 	/// spawns, so three actions become Spawn(Spawn(a, b), c).

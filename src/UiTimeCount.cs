@@ -22,7 +22,12 @@ public class UiTimeCount : UiControl
 
     public UiTimeCount()
     {
+        _minuteNum = new UiNumber();
+        _secondNum = new UiNumber();
+        _millisecondNum = new UiNumber();
 
+        _minuteSplit = new UiBox();
+        _secondSplit = new UiBox();
     }
 
     public UiTimeCount(UiTimeCount other)

@@ -12,6 +12,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 	public UiBox mRightBg;
 	public UiLabel mRightTitle;
 	public UiScrollList mRightScroll;
+	public UiLabel mContent;
 	public UiButton mAcceptBtn;
 	public UiButton mCancelBtn;
 	public UiLabel mStateLbl;

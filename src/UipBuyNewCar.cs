@@ -1,6 +1,15 @@
 using System;
 
 [Serializable]
-public class UipBuyNewCar : UiPage
+public class UipBuyNewCar : UipGiftBag
 {
+	protected override int GetIAPAction()
+	{
+		return 20003;
+	}
+
+	protected override void OrderBag()
+	{
+		PlayerInfoManager.Instance().OrderCarBag(true);
+	}
 }

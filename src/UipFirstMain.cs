@@ -1,6 +1,33 @@
 using System;
 
+/// <summary>
+/// Title page shown first when the main menu loads; a tap on Start opens the home page with the
+/// top bar.
+/// </summary>
 [Serializable]
 public class UipFirstMain : UiPage
 {
+	public UiBox mBg;
+	public UiBox mLogo;
+	public UiButton mStartBtn;
+
+	protected override void CreateChild()
+	{
+		AddControl(mBg);
+		AddControl(mLogo);
+		AddControl(mStartBtn);
+	}
+
+	public override void OnButtonClick(UiButton button, int type)
+	{
+		if (type != 0 || button != mStartBtn)
+			return;
+		Hide();
+		UiPage topBar = Singleton<UiManager>.Instance().GetUiPage(typeof(UipTopBar));
+		if (topBar)
+			topBar.Show();
+		UiPage home = Singleton<UiManager>.Instance().GetUiPage(typeof(UipHome));
+		if (home)
+			home.Show();
+	}
 }

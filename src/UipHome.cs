@@ -9,6 +9,14 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	/// </summary>
 	private const string Show_UnLockPet_Toast = "Show_UnLockPet_Toast";
 	private const string Show_UnLock_Stations_Toast = "Show_UnLock_Stations_Toast";
+
+	/// <summary>
+	/// Property ids that PlayerInfoManager notifies with; 1 to 4 are the race props, 5 the chests.
+	/// </summary>
+	enum ePropType
+	{
+		Chest = 5,
+	}
 #endregion
 	
 #region UIDefine

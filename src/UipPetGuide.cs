@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuffer;
 
 /// <summary>
 /// Gallery dialog listing every pet in a four-column grid; unowned pets are masked and clicking one

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ProtoBuffer;
 
 /// <summary>
 /// Detail dialog for one pet, working as an upgrade, award or obtain page; the page type decides

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameManager;
 
 [System.Serializable]
 public class UipPetMain : UiPageValteLin

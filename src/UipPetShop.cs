@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameManager;
 
 [System.Serializable]
 public class UipPetShop : UiPageValteLin, IWallet

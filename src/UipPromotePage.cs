@@ -14,6 +14,7 @@ public class UipPromotePage : UiDialogValteLin
     public UiButton mClose;
     public UiBoxButton mOKBtn;
     public UiScrollList mScrollContainer;
+    public UiLabel mContent;
 
     private readonly string DEFULT_CONTENT_PATH = "config/PromoteInfo/DefultPromoteInfo";
 

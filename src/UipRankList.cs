@@ -137,7 +137,7 @@ public class UipRankList : UiPageValteLin, IRanker
     /// 4567 8901" becomes "12345678901" and passes. Invalid input shows message 1216 and leaves the
     /// shown number unchanged.
     /// </summary>
-    void OnChangeMobile(string str)
+    bool OnChangeMobile(string str)
     {
         str = str.Replace("\n", string.Empty);
         str = str.Replace(" ", string.Empty);
@@ -153,6 +153,7 @@ public class UipRankList : UiPageValteLin, IRanker
             PlayerRankerManager.Instance().UpdateUserMobileNum(str);
             PlayerRankerManager.Instance().SetIsLockMobile(true);
         }
+        return true;
     }
 
     void InitializeList(G2C_GetRankInfo info)
@@ -174,9 +175,9 @@ public class UipRankList : UiPageValteLin, IRanker
         {
             mRightPad.mNoRank.Hide();
             mMyRankLabel.Show();
-            mMyRankLabel.SetCurValue(PlayerRankerManager.Instance().GetPlayerRank());
+            mMyRankLabel.SetCurValue((int)PlayerRankerManager.Instance().GetPlayerRank());
         }
-        mMyScore.SetCurValue(PlayerRankerManager.Instance().GetPlayerScore());
+        mMyScore.SetCurValue((int)PlayerRankerManager.Instance().GetPlayerScore());
         mMsgLabel.SetText(string.Empty);
         FlushRankingList();
     }
@@ -202,7 +203,7 @@ public class UipRankList : UiPageValteLin, IRanker
             UiRank rank = new UiRank(mRankElem);
             rank.SetPos(0, 0);
             rank.IsMyRank(info.GetName() == PlayerRankerManager.Instance().GetPlayerName());
-            rank.SetRank(info.GetRank());
+            rank.SetRank((int)info.GetRank());
             rank.SetName(info.GetName());
             rank.SetReward(info.GetScore().ToString());
             mRankList.AddControl(rank);

@@ -1,6 +1,20 @@
 using System;
 
 [Serializable]
-public class UipSuperGiftBag : UiPage
+public class UipSuperGiftBag : UipGiftBag
 {
+	protected override int GetIAPAction()
+	{
+		return 20007;
+	}
+
+	protected override EGiftType GetGiftType()
+	{
+		return EGiftType.GT_SuperGift;
+	}
+
+	protected override void OrderBag()
+	{
+		PlayerInfoManager.Instance().OrderSuperGiftBag(true);
+	}
 }

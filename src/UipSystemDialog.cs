@@ -13,6 +13,8 @@ public partial class UipSystemDialog : UiDialogValteLin
 	public UiBoxButton mCancelButton;
 
 	public SystemDialogType mDialogType = SystemDialogType.OKCANCEL;
+	public OKCANCEL_STYLE mOKCancelStyle;
+	public OK_STYLE mOKStyle;
 	
 	private CallSysDialog mCallDialogParam;
 	
@@ -55,14 +57,14 @@ public partial class UipSystemDialog : UiDialogValteLin
 	}
 
 	[System.Serializable]
-	class OKCANCEL_STYLE
+	public class OKCANCEL_STYLE
 	{
 		public UiOffset mOKPos;
 		public UiOffset mCancelPos;
 	}
 
 	[System.Serializable]
-	class OK_STYLE
+	public class OK_STYLE
 	{
 		public UiOffset mOKPos;
 	}

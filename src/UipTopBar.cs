@@ -1,6 +1,69 @@
 using System;
 
+/// <summary>
+/// Bar over the menu pages showing the player's gold and gems, kept current through the wallet
+/// notifications; its plus buttons open the gold and gem purchases.
+/// </summary>
 [Serializable]
-public class UipTopBar : UiPage
+public class UipTopBar : UiPage, IWallet
 {
+	public UiBox mBg;
+	public UiBox mMoneyIcon;
+	public UiLabel mMoneyLbl;
+	public UiButton mAddMoneyBtn;
+	public UiBox mGemIcon;
+	public UiLabel mGemLbl;
+	public UiButton mAddGemBtn;
+
+	protected override void CreateChild()
+	{
+		AddControl(mBg);
+		AddControl(mMoneyIcon);
+		AddControl(mMoneyLbl);
+		AddControl(mAddMoneyBtn);
+		AddControl(mGemIcon);
+		AddControl(mGemLbl);
+		AddControl(mAddGemBtn);
+	}
+
+	protected override void OnShow()
+	{
+		WalletManager.Instance().RegisterNotify(this);
+		mMoneyLbl.SetText(WalletManager.Instance().GetCurrMoney().ToString());
+		mGemLbl.SetText(WalletManager.Instance().GetCurrentGem().ToString());
+	}
+
+	protected override void OnHide()
+	{
+		WalletManager.Instance().UnRegisterNotify(this);
+	}
+
+	public override void OnButtonClick(UiButton button, int type)
+	{
+		if (type != 0)
+			return;
+		if (button == mAddMoneyBtn)
+			WalletManager.Instance().PurchaseMoney();
+		else if (button == mAddGemBtn)
+			WalletManager.Instance().PurchaseGem();
+	}
+
+	public virtual void OnChangeWallet(int curValue)
+	{
+		mMoneyLbl.SetText(curValue.ToString());
+	}
+
+	public virtual void OnChangeGem(int curValue)
+	{
+		mGemLbl.SetText(curValue.ToString());
+	}
+
+	public virtual void OnExchangeGoldSuccess(int curValue)
+	{
+		mMoneyLbl.SetText(curValue.ToString());
+	}
+
+	public virtual void OnExchangeGoldFail()
+	{
+	}
 }

@@ -477,7 +477,7 @@ public class WalletManager
 		}
 
 		//< Order according to paying
-		public virtual void PurchaseOrderByGem(int gemPay, CallCompleteDelegate OKCallBack, CallCompleteDelegate CancelCallBack)
+		public virtual void PurchaseOrderByGem(int gemPay, DCallSysDialogButtonDelegate OKCallBack, DCallSysDialogButtonDelegate CancelCallBack)
 		{
 			// With too few gems, the full price is passed on, and GetDeltaOrderCode then subtracts
 			// the current gems.
@@ -496,7 +496,7 @@ public class WalletManager
 			DoPurchase(deltaGem, null, null);
 		}
 
-		void DoPurchase(int deltaGem, CallCompleteDelegate OKCallBack, CallCompleteDelegate CancelCallBack)
+		void DoPurchase(int deltaGem, DCallSysDialogButtonDelegate OKCallBack, DCallSysDialogButtonDelegate CancelCallBack)
 		{
 			int OrderCode = GetDeltaOrderCode(deltaGem);
 			IAPCodeUnit IAPunit = PurchaseManager.Instance().GetIAPUnit(OrderCode);

@@ -4,6 +4,14 @@ using UnityEngine;
 [Serializable]
 public class XMObject_TextBtn : XMObject
 {
+	// The look the button draws with.
+	public enum EState
+	{
+		Normal = 0,
+		Hover,
+		Pressed
+	}
+
 	public XMObject_TextBtn() : base()
 	{
 		this.SetObjType(XMObject.EType.TextBtn);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UtilityTool;
 
 /// <summary>
 /// Settings page for sound, music, tilt steering, vibration, about and help.

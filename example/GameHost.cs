@@ -1,0 +1,68 @@
+// The host's part of the game, and nothing more: it builds the objects that the engine's first
+// scene holds (the UiCommunicator object that the device answers, the root object MainMenuLoader
+// with StandaloneLoader, and the root game object whose HotBloodRacing.Init starts every manager),
+// then runs frames at a fixed step, feeding typed input to the engine stand-in.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public class GameHost
+{
+	public const float FrameStep = 0.02f;
+
+	public void Start()
+	{
+		EngineHost.Reset();
+		new GameObject("UiCommunicator").AddComponent<UiCommunicator>();
+		new GameObject("MainMenuLoader").AddComponent<StandaloneLoader>();
+		new GameObject("HotBloodRacing").AddComponent<HotBloodRacing>();
+	}
+
+	public bool Running
+	{
+		get { return !EngineHost.QuitRequested; }
+	}
+
+	public void Run(float seconds)
+	{
+		for (float t = 0f; t < seconds && Running; t += FrameStep)
+		{
+			EngineHost.Step(FrameStep);
+		}
+	}
+
+	/// <summary>
+	/// One typed line: a key name (Escape, UpArrow, ...) presses that key for one frame; "tap X Y"
+	/// taps the screen; "wait S" runs S seconds; "quit" ends the run; anything else answers the
+	/// device's pending dialog ("ok", "cancel", or the text typed into an edit dialog).
+	/// </summary>
+	public void Type(string line)
+	{
+		string[] words = line.Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return;
+		}
+		KeyCode key;
+		if (words[0] == "quit")
+		{
+			Application.Quit();
+		}
+		else if (words[0] == "tap" && words.Length == 3)
+		{
+			EngineHost.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+		}
+		else if (words[0] == "wait" && words.Length == 2)
+		{
+			Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+		}
+		else if (words.Length == 1 && Enum.TryParse(words[0], out key) && key != KeyCode.None)
+		{
+			EngineHost.PressKey(key);
+		}
+		else
+		{
+			Device.Answer(line.Trim());
+		}
+	}
+}
