@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using CarPhy;
 
@@ -254,7 +253,7 @@ public class AIBase
 	/// </summary>
 	public class Stepper : MonoBehaviour
 	{
-		public AIBase mAi;
+		[NonSerialized] public AIBase mAi;
 
 		public virtual void FixedUpdate()
 		{

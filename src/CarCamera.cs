@@ -63,6 +63,12 @@ public class CarCamera
 		Detach();
 	}
 
+	// Puts the camera straight back behind the target (after the car was reset).
+	public virtual void ResetToTarget()
+	{
+		if (mBeginFollow) Follow(1f, 0);
+	}
+
 	public virtual void Update(float deltaTime, AIBase ai)
 	{
 		if (!mBeginFollow) return;

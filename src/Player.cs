@@ -154,7 +154,6 @@ public class Player
 
 	// ---- pickups and score ------------------------------------------------------------------
 	public virtual int GetMoney() { return mMoney; }
-	public virtual int GetChest() { return mChestCount; }
 	public virtual int GetFrgment() { return mFragmentCount; }
 
 	public virtual void AddMoney(int money)

@@ -45,7 +45,8 @@ public class PlayerCamera
 
     public virtual void ResetToTarget()
     {
-
+        if (mCarCamera != null)
+            mCarCamera.ResetToTarget();
     }
     public virtual void BeginFollow(Camera camera, Transform target)
     {

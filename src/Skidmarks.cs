@@ -101,6 +101,7 @@ public class Skidmarks : MonoBehaviour
 			++quads;
 		}
 		Mesh mesh = filter.mesh;
+		if (!mesh) filter.mesh = mesh = new Mesh();
 		mesh.Clear();
 		mesh.vertices = vertices;
 		mesh.normals = normals;

@@ -9,7 +9,8 @@ public class StandaloneLoader : LoaderBase
     }
 
     /// <summary>
-    /// Starts the standalone game controller. If the manager is not available, it only logs.
+    /// Starts the game with the logo controller, whose page hands over to the standalone main menu.
+    /// If the manager is not available, it only logs.
     /// </summary>
     public override void Load()
     {
@@ -18,6 +19,6 @@ public class StandaloneLoader : LoaderBase
             Debug.LogError("Can not load GameCtrlManager");
             return;
         }
-        Singleton<GameCtrlManager>.Instance().BeginNewGameCtrl(new GCStandaloneMain());
+        Singleton<GameCtrlManager>.Instance().BeginNewGameCtrl(new GCLogo());
     }
 }

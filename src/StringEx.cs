@@ -244,6 +244,13 @@ public static class StringEx
 	{
 		return ComposeString( format, (System.Array)param ) ;
 	}
+	/// <summary>
+	/// Compose string by joining the parts in order
+	/// </summary>
+	static public string ComposeString( string[] parts )
+	{
+		return string.Concat( parts ) ;
+	}
 	static public byte[] HexNumberToByte(string str)
 	{
 		if(string.IsNullOrEmpty(str)) return null;

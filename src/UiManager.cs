@@ -64,6 +64,10 @@ public class UiManager
 			return;
 		}
 		UiDraw.Initialize();
+		// A new start of the game begins with no page history or capture; pages of an earlier
+		// start are gone.
+		mPageHistory.Clear();
+		OnDestroyScene();
 		mSkin = Resources.Load("Ui/Skin/UiSkin", typeof(GUISkin)) as GUISkin;
 		mBlankTexture = MakeTexture(Color.clear);
 		mBlackTexture = MakeTexture(Color.black);

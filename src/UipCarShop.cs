@@ -109,7 +109,6 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 		bool owned = gm.IsBuyCar(mCurCarId);
 		bool isCur = owned && gm.GetSelectedCarId() == mCurCarId;
 		bool fragmentCar = FragmentManager.Instance().IsFragmentCar((uint)mCurCarId);
-		mCarView.ShowCraft(mCurCarId);
 		mNameLbl.SetText(craft.GetDisplayName());
 		mDescLbl.SetText(craft.GetCarDesc());
 		mLogo.SetTexture(craft.GetLogo());
@@ -126,6 +125,7 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 		mSelectBtn.Enable(!isCur);
 		mCurFlag.SetVisible(isCur);
 		mLockFlag.SetVisible(!owned);
+		mCarView.ShowCraft(mCurCarId);
 	}
 
 	public override void OnButtonClick(UiButton button, int type)

@@ -492,9 +492,16 @@ namespace UnityEngine
 			return t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t != typeof(string)
 				&& t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 		}
+		static List<Type> sFilling = new List<Type>();
+		/// <summary>Depth is bounded as the engine bounds it, and a class is not filled again inside itself.</summary>
 		internal static void FillDefaults(object target, int depth)
 		{
-			if (depth > 6) return;
+			if (depth > 6 || sFilling.Contains(target.GetType())) return;
+			sFilling.Add(target.GetType());
+			try { Fill(target, depth); } finally { sFilling.RemoveAt(sFilling.Count - 1); }
+		}
+		static void Fill(object target, int depth)
+		{
 			foreach (FieldInfo f in Fields(target.GetType()))
 			{
 				Type t = f.FieldType;
@@ -503,7 +510,7 @@ namespace UnityEngine
 				{
 					if (t.IsArray && t.GetArrayRank() == 1) v = Array.CreateInstance(t.GetElementType(), 0);
 					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
-					else if (IsSerializableClass(t))
+					else if (IsSerializableClass(t) && !sFilling.Contains(t))
 					{
 						try { v = Activator.CreateInstance(t, true); } catch (Exception) { continue; }
 					}

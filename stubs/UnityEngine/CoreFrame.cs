@@ -653,7 +653,7 @@ namespace UnityEngine
 			string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
 			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
 			File.WriteAllLines(FilePath, Values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Esc(kv.Key) + "\t"
-				+ Esc(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))), Encoding.UTF8);
+				+ Esc(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))), new UTF8Encoding(false));
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; }

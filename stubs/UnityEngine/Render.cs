@@ -103,27 +103,25 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Shader mShader;
-		readonly Dictionary<string, object> mProps = new Dictionary<string, object>();
+		Dictionary<string, object> mProps = new Dictionary<string, object>();
+		Material mPropsOf;
+		// A copy made by Instantiate gets its own properties on first use.
+		Dictionary<string, object> Props { get { if (mPropsOf != (object)this) { mProps = new Dictionary<string, object>(mProps); mPropsOf = this; } return mProps; } }
 		public Material() { }
 		public Material(Shader shader) { mShader = shader; name = shader ? shader.name : ""; }
 		public Material(string shaderContents) { mShader = new Shader(); mShader.name = shaderContents; }
-		public Material(Material source)
-		{
-			if (source == null) return;
-			mShader = source.mShader; name = source.name;
-			foreach (var kv in source.mProps) mProps[kv.Key] = kv.Value;
-		}
+		internal Material(Material source) { mShader = source.mShader; name = source.name; mProps = new Dictionary<string, object>(source.mProps); }
 		public Shader shader { get { return mShader; } set { mShader = value; } }
-		public bool HasProperty(string propertyName) => mProps.ContainsKey(propertyName);
-		T Get<T>(string n, T def) => mProps.TryGetValue(n, out object v) && v is T t ? t : def;
-		public void SetColor(string n, Color c) { mProps[n] = c; }
+		public bool HasProperty(string propertyName) => Props.ContainsKey(propertyName);
+		T Get<T>(string n, T def) => Props.TryGetValue(n, out object v) && v is T t ? t : def;
+		public void SetColor(string n, Color c) { Props[n] = c; }
 		public Color GetColor(string n) => Get(n, new Color(0, 0, 0, 0));
-		public void SetFloat(string n, float f) { mProps[n] = f; }
+		public void SetFloat(string n, float f) { Props[n] = f; }
 		public float GetFloat(string n) => Get(n, 0f);
-		public void SetTexture(string n, Texture t) { mProps[n] = t; }
+		public void SetTexture(string n, Texture t) { Props[n] = t; }
 		public Texture GetTexture(string n) => Get<Texture>(n, null);
-		public void SetTextureOffset(string n, Vector2 o) { mProps[n + "_ST.offset"] = o; }
-		public void SetTextureScale(string n, Vector2 s) { mProps[n + "_ST.scale"] = s; }
+		public void SetTextureOffset(string n, Vector2 o) { Props[n + "_ST.offset"] = o; }
+		public void SetTextureScale(string n, Vector2 s) { Props[n + "_ST.scale"] = s; }
 		public Vector2 GetTextureOffset(string n) => Get(n + "_ST.offset", Vector2.zero);
 		public Vector2 GetTextureScale(string n) => Get(n + "_ST.scale", Vector2.one);
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -136,8 +134,8 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		protected int mWidth, mHeight;
-		public virtual int width { get { return mWidth; } set { mWidth = value; } }
-		public virtual int height { get { return mHeight; } set { mHeight = value; } }
+		public int width => mWidth;
+		public int height => mHeight;
 		public TextureWrapMode wrapMode;
 	}
 
@@ -157,7 +155,6 @@ namespace UnityEngine
 		int Index(int x, int y) => Mathf.Clamp(y, 0, mHeight - 1) * mWidth + Mathf.Clamp(x, 0, mWidth - 1);
 		public Color GetPixel(int x, int y) => mPixels[Index(x, y)];
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < mWidth && y < mHeight) mPixels[y * mWidth + x] = c; }
-		public Color[] GetPixels() => (Color[])mPixels.Clone();
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			Color[] r = new Color[blockWidth * blockHeight];
@@ -175,12 +172,11 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
-		bool mCreated;
-		public int depth;
+		// Nothing is allocated: the texture counts as created until it is released.
+		bool mCreated = true;
 		public RenderTextureFormat format;
 		public bool isPowerOfTwo, isCubemap;
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { mWidth = width; mHeight = height; this.depth = depth; this.format = format; }
-		public bool Create() { mCreated = true; return true; }
+		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { mWidth = width; mHeight = height; this.format = format; }
 		public bool IsCreated() => mCreated;
 		public void Release() { mCreated = false; }
 	}
