@@ -198,8 +198,7 @@ public class UiCommunicator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Saves and cleans up before killing the process; Application.Quit after Kill is not reached
-    /// while Kill succeeds.
+    /// Saves and cleans up, then quits; the application's quit ends the process.
     /// </summary>
     public IEnumerator LastSave()
     {
@@ -208,8 +207,6 @@ public class UiCommunicator : MonoBehaviour {
 		Singleton<NetworkManager>.Instance().OnApplicationQuit();     
         HotBloodRacing.Instance().ClearupOnQuit();
         SystemCaller.Instance().quitGame();
-		System.Diagnostics.Process.GetCurrentProcess().Kill();
-		
         Application.Quit();
         yield break;
     }

@@ -36,6 +36,8 @@ public class UiManager
 	protected UiControl mHoverCtrl;
 	protected UiMenu mCurMenu;
 	protected UiPage mCurGuiPage;
+	protected Event mMouseTopEvent;
+	protected UiPage mMouseTopPage;
 
 	protected UiGuiState mGuiState = new UiGuiState();
 	protected Matrix4x4 mResolutionMat = Matrix4x4.identity;
@@ -200,8 +202,8 @@ public class UiManager
 		mPageList.Add(page);
 		if (!page.HasStarted())
 		{
-			// A page is hidden until it is shown.
-			page.enabled = false;
+			// A page is hidden until it is shown (a scene's page may be set up visible).
+			page.enabled = page._IsVisible;
 			page.Start();
 		}
 	}
@@ -502,8 +504,36 @@ public class UiManager
 	public virtual bool IsSkipEvent(UiPage page, UiRenderState renderState)
 	{
 		mCurGuiPage = page;
-		renderState.mRenderBackModal = IsBehindModal(page);
+		renderState.mRenderBackModal = IsBehindModal(page) || IsUnderMouseTopPage(page);
 		return IsInputEvent(renderState.GetCurEvent()) && page.IsAnimSkipOp();
+	}
+
+	/// <summary>
+	/// For a mouse event: another page with a control under the mouse lies above this one, so
+	/// that page takes the mouse (pages get their GUI pass in any order).
+	/// </summary>
+	protected virtual bool IsUnderMouseTopPage(UiPage page)
+	{
+		Event evt = Event.current;
+		if (evt == null || (evt.type != EventType.MouseDown && evt.type != EventType.MouseUp && evt.type != EventType.MouseDrag))
+		{
+			return false;
+		}
+		if (evt != mMouseTopEvent)
+		{
+			mMouseTopEvent = evt;
+			mMouseTopPage = null;
+			Vector2 point = ScreenToGUIPoint(InputManager.GetMousePosition());
+			for (int i = 0; i < mPageList.Count; i++)
+			{
+				UiPage p = mPageList[i];
+				if (p && p.IsVisible() && !IsBehindModal(p) && (!mMouseTopPage || p.GetZOrder() > mMouseTopPage.GetZOrder()) && p.GetPointTopCtrl(point) != null)
+				{
+					mMouseTopPage = p;
+				}
+			}
+		}
+		return mMouseTopPage && mMouseTopPage != page;
 	}
 
 	public virtual bool IsSkipEventModal(UiPage page, UiRenderState renderState)

@@ -191,8 +191,12 @@ public class UiPageAnimationManager
 		return new Vector2(Mathf.Max(0.01f, (w + deltaW) / w), Mathf.Max(0.01f, (h + deltaH) / h));
 	}
 
+	/// <summary>
+	/// A new animation takes over the page's alpha or scale from the one running on it.
+	/// </summary>
 	protected virtual AnimInfo Play(AnimInfo info)
 	{
+		mAnimList.RemoveAll(a => a.GetPage() == info.GetPage() && a.IsScale() == info.IsScale());
 		mAnimList.Add(info);
 		// The page takes the first key at once.
 		info.Tick(0f);

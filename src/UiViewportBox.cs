@@ -814,7 +814,8 @@ public class UiViewportBox : UiControl
         {
             boxCd.enabled = false;
         }
-        MeshFilter mf = craftObject.GetCarMain().gameObject.GetComponent<MeshFilter>();
+        Transform carMain = craftObject.GetCarMain();
+        MeshFilter mf = carMain ? carMain.gameObject.GetComponent<MeshFilter>() : null;
         if (!mf)
         {
             return ;

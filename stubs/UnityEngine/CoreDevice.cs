@@ -101,7 +101,11 @@ namespace UnityEngine
 				case "CallExitApplication": Show(Kind.Exit, "exit dialog: ok quits, cancel goes back to the game", null); return null;
 				case "ShareWXForWebSite": Show(Kind.Share, "share \"" + Arg(args, 1) + "\" " + Arg(args, 0) + ": ok or cancel", null); return null;
 				case "WarningInitException": Show(Kind.Notice, "system dialog: the payment service cannot start on this device: ok", null); return null;
-				case "quitGame": EngineHost.Log?.Invoke("[device] quit"); Application.Quit(); return null;
+				case "quitGame":
+					// The activity ends the process here: nothing the game runs after this call happens.
+					EngineHost.Log?.Invoke("[device] quit");
+					Application.Quit();
+					throw new ProcessEnded();
 				case "OpenWebSite": EngineHost.Log?.Invoke("[device] open " + Arg(args, 0)); return null;
 				case "Order":
 					string order = Arg(args, 0);
@@ -116,6 +120,9 @@ namespace UnityEngine
 			}
 		}
 	}
+
+	/// <summary>Thrown where the device ends the process; the frame stops the script that called it.</summary>
+	sealed class ProcessEnded : Exception { }
 
 	/// <summary>The phone's own functions: this machine has no vibrator.</summary>
 	public static class Handheld

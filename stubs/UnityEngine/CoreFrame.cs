@@ -20,10 +20,15 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		public static int FrameCount { get { return Time.frameCount; } }
 
-		/// <summary>A fresh world: every object destroyed, time, input, level and device state cleared.</summary>
+		/// <summary>A fresh world, as a new run of the program: every object is gone (no script is
+		/// called, as when a process ends), time, input, level and device state are cleared.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in Scene.Objects.ToArray()) if (go.mAlive && go.transform.parent == null) Scene.DestroyNow(go);
+			foreach (GameObject go in Scene.Objects)
+			{
+				go.mAlive = false;
+				foreach (Component c in go.mComponents) c.mAlive = false;
+			}
 			Scene.Objects.Clear();
 			Scene.Behaviours.Clear();
 			Scene.Coroutines.Clear();
@@ -106,10 +111,11 @@ namespace UnityEngine
 				object r = m.Invoke(mb, args);
 				if (r is IEnumerator e && mb.mAlive) mb.StartCoroutine(e);
 			}
-			catch (TargetInvocationException ex)
+			catch (TargetInvocationException ex) when (!(ex.InnerException is ProcessEnded))
 			{
 				Debug.LogError(ex.InnerException?.ToString() ?? ex.ToString());
 			}
+			catch (TargetInvocationException) { }
 			return true;
 		}
 
@@ -292,7 +298,7 @@ namespace UnityEngine
 				try { more = top.MoveNext(); }
 				catch (Exception ex)
 				{
-					Debug.LogError(ex.ToString());
+					if (!(ex is ProcessEnded)) Debug.LogError(ex.ToString());
 					Stop();
 					return;
 				}
