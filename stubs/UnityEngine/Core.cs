@@ -508,13 +508,23 @@ namespace UnityEngine
 				object v = f.GetValue(target);
 				if (v == null)
 				{
-					if (t.IsArray && t.GetArrayRank() == 1) v = Array.CreateInstance(t.GetElementType(), 0);
+					if (t == typeof(string)) v = "";
+					else if (t.IsArray && t.GetArrayRank() == 1) v = Array.CreateInstance(t.GetElementType(), 0);
 					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
 					else if (IsSerializableClass(t) && !sFilling.Contains(t))
 					{
 						try { v = Activator.CreateInstance(t, true); } catch (Exception) { continue; }
 					}
 					if (v != null) f.SetValue(target, v);
+				}
+				if (v is Array a && a.Rank == 1 && IsSerializableClass(a.GetType().GetElementType()) && !sFilling.Contains(a.GetType().GetElementType()))
+				{
+					// The serializer keeps no null element of a serializable class: each gets an instance.
+					for (int i = 0; i < a.Length; i++)
+					{
+						if (a.GetValue(i) == null) a.SetValue(Activator.CreateInstance(a.GetType().GetElementType(), true), i);
+						FillDefaults(a.GetValue(i), depth + 1);
+					}
 				}
 				if (v != null && IsSerializableClass(v.GetType())) FillDefaults(v, depth + 1);
 			}
