@@ -32,7 +32,8 @@ public class GameHost
 	}
 
 	/// <summary>
-	/// One typed line: a key name (Escape, UpArrow, ...) presses that key for one frame; "tap X Y"
+	/// One typed line: a key name (Escape, UpArrow, ...) presses that key for one frame; "hold KEY"
+	/// keeps it down (accelerate, steer) until "release KEY"; "tap X Y"
 	/// taps the screen; "wait S" runs S seconds; "quit" ends the run; anything else answers the
 	/// device's pending dialog ("ok", "cancel", or the text typed into an edit dialog).
 	/// </summary>
@@ -59,6 +60,10 @@ public class GameHost
 		else if (words.Length == 1 && Enum.TryParse(words[0], out key) && key != KeyCode.None)
 		{
 			EngineHost.PressKey(key);
+		}
+		else if (words.Length == 2 && (words[0] == "hold" || words[0] == "release") && Enum.TryParse(words[1], out key) && key != KeyCode.None)
+		{
+			EngineHost.HoldKey(key, words[0] == "hold");
 		}
 		else
 		{

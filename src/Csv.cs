@@ -31,6 +31,9 @@ public class Csv
 		List<string> row = new List<string>();
 		StringBuilder cell = new StringBuilder();
 		bool quoted = false;
+		// A quoted cell keeps its spaces (texts such as "Clear reward: " are joined to values);
+		// only the spaces around the quotes and in unquoted cells are trimmed.
+		int kept = -1;
 		for (int i = 0; i <= text.Length; i++)
 		{
 			char c = i < text.Length ? text[i] : '\n';
@@ -38,19 +41,26 @@ public class Csv
 			{
 				if (c != '"') cell.Append(c);
 				else if (i + 1 < text.Length && text[i + 1] == '"') { cell.Append(c); i++; }
-				else quoted = false;
+				else { quoted = false; kept = cell.Length; }
 			}
-			else if (c == '"') quoted = true;
-			else if (c == ',') { row.Add(cell.ToString()); cell.Length = 0; }
+			else if (c == '"') { quoted = true; if (cell.ToString().Trim().Length == 0) cell.Length = 0; }
+			else if (c == ',') { row.Add(Cell(cell, kept)); cell.Length = 0; kept = -1; }
 			else if (c == '\n')
 			{
-				row.Add(cell.ToString().TrimEnd('\r'));
+				row.Add(Cell(cell, kept));
 				cell.Length = 0;
+				kept = -1;
 				if (row.Count > 1 || row[0].Trim().Length > 0) mRows.Add(row);
 				row = new List<string>();
 			}
 			else cell.Append(c);
 		}
+	}
+
+	static string Cell(StringBuilder cell, int kept)
+	{
+		string s = cell.ToString();
+		return kept < 0 ? s.Trim() : s.Substring(0, kept) + s.Substring(kept).Trim();
 	}
 
 	public virtual bool CanRead()
@@ -75,7 +85,7 @@ public class Csv
 	string NextCell()
 	{
 		if (mRow >= mRows.Count || mCol >= mRows[mRow].Count) return null;
-		return mRows[mRow][mCol++].Trim();
+		return mRows[mRow][mCol++];
 	}
 
 	double ReadNumber(double defaultValue)

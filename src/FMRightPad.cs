@@ -7,7 +7,8 @@ public class FMRightPad : UiControl
 	public UiBox mModeBg;
 	public UiBox mModeTitle;
 	
-	public FMModeButton[] mModeBtn;
+	// Three mode slots (normal speed, survival, eliminate), as the page's prefab holds them.
+	public FMModeButton[] mModeBtn = new FMModeButton[3];
 	
 	public UiBoxButton	mBtnChanllenge;
 

@@ -38,13 +38,15 @@ public class FirstManager
     }
 
     /// <summary>
-    /// Order: server goods first, then the IMSI load, then SDK init and callbacks.
+    /// Order: server goods first, then the IMSI load, then SDK init and callbacks, then the
+    /// check-in reward of this entry.
     /// </summary>
     public virtual  void FirstLoadToDo()
     {
         ConnectToServer();
         GetIMSI();
         InitSDK();
+        GetRecheckInReward();
     }
 
     void InitSDK()

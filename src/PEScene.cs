@@ -829,7 +829,7 @@ public class ShareManager
         string shareAddress = GameMessageManager.Instance().GetString(10012);
         string imagePath = GameMessageManager.Instance().GetString(10013);
 
-        SystemCaller.Instance().ShareWXForWebSite(title, understr, shareAddress, imagePath); 
+        SystemCaller.Instance().ShareWXForWebSite(shareAddress, title, understr, imagePath); 
     }
 
     public virtual void FinishShareToWX()

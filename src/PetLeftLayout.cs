@@ -20,7 +20,8 @@ public class PetLeftLayout : UiControl
 	
 	public UiBox mPetRarity;
 	
-	public Texture2D[] mRarityTex;
+	// One badge a rarity, S to C, as the page's prefab holds them.
+	public Texture2D[] mRarityTex = new Texture2D[4];
 	
 	
 	public override void CreateChild()

@@ -590,18 +590,20 @@ public class PetManager
 	{
 		uint petUseTime = PlayerSettingsManager.Instance().GetUInt(FREE_PET_TIME);
 		if ((int)petUseTime <= 0)
+		{
 			mFreePetTimeLeft = (int)FREE_PET_TIME_TOTAL;
+			// The first run starts the countdown.
+			SaveFreePetTime();
+		}
 		else
 		{
-			// The saved value is the clock at the last save, not at trial start. Remaining time is
-			// the full total minus the seconds since then, e.g. 10800 - 600 = 10200.
+			// The saved value is the clock when the countdown started. Remaining time is the full
+			// total minus the seconds since then, e.g. 10800 - 600 = 10200.
 			mFreePetTimeLeft = (int)FREE_PET_TIME_TOTAL - ((long)TimeHelper.GetTotalSecondsFromOrg() - (long)(int)petUseTime);
 			// Capped at the total, so a clock earlier than the saved stamp cannot extend the
 			// trial. The value can go negative, which Tick treats as expired.
 			mFreePetTimeLeft = mFreePetTimeLeft <= (int)FREE_PET_TIME_TOTAL ? mFreePetTimeLeft : (int)FREE_PET_TIME_TOTAL;
 		}
-		// Restamps the clock on every load, so the next load measures elapsed time from now.
-		SaveFreePetTime();
 	}
 	private void SaveFreePetTime() 
 	{

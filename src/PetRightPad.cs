@@ -4,7 +4,8 @@ using System;
 public class PetRightPad : UiControl
 {
 	public UiBox mSkillBg;
-	public UiBox[] mSkillDescBg;
+	// Three skill backgrounds, the third holding the paired character's head, as the page's prefab holds them.
+	public UiBox[] mSkillDescBg = new UiBox[3];
 	public UiLabel mCombineCharName;
 	public UiLabel mCombineSkillDesc;
 	public UiLabel mBaseSkillDesc;

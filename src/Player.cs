@@ -11,7 +11,7 @@ using UnityEngine;
 public class Player
 {
 	// Effect property that makes the player immune to props (the shield).
-	public const int PROPERTY_SHIELD = 7;
+	public const int PROPERTY_SHIELD = (int)PlayerPropertyType.PPT_MakeInvincible;
 	// Seconds a prop is aimed before it fires.
 	protected const float AIM_TIME = 1f;
 
@@ -236,9 +236,20 @@ public class Player
 			prop.StartProcess();
 	}
 
+	// Fires a missile at the car ranked just ahead; false when none is ahead.
 	public virtual bool CreateMissile()
 	{
-		Prop prop = CreateProp((int)EPropType.MissileProp);
+		List<Player> ranks = Singleton<PlayerRankManager>.Instance().GetRankPlayerList();
+		int at = ranks.IndexOf(this);
+		if (at < 1) return false;
+		PropDesc desc = new PropDesc();
+		desc.mTemplateID = (int)EPropType.MissileProp;
+		desc.mExecutorID = GetPlayerId();
+		// Past the aim stage, so the prop keeps the target given here (type 1: a player).
+		desc.mInitialPipelineState = (int)PropPipelineType.PPT_Process;
+		desc.mTargetType = (int)SceneRunTimeObjectType.SRTOT_Player;
+		desc.mTargetID = ranks[at - 1].GetPlayerId();
+		Prop prop = Singleton<PropManager>.Instance().CreateProp(desc);
 		if (prop == null) return false;
 		RemoveAimingProp();
 		StartProp(prop);

@@ -11,7 +11,8 @@ public class RaceReadyRightPad : UiControl
 	public UiBox mDriverBg;
 	public UiBox mDriverName;
 	public UiBox mDriverNameBg;
-	public UiLabel[] mDriverAttrValue;
+	// One label per driver skill, as the page's prefab holds them.
+	public UiLabel[] mDriverAttrValue = new UiLabel[3];
 	public UiButton mGotoDriverBtn;
 	public UiBox mPerformanceBg;
 	public UiBox mPerformanceBg2;

@@ -21,7 +21,8 @@ public class RaceResultMidPad : UiControl
     public UiFloatNumber mPickUpFragment;
     public UiBox mNotFinish;
 
-	public UiBox[] mGetStarList;
+	// The three stars, as the page's prefab holds them.
+	public UiBox[] mGetStarList = new UiBox[3];
 	public UiBox mAmazingBox;
 	
 	public override void CreateChild()

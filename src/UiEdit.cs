@@ -101,4 +101,35 @@ public class UiEdit : UiControl
 	{
 		_IsFocus = true;
 	}
+
+	/// <summary>
+	/// A tap opens the device's edit dialog (its number pad for a number field) holding the text so
+	/// far; the text typed there comes back through the dialog's callback.
+	/// </summary>
+	protected override void Draw(UiRenderState renderState)
+	{
+		_guiStyle.normal.textColor = _textColor;
+		_guiStyle.fontSize = _fontSize;
+		_guiStyle.fontStyle = _fontStyle;
+		_guiStyle.alignment = _textAlignment;
+		_guiStyle.wordWrap = _WordWrap;
+		string shown = _isPassword ? new string(_maskChar, (_text ?? string.Empty).Length) : _text;
+		if (GUI.Button(GetRect(), shown, _guiStyle) && !_readOnly && !renderState.mRenderBackModal)
+		{
+			CallSysDialog call = new CallSysDialog();
+			call.mTitle = string.Empty;
+			call.mText = _text;
+			call.mEditChangeCallBack = OnEditBack;
+			if (_IsNumber)
+				SystemCaller.Instance().CreateNumEditDialog(call, _maxLength);
+			else
+				SystemCaller.Instance().CreateEditDialog(call, _maxLength);
+		}
+	}
+
+	bool OnEditBack(string text)
+	{
+		SetText(text);
+		return true;
+	}
 }

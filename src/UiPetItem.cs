@@ -12,8 +12,9 @@ public class UiPetItem : UiButton
 	public UiBox mShowImage;
 	public UiLabel mPetNameFont;
 	public UiLabel mIntroduceFont;
-	public Texture2D[] mRarityIcon;
-	public Texture2D[] mRarityGreyIcon;
+	// One badge a rarity, S to C, as the page's prefab holds them.
+	public Texture2D[] mRarityIcon = new Texture2D[4];
+	public Texture2D[] mRarityGreyIcon = new Texture2D[4];
 
 	private PetInfo mPetInfo;
 	public UiBox mMask;

@@ -44,6 +44,11 @@ public class UipActivity : UiDialogValteLin, IActivity
 	{
 		mCurActUnit = null;
 		mCurSelBtn = null;
+		// The prefab sizes the icon and button texture tables; without art they get blank slots.
+		if (mIconAry.Length == 0)
+			mIconAry = new Texture2D[1];
+		if (mBtnTex.Length < 4)
+			mBtnTex = new Texture2D[4];
 	}
 
 	protected override void OnShow()
@@ -79,8 +84,7 @@ public class UipActivity : UiDialogValteLin, IActivity
 		List<ActivityUnit> lWaitForRewardUnits = new List<ActivityUnit>();
 		List<ActivityUnit> lOtherUnits = new List<ActivityUnit>();
 
-		// Icons are reused cyclically, so fewer icons than activities is fine; an empty mIconAry
-		// with any activity divides by zero here.
+		// Icons are reused cyclically, so fewer icons than activities is fine.
 		int mIconAryLen = mIconAry.Length;
 		for (int i = 0; i < lActUnits.Count; i++)
 		{

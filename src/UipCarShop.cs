@@ -1,12 +1,13 @@
 using System;
 
 /// <summary>
-/// Garage: browse the cars of the craft table, see the one on show with its attribute levels, drive an owned car or
-/// trade fragments for a fragment car. In the first-run tutorial (step 14) it points at Back, which
+/// Garage: browse the cars of the craft table, see the one on show with its attribute levels and price, buy it with
+/// gold or gems (its money unit), upgrade an owned car's attributes with gold, drive an owned car or trade fragments
+/// for a fragment car. In the first-run tutorial (step 14) it points at Back, which
 /// returns home and moves the tutorial on to step 18.
 /// </summary>
 [Serializable]
-public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
+public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITutorial
 {
 	/// <summary>
 	/// One-shot request: OnShow browses to this car if it is non-zero, then clears it.
@@ -29,6 +30,14 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 	public UiLabel mFragmentLbl;
 	public UiButton mExchangeBtn;
 	public UiButton mSelectBtn;
+	public UiLabel mPriceLbl;
+	public UiButton mBuyBtn;
+	public UiButton mSpeedUpBtn;
+	public UiButton mTurboUpBtn;
+	public UiButton mAccUpBtn;
+	public UiLabel mSpeedPriceLbl;
+	public UiLabel mTurboPriceLbl;
+	public UiLabel mAccPriceLbl;
 	public UiBox mCurFlag;
 	public UiBox mLockFlag;
 	public UiButton mBackBtn;
@@ -53,6 +62,14 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 		AddControl(mFragmentLbl);
 		AddControl(mExchangeBtn);
 		AddControl(mSelectBtn);
+		AddControl(mPriceLbl);
+		AddControl(mBuyBtn);
+		AddControl(mSpeedUpBtn);
+		AddControl(mTurboUpBtn);
+		AddControl(mAccUpBtn);
+		AddControl(mSpeedPriceLbl);
+		AddControl(mTurboPriceLbl);
+		AddControl(mAccPriceLbl);
 		AddControl(mCurFlag);
 		AddControl(mLockFlag);
 		AddControl(mBackBtn);
@@ -62,6 +79,7 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 	{
 		FragmentManager.Instance().RegisterNotify(this);
 		GarageManager.Instance().RegisterNotify(this);
+		GarageManager.Instance().RegisterUpCarNotify(this);
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 			TutorialMaskManager.Instance().RegisterNotify(this);
 		ShowCar(mRecommendCarId != 0 ? mRecommendCarId : GarageManager.Instance().GetSelectedCarId());
@@ -72,6 +90,7 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 	{
 		FragmentManager.Instance().UnRegisterNotify(this);
 		GarageManager.Instance().UnRegisterNotify(this);
+		GarageManager.Instance().UnRegisterUpCarNotify(this);
 		TutorialMaskManager.Instance().UnRegisterNotify(this);
 		mCarView.Release();
 	}
@@ -112,11 +131,17 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 		mNameLbl.SetText(craft.GetDisplayName());
 		mDescLbl.SetText(craft.GetCarDesc());
 		mLogo.SetTexture(craft.GetLogo());
-		// Attribute levels are kept only for owned cars.
-		mSpeedLvLbl.SetText(owned ? gm.GetAttrLevel(mCurCarId, 1).ToString() : string.Empty);
-		mTurboLvLbl.SetText(owned ? gm.GetAttrLevel(mCurCarId, 2).ToString() : string.Empty);
-		mAccLvLbl.SetText(owned ? gm.GetAttrLevel(mCurCarId, 3).ToString() : string.Empty);
-		mPerformanceLbl.SetText(owned ? gm.GetCarCurrPerformance(mCurCarId).ToString() : string.Empty);
+		mSpeedLvLbl.SetText(gm.GetAttrLevel(mCurCarId, 1).ToString());
+		mTurboLvLbl.SetText(gm.GetAttrLevel(mCurCarId, 2).ToString());
+		mAccLvLbl.SetText(gm.GetAttrLevel(mCurCarId, 3).ToString());
+		mPerformanceLbl.SetText(gm.GetCarCurrPerformance(mCurCarId).ToString());
+		// A car for sale shows its price; an owned car the gold price of each attribute's next level.
+		mPriceLbl.SetVisible(!owned && !fragmentCar);
+		mPriceLbl.SetText(craft.mCarPrice.ToString());
+		mBuyBtn.SetVisible(!owned && !fragmentCar);
+		ShowUpgrade(mSpeedUpBtn, mSpeedPriceLbl, owned, 1);
+		ShowUpgrade(mTurboUpBtn, mTurboPriceLbl, owned, 2);
+		ShowUpgrade(mAccUpBtn, mAccPriceLbl, owned, 3);
 		mFragmentLbl.SetVisible(!owned && fragmentCar);
 		mFragmentLbl.SetText(FragmentManager.Instance().GetCurFragmentCnt() + "/" + FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
 		mExchangeBtn.SetVisible(!owned && fragmentCar);
@@ -126,6 +151,69 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 		mCurFlag.SetVisible(isCur);
 		mLockFlag.SetVisible(!owned);
 		mCarView.ShowCraft(mCurCarId);
+	}
+
+	private void ShowUpgrade(UiButton button, UiLabel priceLbl, bool owned, int attrId)
+	{
+		int cost = GetUpgradeCost(attrId);
+		button.SetVisible(owned && cost >= 0);
+		priceLbl.SetVisible(owned && cost >= 0);
+		priceLbl.SetText(cost.ToString());
+	}
+
+	/// <summary>
+	/// The carupgrade row of the attribute's current level prices the step to the next level; -1 when there is
+	/// none (the top level has no row).
+	/// </summary>
+	private int GetUpgradeCost(int attrId)
+	{
+		CarAttributeLvInfo info = CarAttributeManager.Instance().GetCarAttributeLvInfo(mCurCarId, GarageManager.Instance().GetAttrLevel(mCurCarId, attrId));
+		if (info == null)
+			return -1;
+		return attrId == 1 ? info.mMaxSpeedSpend : attrId == 2 ? info.mTurboSpend : info.mAccSpend;
+	}
+
+	/// <summary>
+	/// Pays the car's price in its money unit; with too little the wallet offers gold exchange or a gem purchase
+	/// instead and nothing is paid.
+	/// </summary>
+	private bool PayCar(CraftData craft)
+	{
+		WalletManager wm = WalletManager.Instance();
+		if (craft.GetMoneyUnit() == (int)ECurrencyType.CT_Diamond)
+		{
+			if (craft.mCarPrice > wm.GetCurrentGem())
+			{
+				wm.PurchaseOrderByGem(craft.mCarPrice);
+				return false;
+			}
+			wm.GemAddition(-craft.mCarPrice);
+			return true;
+		}
+		if (craft.mCarPrice > wm.GetCurrMoney())
+		{
+			wm.TryExchangeGold(craft.mCarPrice);
+			return false;
+		}
+		wm.MoneyAddition(-craft.mCarPrice);
+		return true;
+	}
+
+	/// <summary>
+	/// GarageManager raises the level and then takes the gold; with too little gold the wallet offers the exchange.
+	/// </summary>
+	private void UpgradeCar(int attrId)
+	{
+		int cost = GetUpgradeCost(attrId);
+		if (cost < 0)
+			return;
+		if (cost > WalletManager.Instance().GetCurrMoney())
+		{
+			WalletManager.Instance().TryExchangeGold(cost);
+			return;
+		}
+		GarageManager.Instance().SetNowUpgradeAttr(mCurCarId, attrId);
+		GarageManager.Instance().ConfirmUpgradeCarAttrLevel(cost);
 	}
 
 	public override void OnButtonClick(UiButton button, int type)
@@ -138,6 +226,13 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 			mCurIndex++;
 		else if (button == mSelectBtn && GarageManager.Instance().IsBuyCar(mCurCarId))
 			GarageManager.Instance().SetSelectedCarId(mCurCarId);
+		else if (button == mBuyBtn && !GarageManager.Instance().IsBuyCar(mCurCarId) && !FragmentManager.Instance().IsFragmentCar((uint)mCurCarId))
+		{
+			if (PayCar(Singleton<CraftDataManager>.Instance().GetData(mCurCarId)))
+				GarageManager.Instance().AddBuyCar(mCurCarId);
+		}
+		else if (button == mSpeedUpBtn || button == mTurboUpBtn || button == mAccUpBtn)
+			UpgradeCar(button == mSpeedUpBtn ? 1 : button == mTurboUpBtn ? 2 : 3);
 		else if (button == mExchangeBtn)
 			FragmentManager.Instance().DoExchangeCar((uint)mCurCarId);
 		else if (button == mBackBtn)
@@ -180,6 +275,11 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, ITutorial
 	}
 
 	public virtual void OnChangeCarCount(int curValue)
+	{
+		Refresh();
+	}
+
+	public virtual void OnUpgradeCarLevel(int newLevel, int attrId)
 	{
 		Refresh();
 	}

@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Driver page: browse the characters, see the selected one in the viewport with its name, level
-/// and description, buy a locked one or upgrade an owned one with gold, and pick it for racing.
+/// Driver page: browse the characters, see the selected one in the viewport with its name, level,
+/// description and skills, buy a locked one or upgrade an owned one with gold, and pick it for racing.
 /// </summary>
 [Serializable]
 public class UipCharacter : UiPageValteLin
@@ -21,6 +21,7 @@ public class UipCharacter : UiPageValteLin
 	public UiLabel mNameLbl;
 	public UiLabel mLevelLbl;
 	public UiLabel mDescLbl;
+	public UiLabel mSkillLbl;
 	public UiLabel mPriceLbl;
 	public UiButton mBuyBtn;
 	public UiButton mUpgradeBtn;
@@ -41,6 +42,7 @@ public class UipCharacter : UiPageValteLin
 		AddControl(mNameLbl);
 		AddControl(mLevelLbl);
 		AddControl(mDescLbl);
+		AddControl(mSkillLbl);
 		AddControl(mPriceLbl);
 		AddControl(mBuyBtn);
 		AddControl(mUpgradeBtn);
@@ -90,6 +92,11 @@ public class UipCharacter : UiPageValteLin
 		mNameLbl.SetText(character.GetCharacterName());
 		mLevelLbl.SetText(character.GetCurLevel() + "/" + character.GetMaxLevel());
 		mDescLbl.SetText(character.GetCharacterDescribe());
+		// One line a skill, its description filled with the ratio of the character's level.
+		string skills = string.Empty;
+		for (int i = 0; i < character.GetSkillCount(); i++)
+			skills += (i > 0 ? "\n" : string.Empty) + StringEx.ComposeString(character.GetSkillByIndex(i).GetSkillDesc(), character.GetSkillByIndex(i).GetCurRatio());
+		mSkillLbl.SetText(skills);
 		// A locked character shows its price, an owned one the price of its next level.
 		if (!owned)
 			mPriceLbl.SetText(character.GetGoldPrice().ToString());

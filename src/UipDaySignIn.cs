@@ -13,8 +13,9 @@ public class UipDaySignIn : UiPageValteLin
 	public UiLabel[]	mAwradItemNum;
 	public UiBox	mHeightLineBox;
 	public int	mHeightLineInterval;
-	public UiBox[]	mSigined;
-	public UiBox[]	mNeedSigin;
+	// Five day slots, as the page's prefab holds them (the streak's reward caps at day 5).
+	public UiBox[]	mSigined = new UiBox[5];
+	public UiBox[]	mNeedSigin = new UiBox[5];
 	public UiBoxButton	mSignIn;
 	public UiBoxButton	mSkip;
 	private int mSignedPos;

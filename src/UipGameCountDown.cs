@@ -85,7 +85,8 @@ public class UipGameCountDown : UiPage
 		}
 		
 		
-		if (curBox != null)
+		// A box without art (no prefab texture) has nothing to draw.
+		if (curBox != null && curBox.GetTexture() != null)
 		{
 			float orgAlpha = GUI.color.a;
 			

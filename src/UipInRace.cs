@@ -78,7 +78,8 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 
 	public float mWarningScale = 1.2f;
 
-	public Texture2D[] mItemPropPic;
+	// One picture per prop (boost, missile, ghost, shield), as the page's prefab holds them.
+	public Texture2D[] mItemPropPic = new Texture2D[4];
 
 	public Texture2D mNoItemPropPic;
 

@@ -57,6 +57,10 @@ public class UipMissionFinished : UiDialog
 
     protected override void OnShow()
     {
+        // Each show reveals and hides again; a banner shown a second time would otherwise stay up.
+        mBeginHide = false;
+        mFontIndex = 0;
+        mTimeTick = 0;
         UiPageAnimationManager.AnimInfo animInfo1 = null;
 
         animInfo1 = UiPageAnimationManager.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);

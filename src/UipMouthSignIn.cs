@@ -207,6 +207,8 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 	{
 		// The title shows the device's local month, not a server month.
 		int mouth = System.DateTime.Now.Month;
+		// Asked before the count is read: in a new month it resets the count and the marked days.
+		bool canSignIn = MouthSignInManager.Instance().GetIfCanSignInToday();
 		int mouthSignInCnt = MouthSignInManager.Instance().GetMouthSignCnt();
 		mTitleNum.SetCurValue(mouth);
 		mTipsFont.SetText(StringEx.ComposeString(GameMessageManager.Instance().GetString(1254),mouthSignInCnt));
@@ -259,7 +261,7 @@ public class UipMouthSignIn : UiDialogValteLin, ISignIn
 			{
 				signInItem.mAwardMask.SetVisible(false);
 				// 缩放选中
-				if(i == mouthSignInCnt && true ==MouthSignInManager.Instance().GetIfCanSignInToday())
+				if(i == mouthSignInCnt && canSignIn)
 				{
 					signInItem.mSelImg.SetVisible(true);	
 					UiSequence _sequence1 = UiSequence.Create(new UiScaleTo[]{

@@ -24,7 +24,8 @@ public class UipPetInfo : UiDialogValteLin
 	public PetAbilityLayout mPetAbilityLayout;
 	public PetDescrbeLayout mPetDescrbeLayout;
 	
-	public Texture2D[] mFuncyBtnTexture;
+	// The repeat button's looks for the gold and the gem draw, as the page's prefab holds them.
+	public Texture2D[] mFuncyBtnTexture = new Texture2D[2];
 	
 	private EPetInfoPageType mPageType = EPetInfoPageType.IF_None;
 	private ELastOperation mLastOperation = ELastOperation.LO_None;

@@ -35,7 +35,8 @@ public class UipPetShop : UiPageValteLin, IWallet
 	public UiBox mLockFlag;
 	public float mFadeAnim 	= 0.5f;
 	public float mScaleTo	= 3f;
-	public Texture2D[] mRarityTex;
+	// One badge a rarity, S to C, as the page's prefab holds them.
+	public Texture2D[] mRarityTex = new Texture2D[4];
 	private int mCurSelPetIndex;
 	
 	private bool mWannaBuyGoldPet = false;

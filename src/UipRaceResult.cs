@@ -31,7 +31,8 @@ using UnityEngine;
 		public UiBox mDoubleBg1;
 		public UiToggleBox mBtni;
 
-		public Texture2D[] mAmazingTexture;
+		// One slot per rank banner (1st to 3rd) and the loss banner, as the page's prefab holds them.
+		public Texture2D[] mAmazingTexture = new Texture2D[4];
 
 		public int mTestStarCnt = 3;
 		public float mTestScaleTime = 0.3f;

@@ -42,6 +42,8 @@ public class UipRankResult : UiPage
 		mRank.SetCurValue((int)rank);
 		mFragment.SetCurValue(fragment);
 		Show();
+		// The race's score goes to the rank list (the manager keeps the recorder for its check).
+		PlayerRankerManager.Instance().UploadScore();
 	}
 
 	public override void OnButtonClick(UiButton button, int type)

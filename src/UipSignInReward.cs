@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Monthly sign-in reward notice: the configured count shown (doubled for paying players) and the
-/// amount actually granted; OK closes it.
+/// Monthly sign-in reward notice: the item actually given (its icon) and the configured count shown
+/// (doubled for paying players); OK closes it and ends the sign-in.
 /// </summary>
 [Serializable]
 public class UipSignInReward : UiDialogValteLin
@@ -10,7 +10,7 @@ public class UipSignInReward : UiDialogValteLin
 	public UiBox mBg;
 	public UiBox mTitle;
 	public UiLabel mCountLbl;
-	public UiLabel mRealAmountLbl;
+	public UiBox mItemIcon;
 	public UiButton mOKBtn;
 
 	protected override void CreateChild()
@@ -18,20 +18,25 @@ public class UipSignInReward : UiDialogValteLin
 		AddControl(mBg);
 		AddControl(mTitle);
 		AddControl(mCountLbl);
-		AddControl(mRealAmountLbl);
+		AddControl(mItemIcon);
 		AddControl(mOKBtn);
 	}
 
-	public virtual void ShowGetReward(int realAmount, int showCount)
+	public virtual void ShowGetReward(int itemId, int showCount)
 	{
 		mCountLbl.SetText(showCount.ToString());
-		mRealAmountLbl.SetText(realAmount.ToString());
+		ItemInfo info = ItemManger.Instance().GetItemInfoByID(itemId);
+		if (info != null)
+			mItemIcon.SetTexture((UnityEngine.Texture2D)UnityEngine.Resources.Load(info.mIconTex, typeof(UnityEngine.Texture2D)));
 		ShowModal();
 	}
 
 	public override void OnButtonClick(UiButton button, int type)
 	{
 		if (type == 0 && button == mOKBtn)
+		{
 			Hide();
+			MouthSignInManager.Instance().OnSignInFinished();
+		}
 	}
 }

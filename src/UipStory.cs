@@ -19,7 +19,8 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 	public UiBox[] mFootPrintLv1;
 	public UiBox[] mFootPrintLv2;
 	public UiBox[] mFootPrintLv3;
-	public UiCareerBox[] mCareerBox;
+	// Five chapter boxes, careers 1 to 5, as the page's prefab holds them.
+	public UiCareerBox[] mCareerBox = new UiCareerBox[5];
 	public UiBox[] mCareerStar;
 	public UiBox mCareerImgBgLeft;
 	public UiBox mCareerImgBgRight;

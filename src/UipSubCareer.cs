@@ -18,7 +18,8 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
     public UiLabel           mStageLabel;
     
     public UiBox mCareerLogoBox;
-    public UnityEngine.Texture2D[] mCareerLogo;
+    // One logo a chapter, 1 to 5, as the page's prefab holds them (no art here: blank).
+    public UnityEngine.Texture2D[] mCareerLogo = new UnityEngine.Texture2D[5];
     
 	private int mCurSelectIndex;
 	

@@ -28,6 +28,16 @@ public static class TestGame
 		return host;
 	}
 
+	/// <summary>Starts a run and taps Start on the first page: the home page is then up.</summary>
+	public static GameHost StartAtHome(string prefsFile)
+	{
+		GameHost host = Start(prefsFile);
+		UipFirstMain first = Page<UipFirstMain>();
+		first.OnButtonClick(first.mStartBtn, 0);
+		host.Run(1f);
+		return host;
+	}
+
 	/// <summary>Ends the run as the program's end does: the engine saves what was kept.</summary>
 	public static void Quit(GameHost host)
 	{

@@ -19,6 +19,8 @@ namespace UnityEngine
 		static string sText;
 		static bool sPayNext;
 		static List<KeyValuePair<string, string>> sPosted = new List<KeyValuePair<string, string>>();
+		/// <summary>The order codes the game registered by action (OrderItemMap.SetOrderUnit).</summary>
+		static Dictionary<string, string> sOrderCodes = new Dictionary<string, string>();
 
 		/// <summary>The dialog shown and not yet answered, or null.</summary>
 		public static string Pending { get; private set; }
@@ -89,7 +91,8 @@ namespace UnityEngine
 			{
 				case "GetAppPackageName": Post("SetPackageName", AppDomain.CurrentDomain.FriendlyName); return null;
 				case "GetDeviceId": Post("SetDeviceId", SystemInfo.deviceUniqueIdentifier); return null;
-				case "GetSimCardSubscriberId": Post("SetIMSICode", ""); return null;
+				// The SIM's subscriber id: none unless the device has one (GAME_IMSI).
+				case "GetSimCardSubscriberId": Post("SetIMSICode", Environment.GetEnvironmentVariable("GAME_IMSI") ?? ""); return null;
 				case "ShowEditDialog":
 				case "ShowNumEditDialog":
 					Show(Kind.Edit, "edit dialog \"" + Arg(args, 0) + "\" text \"" + Arg(args, 1) + "\" (up to " + Arg(args, 2) + " characters): type the text, ok or cancel", Arg(args, 1));
@@ -107,8 +110,11 @@ namespace UnityEngine
 					Application.Quit();
 					throw new ProcessEnded();
 				case "OpenWebSite": EngineHost.Log?.Invoke("[device] open " + Arg(args, 0)); return null;
+				case "SetOrderUnit": sOrderCodes[Arg(args, 0)] = Arg(args, 3); return null;
 				case "Order":
-					string order = Arg(args, 0);
+					// An order by action alone is answered with the code registered for it, as the
+					// device's order map does.
+					string order = args != null && args.Length == 1 && sOrderCodes.ContainsKey(Arg(args, 0)) ? sOrderCodes[Arg(args, 0)] : Arg(args, 0);
 					bool paid = sPayNext;
 					sPayNext = false;
 					EngineHost.Log?.Invoke("[device] order " + string.Join(" ", (args ?? new object[0]).Select(a => Convert.ToString(a))) + (paid ? ": paid (test)" : ": not paid"));

@@ -70,6 +70,9 @@ namespace UnityEngine
 		/// <summary>The key is down for the next frame and released on the one after.</summary>
 		public static void PressKey(KeyCode key) { Input.sPressNext.Add(key); }
 
+		/// <summary>The key goes down on the next frame and stays down until it is let go.</summary>
+		public static void HoldKey(KeyCode key, bool hold) { if (hold) Input.sHold.Add(key); else Input.sHold.Remove(key); }
+
 		/// <summary>A tap at (x, y) in screen pixels from the top-left corner, as the pages lay out:
 		/// on the next frame a touch begins there and mouse button 0 goes down; on the frame after,
 		/// both end. Input's positions count y from the bottom, as the engine does.</summary>
@@ -443,7 +446,7 @@ namespace UnityEngine
 	/// <summary>What the host fed for this frame (EngineHost.PressKey, EngineHost.Tap).</summary>
 	public static class Input
 	{
-		internal static HashSet<KeyCode> sPressNext = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> sPressNext = new HashSet<KeyCode>(), sHold = new HashSet<KeyCode>();
 		internal static Queue<Vector2> sTapsNext = new Queue<Vector2>();
 		internal static HashSet<KeyCode> sDown = new HashSet<KeyCode>(), sHeld = new HashSet<KeyCode>(), sUp = new HashSet<KeyCode>();
 		static Touch[] sTouches = new Touch[0];
@@ -457,6 +460,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			sPressNext.Clear();
+			sHold.Clear();
 			sTapsNext.Clear();
 			sDown.Clear();
 			sHeld.Clear();
@@ -469,10 +473,14 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
+			HashSet<KeyCode> held = new HashSet<KeyCode>(sPressNext);
+			held.UnionWith(sHold);
 			sUp = new HashSet<KeyCode>(sHeld);
-			sDown = new HashSet<KeyCode>(sPressNext);
-			sUp.ExceptWith(sDown);
-			sHeld = sDown;
+			sUp.ExceptWith(held);
+			sDown = new HashSet<KeyCode>(sHold);
+			sDown.ExceptWith(sHeld);
+			sDown.UnionWith(sPressNext);
+			sHeld = held;
 			sPressNext = new HashSet<KeyCode>();
 			sMouseDown = sMouseUp = false;
 			sMouseDelta = Vector3.zero;

@@ -1,0 +1,250 @@
+// owner: career
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Career mode from the home page: chapters and stages as saved progress opens them, a stage
+/// raced to its end, its result and rewards kept, the locked stage refused.
+/// </summary>
+public class CareerTests
+{
+	[Fact]
+	public void AStageRacedFromHomeIsSavedAndRewardedAndTheNextRunShowsItFinishedAndTheNextOpen()
+	{
+		string prefs = TestGame.NewPrefsFile();
+		GameHost host = StartWithCar(prefs);
+		UipSubCareer sub = OpenChapter(host);
+		Assert.Equal("1 / 2", sub.mStageLabel.GetText());
+		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
+		sub.OnButtonClick(sub.mRightSelectBtn, 0);
+		Assert.True(sub.mSelectMapBox.mLockBox.IsVisible());
+		sub.OnButtonClick(sub.mLeftSelectBtn, 0);
+
+		UipRaceResult result = Race(host, sub);
+		CareerManager cm = CareerManager.Instance();
+		Assert.True(result.IsVisible());
+		Assert.Equal(1, Singleton<PlayerRankManager>.Instance().GetHostPlayerRank());
+		Assert.Equal(3, cm.GetStarCount(1, 0));
+		float best = cm.GetBestTime(1, 0);
+		Assert.True(best > 0f);
+		Assert.False(cm.GetCareerChildIsLock(1, 1));
+		Assert.Equal(3000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(1, cm.GetMatchResultSuccCount()[0]);
+		Assert.Equal(1, cm.GetTotoalPlay());
+		result.OnButtonClick(result.mBtnMainMenu, 0);
+		host.Run(3f);
+		TestGame.Quit(host);
+
+		// Second run: stage 1 shows its stars and time, stage 2 is open and is the last of chapter 1.
+		host = TestGame.StartAtHome(prefs);
+		cm = CareerManager.Instance();
+		Assert.Equal(3000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(best, cm.GetBestTime(1, 0));
+		Assert.Equal(1, cm.GetTotoalPlay());
+		sub = OpenChapter(host);
+		Assert.True(sub.mSelectMapBox.mRaceStar[2].IsVisible());
+		Assert.Equal(best, sub.mSelectMapBox.mRaceTime.GetTime());
+		sub.OnButtonClick(sub.mRightSelectBtn, 0);
+		Assert.Equal("2 / 2", sub.mStageLabel.GetText());
+		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
+		Assert.True(cm.GetCareerIsLock(2));
+
+		result = Race(host, sub);
+		Assert.True(result.IsVisible());
+		Assert.True(cm.GetStarCount(1, 1) > 0);
+		Assert.False(cm.GetCareerIsLock(2));
+		Assert.Equal(3000u + 3500u, WalletManager.Instance().GetCurrMoney());
+		result.OnButtonClick(result.mBtnMainMenu, 0);
+		host.Run(3f);
+
+		// Home again: the chapter's closing talk and its first-finish reward, paid once.
+		BackHome(host);
+		UipTalking talk = TestGame.Page<UipTalking>();
+		Assert.True(talk.IsVisible());
+		Assert.Equal("Alex", talk.mCharName.GetText());
+		Assert.Equal(3000u + 3500u + 20000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
+		Assert.False(cm.IsFirsitFinish(1));
+		TestGame.Quit(host);
+
+		host = TestGame.StartAtHome(prefs);
+		Assert.False(CareerManager.Instance().GetCareerIsLock(2));
+		Assert.False(CareerManager.Instance().IsFirsitFinish(1));
+		Assert.Equal(26500u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
+	}
+
+	[Fact]
+	public void ALockedStageIsRefusedAndItsUnlockAllOfferGoesToThePurchaseWhichOpensOnlyWhenPaid()
+	{
+		GameHost host = StartWithCar(TestGame.NewPrefsFile());
+		UipHome home = TestGame.Page<UipHome>();
+		home.OnButtonClick(home.mBottomPad.mStationsBtn, 0);
+		host.Run(0.5f);
+		Assert.True(home.IsVisible());
+		Assert.False(TestGame.Page<UipStations>().IsVisible());
+
+		UipSubCareer sub = OpenChapter(host);
+		sub.OnButtonClick(sub.mRightSelectBtn, 0);
+		sub.OnButtonClick(sub.mSCRightPad.mBtnChanllenge, 0);
+		host.Run(1f);
+		UipBuyItems offer = TestGame.Page<UipBuyItems>();
+		Assert.True(offer.IsVisible());
+		Assert.False(TestGame.Page<UipRaceReady>().IsVisible());
+		Assert.Equal(0, CareerManager.Instance().GetTotoalPlay());
+
+		offer.OnButtonClick(offer.mOKButton, 0);
+		host.Run(2f);
+		Assert.True(CareerManager.Instance().GetCareerChildIsLock(1, 1));
+		Assert.True(CareerManager.Instance().GetCareerIsLock(2));
+		Assert.True(sub.mSelectMapBox.mLockBox.IsVisible());
+
+		sub.OnButtonClick(sub.mSCRightPad.mBtnChanllenge, 0);
+		host.Run(1f);
+		Device.PayNextOrderForTest();
+		offer.OnButtonClick(offer.mOKButton, 0);
+		host.Run(2f);
+		Assert.False(CareerManager.Instance().GetCareerChildIsLock(1, 1));
+		Assert.False(CareerManager.Instance().GetCareerIsLock(2));
+		Assert.Equal("2 / 2", sub.mStageLabel.GetText());
+		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
+	}
+
+	[Fact]
+	public void BestTimeAndMedalsOnlyImproveTheLastStageOpensTheNextChapterAndTheChapterRewardIsPaidOnce()
+	{
+		string prefs = TestGame.NewPrefsFile();
+		GameHost host = TestGame.StartAtHome(prefs);
+		CareerManager cm = CareerManager.Instance();
+		CareerChildData first = cm.GetCareer(1).mChildData[0];
+		CareerChildData last = cm.GetCareer(1).mChildData[1];
+		cm.SaveCareer(first, 50f, 1);
+		cm.SaveCareer(first, 60f, 3);
+		Assert.Equal(50f, cm.GetBestTime(1, 0));
+		Assert.Equal(3, cm.GetStarCount(1, 0));
+		cm.SaveCareer(first, 40f, 2);
+		Assert.Equal(40f, cm.GetBestTime(1, 0));
+		Assert.Equal(3, cm.GetStarCount(1, 0));
+
+		cm.UnlockNextMap(first);
+		Assert.False(cm.GetCareerChildIsLock(1, 1));
+		Assert.True(cm.GetCareerIsLock(2));
+		cm.UnlockNextMap(last);
+		Assert.False(cm.GetCareerIsLock(2));
+		Assert.True(cm.GetCareerChildIsLock(2, 1));
+
+		// Each win of the chapter's duel asks for the reminder; the reward is paid the first time only.
+		UipHome home = TestGame.Page<UipHome>();
+		for (int i = 0; i < 2; i++)
+		{
+			cm.RemindFinish(1);
+			home.Hide();
+			home.Show();
+			host.Run(1f);
+			Assert.False(cm.IsNeedRemindFinish());
+			Assert.Equal(20000u, WalletManager.Instance().GetCurrMoney());
+		}
+		TestGame.Quit(host);
+
+		TestGame.Start(prefs);
+		cm = CareerManager.Instance();
+		Assert.Equal(40f, cm.GetBestTime(1, 0));
+		Assert.Equal(3, cm.GetStarCount(1, 0));
+		Assert.False(cm.GetCareerIsLock(2));
+		Assert.False(cm.GetCareer(1).mChildData[1].mIsLock);
+		Assert.False(cm.IsFirsitFinish(1));
+		Assert.True(cm.IsFirsitFinish(2));
+	}
+
+	static GameHost StartWithCar(string prefs)
+	{
+		GameHost host = TestGame.StartAtHome(prefs);
+		UipHome home = TestGame.Page<UipHome>();
+		home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
+		host.Run(1f);
+		UipCarShop shop = TestGame.Page<UipCarShop>();
+		shop.OnButtonClick(shop.mBuyBtn, 0);
+		shop.OnButtonClick(shop.mBackBtn, 0);
+		host.Run(1f);
+		Assert.True(GarageManager.Instance().IsSelectedCarBuy());
+		return host;
+	}
+
+	/// <summary>Home's career button, the story page's go button: the stages of chapter 1.</summary>
+	static UipSubCareer OpenChapter(GameHost host)
+	{
+		UipHome home = TestGame.Page<UipHome>();
+		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
+		host.Run(2f);
+		UipStory story = TestGame.Page<UipStory>();
+		Assert.True(story.IsVisible());
+		story.OnButtonClick(story.mGoBtn, 0);
+		host.Run(1f);
+		UipSubCareer sub = TestGame.Page<UipSubCareer>();
+		Assert.True(sub.IsVisible());
+		return sub;
+	}
+
+	/// <summary>The chosen stage's challenge, the ready page's go, then driven to the result page.</summary>
+	static UipRaceResult Race(GameHost host, UipSubCareer sub)
+	{
+		sub.OnButtonClick(sub.mSCRightPad.mBtnChanllenge, 0);
+		host.Run(1f);
+		UipRaceReady ready = TestGame.Page<UipRaceReady>();
+		Assert.True(ready.IsVisible());
+		ready.OnButtonClick(ready.mGoOnBtn, 0);
+		host.Run(5f);
+		Assert.NotEqual(EGameCtrlMode.NotPlaying, Singleton<GameCtrlManager>.Instance().GetCurMode());
+		UipRaceResult result = TestGame.Page<UipRaceResult>();
+		for (int i = 0; i < 120 && !result.IsVisible(); i++)
+		{
+			UipNormalSpeedTips tips = TestGame.Page<UipNormalSpeedTips>();
+			if (tips.IsVisible())
+				tips.OnButtonClick(tips.mOKBtn, 0);
+			UipAgainstSpeedTips tips2 = TestGame.Page<UipAgainstSpeedTips>();
+			if (tips2.IsVisible())
+				tips2.OnButtonClick(tips2.mOKBtn, 0);
+			for (int f = 0; f < 50; f++)
+				Steer(host);
+		}
+		return result;
+	}
+
+	/// <summary>Holds the accelerator and steers toward the track a little ahead.</summary>
+	static void Steer(GameHost host)
+	{
+		InputManager im = InputManager.Instance();
+		Player hp = Singleton<PlayerManager>.Instance().GetHostPlayer();
+		float turn = 0f;
+		if (hp != null)
+		{
+			Vector3 to = hp.GetCPLocation(25f, false) - hp.GetPosition();
+			Vector3 dir = hp.GetDirection();
+			turn = -(dir.x * to.z - dir.z * to.x) / (to.magnitude + 0.01f);
+		}
+		im.SetScreenInput(EScreenKey.Accelerate, true);
+		im.SetScreenInput(EScreenKey.Left, turn < -0.05f);
+		im.SetScreenInput(EScreenKey.Right, turn > 0.05f);
+		host.Run(GameHost.FrameStep);
+	}
+
+	/// <summary>
+	/// Back to the home page through the page history (these pages have no back control of their
+	/// own in the code; their prefabs held it).
+	/// </summary>
+	static void BackHome(GameHost host)
+	{
+		for (int i = 0; i < 4 && !TestGame.Page<UipHome>().IsVisible(); i++)
+		{
+			foreach (UiPage page in new UiPage[] { TestGame.Page<UipRaceReady>(), TestGame.Page<UipSubCareer>(), TestGame.Page<UipStory>() })
+			{
+				if (page.IsVisible())
+					page.Hide();
+			}
+			Singleton<UiManager>.Instance().PopPrePage();
+			host.Run(0.5f);
+		}
+		host.Run(1f);
+	}
+}
