@@ -905,7 +905,7 @@ public class CraftBase : CraftObject {
       SetCharacterShader(Shader.Find("Diffuse"));
       // Only the first body renderer gets the reflective shader back; wheels and lights keep
       // theirs.
-      mCarBodyRenderer[0].material.shader = Shader.Find("Reflective/Diffuse");
+      if (mCarBodyRenderer.Count > 0) mCarBodyRenderer[0].material.shader = Shader.Find("Reflective/Diffuse");
     }
   }
 
@@ -941,6 +941,8 @@ public class CraftBase : CraftObject {
   }
 
   private void InternalUpdateCarBodyColor(string paramName, Color colorToSet, float deltaTime) {
+    // A model without a body (blank art) has no renderer to fade.
+    if (mCarBodyRenderer.Count == 0) return;
     Color currentColor;
     int boxId = 0;
     // During the first UN_COLLISION_TIME_HALF seconds the body fades toward SHADOW_SET_COLOR_END,

@@ -83,6 +83,9 @@ public class UipActivity : UiDialogValteLin, IActivity
 		List<ActivityUnit> lActUnits = ActivityManager.Instance().GetActivityList();
 		List<ActivityUnit> lWaitForRewardUnits = new List<ActivityUnit>();
 		List<ActivityUnit> lOtherUnits = new List<ActivityUnit>();
+		// Each showing lists the activities anew.
+		mLeftScroll.DelAllControl();
+		mRightScroll.DelAllControl();
 
 		// Icons are reused cyclically, so fewer icons than activities is fine.
 		int mIconAryLen = mIconAry.Length;

@@ -78,8 +78,9 @@ public class UipInRace : UiPage, IPropertyUpdate, ITutorial
 
 	public float mWarningScale = 1.2f;
 
-	// One picture per prop (boost, missile, ghost, shield), as the page's prefab holds them.
-	public Texture2D[] mItemPropPic = new Texture2D[4];
+	// One picture per prop (boost, missile, ghost, shield), then the chest and the fragment
+	// pickups, as the page's prefab holds them.
+	public Texture2D[] mItemPropPic = new Texture2D[6];
 
 	public Texture2D mNoItemPropPic;
 

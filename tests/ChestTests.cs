@@ -25,15 +25,6 @@ public class ChestTests : IDisposable
 		}
 	}
 
-	static GameHost Home(string prefs)
-	{
-		GameHost host = TestGame.Start(prefs);
-		UipFirstMain first = TestGame.Page<UipFirstMain>();
-		first.OnButtonClick(first.mStartBtn, 0);
-		host.Run(1f);
-		return host;
-	}
-
 	/// <summary>The text of the game's warning dialog shown, or null.</summary>
 	static string Dialog()
 	{
@@ -57,7 +48,7 @@ public class ChestTests : IDisposable
 		using (GameServerProcess server = GameServerProcess.Start(IPManager.Instance().GetPort()))
 		{
 			string prefs = TestGame.NewPrefsFile();
-			GameHost host = Home(prefs);
+			GameHost host = TestGame.StartAtHome(prefs);
 			WalletManager wallet = WalletManager.Instance();
 			PlayerInfoManager player = PlayerInfoManager.Instance();
 			// What a chest picked up in a race and the race's gold give.
@@ -111,7 +102,7 @@ public class ChestTests : IDisposable
 	{
 		using (GameServerProcess server = GameServerProcess.Start(IPManager.Instance().GetPort()))
 		{
-			GameHost host = Home(TestGame.NewPrefsFile());
+			GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
 			UipChest page = OpenChestPage(host);
 			Assert.True(page.IsVisible());
 
@@ -137,7 +128,7 @@ public class ChestTests : IDisposable
 	[Fact]
 	public void EachChestPrizePaysWhatItsRowSays()
 	{
-		Home(TestGame.NewPrefsFile());
+		TestGame.StartAtHome(TestGame.NewPrefsFile());
 		ChestManager chests = ChestManager.Instance();
 		PlayerInfoManager player = PlayerInfoManager.Instance();
 		chests.OnProcessChestReward(1);

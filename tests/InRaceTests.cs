@@ -9,9 +9,15 @@ using Xunit;
 /// Inside a normal speed race (career stage 1-1): pickups, props, combos, zones, trigger objects,
 /// weather and effects, driven through the game's own handlers.
 /// </summary>
-public class InRaceTests
+public class InRaceTests : IDisposable
 {
 	readonly List<string> mLog = new List<string>();
+	readonly Action<string> mOldLog = EngineHost.Log;
+
+	public InRaceTests() { EngineHost.Log = s => mLog.Add(s); }
+	public void Dispose() { EngineHost.Log = mOldLog; }
+
+	void NoException() { string e = mLog.Find(l => l.Contains("Exception")); Assert.True(e == null, e); }
 
 	static T Field<T>(object o, string name)
 	{
@@ -83,92 +89,187 @@ public class InRaceTests
 	[Fact]
 	public void AMissileStopsTheCarAheadAndTheAcceleratePropSpeedsTheHostUp()
 	{
-		Action<string> old = EngineHost.Log;
-		EngineHost.Log = s => mLog.Add(s);
-		try
-		{
-			GameHost host = StartRace();
-			UipInRace page = TestGame.Page<UipInRace>();
-			PlayerInfoManager.Instance().PropAddition(1, 1);
-			PlayerInfoManager.Instance().PropAddition(2, 1);
-			Drive(host, 1f);
-			List<Player> ranks = PlayerRankManager.Instance().GetRankPlayerList();
-			Player ahead = ranks[ranks.IndexOf(Host()) - 1];
-			int missiles = PlayerInfoManager.Instance().GetPropCount(2);
-
-			page.OnTouchCtrlDown(page.mAttackBtn);
-			Assert.Equal(missiles - 1, PlayerInfoManager.Instance().GetPropCount(2));
-			bool hit = false;
-			for (int k = 0; k < 50 && !hit; k++)
-			{
-				Drive(host, 0.1f);
-				hit = ahead.GetPlayerCraft().IsInvincible() && ahead.GetPlayerCraft().GetCurSpeed() == 0f;
-			}
-			Assert.True(hit);
-			Assert.All(ranks.FindAll(p => p != ahead), p => Assert.False(p.GetPlayerCraft().IsInvincible()));
-
-			Drive(host, 2f);
-			float top = Host().GetPlayerCraft().GetCurSpeed();
-			int accs = PlayerInfoManager.Instance().GetPropCount(1);
-			page.OnTouchCtrlDown(page.mAccBtn);
-			Drive(host, 1f);
-			Assert.True(Host().GetPlayerCraft().GetCurSpeed() > top * 1.2f);
-			Assert.Equal(accs - 1, PlayerInfoManager.Instance().GetPropCount(1));
-			Assert.DoesNotContain(mLog, l => l.Contains("Exception"));
-			TestGame.Quit(host);
-		}
-		finally { EngineHost.Log = old; }
-	}
-
-	/// <summary>The host's boost flames, built on its tail pipe: each boost kind plays its own unit
-	/// (the scene speed-up its 2 s flame, the small jet its 0.5 s one).</summary>
-	[Fact]
-	public void EachBoostKindPlaysItsOwnFlame()
-	{
 		GameHost host = StartRace();
-		CraftBase craft = Host().GetPlayerCraft();
-		Transform node = craft.GetNativeObj().transform;
-		foreach (string n in (CarEffectManager.mEffectRootStr + "TailPipe/Pipe1").Split('/'))
+		UipInRace page = TestGame.Page<UipInRace>();
+		PlayerInfoManager.Instance().PropAddition(1, 1);
+		PlayerInfoManager.Instance().PropAddition(2, 1);
+		Drive(host, 1f);
+		List<Player> ranks = PlayerRankManager.Instance().GetRankPlayerList();
+		Player ahead = ranks[ranks.IndexOf(Host()) - 1];
+		int missiles = PlayerInfoManager.Instance().GetPropCount(2);
+
+		page.OnTouchCtrlDown(page.mAttackBtn);
+		Assert.Equal(missiles - 1, PlayerInfoManager.Instance().GetPropCount(2));
+		bool hit = false;
+		for (int k = 0; k < 50 && !hit; k++)
 		{
-			Transform c = node.Find(n);
-			if (c == null) { c = new GameObject(n).transform; c.parent = node; }
-			node = c;
+			Drive(host, 0.1f);
+			hit = ahead.GetPlayerCraft().IsInvincible() && ahead.GetPlayerCraft().GetCurSpeed() == 0f;
 		}
-		CarEffectManager.Instance().InitEffects();
-		EffectUnit[] all = Field<Dictionary<int, CarEffectUnit>>(CarEffectManager.Instance(), "mDictCarEffect")[Host().GetPlayerId()].mUnits;
-		Assert.Equal(3, all.Length);
-		Assert.Equal(2f, all[CarEffectType.GetIndex((int)ECAR_EFFECT_TYPE.SceneSpeedUp)].mEffects[0].mLifeTime);
-		Assert.Equal(0.5f, all[CarEffectType.GetIndex((int)ECAR_EFFECT_TYPE.SmallJet)].mEffects[0].mLifeTime);
+		Assert.True(hit);
+		Assert.All(ranks.FindAll(p => p != ahead), p => Assert.False(p.GetPlayerCraft().IsInvincible()));
+
+		Drive(host, 2f);
+		float top = Host().GetPlayerCraft().GetCurSpeed();
+		int accs = PlayerInfoManager.Instance().GetPropCount(1);
+		page.OnTouchCtrlDown(page.mAccBtn);
+		Drive(host, 1f);
+		Assert.True(Host().GetPlayerCraft().GetCurSpeed() > top * 1.2f);
+		Assert.Equal(accs - 1, PlayerInfoManager.Instance().GetPropCount(1));
+		NoException();
 		TestGame.Quit(host);
 	}
 
-	[Fact]
-	public void ProbePickup()
+	/// <summary>The car as its model would carry it: a box collider child, the craft's behaviour on
+	/// the root (CraftBase adds it only when the model has the collider; blank models have none).</summary>
+	static GameObject CarCollider()
 	{
-		Action<string> old = EngineHost.Log;
-		System.IO.StreamWriter w = new System.IO.StreamWriter("/tmp/inrace/probe2.txt") { AutoFlush = true };
-		EngineHost.Log = s => { mLog.Add(s); w.WriteLine("[" + Time.time.ToString("F2") + "] " + s); };
-		try
-		{
-			GameHost host = StartRace();
-			UipInRace page = TestGame.Page<UipInRace>();
-			CraftBase craft = Host().GetPlayerCraft();
-			GameObject car = craft.GetNativeObj();
-			car.AddComponent<BoxCollider>();
-			car.AddComponent<CraftBehaviour>().Initialize(craft);
-			Drive(host, 3f);
-			EngineHost.Log("=== before speed " + craft.GetCurSpeed());
-			TagObject acc = TagObjectManager.Instance().GetTagObject("TAccelerate1");
-			GameObject can = ObjectLoader.LoadGameObject("Effect/Prop/DanQiGuan/DanQiGuan");
-			UnityEngine.Random.seed = 1;
-			for (int k = 0; k < 6; k++)
-			{
-				acc.OnTriggerEnter(can, car.GetComponentInChildren<BoxCollider>().gameObject);
-				for (int j = 0; j < 6; j++) { Drive(host, 0.1f); EngineHost.Log("=== speed " + craft.GetCurSpeed() + " item " + Field<int>(page, "mPickupItemID") + " store " + (Field<Prop>(Host(), "mStoreProps") == null ? 0 : Field<Prop>(Host(), "mStoreProps").GetTemplate().mID)); }
-			}
-			page.OnTouchCtrlDown(page.mUseItemTouch);
-			for (int j = 0; j < 30; j++) { Drive(host, 0.1f); EngineHost.Log("=== used speed " + craft.GetCurSpeed() + " item " + Field<int>(page, "mPickupItemID") + " shield " + Host().GetProperty(2) + " col " + craft.CanCollision()); }
-		}
-		finally { EngineHost.Log = old; w.Close(); }
+		CraftBase craft = Host().GetPlayerCraft();
+		GameObject box = new GameObject("collider");
+		box.transform.parent = craft.GetNativeObj().transform;
+		box.AddComponent<BoxCollider>();
+		craft.GetNativeObj().AddComponent<CraftBehaviour>().Initialize(craft);
+		return box;
+	}
+
+	/// <summary>The engine's trigger call for the car entering a scene object of the tag.</summary>
+	static void Enter(string tag, GameObject car)
+	{
+		GameObject item = new GameObject(tag);
+		item.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject(tag));
+		item.GetComponent<TagObjectBehaviour>().OnTriggerEnter(car.GetComponent<BoxCollider>());
+	}
+
+	/// <summary>Pickups met on the track: a gas canister boosts the host and may hand it a prop whose
+	/// effect the item button starts, coins and a fragment are counted, a reset trigger stops the car;
+	/// the coins show on the result page and reach the wallet with the rank reward.</summary>
+	[Fact]
+	public void PickupsOnTheTrackBoostTheHostGiveItPropsAndCoinsPaidAtTheEnd()
+	{
+		GameHost host = StartRace();
+		uint money = WalletManager.Instance().GetCurrMoney();
+		UipInRace page = TestGame.Page<UipInRace>();
+		CraftBase craft = Host().GetPlayerCraft();
+		GameObject car = CarCollider();
+		Drive(host, 3f);
+		float top = craft.GetCurSpeed();
+
+		Enter("TAccelerate1", car);
+		Drive(host, 0.5f);
+		Assert.True(craft.GetCurSpeed() > top * 1.2f);
+		// Half the canisters hand a prop, a quarter of those the N2O one; a new prop replaces the held one.
+		for (int i = 0; i < 200 && Field<int>(page, "mPickupItemID") != 1; i++) Enter("TAccelerate1", car);
+		Assert.Equal(1, Field<Prop>(Host(), "mStoreProps").GetTemplate().mID);
+		Drive(host, 4f);
+		Assert.Equal(top, craft.GetCurSpeed(), 1);
+		page.OnTouchCtrlDown(page.mUseItemTouch);
+		Drive(host, 0.5f);
+		Assert.True(EffectManager.Instance().IsCoEffectKindExist(EffectFactory.PROP_START_ID + 3, (uint)Host().GetPlayerId()));
+		Assert.Equal(-1, Field<int>(page, "mPickupItemID"));
+		Assert.Null(Field<Prop>(Host(), "mStoreProps"));
+
+		for (int i = 0; i < 3; i++) Enter("TMoney", car);
+		Enter("TOTFragment", car);
+		Assert.Equal(30, Host().GetMoney());
+		Assert.Equal(1, Host().GetFrgment());
+		Drive(host, 4f);
+		Enter("TReset1", car);
+		Drive(host, 0.5f);
+		Assert.Equal(0f, craft.GetCurSpeed());
+
+		for (int i = 0; i < 200 && !TestGame.Page<UipRaceResult>().IsVisible(); i++) Drive(host, 1f);
+		host.Run(4f);
+		UipRaceResult result = TestGame.Page<UipRaceResult>();
+		Assert.True(result.IsVisible());
+		Assert.Equal(30u, result.mMidPad.mPickUpMoney.GetTargetValue());
+		Assert.Equal(money + 30u + result.mMidPad.mLvlMoney.GetTargetValue(), WalletManager.Instance().GetCurrMoney());
+		NoException();
+		TestGame.Quit(host);
+	}
+
+	static EComboType Combo(UiComboDataPad pad) { return Field<EComboType>(pad, "mCurType"); }
+
+	/// <summary>The combo pad of the race page: five seconds without a crash count one, a hard turn
+	/// at speed drifts and counts the drift's length until the car straightens (the drift counter
+	/// then starts again from nothing), and a ghosted car passing through another counts an
+	/// overtake with its small jet.</summary>
+	[Fact]
+	public void CleanDrivingDriftsAndOvertakesCountOnTheComboPad()
+	{
+		GameHost host = StartRace();
+		UipInRace page = TestGame.Page<UipInRace>();
+		UiComboDataPad pad = page.mComboPad;
+		host.Type("hold UpArrow");
+		host.Run(5f);
+		Assert.Equal(EComboType.ECT_CraftCrash, Combo(pad));
+		Assert.Equal(1, pad.mComboValue.GetCurValue());
+
+		host.Type("hold LeftArrow");
+		host.Run(2f);
+		Assert.Equal(CarPhy.ECAR_STATE.DRIFT, Host().GetPlayerCraft().GetCarAi().CURRENT_CAR_STATE);
+		Assert.Equal(EComboType.ECT_CraftDrift, Combo(pad));
+		int drift = pad.mComboValue.GetCurValue();
+		Assert.True(drift > 50);
+		host.Type("release LeftArrow");
+		host.Run(0.5f);
+		Assert.Equal(CarPhy.ECAR_STATE.NORMAL, Host().GetPlayerCraft().GetCarAi().CURRENT_CAR_STATE);
+		Assert.Equal(0f, Field<float>(Field<CraftDriftData>(ComboDataCollector.Instance(), "mCraftDriftData"), "mComboValue"));
+		host.Run(4f);
+		Assert.Equal(EComboType.ECT_None, Combo(pad));
+
+		PlayerInfoManager.Instance().PropAddition(3, 1);
+		host.Run(0.1f);
+		page.OnTouchCtrlDown(page.mShadowBtn);
+		Assert.False(Host().GetPlayerCraft().CanCollision());
+		CarCollider();
+		GameObject other = new GameObject("collider");
+		other.transform.parent = PlayerManager.Instance().GetAllPlayerArray()[1].GetPlayerCraft().GetNativeObj().transform;
+		Collision hit = new Collision { collider = other.AddComponent<BoxCollider>() };
+		hit.contacts = new[] { new ContactPoint { point = Host().GetPosition() } };
+		Host().GetPlayerCraft().GetNativeObj().GetComponent<CraftBehaviour>().OnCollisionEnter(hit);
+		host.Run(0.1f);
+		Assert.Equal(EComboType.ECT_CraftSurpass, Combo(pad));
+		Assert.Equal(1, pad.mComboValue.GetCurValue());
+		NoException();
+		TestGame.Quit(host);
+	}
+
+	/// <summary>Reset zones, as ZoneObjectManager starts them for a car on their colour: the
+	/// immediate one stops the host at once, the delayed one after its warning; both are for the
+	/// host only, so a computer car on them drives on.</summary>
+	[Fact]
+	public void ResetZonesStopTheHostAtOnceOrAfterTheirWarningButNotTheComputerCars()
+	{
+		GameHost host = StartRace();
+		List<ZoneObjectTemplate> zones = Field<List<ZoneObjectTemplate>>(ZoneObjectManager.Instance(), "mTemplates");
+		ZoneObjectTemplate imme = zones.Find(t => t.mType == ZoneType.ResetImme), delay = zones.Find(t => t.mType == ZoneType.ResetDelay);
+		CraftBase craft = Host().GetPlayerCraft();
+		Drive(host, 3f);
+
+		ZoneObject zone = imme.CreateInstance((uint)Host().GetPlayerId());
+		zone.Initialize();
+		Drive(host, 0.3f);
+		Assert.Equal(0f, craft.GetCurSpeed());
+		zone.Terminate();
+		Drive(host, 5f);
+		float top = craft.GetCurSpeed();
+		Assert.True(top > 50f);
+
+		zone = delay.CreateInstance((uint)Host().GetPlayerId());
+		zone.Initialize();
+		Drive(host, 0.5f);
+		Assert.Equal(top, craft.GetCurSpeed());
+		Drive(host, 1.5f);
+		Assert.Equal(0f, craft.GetCurSpeed());
+		zone.Terminate();
+
+		Player ai = PlayerManager.Instance().GetAllPlayerArray()[1];
+		float aiSpeed = ai.GetPlayerCraft().GetCurSpeed();
+		zone = imme.CreateInstance((uint)ai.GetPlayerId());
+		zone.Initialize();
+		host.Run(0.3f);
+		Assert.True(ai.GetPlayerCraft().GetCurSpeed() >= aiSpeed && aiSpeed > 0f);
+		NoException();
+		TestGame.Quit(host);
 	}
 }

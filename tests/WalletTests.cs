@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -10,22 +9,13 @@ using Xunit;
 /// </summary>
 public class WalletTests
 {
-	static GameHost Home(string prefs)
-	{
-		GameHost host = TestGame.Start(prefs);
-		UipFirstMain first = TestGame.Page<UipFirstMain>();
-		first.OnButtonClick(first.mStartBtn, 0);
-		host.Run(1f);
-		return host;
-	}
-
 	static WalletManager Wallet { get { return WalletManager.Instance(); } }
 
 	[Fact]
 	public void AGoldOrderFromTheTopBarAnsweredUnpaidGrantsNothingAndAPaidOneGrantsOnceAndIsKept()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = Home(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		UipTopBar bar = TestGame.Page<UipTopBar>();
 		bar.OnButtonClick(bar.mAddMoneyBtn, 0);
 		host.Run(1f);
@@ -81,7 +71,7 @@ public class WalletTests
 	public void GemsExchangeForGoldByTheTableAndAreRefusedWhenShort()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = Home(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		UipTopBar bar = TestGame.Page<UipTopBar>();
 
 		// Short of gems: nothing moves, and the gems to buy are offered.
@@ -126,7 +116,7 @@ public class WalletTests
 	public void TheDoubleRewardDoublesTheRaceGoldOnlyOncePaidAndStaysBought()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = Home(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		Wallet.OrderDoubleReward();
 		host.Run(1f);
 		Assert.False(Wallet.CanDoubleReward());
@@ -148,7 +138,7 @@ public class WalletTests
 	public void AGiftBagFromTheHomePageIsGrantedOnlyWhenPaidAndOnlyOnce()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = Home(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		PlayerInfoManager player = PlayerInfoManager.Instance();
 		UipHome home = TestGame.Page<UipHome>();
 		int nitro = player.GetPropCount(1);

@@ -346,11 +346,12 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return mChildren[index]; }
 		public IEnumerator GetEnumerator() { return mChildren.ToList().GetEnumerator(); }
 
-		/// <summary>A child by name, or by a path "A/B" down the children.</summary>
+		/// <summary>A child by name, or by a path "A/B" down the children; an empty or null path is
+		/// this transform itself, as the engine's native lookup takes it.</summary>
 		public Transform Find(string name)
 		{
 			Transform t = this;
-			foreach (string part in name.Split('/'))
+			foreach (string part in (name ?? "").Split('/'))
 			{
 				if (part.Length == 0) continue;
 				t = t.mChildren.FirstOrDefault(c => c.name == part);
