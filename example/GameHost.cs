@@ -4,6 +4,7 @@
 // then runs frames at a fixed step, feeding typed input to the engine stand-in.
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 public class GameHost
@@ -34,7 +35,9 @@ public class GameHost
 	/// <summary>
 	/// One typed line: a key name (Escape, UpArrow, ...) presses that key for one frame; "hold KEY"
 	/// keeps it down (accelerate, steer) until "release KEY"; "tap X Y"
-	/// taps the screen; "wait S" runs S seconds; "quit" ends the run; anything else answers the
+	/// taps the screen; "click PAGE BUTTON" does what a tap on that button of that page ends in
+	/// (the controls have no layout without the art, so a tap finds them only where the code placed
+	/// them); "pages" prints the pages shown; "wait S" runs S seconds; "quit" ends the run; anything else answers the
 	/// device's pending dialog ("ok", "cancel", or the text typed into an edit dialog).
 	/// </summary>
 	public void Type(string line)
@@ -64,6 +67,30 @@ public class GameHost
 		else if (words.Length == 2 && (words[0] == "hold" || words[0] == "release") && Enum.TryParse(words[1], out key) && key != KeyCode.None)
 		{
 			EngineHost.HoldKey(key, words[0] == "hold");
+		}
+		else if (words[0] == "click" && words.Length == 3)
+		{
+			UiPage page = Singleton<UiManager>.Instance().GetUiPage(words[1]);
+			FieldInfo field = page ? page.GetType().GetField(words[2]) : null;
+			UiButton button = field != null ? field.GetValue(page) as UiButton : null;
+			if (button == null)
+			{
+				EngineHost.Log("[host] no button " + words[2] + " on page " + words[1]);
+			}
+			else
+			{
+				page.OnButtonClick(button, 0);
+			}
+		}
+		else if (words[0] == "pages")
+		{
+			foreach (UiPage page in UnityEngine.Object.FindObjectsOfType(typeof(UiPage)))
+			{
+				if (page.IsVisible())
+				{
+					EngineHost.Log("[host] page shown: " + page.GetType().Name);
+				}
+			}
 		}
 		else
 		{

@@ -66,6 +66,12 @@ public class CareerTests
 		Assert.Equal(3000u + 3500u + 20000u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
 		Assert.False(cm.IsFirsitFinish(1));
+		for (int i = 0; i < 3 && talk.IsVisible(); i++)
+		{
+			talk.OnButtonClick(talk.mInvisibleBtn, 0);
+			host.Run(0.5f);
+		}
+		Assert.False(talk.IsVisible());
 		TestGame.Quit(host);
 
 		host = TestGame.StartAtHome(prefs);
