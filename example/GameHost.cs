@@ -71,8 +71,14 @@ public class GameHost
 		else if (words[0] == "click" && words.Length == 3)
 		{
 			UiPage page = Singleton<UiManager>.Instance().GetUiPage(words[1]);
-			FieldInfo field = page ? page.GetType().GetField(words[2]) : null;
-			UiButton button = field != null ? field.GetValue(page) as UiButton : null;
+			// A button inside a pad is named by its path of fields, e.g. mBottomPad.mCareerBtn.
+			object control = page ? page : null;
+			foreach (string name in words[2].Split('.'))
+			{
+				FieldInfo field = control != null ? control.GetType().GetField(name) : null;
+				control = field != null ? field.GetValue(control) : null;
+			}
+			UiButton button = control as UiButton;
 			if (button == null)
 			{
 				EngineHost.Log("[host] no button " + words[2] + " on page " + words[1]);

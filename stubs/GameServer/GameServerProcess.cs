@@ -1,5 +1,6 @@
 // Starts the game server's stand-in (GameServerStandIn) as its own process on this machine, for
-// the example (--server) and the tests, keeps the lines it writes, and stops it.
+// the example (--server) and the tests, keeps the lines it writes, and stops it. A fixed port is
+// held (a lock file) while a stand-in runs on it, so that runs on one machine take it in turn.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -12,6 +13,8 @@ public class GameServerProcess : IDisposable
 {
 	readonly Process mProcess;
 	readonly List<string> mLines = new List<string>();
+	IDisposable mHold;
+	static readonly Dictionary<int, KeyValuePair<FileStream, int>> sHeld = new Dictionary<int, KeyValuePair<FileStream, int>>();
 
 	public int Port { get; private set; }
 
@@ -36,13 +39,76 @@ public class GameServerProcess : IDisposable
 	/// </summary>
 	public static GameServerProcess Start(int port, string extraArgs = "", bool echo = false)
 	{
+		IDisposable hold = port == 0 ? null : HoldPort(port);
 		GameServerProcess server = new GameServerProcess(port == 0 ? FreePort() : port, extraArgs, echo);
+		server.mHold = hold;
 		if (!server.WaitFor("listening", 20000))
 		{
 			server.Stop();
 			throw new InvalidOperationException("the game server's stand-in did not start");
 		}
 		return server;
+	}
+
+	/// <summary>
+	/// Holds the port for this process until disposed (a test that needs nothing listening holds
+	/// it too); waits while another process holds it. Holds in one process nest.
+	/// </summary>
+	public static IDisposable HoldPort(int port)
+	{
+		lock (sHeld)
+		{
+			KeyValuePair<FileStream, int> held;
+			if (sHeld.TryGetValue(port, out held))
+				sHeld[port] = new KeyValuePair<FileStream, int>(held.Key, held.Value + 1);
+			else
+				sHeld[port] = new KeyValuePair<FileStream, int>(LockFile(port), 1);
+		}
+		return new Hold(port);
+	}
+
+	static FileStream LockFile(int port)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (true)
+		{
+			try
+			{
+				return new FileStream(Path.Combine(Path.GetTempPath(), "game-server-" + port + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+			}
+			catch (IOException) when (watch.ElapsedMilliseconds < 300000)
+			{
+				Thread.Sleep(100);
+			}
+		}
+	}
+
+	class Hold : IDisposable
+	{
+		int mPort;
+
+		public Hold(int port)
+		{
+			mPort = port;
+		}
+
+		public void Dispose()
+		{
+			lock (sHeld)
+			{
+				KeyValuePair<FileStream, int> held;
+				if (mPort == 0 || !sHeld.TryGetValue(mPort, out held))
+					return;
+				if (held.Value > 1)
+					sHeld[mPort] = new KeyValuePair<FileStream, int>(held.Key, held.Value - 1);
+				else
+				{
+					held.Key.Dispose();
+					sHeld.Remove(mPort);
+				}
+				mPort = 0;
+			}
+		}
 	}
 
 	public static int FreePort()
@@ -78,12 +144,15 @@ public class GameServerProcess : IDisposable
 	/// <summary>Closes its input, which ends it, and waits for the end.</summary>
 	public void Stop()
 	{
-		if (mProcess.HasExited)
-			return;
-		try { mProcess.StandardInput.Close(); } catch (IOException) { }
-		if (!mProcess.WaitForExit(5000))
-			mProcess.Kill();
-		mProcess.WaitForExit();
+		if (!mProcess.HasExited)
+		{
+			try { mProcess.StandardInput.Close(); } catch (IOException) { }
+			if (!mProcess.WaitForExit(5000))
+				mProcess.Kill();
+			mProcess.WaitForExit();
+		}
+		if (mHold != null)
+			mHold.Dispose();
 	}
 
 	public void Dispose()
