@@ -28,6 +28,7 @@ public class AIBase
 	protected float[] mSpeedUpAdd = new float[4];
 	protected float mDriftTime;
 	protected float mLastUpdateTime = -1f;
+	protected Vector3 mPush;
 
 	public bool EnableControl { get; set; }
 	public bool InitPos { get; set; }
@@ -126,6 +127,18 @@ public class AIBase
 		CurrentSpeed = 0;
 		for (int i = 0; i < mSpeedUpLeft.Length; i++) mSpeedUpLeft[i] = 0;
 		EndDrift();
+	}
+
+	// A push from a zone or an effect (world units a second), carried on top of the car's own
+	// speed; it fades within about a second (StepPush).
+	public virtual void AddVelocity(Vector3 velocity) { mPush += velocity; }
+	public virtual Vector3 GetVelocity() { return (mTransform ? mTransform.forward * CurrentSpeed : Vector3.zero) + mPush; }
+
+	public virtual void StepPush(float dt)
+	{
+		if (mPush == Vector3.zero || !mTransform) return;
+		mTransform.position += mPush * dt;
+		mPush = Vector3.MoveTowards(mPush, Vector3.zero, Mathf.Max(mPush.magnitude, 1f) * dt);
 	}
 
 	public virtual void SlowDown(float lostPercent)
@@ -259,6 +272,7 @@ public class AIBase
 		{
 			if (mAi == null || mAi.mLastUpdateTime < 0 || Time.time - mAi.mLastUpdateTime > 0.25f) return;
 			mAi.Step(Time.fixedDeltaTime);
+			mAi.StepPush(Time.fixedDeltaTime);
 		}
 	}
 }

@@ -8,7 +8,7 @@ public class CharacterRightPad :UiControl
 	public UiBox mSkillTitle; 
 	public UiBox[] mSkillBarDi;
 	public UiBox[] mArrow; 
-	public UiLabel[] mCurData; 
+	public UiLabel[] mCurData = new UiLabel[3]; 
 	public UiLabel[] mNextData; 
 	public UiLabel mPaymentDesc; 
 	public UiBox mCurrencyBox; 

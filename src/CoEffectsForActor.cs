@@ -109,20 +109,34 @@ public class CEAPlayer : CEARunTimeObject
 		child.transform.parent = null;
 	}
 	
+	// A force acts on the car as on a unit mass for this frame.
 	public override void AddGlobalForce(Vector3 force)
 	{
+		AddGlobalVelocity(force * Time.deltaTime);
 	}
 
+	// In the car's own axes; a forward push there is the N2O, N2OFactor times as strong.
 	public override void AddLocalForce(Vector3 force)
 	{
+		this.GetPlayer();
+		if (mPlayer == null || mPlayer.GetPlayerCraft() == null) return;
+		if (force.z > 0) force.z *= mPlayer.GetPlayerCraft().N2OFactor;
+		AddGlobalForce(mPlayer.GetRotation() * force);
 	}
 	
+	// Moves only a local, live player's car; remote and replay cars follow their own data.
 	public override void AddGlobalVelocity(Vector3 velocity)
 	{
+		this.GetPlayer();
+		if (mPlayer == null || mPlayer.GetPlayerCraft() == null || mPlayer.GetPlayerCraft().GetCarAi() == null
+		|| mPlayer.IsRemote() || mPlayer.IsReplay()) return;
+		mPlayer.GetPlayerCraft().GetCarAi().AddVelocity(velocity);
 	}
 
 	public override void AddLocalVelocity(Vector3 velocity)
 	{
+		this.GetPlayer();
+		if (mPlayer != null) AddGlobalVelocity(mPlayer.GetRotation() * velocity);
 	}
 
 

@@ -1067,7 +1067,7 @@ public class CraftBase : CraftObject {
   }
 
 	public virtual Vector3 GetVelocity() {
-		return Vector3.zero;
+		return mCarAi != null ? mCarAi.GetVelocity() : Vector3.zero;
 	}
 
 	public override Vector3 GetPosition() {

@@ -139,6 +139,7 @@ public class HotBloodRacing : MonoBehaviour
 
 		//scene object 
 		Singleton<SceneObjectManager>.Instance().Initialize();
+		Singleton<WeatherManager>.Instance().Initialize();
 		// These numbered native log lines mark progress so a hang during start-up can be traced to
 		// the step that stalls.
 		SystemCaller.Instance().Log("========== During HotBloodRacing Init ItemManger==========");
@@ -378,6 +379,8 @@ public class HotBloodRacing : MonoBehaviour
 		SystemCaller.Instance().Update(deltaTime);
 
 		Singleton<ZoneObjectManager>.Instance().Update(deltaTime);
+		Singleton<SceneObjectManager>.Instance().Update(deltaTime);
+		Singleton<PropBoxManager>.Instance().Update(deltaTime);
 		Singleton<TagObjectManager>.Instance().Update(deltaTime);
 		
 		Singleton<WeatherManager>.Instance().Update(deltaTime);

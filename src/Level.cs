@@ -636,6 +636,7 @@ public class Level
 	public virtual void LoadPropPointData()
 	{
 		if(mLevelData == null) return;
+		LoadPropPointFromResource("config/proppoints/"+mLevelData.mSettingName);
 	}
 
 

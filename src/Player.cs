@@ -169,7 +169,12 @@ public class Player
 	public virtual void UpdateUseItemCount() { mRecorder.UpdateUseItem(); }
 
 	// ---- properties set by effects ----------------------------------------------------------
-	public virtual void SetProperty(int type, float value) { mProperties[type] = value; }
+	// Setting AddStoreProp hands the player the prop of that id (a prop box's gift).
+	public virtual void SetProperty(int type, float value)
+	{
+		mProperties[type] = value;
+		if (type == (int)PlayerPropertyType.PPT_AddStoreProp && value > 0) AddStoreProp((int)value, IsHost());
+	}
 
 	public virtual float GetProperty(int type)
 	{

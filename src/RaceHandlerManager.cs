@@ -42,6 +42,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     {
         mIsBeginRace = false;
         mNotify = notify;
+        Singleton<PropBoxManager>.Instance().BeginCreatePropBox();
     }
     
     public virtual void BeginRace()
@@ -52,6 +53,7 @@ public class RaceHandlerManager : Singleton<RaceHandlerManager>
     public virtual void EndRace()
     {
         mIsBeginRace = false;
+        Singleton<PropBoxManager>.Instance().End();
     }
 
     /// <summary>

@@ -445,9 +445,9 @@ public class SceneObject
 		CoEffectDesc cedResult = new CoEffectDesc();
 		cedResult.mTemplateID = mTemplate.mTriggerEffectID;
 		cedResult.mRTParamInt.Add("RTTI_EAExecutorType0", 2);
-		cedResult.mRTParamInt.Add("RTTI_EAExecutorID0", mInstanceID);
+		cedResult.mRTParamUInt.Add("RTTI_EAExecutorID0", (uint)mInstanceID);
 		cedResult.mRTParamInt.Add("RTTI_EATargetType0", (int)triggerType);
-		cedResult.mRTParamInt.Add("RTTI_EATargetID0", id);
+		cedResult.mRTParamUInt.Add("RTTI_EATargetID0", (uint)id);
 		return cedResult;
 	}
 
@@ -593,9 +593,9 @@ public class SOPropGiver : SceneObject
 		CoEffectDesc cedResult = new CoEffectDesc();
 		cedResult.mTemplateID = mTemplate.mTriggerEffectID;
 		cedResult.mRTParamInt.Add("RTTI_EAExecutorType0", 2);
-		cedResult.mRTParamInt.Add("RTTI_EAExecutorID0", mInstanceID);
+		cedResult.mRTParamUInt.Add("RTTI_EAExecutorID0", (uint)mInstanceID);
 		cedResult.mRTParamInt.Add("RTTI_EATargetType0", (int)triggerType);
-		cedResult.mRTParamInt.Add("RTTI_EATargetID0", id);
+		cedResult.mRTParamUInt.Add("RTTI_EATargetID0", (uint)id);
 
 		// 道具放置只对玩家生效
 		cedResult.mRTParamInt.Add("RTTI_EEParamInt0", EnumToInt(PlayerPropertyType.PPT_AddStoreProp));

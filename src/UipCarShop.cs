@@ -20,24 +20,11 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 	public UiViewportBox mCarView;
 	public UiButton mPrevBtn;
 	public UiButton mNextBtn;
-	public UiLabel mNameLbl;
-	public UiLabel mDescLbl;
 	public UiBox mLogo;
-	public UiLabel mSpeedLvLbl;
-	public UiLabel mTurboLvLbl;
-	public UiLabel mAccLvLbl;
-	public UiLabel mPerformanceLbl;
-	public UiLabel mFragmentLbl;
-	public UiButton mExchangeBtn;
-	public UiButton mSelectBtn;
-	public UiLabel mPriceLbl;
-	public UiButton mBuyBtn;
-	public UiButton mSpeedUpBtn;
-	public UiButton mTurboUpBtn;
-	public UiButton mAccUpBtn;
-	public UiLabel mSpeedPriceLbl;
-	public UiLabel mTurboPriceLbl;
-	public UiLabel mAccPriceLbl;
+	public CSLeftPad mLeftPad;
+	public CSRightPad mRightPad;
+	public CSBottomPad mBottomPad;
+	public UiFragment mFragment;
 	public UiBox mCurFlag;
 	public UiBox mLockFlag;
 	public UiButton mBackBtn;
@@ -52,24 +39,11 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 		AddControl(mCarView);
 		AddControl(mPrevBtn);
 		AddControl(mNextBtn);
-		AddControl(mNameLbl);
-		AddControl(mDescLbl);
 		AddControl(mLogo);
-		AddControl(mSpeedLvLbl);
-		AddControl(mTurboLvLbl);
-		AddControl(mAccLvLbl);
-		AddControl(mPerformanceLbl);
-		AddControl(mFragmentLbl);
-		AddControl(mExchangeBtn);
-		AddControl(mSelectBtn);
-		AddControl(mPriceLbl);
-		AddControl(mBuyBtn);
-		AddControl(mSpeedUpBtn);
-		AddControl(mTurboUpBtn);
-		AddControl(mAccUpBtn);
-		AddControl(mSpeedPriceLbl);
-		AddControl(mTurboPriceLbl);
-		AddControl(mAccPriceLbl);
+		AddControl(mLeftPad);
+		AddControl(mRightPad);
+		AddControl(mBottomPad);
+		AddControl(mFragment);
 		AddControl(mCurFlag);
 		AddControl(mLockFlag);
 		AddControl(mBackBtn);
@@ -128,26 +102,26 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 		bool owned = gm.IsBuyCar(mCurCarId);
 		bool isCur = owned && gm.GetSelectedCarId() == mCurCarId;
 		bool fragmentCar = FragmentManager.Instance().IsFragmentCar((uint)mCurCarId);
-		mNameLbl.SetText(craft.GetDisplayName());
-		mDescLbl.SetText(craft.GetCarDesc());
+		mLeftPad.mCarName.SetText(craft.GetDisplayName());
+		mBottomPad.mCarDesc.SetText(craft.GetCarDesc());
 		mLogo.SetTexture(craft.GetLogo());
-		mSpeedLvLbl.SetText(gm.GetAttrLevel(mCurCarId, 1).ToString());
-		mTurboLvLbl.SetText(gm.GetAttrLevel(mCurCarId, 2).ToString());
-		mAccLvLbl.SetText(gm.GetAttrLevel(mCurCarId, 3).ToString());
-		mPerformanceLbl.SetText(gm.GetCarCurrPerformance(mCurCarId).ToString());
+		mRightPad.mZuigaosudu.SetText(gm.GetAttrLevel(mCurCarId, 1).ToString());
+		mRightPad.mDanqi.SetText(gm.GetAttrLevel(mCurCarId, 2).ToString());
+		mRightPad.mBaigongli.SetText(gm.GetAttrLevel(mCurCarId, 3).ToString());
+		mRightPad.mScore.SetCurValue(gm.GetCarCurrPerformance(mCurCarId));
 		// A car for sale shows its price; an owned car the gold price of each attribute's next level.
-		mPriceLbl.SetVisible(!owned && !fragmentCar);
-		mPriceLbl.SetText(craft.mCarPrice.ToString());
-		mBuyBtn.SetVisible(!owned && !fragmentCar);
-		ShowUpgrade(mSpeedUpBtn, mSpeedPriceLbl, owned, 1);
-		ShowUpgrade(mTurboUpBtn, mTurboPriceLbl, owned, 2);
-		ShowUpgrade(mAccUpBtn, mAccPriceLbl, owned, 3);
-		mFragmentLbl.SetVisible(!owned && fragmentCar);
-		mFragmentLbl.SetText(FragmentManager.Instance().GetCurFragmentCnt() + "/" + FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
-		mExchangeBtn.SetVisible(!owned && fragmentCar);
-		mExchangeBtn.Enable(FragmentManager.Instance().GetCurFragmentCnt() >= FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
-		mSelectBtn.SetVisible(owned);
-		mSelectBtn.Enable(!isCur);
+		// A fragment car shows its fragments instead, and the buy button trades them.
+		mLeftPad.mCarPrice.SetVisible(!owned && !fragmentCar);
+		mLeftPad.mCarPrice.SetCurValue(craft.mCarPrice);
+		mRightPad.mBuyBtn.SetVisible(!owned);
+		mRightPad.mBuyBtn.Enable(!fragmentCar || FragmentManager.Instance().GetCurFragmentCnt() >= FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
+		ShowUpgrade(mRightPad.mMaxSpeedUpgradeBtn, mRightPad.mMaxSpeedPrice, owned, 1);
+		ShowUpgrade(mRightPad.mTurboUpgradeBtn, mRightPad.mTurboPrice, owned, 2);
+		ShowUpgrade(mRightPad.mAccUpgradeBtn, mRightPad.mAccPrice, owned, 3);
+		mFragment.SetVisible(!owned && fragmentCar);
+		mFragment.mFragmentFont.SetText(FragmentManager.Instance().GetCurFragmentCnt() + "/" + FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
+		mRightPad.mSelectBtn.SetVisible(owned);
+		mRightPad.mSelectBtn.Enable(!isCur);
 		mCurFlag.SetVisible(isCur);
 		mLockFlag.SetVisible(!owned);
 		mCarView.ShowCraft(mCurCarId);
@@ -224,17 +198,17 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 			mCurIndex--;
 		else if (button == mNextBtn && mCurIndex < (int)Singleton<CraftDataManager>.Instance().GetCraftCount() - 1)
 			mCurIndex++;
-		else if (button == mSelectBtn && GarageManager.Instance().IsBuyCar(mCurCarId))
+		else if (button == mRightPad.mSelectBtn && GarageManager.Instance().IsBuyCar(mCurCarId))
 			GarageManager.Instance().SetSelectedCarId(mCurCarId);
-		else if (button == mBuyBtn && !GarageManager.Instance().IsBuyCar(mCurCarId) && !FragmentManager.Instance().IsFragmentCar((uint)mCurCarId))
+		else if (button == mRightPad.mBuyBtn && FragmentManager.Instance().IsFragmentCar((uint)mCurCarId))
+			FragmentManager.Instance().DoExchangeCar((uint)mCurCarId);
+		else if (button == mRightPad.mBuyBtn && !GarageManager.Instance().IsBuyCar(mCurCarId))
 		{
 			if (PayCar(Singleton<CraftDataManager>.Instance().GetData(mCurCarId)))
 				GarageManager.Instance().AddBuyCar(mCurCarId);
 		}
-		else if (button == mSpeedUpBtn || button == mTurboUpBtn || button == mAccUpBtn)
-			UpgradeCar(button == mSpeedUpBtn ? 1 : button == mTurboUpBtn ? 2 : 3);
-		else if (button == mExchangeBtn)
-			FragmentManager.Instance().DoExchangeCar((uint)mCurCarId);
+		else if (button == mRightPad.mMaxSpeedUpgradeBtn || button == mRightPad.mTurboUpgradeBtn || button == mRightPad.mAccUpgradeBtn)
+			UpgradeCar(button == mRightPad.mMaxSpeedUpgradeBtn ? 1 : button == mRightPad.mTurboUpgradeBtn ? 2 : 3);
 		else if (button == mBackBtn)
 		{
 			GoBack();

@@ -18,14 +18,8 @@ public class UipCharacter : UiPageValteLin
 	public UiViewportBox mCharView;
 	public UiButton mPrevBtn;
 	public UiButton mNextBtn;
-	public UiLabel mNameLbl;
-	public UiLabel mLevelLbl;
-	public UiLabel mDescLbl;
-	public UiLabel mSkillLbl;
-	public UiLabel mPriceLbl;
-	public UiButton mBuyBtn;
-	public UiButton mUpgradeBtn;
-	public UiButton mSelectBtn;
+	public CharacterRightPad mRightPad;
+	public CharacterBottomPad mBottomPad;
 	public UiBox mCurFlag;
 	public UiBox mLockFlag;
 	public UiButton mBackBtn;
@@ -39,14 +33,8 @@ public class UipCharacter : UiPageValteLin
 		AddControl(mCharView);
 		AddControl(mPrevBtn);
 		AddControl(mNextBtn);
-		AddControl(mNameLbl);
-		AddControl(mLevelLbl);
-		AddControl(mDescLbl);
-		AddControl(mSkillLbl);
-		AddControl(mPriceLbl);
-		AddControl(mBuyBtn);
-		AddControl(mUpgradeBtn);
-		AddControl(mSelectBtn);
+		AddControl(mRightPad);
+		AddControl(mBottomPad);
 		AddControl(mCurFlag);
 		AddControl(mLockFlag);
 		AddControl(mBackBtn);
@@ -89,25 +77,23 @@ public class UipCharacter : UiPageValteLin
 		bool owned = cm.IsOwnedCharacter(character);
 		bool isCur = cm.GetCurCharacter() == character;
 		mCharView.ShowCharacter((int)character.GetCharacterID());
-		mNameLbl.SetText(character.GetCharacterName());
-		mLevelLbl.SetText(character.GetCurLevel() + "/" + character.GetMaxLevel());
-		mDescLbl.SetText(character.GetCharacterDescribe());
-		// One line a skill, its description filled with the ratio of the character's level.
-		string skills = string.Empty;
-		for (int i = 0; i < character.GetSkillCount(); i++)
-			skills += (i > 0 ? "\n" : string.Empty) + StringEx.ComposeString(character.GetSkillByIndex(i).GetSkillDesc(), character.GetSkillByIndex(i).GetCurRatio());
-		mSkillLbl.SetText(skills);
+		mBottomPad.mCharaName.SetText(character.GetCharacterName());
+		mRightPad.mNPCLevel.SetText(character.GetCurLevel() + "/" + character.GetMaxLevel());
+		mBottomPad.mCharaDesc.SetText(character.GetCharacterDescribe());
+		// One label a skill, its description filled with the ratio of the character's level.
+		for (int i = 0; i < mRightPad.mCurData.Length; i++)
+			mRightPad.mCurData[i].SetText(i < character.GetSkillCount() ? StringEx.ComposeString(character.GetSkillByIndex(i).GetSkillDesc(), character.GetSkillByIndex(i).GetCurRatio()) : string.Empty);
 		// A locked character shows its price, an owned one the price of its next level.
 		if (!owned)
-			mPriceLbl.SetText(character.GetGoldPrice().ToString());
+			mRightPad.mPaymentDesc.SetText(character.GetGoldPrice().ToString());
 		else
-			mPriceLbl.SetText(character.ReachMaxLevel() ? string.Empty : character.GetNextLevelGoldPrice().ToString());
-		mBuyBtn.SetVisible(!owned);
-		mBuyBtn.Enable(character.CanPurchase());
-		mUpgradeBtn.SetVisible(owned);
-		mUpgradeBtn.Enable(!character.ReachMaxLevel());
-		mSelectBtn.SetVisible(owned);
-		mSelectBtn.Enable(!isCur);
+			mRightPad.mPaymentDesc.SetText(character.ReachMaxLevel() ? string.Empty : character.GetNextLevelGoldPrice().ToString());
+		mRightPad.mBuyCharacterBtn.SetVisible(!owned);
+		mRightPad.mBuyCharacterBtn.Enable(character.CanPurchase());
+		mRightPad.mUpgradeBtn.SetVisible(owned);
+		mRightPad.mUpgradeBtn.Enable(!character.ReachMaxLevel());
+		mRightPad.mSelectBtn.SetVisible(owned);
+		mRightPad.mSelectBtn.Enable(!isCur);
 		mCurFlag.SetVisible(isCur);
 		mLockFlag.SetVisible(!owned);
 	}
@@ -145,12 +131,12 @@ public class UipCharacter : UiPageValteLin
 		}
 		else if (character == null)
 			return;
-		else if (button == mBuyBtn && !cm.IsOwnedCharacter(character) && character.CanPurchase())
+		else if (button == mRightPad.mBuyCharacterBtn && !cm.IsOwnedCharacter(character) && character.CanPurchase())
 		{
 			if (PayGold(character.GetGoldPrice()))
 				cm.UnlockCharacter(character);
 		}
-		else if (button == mUpgradeBtn && cm.IsOwnedCharacter(character) && !character.ReachMaxLevel())
+		else if (button == mRightPad.mUpgradeBtn && cm.IsOwnedCharacter(character) && !character.ReachMaxLevel())
 		{
 			if (PayGold(character.GetNextLevelGoldPrice()))
 			{
@@ -158,7 +144,7 @@ public class UipCharacter : UiPageValteLin
 				cm.SaveCharacterData();
 			}
 		}
-		else if (button == mSelectBtn && cm.IsOwnedCharacter(character))
+		else if (button == mRightPad.mSelectBtn && cm.IsOwnedCharacter(character))
 			cm.SetCurCharacter(character);
 		Refresh();
 	}

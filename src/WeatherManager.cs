@@ -299,13 +299,25 @@ public class WeatherManager : Singleton<WeatherManager>
             }
         }
     }
+    /// <summary>
+    /// The weather of a trigger's tag: WFSnow answers "TWeaSnow1", WFFire "TWeaFire1", ...
+    /// </summary>
+    protected virtual Weather GetWeather( string tagName ) => mWeathers.Find( w => tagName == "TWea" + w.GetType().Name.Substring( 2 ) + "1" );
     public virtual void Suspend( string tagName )
     {
+        Weather weather = GetWeather( tagName );
+        if ( weather != null ) weather.Suspend();
     }
     public virtual void Resume( string tagName )
     {
+        Weather weather = GetWeather( tagName );
+        if ( weather != null ) weather.Resume();
     }
     public virtual void Update( float deltaTime )
     {
+        for ( int i = 0; i < mWeathers.Count; i++ )
+        {
+            mWeathers[i].Update( deltaTime );
+        }
     }
 }

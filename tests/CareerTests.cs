@@ -170,7 +170,7 @@ public class CareerTests
 		home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
 		host.Run(1f);
 		UipCarShop shop = TestGame.Page<UipCarShop>();
-		shop.OnButtonClick(shop.mBuyBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 		shop.OnButtonClick(shop.mBackBtn, 0);
 		host.Run(1f);
 		Assert.True(GarageManager.Instance().IsSelectedCarBuy());

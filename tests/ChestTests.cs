@@ -77,11 +77,11 @@ public class ChestTests : IDisposable
 			host.Run(1f);
 			UipCarShop shop = TestGame.Page<UipCarShop>();
 			shop.ShowCar(12002);
-			Assert.Equal("0/20", shop.mFragmentLbl.GetText());
-			shop.OnButtonClick(shop.mExchangeBtn, 0);
+			Assert.Equal("0/20", shop.mFragment.mFragmentFont.GetText());
+			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 			Assert.False(GarageManager.Instance().IsBuyCar(12002));
 			FragmentManager.Instance().AddFragmentCnt(25);
-			shop.OnButtonClick(shop.mExchangeBtn, 0);
+			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 			host.Run(0.5f);
 			Assert.True(GarageManager.Instance().IsBuyCar(12002));
 			Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());

@@ -21,9 +21,9 @@ public class GarageTests
 		UipCarShop shop = TestGame.Page<UipCarShop>();
 		Assert.True(shop.IsVisible());
 		string name = Singleton<CraftDataManager>.Instance().GetData(carId).GetDisplayName();
-		for (int i = 0; i < 3 && shop.mNameLbl.GetText() != name; i++)
+		for (int i = 0; i < 3 && shop.mLeftPad.mCarName.GetText() != name; i++)
 			shop.OnButtonClick(shop.mNextBtn, 0);
-		Assert.Equal(name, shop.mNameLbl.GetText());
+		Assert.Equal(name, shop.mLeftPad.mCarName.GetText());
 		return shop;
 	}
 
@@ -47,8 +47,8 @@ public class GarageTests
 		// Thunder costs gems: with none the page offers a gem pack, paid, and the next tap buys the car.
 		UipCarShop shop = ShowCar(host, 12003);
 		CraftData thunder = Singleton<CraftDataManager>.Instance().GetData(12003);
-		Assert.Equal(thunder.mCarPrice.ToString(), shop.mPriceLbl.GetText());
-		shop.OnButtonClick(shop.mBuyBtn, 0);
+		Assert.Equal(thunder.mCarPrice, shop.mLeftPad.mCarPrice.GetCurValue());
+		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 		Assert.False(gm.IsBuyCar(12003));
 		UipPurchaseConfirm confirm = TestGame.Page<UipPurchaseConfirm>();
 		Assert.True(confirm.IsVisible());
@@ -56,17 +56,17 @@ public class GarageTests
 		confirm.OnButtonClick(confirm.mOK, 0);
 		host.Run(16f);
 		uint gems = wm.GetCurrentGem();
-		shop.OnButtonClick(shop.mBuyBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 		Assert.True(gm.IsBuyCar(12003));
 		Assert.Equal(gems - (uint)thunder.mCarPrice, wm.GetCurrentGem());
 
 		int upCost = CarAttributeManager.Instance().GetCarAttributeLvInfo(12003, 1).mMaxSpeedSpend;
-		Assert.Equal(upCost.ToString(), shop.mSpeedPriceLbl.GetText());
-		shop.OnButtonClick(shop.mSpeedUpBtn, 0);
-		shop.OnButtonClick(shop.mSelectBtn, 0);
+		Assert.Equal(upCost.ToString(), shop.mRightPad.mMaxSpeedPrice.GetText());
+		shop.OnButtonClick(shop.mRightPad.mMaxSpeedUpgradeBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mSelectBtn, 0);
 		host.Run(0.5f);
 		Assert.Equal(2, gm.GetAttrLevel(12003, 1));
-		Assert.Equal("2", shop.mSpeedLvLbl.GetText());
+		Assert.Equal("2", shop.mRightPad.mZuigaosudu.GetText());
 		Assert.Equal(money - (uint)upCost, wm.GetCurrMoney());
 		Assert.Equal(12003, gm.GetSelectedCarId());
 		shop.OnButtonClick(shop.mBackBtn, 0);
@@ -78,16 +78,16 @@ public class GarageTests
 		UipCharacter page = TestGame.Page<UipCharacter>();
 		page.OnButtonClick(page.mNextBtn, 0);
 		Character mia = cm.GetCharacter(2);
-		Assert.Equal(mia.GetGoldPrice().ToString(), page.mPriceLbl.GetText());
-		page.OnButtonClick(page.mBuyBtn, 0);
+		Assert.Equal(mia.GetGoldPrice().ToString(), page.mRightPad.mPaymentDesc.GetText());
+		page.OnButtonClick(page.mRightPad.mBuyCharacterBtn, 0);
 		int driverUpCost = mia.GetNextLevelGoldPrice();
-		page.OnButtonClick(page.mUpgradeBtn, 0);
-		page.OnButtonClick(page.mSelectBtn, 0);
+		page.OnButtonClick(page.mRightPad.mUpgradeBtn, 0);
+		page.OnButtonClick(page.mRightPad.mSelectBtn, 0);
 		host.Run(0.5f);
 		uint left = money - (uint)upCost - (uint)mia.GetGoldPrice() - (uint)driverUpCost;
 		Assert.Equal(left, wm.GetCurrMoney());
 		Assert.Equal(2, mia.GetCurLevel());
-		Assert.Equal("Race gold +10%", page.mSkillLbl.GetText());
+		Assert.Equal("Race gold +10%", page.mRightPad.mCurData[0].GetText());
 		Assert.Same(mia, cm.GetCurCharacter());
 		// What the race reads: the selected car's upgraded row and the driver's level-2 skill ratio.
 		Assert.Equal(CarDataManager.Instance().GetCarData(12003, 2).MAX_SPEED, CarDataManager.Instance().GetNowCarParam(gm.GetSelectedCarId()).MAX_SPEED);
@@ -115,9 +115,9 @@ public class GarageTests
 
 		// The starter car is free; its upgrade is not, and the wallet offers the gold exchange instead.
 		UipCarShop shop = ShowCar(host, GarageManager.Default_Car_ID);
-		shop.OnButtonClick(shop.mBuyBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 		Assert.True(gm.IsBuyCar(GarageManager.Default_Car_ID));
-		shop.OnButtonClick(shop.mSpeedUpBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mMaxSpeedUpgradeBtn, 0);
 		host.Run(0.5f);
 		Assert.Equal(1, gm.GetAttrLevel(GarageManager.Default_Car_ID, 1));
 		Assert.True(TestGame.Page<UipBuyItems>().IsVisible());
@@ -125,8 +125,8 @@ public class GarageTests
 
 		shop.OnButtonClick(shop.mNextBtn, 0);
 		shop.OnButtonClick(shop.mNextBtn, 0);
-		shop.OnButtonClick(shop.mBuyBtn, 0);
-		shop.OnButtonClick(shop.mSelectBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mSelectBtn, 0);
 		Assert.False(gm.IsBuyCar(12003));
 		Assert.Equal(GarageManager.Default_Car_ID, gm.GetSelectedCarId());
 		Assert.Equal(0u, WalletManager.Instance().GetCurrentGem());
@@ -138,8 +138,8 @@ public class GarageTests
 		host.Run(0.5f);
 		UipCharacter page = TestGame.Page<UipCharacter>();
 		page.OnButtonClick(page.mNextBtn, 0);
-		page.OnButtonClick(page.mBuyBtn, 0);
-		page.OnButtonClick(page.mSelectBtn, 0);
+		page.OnButtonClick(page.mRightPad.mBuyCharacterBtn, 0);
+		page.OnButtonClick(page.mRightPad.mSelectBtn, 0);
 		Assert.False(CharacterManager.Instance().IsOwnedCharacter(2));
 		Assert.Equal(1u, CharacterManager.Instance().GetCurCharacter().GetCharacterID());
 	}

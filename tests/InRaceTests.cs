@@ -52,7 +52,7 @@ public class InRaceTests : IDisposable
 			dialog.OnButtonClick(dialog.mOKButton, 0);
 			host.Run(1f);
 			UipCarShop shop = TestGame.Page<UipCarShop>();
-			shop.OnButtonClick(shop.mBuyBtn, 0);
+			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 			host.Run(1f);
 			shop.OnButtonClick(shop.mBackBtn, 0);
 			host.Run(1f);

@@ -42,7 +42,7 @@ public class ModesTests : IDisposable
 			dialog.OnButtonClick(dialog.mOKButton, 0);
 			host.Run(1f);
 			UipCarShop shop = TestGame.Page<UipCarShop>();
-			shop.OnButtonClick(shop.mBuyBtn, 0);
+			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 			host.Run(1f);
 			shop.OnButtonClick(shop.mBackBtn, 0);
 			host.Run(1f);
@@ -296,7 +296,7 @@ public class ModesScratch : IDisposable
 		home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
 		host.Run(1f);
 		UipCarShop shop = TestGame.Page<UipCarShop>();
-		shop.OnButtonClick(shop.mBuyBtn, 0);
+		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
 		shop.OnButtonClick(shop.mBackBtn, 0);
 		host.Run(1f);
 		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);

@@ -15,10 +15,13 @@ public class TasksTests
 	/// <summary>Drives a career race to the line with the race job's own helpers.</summary>
 	static GameHost RaceToTheLine(string prefs)
 	{
-		BindingFlags any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
-		GameHost host = (GameHost)typeof(RaceTests).GetMethod("StartRace", any).Invoke(new RaceTests(), new object[] { prefs });
-		host.Run(4f);
-		typeof(RaceTests).GetMethod("Drive", any).Invoke(null, new object[] { host, 120f, true });
+		GameHost host;
+		using (RaceTests race = new RaceTests())
+		{
+			host = race.StartRace(prefs);
+			host.Run(4f);
+			RaceTests.Drive(host, 120f);
+		}
 		host.Run(4f);
 		return host;
 	}
