@@ -272,4 +272,95 @@ public class InRaceTests : IDisposable
 		NoException();
 		TestGame.Quit(host);
 	}
+
+	/// <summary>Force zones, as ZoneObjectManager starts them for the host: the persistent
+	/// accelerate zone's forward push (the terrain N2O) carries the host well past its top speed
+	/// while it lasts, the gravity zone pushes it down; both fade once the zone ends.</summary>
+	[Fact]
+	public void AccelerateAndGravityZonesPushTheHost()
+	{
+		GameHost host = StartRace();
+		List<ZoneObjectTemplate> zones = Field<List<ZoneObjectTemplate>>(ZoneObjectManager.Instance(), "mTemplates");
+		CraftBase craft = Host().GetPlayerCraft();
+		Drive(host, 4f);
+		Func<float> ahead = () => Vector3.Dot(craft.GetVelocity(), craft.GetRotation() * Vector3.forward);
+		float top = craft.GetCurSpeed();
+		Assert.InRange(ahead(), top - 1f, top + 1f);
+
+		ZoneObject zone = zones.Find(t => t.mType == ZoneType.AcceleratePersist).CreateInstance((uint)Host().GetPlayerId());
+		zone.Initialize();
+		Drive(host, 2f);
+		Assert.True(ahead() > top * 1.2f);
+		zone.Terminate();
+		Drive(host, 3f);
+		Assert.InRange(ahead(), top - 1f, top + 1f);
+
+		zone = zones.Find(t => t.mType == ZoneType.GravityPersist).CreateInstance((uint)Host().GetPlayerId());
+		zone.Initialize();
+		Drive(host, 0.5f);
+		Assert.True(craft.GetVelocity().y < -5f);
+		zone.Terminate();
+		Drive(host, 3f);
+		Assert.Equal(0f, craft.GetVelocity().y, 1);
+		NoException();
+		TestGame.Quit(host);
+	}
+
+	/// <summary>The race's weathers run from the scene's start and follow the camera; a weather
+	/// section (here the snow's) stops that weather's particles while the watched host is inside it
+	/// and lets them fall again once it leaves; the other weathers go on.</summary>
+	[Fact]
+	public void AWeatherSectionStopsItsWeatherWhileTheHostIsInside()
+	{
+		GameHost host = StartRace();
+		List<Weather> weathers = Field<List<Weather>>(WeatherManager.Instance(), "mWeathers");
+		WeatherEffect snow = Field<List<WeatherEffect>>(weathers.Find(w => w is WFSnow), "mEffects")[0];
+		WeatherEffect leaf = Field<List<WeatherEffect>>(weathers.Find(w => w is WFLeaf), "mEffects")[0];
+		Assert.All(weathers, w => Assert.True(w.IsStart()));
+		// The emitters that the particle prefabs would carry.
+		ParticleEmitter snowing = Field<GameObject>(snow, "mGameObject").AddComponent<ParticleEmitter>();
+		ParticleEmitter leaves = Field<GameObject>(leaf, "mGameObject").AddComponent<ParticleEmitter>();
+		Drive(host, 1f);
+		Assert.Equal(-4f, snowing.localVelocity.y, 1);
+		Assert.True((Field<GameObject>(snow, "mGameObject").transform.position - Camera.main.transform.position).magnitude < 30f);
+
+		GameObject car = CarCollider();
+		GameObject section = new GameObject("TWeaSnow1");
+		section.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject("TWeaSnow1"));
+		section.GetComponent<TagObjectBehaviour>().OnTriggerEnter(car.GetComponent<BoxCollider>());
+		Drive(host, 0.5f);
+		Assert.False(snowing.emit);
+		Assert.True(leaves.emit);
+		section.GetComponent<TagObjectBehaviour>().OnTriggerExit(car.GetComponent<BoxCollider>());
+		Drive(host, 0.5f);
+		Assert.True(snowing.emit);
+		NoException();
+		TestGame.Quit(host);
+	}
+
+	/// <summary>Prop boxes stand at the level's prop points from the race's start; the host
+	/// driving into one gets a prop and the box is gone, and it comes back at its point five
+	/// seconds later.</summary>
+	[Fact]
+	public void PropBoxesStandAtTheLevelsPointsAndComeBackAfterTheHostTakesOne()
+	{
+		GameHost host = StartRace();
+		SceneObject box = SceneObjectManager.Instance().GetSceneObject(PropBoxManager.Instance().GetSOID(0));
+		Assert.NotNull(SceneObjectManager.Instance().GetSceneObject(PropBoxManager.Instance().GetSOID(1)));
+		Assert.Equal(new Vector3(150, 0, 150), box.GetActor().transform.position);
+		GameObject car = CarCollider();
+		Drive(host, 1f);
+		Assert.Null(Field<Prop>(Host(), "mStoreProps"));
+
+		box.GetActor().GetComponent<SceneObjectBehaviour>().OnTriggerEnter(car.GetComponent<BoxCollider>());
+		Drive(host, 0.5f);
+		Assert.NotNull(Field<Prop>(Host(), "mStoreProps"));
+		Assert.Equal(0, PropBoxManager.Instance().GetSOID(0));
+		Assert.False(box.GetActor());
+		Drive(host, 5f);
+		SceneObject again = SceneObjectManager.Instance().GetSceneObject(PropBoxManager.Instance().GetSOID(0));
+		Assert.Equal(new Vector3(150, 0, 150), again.GetActor().transform.position);
+		NoException();
+		TestGame.Quit(host);
+	}
 }

@@ -39,9 +39,9 @@ public class GameServerStandIn
 
 	/// <summary>The rank contest this server runs: map, car, laps and the time limit (1/100 s).</summary>
 	public const uint RankMapId = 1, RankCarId = 12001, RankLaps = 2, RankTimeLimit = 12000;
-	/// <summary>The raid this server runs: open now (no time left to wait), on the free speed races'
-	/// map 1, in the Thunder; a start is granted with code 1008.</summary>
-	public const uint RaidKindId = 1, RaidMapId = 1, RaidCarId = 12003, RaidStartGranted = 1008;
+	/// <summary>The raid this server runs: open now (no time left to wait), on the survival races' map
+	/// 2, in the Thunder; a start is granted with code 1008.</summary>
+	public const uint RaidKindId = 2, RaidMapId = 2, RaidCarId = 12003, RaidStartGranted = 1008;
 	public const string NoticeTitle = "Server notice", NoticeText = "Weekend race: double gold!";
 
 	readonly int mPort;
