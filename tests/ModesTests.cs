@@ -27,7 +27,7 @@ public class ModesTests : IDisposable
 		}
 		throw new MissingFieldException(name);
 	}
-	internal static Player Host() { return PlayerManager.Instance().GetHostPlayer(); }
+	static Player Host() { return PlayerManager.Instance().GetHostPlayer(); }
 
 	/// <summary>On the race-ready page: buys the selected car from the shop it sends to when it is
 	/// not owned, then Go; closes the first-race tips once they are up.</summary>
@@ -52,7 +52,7 @@ public class ModesTests : IDisposable
 	}
 
 	/// <summary>Holds the accelerator and steers toward the checkpoint after the host's last one.</summary>
-	internal static void Drive(GameHost host, float seconds, Func<bool> until = null)
+	static void Drive(GameHost host, float seconds, Func<bool> until = null)
 	{
 		host.Type("hold UpArrow");
 		for (float t = 0; t < seconds && Host() != null && (until == null || !until()); t += GameHost.FrameStep)
@@ -71,12 +71,12 @@ public class ModesTests : IDisposable
 	}
 
 	/// <summary>The page of that type shown now (pages of a scene left behind are not counted).</summary>
-	internal static T Shown<T>() where T : UiPage
+	static T Shown<T>() where T : UiPage
 	{
 		return (T)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(T)), o => ((T)o).IsVisible());
 	}
 
-	internal static string Pages()
+	static string Pages()
 	{
 		List<string> l = new List<string>();
 		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(UiPage))) if (((UiPage)o).IsVisible()) l.Add(o.GetType().Name);
@@ -85,7 +85,7 @@ public class ModesTests : IDisposable
 
 	/// <summary>Home, the free match page, the given mode's button (null: the page's first mode),
 	/// the first map's challenge, the ready page's Go.</summary>
-	internal static GameHost FreeMatch(string prefs, string modeBtn)
+	static GameHost FreeMatch(string prefs, string modeBtn)
 	{
 		GameHost host = TestGame.StartAtHome(prefs);
 		if (Device.Pending != null) host.Type("ok");
@@ -149,6 +149,27 @@ public class ModesTests : IDisposable
 		uint paid = result.mMidPad.mPickUpMoney.GetTargetValue();
 		Assert.True(paid >= (uint)Host().GetMoney());
 		Assert.Equal(money + paid, WalletManager.Instance().GetCurrMoney());
+		NoException();
+	}
+
+	/// <summary>A host still last at the first check is the one knocked out: the race ends there, failed,
+	/// no car else goes out, and nothing is recorded for the map.</summary>
+	[Fact]
+	public void AKnockOutHostLastAtTheFirstCheckEndsTheRaceFailed()
+	{
+		GameHost host = FreeMatch(TestGame.NewPrefsFile(), "mBtnEliminate");
+		UipEliminateTips tips = TestGame.Page<UipEliminateTips>();
+		for (int i = 0; i < 10 && !tips.IsVisible(); i++) host.Run(1f);
+		tips.OnButtonClick(tips.mOKBtn, 0);
+		uint money = WalletManager.Instance().GetCurrMoney();
+		UipRaceResult result = TestGame.Page<UipRaceResult>();
+		for (int k = 0; k < 100 && !result.IsVisible(); k++) host.Run(1f);
+		Assert.True(result.IsVisible());
+		Assert.InRange(RaceManager.Instance().GetRace().GetCurrentTime(), 39f, 42f);
+		Assert.Equal(4, PlayerManager.Instance().GetEnablePlayerList().Length);
+		Assert.True(result.mMidPad.mNotFinish.IsVisible());
+		Assert.Equal(money + result.mMidPad.mPickUpMoney.GetTargetValue(), WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(-1f, QuickMatchManager.Instance().GetBestTime(3, 0));
 		NoException();
 	}
 
@@ -257,14 +278,14 @@ public class ModesTests : IDisposable
 
 	/// <summary>The chosen career stage's challenge (sub null: a race already starting), the ready
 	/// page's go, then driven (or left to crawl) to the result page.</summary>
-	internal static UipRaceResult CareerRace(GameHost host, UipSubCareer sub, bool gas)
+	static UipRaceResult CareerRace(GameHost host, UipSubCareer sub, bool gas)
 	{
 		if (sub != null)
 		{
 			sub.OnButtonClick(sub.mSCRightPad.mBtnChanllenge, 0);
 			host.Run(1f);
 			UipRaceReady ready = TestGame.Page<UipRaceReady>();
-			Assert.True(ready.IsVisible());
+			Assert.True(ready.IsVisible(), Pages());
 			ready.OnButtonClick(ready.mGoOnBtn, 0);
 		}
 		host.Run(5f);
@@ -280,58 +301,189 @@ public class ModesTests : IDisposable
 		host.Run(4f);
 		return Shown<UipRaceResult>();
 	}
-}
-public class ModesScratch : IDisposable
-{
-	readonly List<string> mLog = new List<string>();
-	readonly Action<string> mOldLog = EngineHost.Log;
-	public ModesScratch() { EngineHost.Log = s => mLog.Add(s); }
-	public void Dispose() { EngineHost.Log = mOldLog; System.IO.File.WriteAllLines("/tmp/modes/log.txt", mLog); }
 
-	[Fact]
-	public void Scratch()
+	/// <summary>Home, garage: the first car bought; career, chapter 1: its stages.</summary>
+	static UipSubCareer Chapter(GameHost host, bool buyCar)
 	{
-		GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
 		UipHome home = TestGame.Page<UipHome>();
-		home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
-		host.Run(1f);
-		UipCarShop shop = TestGame.Page<UipCarShop>();
-		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
-		shop.OnButtonClick(shop.mBackBtn, 0);
-		host.Run(1f);
+		UipGiftLucky gift = Shown<UipGiftLucky>();
+		if (gift != null) gift.OnButtonClick(gift.mCloseBtn, 0);
+		if (buyCar)
+		{
+			home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
+			host.Run(1f);
+			UipCarShop shop = TestGame.Page<UipCarShop>();
+			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
+			shop.OnButtonClick(shop.mBackBtn, 0);
+			host.Run(1f);
+		}
 		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
 		host.Run(2f);
 		UipStory story = TestGame.Page<UipStory>();
 		story.OnButtonClick(story.mGoBtn, 0);
 		host.Run(1f);
-		UipSubCareer sub = TestGame.Page<UipSubCareer>();
-		UipRaceResult result = ModesTests.CareerRace(host, sub, true);
-		mLog.Add("PAGES " + ModesTests.Pages() + " rank " + PlayerRankManager.Instance().GetHostPlayerRank());
+		return TestGame.Page<UipSubCareer>();
+	}
+
+	/// <summary>Test drive: stage 1-2 lost in the player's own car offers the configured car; accepted,
+	/// the stage restarts with that car, and after it the offer to buy a new car (the car bag, which
+	/// billing leaves unpaid) is shown. The test drive is offered once: the next run's loss offers
+	/// nothing.</summary>
+	[Fact]
+	public void ALostStageOffersATestDriveInACarNotOwnedThenTheOfferToBuy()
+	{
+		string prefs = TestGame.NewPrefsFile();
+		GameHost host = TestGame.StartAtHome(prefs);
+		if (Device.Pending != null) host.Type("ok");
+		UipSubCareer sub = Chapter(host, true);
+		UipRaceResult result = CareerRace(host, sub, true);
+		Assert.Equal(1, PlayerRankManager.Instance().GetHostPlayerRank());
+		Assert.Null(Shown<UipTestDrive>());
+		Assert.False(CareerManager.Instance().GetCareerChildIsLock(1, 1));
 		result.OnButtonClick(result.mBtnMainMenu, 0);
 		host.Run(3f);
-		mLog.Add("PAGES " + ModesTests.Pages());
-		for (int i = 0; i < 4 && !home.IsVisible(); i++)
-		{
-			foreach (UiPage page in new UiPage[] { TestGame.Page<UipRaceReady>(), TestGame.Page<UipSubCareer>(), TestGame.Page<UipStory>() })
-				if (page.IsVisible()) page.Hide();
-			Singleton<UiManager>.Instance().PopPrePage();
-			host.Run(0.5f);
-		}
-		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
-		host.Run(2f);
-		story = TestGame.Page<UipStory>();
-		story.OnButtonClick(story.mGoBtn, 0);
-		host.Run(1f);
-		sub = TestGame.Page<UipSubCareer>();
-		mLog.Add("PAGES " + ModesTests.Pages());
+		TestGame.Quit(host);
+
+		host = TestGame.StartAtHome(prefs);
+		sub = Chapter(host, false);
 		sub.OnButtonClick(sub.mRightSelectBtn, 0);
-		result = ModesTests.CareerRace(host, sub, false);
-		mLog.Add("PAGES " + ModesTests.Pages() + " rank " + PlayerRankManager.Instance().GetHostPlayerRank() + " car " + ModesTests.Host().GetPlayerCraft().GetType());
-		UipTestDrive td = ModesTests.Shown<UipTestDrive>();
-		td.OnButtonClick(td.mAcceptBtn, 0);
-		host.Run(5f);
-		mLog.Add("PAGES " + ModesTests.Pages() + " mode " + GameCtrlManager.Instance().GetCurMode());
-		result = ModesTests.CareerRace(host, null, true);
-		mLog.Add("PAGES " + ModesTests.Pages() + " rank " + PlayerRankManager.Instance().GetHostPlayerRank() + " pending " + Device.Pending);
+		result = CareerRace(host, sub, false);
+		Assert.Equal(4, PlayerRankManager.Instance().GetHostPlayerRank());
+		Assert.Equal(GarageManager.Default_Car_ID, Host().GetPlayerCraft().GetNativeData().GetID());
+		Assert.False(GarageManager.Instance().IsBuyCar(12003));
+		UipTestDrive offer = Shown<UipTestDrive>();
+		Assert.NotNull(offer);
+		uint money = WalletManager.Instance().GetCurrMoney();
+
+		offer.OnButtonClick(offer.mAcceptBtn, 0);
+		result = CareerRace(host, null, true);
+		Assert.Equal(12003, Host().GetPlayerCraft().GetNativeData().GetID());
+		Assert.NotNull(result);
+		Assert.Equal(1, PlayerRankManager.Instance().GetHostPlayerRank());
+		Assert.Equal(money + result.mMidPad.mLvlMoney.GetTargetValue() + result.mMidPad.mPickUpMoney.GetTargetValue(), WalletManager.Instance().GetCurrMoney());
+		UipBuyNewCar buy = Shown<UipBuyNewCar>();
+		Assert.NotNull(buy);
+		buy.OnButtonClick(buy.mBuyBtn, 0);
+		host.Run(1f);
+		Assert.Contains(mLog, l => l.StartsWith("[device] order") && l.EndsWith("not paid"));
+		Assert.False(GarageManager.Instance().IsBuyCar(12002));
+		Assert.False(GarageManager.Instance().IsBuyCar(12003));
+		Assert.False(TestDriveManager.Instance().GetCurrentCanTestDrive());
+		NoException();
+		TestGame.Quit(host);
+
+		// Next run: the offered car is remembered, so stage 1-2 offers no test drive any more.
+		TestGame.Start(prefs);
+		Assert.False(TestDriveManager.Instance().CanTestDrive(CareerManager.Instance().GetCareer(1).mChildData[1]));
+		Assert.False(TestDriveManager.Instance().CheckRemindTestDrive(CareerManager.Instance().GetCareer(1).mChildData[1]));
+	}
+
+	/// <summary>Runs frames, taking some real time, until done (the server's stand-in answers in real time).</summary>
+	static void RunUntil(GameHost host, Func<bool> done)
+	{
+		System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!done() && watch.ElapsedMilliseconds < 10000)
+		{
+			host.Run(0.1f);
+			System.Threading.Thread.Sleep(10);
+		}
+		host.Run(0.2f);
+	}
+
+	/// <summary>Rank race from the stations page against the server's stand-in (the contest's map, laps
+	/// and time limit come from it): the score is the host's base score plus 1000 a whole second under
+	/// the limit, shown and uploaded; the rank list then ranks the player first with it.</summary>
+	[Fact]
+	public void ARankRaceScoresTheTimeUnderTheLimitAndRanksThePlayer()
+	{
+		using (GameServerProcess server = GameServerProcess.Start(18600))
+		{
+			NetworkManager.SetGSAddr(null);
+			G.GameClient_GS = null;
+			GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
+			if (Device.Pending != null) host.Type("ok");
+			UipHome home = TestGame.Page<UipHome>();
+			Chapter(host, true);
+			home.ShowStations();
+			UipStations stations = TestGame.Page<UipStations>();
+			RunUntil(host, () => PlayerRankerManager.Instance().IsGotRankingInfo());
+			stations.OnButtonClick(stations.mRightPad.mBattleBtn, 0);
+			UipRecordUserInfo record = TestGame.Page<UipRecordUserInfo>();
+			RunUntil(host, () => record.IsVisible());
+			record.mMobileEdit.SetText("13800138000");
+			record.OnButtonClick(record.mOKBtn, 0);
+			host.Run(1f);
+			stations.OnButtonClick(stations.mRightPad.mBattleBtn, 0);
+			host.Run(1f);
+			UipRaceReady ready = TestGame.Page<UipRaceReady>();
+			Assert.True(ready.IsVisible());
+			uint money = WalletManager.Instance().GetCurrMoney();
+			ready.OnButtonClick(ready.mGoOnBtn, 0);
+			host.Run(5f);
+			Assert.Equal(EGameCtrlMode.Rank, GameCtrlManager.Instance().GetCurMode());
+			Assert.Equal((int)GameServerStandIn.RankMapId, LevelManager.Instance().GetCurrentLevel().GetLevelData().GetLevelID());
+			Drive(host, 150f, () => Shown<UipRankResult>() != null);
+			UipRankResult result = Shown<UipRankResult>();
+			Assert.NotNull(result);
+			float time = Host().GetRaceInfo().GetTotalFinishTime();
+			Assert.Equal((int)GameServerStandIn.RankLaps, Host().GetRaceInfo().GetCurLap());
+			int score = Host().GetBaseScore() + ((int)GameServerStandIn.RankTimeLimit - (int)(time * 100)) / 100 * 1000;
+			Assert.True(score > Host().GetBaseScore());
+			Assert.Equal(score, result.mCurScore.GetCurValue());
+			Assert.Equal(0, result.mBestScore.GetCurValue());
+			Assert.Equal(money + (uint)result.mMoney.GetCurValue(), WalletManager.Instance().GetCurrMoney());
+			RunUntil(host, () => server.Lines().Contains("top list: 1 players, rank 1"));
+			Assert.Contains("score " + score + " from " + PlayerRankerManager.Instance().GetPlayerName() + " 13800138000", server.Lines());
+			Assert.Equal((uint)score, PlayerRankerManager.Instance().GetBestScore());
+			NoException();
+		}
+	}
+
+	/// <summary>Raid from the home page's raid button, with the server's stand-in: the page shows the raid
+	/// the server runs (map, car); Go leads to the ready page, whose Go asks the server to start the
+	/// raid and, granted, runs it as a gold run: the host alone until the 60 s allowed are up, then the
+	/// result. Each raid started is counted and kept.</summary>
+	[Fact]
+	public void ARaidStartedFromItsPageRunsTheServersGoldRunToItsTime()
+	{
+		using (GameServerProcess server = GameServerProcess.Start(18600))
+		{
+			NetworkManager.SetGSAddr(null);
+			G.GameClient_GS = null;
+			string prefs = TestGame.NewPrefsFile();
+			GameHost host = TestGame.StartAtHome(prefs);
+			if (Device.Pending != null) host.Type("ok");
+			UipHome home = TestGame.Page<UipHome>();
+			Chapter(host, true);
+			home.OnButtonClick(home.mBottomPad.mRaidBtn, 0);
+			UipRaid raid = TestGame.Page<UipRaid>();
+			RunUntil(host, () => RaidManager.Instance().GetMapId() != 0);
+			Assert.True(raid.IsVisible());
+			Assert.Equal((int)GameServerStandIn.RaidMapId, RaidManager.Instance().GetMapId());
+			Assert.Equal(CraftDataManager.Instance().GetData((int)GameServerStandIn.RaidCarId).GetDisplayName(), raid.mCarNameTxt.GetText());
+			raid.OnButtonUp(raid.mGoOnBtn, UiEventDef.BUTTON_EVENTFLAG_CLICK);
+			host.Run(1f);
+			UipRaceReady ready = TestGame.Page<UipRaceReady>();
+			Assert.True(ready.IsVisible());
+			uint money = WalletManager.Instance().GetCurrMoney();
+			ready.OnButtonClick(ready.mGoOnBtn, 0);
+			RunUntil(host, () => GameCtrlManager.Instance().GetCurMode() != EGameCtrlMode.NotPlaying);
+			Assert.Contains("raid start", server.Lines());
+			Assert.Equal(EGameCtrlMode.Gold, GameCtrlManager.Instance().GetCurMode());
+			Assert.Equal(1u, RaidManager.Instance().GetTotalRaidPlayCount());
+			host.Run(5f);
+			Assert.Equal((int)GameServerStandIn.RaidMapId, LevelManager.Instance().GetCurrentLevel().GetLevelData().GetLevelID());
+			Assert.Single(PlayerManager.Instance().GetAllPlayerArray());
+			Drive(host, 90f, () => Shown<UipRaceResult>() != null);
+			host.Run(4f);
+			UipRaceResult result = Shown<UipRaceResult>();
+			Assert.NotNull(result);
+			Assert.Equal(60f, Host().GetRaceInfo().GetTotalFinishTime(), 0);
+			Assert.Equal(money + result.mMidPad.mPickUpMoney.GetTargetValue(), WalletManager.Instance().GetCurrMoney());
+			NoException();
+			TestGame.Quit(host);
+			TestGame.Start(prefs);
+			Assert.Equal(1u, RaidManager.Instance().GetTotalRaidPlayCount());
+		}
 	}
 }
