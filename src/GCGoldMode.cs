@@ -26,4 +26,15 @@ public class GCGoldMode : GCSurvival
 			gcData.SetObject("Survival", new SurvivalGameData { mTotalLap = data.mTotalLap, mTotalTime = data.mTotalTime, mCCD = data.mCCD });
 		base.OnGameLoaded();
 	}
+
+	// The gold run's result: the coins picked up are paid by the gold rule and shown on the gold result page.
+	protected override void MatchResult()
+	{
+		int gold = Singleton<GoldModeManager>.Instance().GoldMatchResult(Singleton<PlayerManager>.Instance().GetHostPlayer().GetRecorder().GetMoneyCount());
+		WalletManager.Instance().MoneyAddition(gold);
+		UipGoldResult page = (UipGoldResult)Singleton<UiManager>.Instance().GetUiPage(typeof(UipGoldResult));
+		page.SetPickMoney(gold);
+		page.ShowResult(true);
+		OnRaceWaitTimer(2);
+	}
 }

@@ -404,7 +404,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 	/// <summary>
 	/// Runs once, from MatchOver state; it computes coins, saves progress and moves to Finish.
 	/// </summary>
-	private void MatchResult()
+	protected virtual void MatchResult()
 	{
 		if (GetState() != GCNormalSpeed.EState.MatchOver)
 		{

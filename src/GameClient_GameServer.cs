@@ -135,6 +135,10 @@ public class GameClient_GameServer : OnlineGameClient
                 ret = Process_Switch(data, msgCode);
                 break;
 
+            case (int)eWebMSGID.eWebCmd_GetPushNotice:
+                ret = Process_GetGamePushNotice(data, msgCode);
+                break;
+
             case (int)eWebMSGID.eWebCmd_GetRaidInfo:
                 ret = Process_GetRaidInfo(data, msgCode);
                 break;

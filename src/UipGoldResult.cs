@@ -300,6 +300,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 
 	public virtual void ShowResult(bool isWin)
 	{
+		mIsWin = isWin;
 		mMidPad.mResultTime.Hide();
 		Show();
 	}

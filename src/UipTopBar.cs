@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// Bar over the menu pages showing the player's gold and gems, kept current through the wallet
-/// notifications; its plus buttons open the gold and gem purchases.
+/// notifications; its plus buttons open the gold and gem purchases, its settings button the settings
+/// page (nothing else in the game opens it).
 /// </summary>
 [Serializable]
 public class UipTopBar : UiPage, IWallet
@@ -14,6 +15,7 @@ public class UipTopBar : UiPage, IWallet
 	public UiBox mGemIcon;
 	public UiLabel mGemLbl;
 	public UiButton mAddGemBtn;
+	public UiButton mSettingBtn;
 
 	protected override void CreateChild()
 	{
@@ -24,6 +26,7 @@ public class UipTopBar : UiPage, IWallet
 		AddControl(mGemIcon);
 		AddControl(mGemLbl);
 		AddControl(mAddGemBtn);
+		AddControl(mSettingBtn);
 	}
 
 	protected override void OnShow()
@@ -46,6 +49,8 @@ public class UipTopBar : UiPage, IWallet
 			WalletManager.Instance().PurchaseMoney();
 		else if (button == mAddGemBtn)
 			WalletManager.Instance().PurchaseGem();
+		else if (button == mSettingBtn)
+			Singleton<UiManager>.Instance().ShowNextPage(typeof(UipHome), "UipSetting");
 	}
 
 	public virtual void OnChangeWallet(int curValue)

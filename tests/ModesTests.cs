@@ -442,7 +442,8 @@ public class ModesTests : IDisposable
 	/// <summary>Raid from the home page's raid button, with the server's stand-in: the page shows the raid
 	/// the server runs (map, car); Go leads to the ready page, whose Go asks the server to start the
 	/// raid and, granted, runs it as a gold run: the host alone until the 60 s allowed are up, then the
-	/// result. Each raid started is counted and kept.</summary>
+	/// gold result, which pays the coins picked up, and its main menu button back to the raid page.
+	/// Each raid started is counted and kept.</summary>
 	[Fact]
 	public void ARaidStartedFromItsPageRunsTheServersGoldRunToItsTime()
 	{
@@ -474,12 +475,30 @@ public class ModesTests : IDisposable
 			host.Run(5f);
 			Assert.Equal((int)GameServerStandIn.RaidMapId, LevelManager.Instance().GetCurrentLevel().GetLevelData().GetLevelID());
 			Assert.Single(PlayerManager.Instance().GetAllPlayerArray());
-			Drive(host, 90f, () => Shown<UipRaceResult>() != null);
+			// Three coins met on the way (the stand-in's physics meets none by itself).
+			CraftBase craft = Host().GetPlayerCraft();
+			GameObject car = new GameObject("collider");
+			car.transform.parent = craft.GetNativeObj().transform;
+			craft.GetNativeObj().AddComponent<CraftBehaviour>().Initialize(craft);
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject coin = new GameObject("TMoney");
+				coin.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject("TMoney"));
+				coin.GetComponent<TagObjectBehaviour>().OnTriggerEnter(car.AddComponent<BoxCollider>());
+			}
+			Drive(host, 90f, () => Shown<UipGoldResult>() != null);
 			host.Run(4f);
-			UipRaceResult result = Shown<UipRaceResult>();
+			UipGoldResult result = Shown<UipGoldResult>();
 			Assert.NotNull(result);
+			Assert.Null(Shown<UipRaceResult>());
 			Assert.Equal(60f, Host().GetRaceInfo().GetTotalFinishTime(), 0);
-			Assert.Equal(money + result.mMidPad.mPickUpMoney.GetTargetValue(), WalletManager.Instance().GetCurrMoney());
+			// The coins picked up are paid 10 each (the host is not in the raid car, which doubles them).
+			Assert.NotEqual(RaidManager.Instance().GetCarId(), GarageManager.Instance().GetSelectedCarId());
+			Assert.Equal(30u, result.mMidPad.mPickUpMoney.GetTargetValue());
+			Assert.Equal(money + 30u, WalletManager.Instance().GetCurrMoney());
+			result.OnButtonClick(result.mBtnMainMenu, 0);
+			host.Run(3f);
+			Assert.True(Shown<UipRaid>() != null, Pages());
 			NoException();
 			TestGame.Quit(host);
 			TestGame.Start(prefs);

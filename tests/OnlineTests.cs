@@ -250,6 +250,14 @@ public class OnlineTests
 			server.Send(reply, 30, reply.Length - 30, SocketFlags.None);
 			RunUntil(host, () => { client.Update(0.02f); return Dialog() != null; });
 			Assert.Equal(Text(1225), DialogText(host));
+
+			// A notice pushed on this link (not only on the second one) is kept for the notice page.
+			G2C_NoticeMsg notice = new G2C_NoticeMsg { ucSwitch = 1, caContent = new byte[GameServerStandIn.NoticeText.Length * 2 + 2] };
+			StringEx.ToUnicodeByte(GameServerStandIn.NoticeText, notice.caContent);
+			Assert.False(GamePusherManager.Instance().IsAutoShow());
+			server.Send(GameServerStandIn.Pack((int)eWebMSGID.eWebCmd_GetPushNotice, (uint)ServerReturnCode.Success, notice.GetBytes()));
+			RunUntil(host, () => { client.Update(0.02f); return GamePusherManager.Instance().IsAutoShow(); });
+			Assert.True(GamePusherManager.Instance().IsAutoShow());
 		}
 		client.RealEndSocket();
 		listener.Stop();

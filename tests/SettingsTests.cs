@@ -40,8 +40,10 @@ public class SettingsTests
 		GameHost host = StartAtHome(prefs);
 		Assert.Equal(0.8f, MusicVolume(), 3);
 
-		// Nothing in the code opens the settings page: it is shown as the home page would show it.
-		UipSetting setting = (UipSetting)Singleton<UiManager>.Instance().ShowNextPage(typeof(UipHome), "UipSetting");
+		// The top bar's settings button opens the settings page.
+		UipTopBar bar = TestGame.Page<UipTopBar>();
+		bar.OnButtonClick(bar.mSettingBtn, 0);
+		UipSetting setting = TestGame.Page<UipSetting>();
 		host.Run(1f);
 		Assert.True(setting.mSoundSettingBox.mBtnBox.IsCheck() && setting.mMusicSettingBox.mBtnBox.IsCheck());
 		Tap(setting, setting.mSoundSettingBox.mBtnBox);
@@ -80,7 +82,9 @@ public class SettingsTests
 		Sound sound = Singleton<SoundManager>.Instance().PlayGuiSound(ESndUiSound.Purchase);
 		Assert.Equal(0f, ((AudioSource)typeof(Sound).GetField("mSource", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sound)).volume);
 
-		setting = (UipSetting)Singleton<UiManager>.Instance().ShowNextPage(typeof(UipHome), "UipSetting");
+		bar = TestGame.Page<UipTopBar>();
+		bar.OnButtonClick(bar.mSettingBtn, 0);
+		setting = TestGame.Page<UipSetting>();
 		host.Run(1f);
 		Assert.False(setting.mSoundSettingBox.mBtnBox.IsCheck() || setting.mMusicSettingBox.mBtnBox.IsCheck() || setting.mVibrateSettingBox.mBtnBox.IsCheck());
 		Tap(setting, setting.mMusicSettingBox.mBtnBox);
