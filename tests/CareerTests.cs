@@ -15,7 +15,7 @@ public class CareerTests
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = StartWithCar(prefs);
 		UipSubCareer sub = OpenChapter(host);
-		Assert.Equal("1 / 2", sub.mStageLabel.GetText());
+		Assert.Equal("1 / 4", sub.mStageLabel.GetText());
 		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
 		sub.OnButtonClick(sub.mRightSelectBtn, 0);
 		Assert.True(sub.mSelectMapBox.mLockBox.IsVisible());
@@ -36,7 +36,7 @@ public class CareerTests
 		host.Run(3f);
 		TestGame.Quit(host);
 
-		// Second run: stage 1 shows its stars and time, stage 2 is open and is the last of chapter 1.
+		// Second run: stage 1 shows its stars and time, stage 2 (the chapter's duel) is open.
 		host = TestGame.StartAtHome(prefs);
 		cm = CareerManager.Instance();
 		Assert.Equal(3000u, WalletManager.Instance().GetCurrMoney());
@@ -46,14 +46,15 @@ public class CareerTests
 		Assert.True(sub.mSelectMapBox.mRaceStar[2].IsVisible());
 		Assert.Equal(best, sub.mSelectMapBox.mRaceTime.GetTime());
 		sub.OnButtonClick(sub.mRightSelectBtn, 0);
-		Assert.Equal("2 / 2", sub.mStageLabel.GetText());
+		Assert.Equal("2 / 4", sub.mStageLabel.GetText());
 		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
-		Assert.True(cm.GetCareerIsLock(2));
+		Assert.True(cm.GetCareerChildIsLock(1, 2));
 
 		result = Race(host, sub);
 		Assert.True(result.IsVisible());
 		Assert.True(cm.GetStarCount(1, 1) > 0);
-		Assert.False(cm.GetCareerIsLock(2));
+		Assert.False(cm.GetCareerChildIsLock(1, 2));
+		Assert.True(cm.GetCareerIsLock(2));
 		Assert.Equal(3000u + 3500u, WalletManager.Instance().GetCurrMoney());
 		result.OnButtonClick(result.mBtnMainMenu, 0);
 		host.Run(3f);
@@ -74,11 +75,26 @@ public class CareerTests
 		Assert.False(talk.IsVisible());
 		TestGame.Quit(host);
 
+		// Third run: stage 3 is open, so is the pet button; winning stage 3 opens stage 4 and the stations.
 		host = TestGame.StartAtHome(prefs);
-		Assert.False(CareerManager.Instance().GetCareerIsLock(2));
-		Assert.False(CareerManager.Instance().IsFirsitFinish(1));
+		cm = CareerManager.Instance();
+		UipHome home = TestGame.Page<UipHome>();
+		Assert.True(home.IsPetBtnActive());
+		Assert.False(home.IsStationsBtnActive());
+		Assert.False(cm.IsFirsitFinish(1));
 		Assert.Equal(26500u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
+		sub = OpenChapter(host);
+		sub.OnButtonClick(sub.mRightSelectBtn, 0);
+		sub.OnButtonClick(sub.mRightSelectBtn, 0);
+		Assert.Equal("3 / 4", sub.mStageLabel.GetText());
+		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
+		result = Race(host, sub);
+		Assert.True(result.IsVisible());
+		Assert.Equal(1, Singleton<PlayerRankManager>.Instance().GetHostPlayerRank());
+		Assert.False(cm.GetCareerChildIsLock(1, 3));
+		Assert.True(home.IsStationsBtnActive());
+		Assert.True(cm.GetCareerIsLock(2));
 	}
 
 	[Fact]
@@ -113,7 +129,7 @@ public class CareerTests
 		host.Run(2f);
 		Assert.False(CareerManager.Instance().GetCareerChildIsLock(1, 1));
 		Assert.False(CareerManager.Instance().GetCareerIsLock(2));
-		Assert.Equal("2 / 2", sub.mStageLabel.GetText());
+		Assert.Equal("2 / 4", sub.mStageLabel.GetText());
 		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
 	}
 
@@ -124,7 +140,7 @@ public class CareerTests
 		GameHost host = TestGame.StartAtHome(prefs);
 		CareerManager cm = CareerManager.Instance();
 		CareerChildData first = cm.GetCareer(1).mChildData[0];
-		CareerChildData last = cm.GetCareer(1).mChildData[1];
+		CareerChildData last = cm.GetCareer(1).mChildData[3];
 		cm.SaveCareer(first, 50f, 1);
 		cm.SaveCareer(first, 60f, 3);
 		Assert.Equal(50f, cm.GetBestTime(1, 0));
@@ -135,6 +151,9 @@ public class CareerTests
 
 		cm.UnlockNextMap(first);
 		Assert.False(cm.GetCareerChildIsLock(1, 1));
+		cm.UnlockNextMap(cm.GetCareer(1).mChildData[1]);
+		cm.UnlockNextMap(cm.GetCareer(1).mChildData[2]);
+		Assert.False(cm.GetCareerChildIsLock(1, 3));
 		Assert.True(cm.GetCareerIsLock(2));
 		cm.UnlockNextMap(last);
 		Assert.False(cm.GetCareerIsLock(2));
@@ -158,7 +177,7 @@ public class CareerTests
 		Assert.Equal(40f, cm.GetBestTime(1, 0));
 		Assert.Equal(3, cm.GetStarCount(1, 0));
 		Assert.False(cm.GetCareerIsLock(2));
-		Assert.False(cm.GetCareer(1).mChildData[1].mIsLock);
+		Assert.False(cm.GetCareer(1).mChildData[3].mIsLock);
 		Assert.False(cm.IsFirsitFinish(1));
 		Assert.True(cm.IsFirsitFinish(2));
 	}
