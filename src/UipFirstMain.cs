@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Title page shown first when the main menu loads; a tap on Start opens the home page with the
-/// top bar.
+/// top bar, or on the first run (tutorial not yet done) starts the tutorial race.
 /// </summary>
 [Serializable]
 public class UipFirstMain : UiPage
@@ -23,6 +23,8 @@ public class UipFirstMain : UiPage
 		if (type != 0 || button != mStartBtn)
 			return;
 		Hide();
+		if (PlayerInfoManager.Instance().GetIsFirstInGame() && TutorialMaskManager.Instance().GetCurrStep() == 0 && GCTutorial.Begin())
+			return;
 		UiPage topBar = Singleton<UiManager>.Instance().GetUiPage(typeof(UipTopBar));
 		if (topBar)
 			topBar.Show();

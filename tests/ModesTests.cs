@@ -505,4 +505,123 @@ public class ModesTests : IDisposable
 			Assert.Equal(1u, RaidManager.Instance().GetTotalRaidPlayCount());
 		}
 	}
+
+	/// <summary>A fresh first run: Start begins the tutorial race; each lesson stops the race until
+	/// its input (a tap on the steering hint, then the nitro, missile, shadow and shield buttons);
+	/// the race is driven to the line; the result's talk leads to Main Menu, the menus' talks to the
+	/// first career race, whose start ends the first run; the next run goes straight home.</summary>
+	[Fact]
+	public void ATutorialRaceOnTheFirstRunWaitsForEachLessonsInputAndIsNotOfferedAgain()
+	{
+		string prefs = TestGame.NewPrefsFile();
+		GameHost host = TestGame.Start(prefs, false);
+		UipFirstMain first = TestGame.Page<UipFirstMain>();
+		first.OnButtonClick(first.mStartBtn, 0);
+		TutorialMaskManager tm = TutorialMaskManager.Instance();
+		for (int i = 0; i < 20 && tm.GetCurrStep() < 5; i++)
+		{
+			UipNormalSpeedTips tips = TestGame.Page<UipNormalSpeedTips>();
+			if (tips.IsVisible()) tips.OnButtonClick(tips.mOKBtn, 0);
+			host.Run(1f);
+		}
+		Assert.Equal(EGameCtrlMode.Tutorial, GameCtrlManager.Instance().GetCurMode());
+		UipInRace inRace = TestGame.Page<UipInRace>();
+		Assert.Equal(5, tm.GetCurrStep());
+		Assert.True(tm.GetUipTutorialMask().IsVisible());
+		Assert.Equal(0f, Time.timeScale);
+		host.Type("hold UpArrow");
+		host.Run(1f);
+		Assert.Equal(5, tm.GetCurrStep());
+		tm.GetUipTutorialMask().OnPageMouseUp(0);
+		host.Run(0.1f);
+		Assert.Equal(1f, Time.timeScale);
+		foreach (UiControl button in new UiControl[] { inRace.mAccBtn, inRace.mAttackBtn, inRace.mShadowBtn, inRace.mShieldBtn })
+		{
+			int step = tm.GetCurrStep();
+			for (int i = 0; i < 10 && tm.GetCurrStep() == step; i++) host.Run(0.5f);
+			Assert.Equal(step + 1, tm.GetCurrStep());
+			Assert.True(tm.GetUipTutorialMask().IsVisible());
+			Assert.Equal(0f, Time.timeScale);
+			host.Run(1f);
+			Assert.Equal(step + 1, tm.GetCurrStep());
+			inRace.OnTouchCtrlDown(button);
+			inRace.OnTouchCtrlUp(button);
+			host.Run(0.1f);
+			// With none of the prop owned, the game offers to buy it: refused, the race resumes.
+			UipBuyItems buy = TestGame.Page<UipBuyItems>();
+			if (buy.IsVisible()) buy.OnButtonClick(buy.mCancelButton, 0);
+			host.Run(0.1f);
+			UipGamePause pause = TestGame.Page<UipGamePause>();
+			if (pause.IsVisible()) pause.OnButtonClick(pause.mResumeBtn, 0);
+			host.Run(0.5f);
+			Assert.False(tm.GetUipTutorialMask().IsVisible());
+			Assert.Equal(1f, Time.timeScale);
+		}
+		RaceTests.Drive(host, 150f);
+		host.Run(5f);
+		UipRaceResult result = TestGame.Page<UipRaceResult>();
+		Assert.True(result.IsVisible());
+		Assert.Equal(10, tm.GetCurrStep());
+		Talk(host, 11);
+		result.OnButtonClick(result.mBtnMainMenu, 0);
+		host.Run(3f);
+		Assert.Equal(12, tm.GetCurrStep());
+		Assert.Equal(EGameCtrlMode.NotPlaying, GameCtrlManager.Instance().GetCurMode());
+
+		// The first run goes on through the menus the talks point to; starting the career race
+		// (step 27) ends it and saves the flag.
+		first = TestGame.Page<UipFirstMain>();
+		first.OnButtonClick(first.mStartBtn, 0);
+		host.Run(1f);
+		UipHome home = TestGame.Page<UipHome>();
+		Assert.True(home.IsVisible());
+		Talk(host, 13);
+		home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
+		host.Run(1f);
+		Assert.Equal(14, tm.GetCurrStep());
+		UipCarShop shop = TestGame.Page<UipCarShop>();
+		shop.OnButtonClick(shop.mBackBtn, 0);
+		host.Run(1f);
+		Talk(host, 19);
+		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
+		host.Run(2f);
+		Talk(host, 21);
+		UipStory story = TestGame.Page<UipStory>();
+		story.OnButtonClick(story.mGoBtn, 0);
+		host.Run(2f);
+		Talk(host, 23);
+		UipSubCareer sub = TestGame.Page<UipSubCareer>();
+		sub.OnButtonClick(sub.mSCRightPad.mBtnChanllenge, 0);
+		host.Run(1f);
+		Talk(host, 25);
+		Talk(host, 26);
+		Assert.True(PlayerInfoManager.Instance().GetIsFirstInGame());
+		UipRaceReady ready = TestGame.Page<UipRaceReady>();
+		ready.OnButtonClick(Field<UiButton>(ready, "mGoOnBtn"), 0);
+		Assert.Equal(27, tm.GetCurrStep());
+		Assert.False(PlayerInfoManager.Instance().GetIsFirstInGame());
+		NoException();
+		TestGame.Quit(host);
+
+		// Next run: Start goes home, no tutorial race.
+		host = TestGame.Start(prefs, false);
+		first = TestGame.Page<UipFirstMain>();
+		first.OnButtonClick(first.mStartBtn, 0);
+		host.Run(1f);
+		Assert.True(TestGame.Page<UipHome>().IsVisible());
+		Assert.Equal(EGameCtrlMode.NotPlaying, GameCtrlManager.Instance().GetCurMode());
+		Assert.Equal(0, TutorialMaskManager.Instance().GetCurrStep());
+	}
+
+	/// <summary>Closes the guide's talk as a player does (a tap shows all of it, the next closes
+	/// it): the tutorial moves on to the given step.</summary>
+	static void Talk(GameHost host, int next)
+	{
+		UipTutorial talk = TestGame.Page<UipTutorial>();
+		Assert.True(talk.IsVisible());
+		talk.OnButtonClick(talk.mInvisibleBtn, 0);
+		if (talk.IsVisible()) talk.OnButtonClick(talk.mInvisibleBtn, 0);
+		host.Run(0.5f);
+		Assert.Equal(next, TutorialMaskManager.Instance().GetCurrStep());
+	}
 }

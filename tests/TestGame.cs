@@ -18,10 +18,17 @@ public static class TestGame
 		return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 	}
 
-	public static GameHost Start(string prefsFile)
+	/// <summary>A fresh run (no saved file yet) is marked as past the first-run tutorial, through
+	/// the game's own saved flag, unless the test asks for the tutorial.</summary>
+	public static GameHost Start(string prefsFile, bool tutorialDone = true)
 	{
 		ForgetSingletons();
 		PlayerPrefs.FilePath = prefsFile;
+		if (tutorialDone && !File.Exists(prefsFile))
+		{
+			PlayerPrefs.SetInt("PlayerInfoManager_IsFirstInGame", 0);
+			PlayerPrefs.Save();
+		}
 		GameHost host = new GameHost();
 		host.Start();
 		host.Run(5f);
