@@ -4,15 +4,6 @@ using Xunit;
 
 public class GarageTests
 {
-	static GameHost StartHome(string prefs)
-	{
-		GameHost host = TestGame.Start(prefs);
-		UipFirstMain first = TestGame.Page<UipFirstMain>();
-		first.OnButtonClick(first.mStartBtn, 0);
-		host.Run(1f);
-		return host;
-	}
-
 	static UipCarShop ShowCar(GameHost host, int carId)
 	{
 		UipHome home = TestGame.Page<UipHome>();
@@ -31,7 +22,7 @@ public class GarageTests
 	public void ACarAndADriverAreBoughtUpgradedAndSelectedAndASecondRunKeepsThem()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = StartHome(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		WalletManager wm = WalletManager.Instance();
 		GarageManager gm = GarageManager.Instance();
 		CharacterManager cm = CharacterManager.Instance();
@@ -94,7 +85,7 @@ public class GarageTests
 		Assert.Equal(0.10f, cm.GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd), 3);
 		TestGame.Quit(host);
 
-		StartHome(prefs);
+		TestGame.StartAtHome(prefs);
 		gm = GarageManager.Instance();
 		cm = CharacterManager.Instance();
 		Assert.True(gm.IsBuyCar(12003));
@@ -109,7 +100,7 @@ public class GarageTests
 	[Fact]
 	public void WithTooLittleMoneyNothingIsBoughtOrUpgradedAndOnlyOwnedCarsAreSelected()
 	{
-		GameHost host = StartHome(TestGame.NewPrefsFile());
+		GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
 		GarageManager gm = GarageManager.Instance();
 		Assert.Equal(0u, WalletManager.Instance().GetCurrMoney());
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static RaceTests;
 
 /// <summary>
 /// Inside a normal speed race (career stage 1-1): pickups, props, combos, zones, trigger objects,
@@ -19,68 +20,12 @@ public class InRaceTests : IDisposable
 
 	void NoException() { string e = mLog.Find(l => l.Contains("Exception")); Assert.True(e == null, e); }
 
-	static T Field<T>(object o, string name)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(o);
-		}
-		throw new MissingFieldException(name);
-	}
-	static Player Host() { return PlayerManager.Instance().GetHostPlayer(); }
-
 	/// <summary>Home, career stage 1-1 with the first car bought, tips closed, countdown run out.</summary>
 	GameHost StartRace()
 	{
-		GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
-		if (Device.Pending != null) host.Type("ok");
-		UipHome home = TestGame.Page<UipHome>();
-		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
-		host.Run(2f);
-		UipStory story = TestGame.Page<UipStory>();
-		story.OnButtonClick(story.mGoBtn, 0);
-		host.Run(2f);
-		UipSubCareer sub = TestGame.Page<UipSubCareer>();
-		sub.OnButtonClick(sub.mSCRightPad.mBtnChanllenge, 0);
-		host.Run(1f);
-		UipRaceReady ready = TestGame.Page<UipRaceReady>();
-		if (!GarageManager.Instance().IsSelectedCarBuy())
-		{
-			ready.OnButtonClick(Field<UiButton>(ready, "mGoOnBtn"), 0);
-			UipSystemDialog dialog = (UipSystemDialog)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(UipSystemDialog)), o => ((UipSystemDialog)o).IsVisible());
-			dialog.OnButtonClick(dialog.mOKButton, 0);
-			host.Run(1f);
-			UipCarShop shop = TestGame.Page<UipCarShop>();
-			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
-			host.Run(1f);
-			shop.OnButtonClick(shop.mBackBtn, 0);
-			host.Run(1f);
-		}
-		ready.OnButtonClick(Field<UiButton>(ready, "mGoOnBtn"), 0);
-		for (int i = 0; i < 10 && !TestGame.Page<UipNormalSpeedTips>().IsVisible(); i++) host.Run(1f);
-		UipNormalSpeedTips tips = TestGame.Page<UipNormalSpeedTips>();
-		if (tips.IsVisible()) tips.OnButtonClick(tips.mOKBtn, 0);
+		GameHost host = RaceTests.CareerRace(TestGame.NewPrefsFile());
 		host.Run(4.5f);
 		return host;
-	}
-
-	/// <summary>Holds the accelerator and steers toward the checkpoint after the host's last one.</summary>
-	static void Drive(GameHost host, float seconds)
-	{
-		host.Type("hold UpArrow");
-		for (float t = 0; t < seconds; t += GameHost.FrameStep)
-		{
-			Player p = Host();
-			CheckPoint[] cps = LevelManager.Instance().GetCurrentLevel().GetCheckpointList();
-			int next = (p.GetRaceInfo().GetCurCheckPointID() + 1) % cps.Length;
-			Vector3 to = cps[next].GetPoint() - p.GetPosition();
-			if (to.magnitude < 25f) to = cps[(next + 1) % cps.Length].GetPoint() - p.GetPosition();
-			float side = Vector3.Cross(p.GetRotation() * Vector3.forward, to.normalized).y;
-			host.Type((side > 0.05f ? "hold" : "release") + " RightArrow");
-			host.Type((side < -0.05f ? "hold" : "release") + " LeftArrow");
-			host.Run(GameHost.FrameStep);
-		}
 	}
 
 	/// <summary>The in-race prop buttons with props in stock: the missile fired from the back of

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static RaceTests;
 
 /// <summary>
 /// The race modes other than the career's normal speed race, each started from its own page.
@@ -18,56 +19,12 @@ public class ModesTests : IDisposable
 
 	void NoException() { string e = mLog.Find(l => l.Contains("Exception")); Assert.True(e == null, e); }
 
-	static T Field<T>(object o, string name)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(o);
-		}
-		throw new MissingFieldException(name);
-	}
-	static Player Host() { return PlayerManager.Instance().GetHostPlayer(); }
-
 	/// <summary>On the race-ready page: buys the selected car from the shop it sends to when it is
 	/// not owned, then Go; closes the first-race tips once they are up.</summary>
 	static void Go(GameHost host)
 	{
-		UipRaceReady ready = TestGame.Page<UipRaceReady>();
-		Assert.True(ready.IsVisible());
-		if (!GarageManager.Instance().IsSelectedCarBuy())
-		{
-			ready.OnButtonClick(Field<UiButton>(ready, "mGoOnBtn"), 0);
-			UipSystemDialog dialog = (UipSystemDialog)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(UipSystemDialog)), o => ((UipSystemDialog)o).IsVisible());
-			dialog.OnButtonClick(dialog.mOKButton, 0);
-			host.Run(1f);
-			UipCarShop shop = TestGame.Page<UipCarShop>();
-			shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
-			host.Run(1f);
-			shop.OnButtonClick(shop.mBackBtn, 0);
-			host.Run(1f);
-		}
-		ready.OnButtonClick(Field<UiButton>(ready, "mGoOnBtn"), 0);
+		BuyAndGo(host);
 		host.Run(3f);
-	}
-
-	/// <summary>Holds the accelerator and steers toward the checkpoint after the host's last one.</summary>
-	static void Drive(GameHost host, float seconds, Func<bool> until = null)
-	{
-		host.Type("hold UpArrow");
-		for (float t = 0; t < seconds && Host() != null && (until == null || !until()); t += GameHost.FrameStep)
-		{
-			Player p = Host();
-			CheckPoint[] cps = LevelManager.Instance().GetCurrentLevel().GetCheckpointList();
-			int next = (p.GetRaceInfo().GetCurCheckPointID() + 1) % cps.Length;
-			Vector3 to = cps[next].GetPoint() - p.GetPosition();
-			if (to.magnitude < 25f) to = cps[(next + 1) % cps.Length].GetPoint() - p.GetPosition();
-			float side = Vector3.Cross(p.GetRotation() * Vector3.forward, to.normalized).y;
-			host.Type((side > 0.05f ? "hold" : "release") + " RightArrow");
-			host.Type((side < -0.05f ? "hold" : "release") + " LeftArrow");
-			host.Run(GameHost.FrameStep);
-		}
-		foreach (string k in new[] { "UpArrow", "LeftArrow", "RightArrow" }) host.Type("release " + k);
 	}
 
 	/// <summary>The page of that type shown now (pages of a scene left behind are not counted).</summary>
@@ -187,7 +144,7 @@ public class ModesTests : IDisposable
 		float limit = ccd.mTime[(int)ETimeType.END];
 		UipRaceResult result = TestGame.Page<UipRaceResult>();
 		host.Run(4f);
-		Drive(host, limit, () => result.IsVisible());
+		Drive(host, limit, until: () => result.IsVisible());
 		host.Run(4f);
 		Assert.True(result.IsVisible());
 		float time = Host().GetRaceInfo().GetTotalFinishTime();
@@ -248,7 +205,7 @@ public class ModesTests : IDisposable
 		host.Run(4f);
 		uint money = WalletManager.Instance().GetCurrMoney();
 		UipRaceResult result = TestGame.Page<UipRaceResult>();
-		Drive(host, 120f, () => result.IsVisible());
+		Drive(host, 120f, until: () => result.IsVisible());
 		host.Run(4f);
 		Assert.True(result.IsVisible());
 		int rank = PlayerRankManager.Instance().GetHostPlayerRank();
@@ -422,7 +379,7 @@ public class ModesTests : IDisposable
 			host.Run(5f);
 			Assert.Equal(EGameCtrlMode.Rank, GameCtrlManager.Instance().GetCurMode());
 			Assert.Equal((int)GameServerStandIn.RankMapId, LevelManager.Instance().GetCurrentLevel().GetLevelData().GetLevelID());
-			Drive(host, 150f, () => Shown<UipRankResult>() != null);
+			Drive(host, 150f, until: () => Shown<UipRankResult>() != null);
 			UipRankResult result = Shown<UipRankResult>();
 			Assert.NotNull(result);
 			float time = Host().GetRaceInfo().GetTotalFinishTime();
@@ -486,7 +443,7 @@ public class ModesTests : IDisposable
 				coin.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject("TMoney"));
 				coin.GetComponent<TagObjectBehaviour>().OnTriggerEnter(car.AddComponent<BoxCollider>());
 			}
-			Drive(host, 90f, () => Shown<UipGoldResult>() != null);
+			Drive(host, 90f, until: () => Shown<UipGoldResult>() != null);
 			host.Run(4f);
 			UipGoldResult result = Shown<UipGoldResult>();
 			Assert.NotNull(result);
@@ -557,7 +514,7 @@ public class ModesTests : IDisposable
 			Assert.False(tm.GetUipTutorialMask().IsVisible());
 			Assert.Equal(1f, Time.timeScale);
 		}
-		RaceTests.Drive(host, 150f);
+		Drive(host, 150f);
 		host.Run(5f);
 		UipRaceResult result = TestGame.Page<UipRaceResult>();
 		Assert.True(result.IsVisible());

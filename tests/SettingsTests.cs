@@ -12,10 +12,7 @@ public class SettingsTests
 {
 	static GameHost StartAtHome(string prefs)
 	{
-		GameHost host = TestGame.Start(prefs);
-		UipFirstMain first = TestGame.Page<UipFirstMain>();
-		first.OnButtonClick(first.mStartBtn, 0);
-		host.Run(1f);
+		GameHost host = TestGame.StartAtHome(prefs);
 		host.Type("ok");	// the device's notice at start: no payment service here
 		host.Run(0.2f);
 		return host;

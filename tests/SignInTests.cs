@@ -9,15 +9,6 @@ using Xunit;
 /// </summary>
 public class SignInTests
 {
-	static GameHost StartAtHome(string prefs)
-	{
-		GameHost host = TestGame.Start(prefs);
-		UipFirstMain first = TestGame.Page<UipFirstMain>();
-		first.OnButtonClick(first.mStartBtn, 0);
-		host.Run(1f);
-		return host;
-	}
-
 	static UipMouthSignIn OpenMonthly(GameHost host)
 	{
 		UipHome home = TestGame.Page<UipHome>();
@@ -51,7 +42,7 @@ public class SignInTests
 	public void TodaysSignInsArePaidOnceAndOfferedAgainWhenTheSavedDayIsMovedBack()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = StartAtHome(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		WalletManager wallet = WalletManager.Instance();
 		uint money = wallet.GetCurrMoney();
 
@@ -104,7 +95,7 @@ public class SignInTests
 		PlayerSettingsManager.Instance().SetString("Days", Day(-1));
 		TestGame.Quit(host);
 
-		host = StartAtHome(prefs);
+		host = TestGame.StartAtHome(prefs);
 		wallet = WalletManager.Instance();
 		Assert.Equal(money + 18000, wallet.GetCurrMoney());
 		bool sameMonth = DateTime.Now.AddDays(-1).Month == DateTime.Now.Month;
@@ -132,7 +123,7 @@ public class SignInTests
 	public void MonthlyRewardDoublesForAPayingPlayerButNotGemsAndANewMonthStartsOver()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = StartAtHome(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		UipTopBar bar = TestGame.Page<UipTopBar>();
 		bar.OnButtonClick(bar.mAddMoneyBtn, 0);
 		host.Run(0.5f);
@@ -154,7 +145,7 @@ public class SignInTests
 		PlayerSettingsManager.Instance().SetInt("MouthSignCnt", 4);
 		PlayerSettingsManager.Instance().SetString("MouthSignDay", OtherDayThisMonth());
 		TestGame.Quit(host);
-		host = StartAtHome(prefs);
+		host = TestGame.StartAtHome(prefs);
 		money = WalletManager.Instance().GetCurrMoney();
 		uint gems = WalletManager.Instance().GetCurrentGem();
 		month = OpenMonthly(host);
@@ -169,7 +160,7 @@ public class SignInTests
 		// Last signed in a month ago: the count and the marked days start over.
 		PlayerSettingsManager.Instance().SetString("MouthSignDay", DateTime.Now.AddMonths(-1).ToString("d"));
 		TestGame.Quit(host);
-		host = StartAtHome(prefs);
+		host = TestGame.StartAtHome(prefs);
 		money = WalletManager.Instance().GetCurrMoney();
 		month = OpenMonthly(host);
 		Assert.Equal(0, MouthSignInManager.Instance().GetMouthSignCnt());
@@ -185,7 +176,7 @@ public class SignInTests
 	[Fact]
 	public void DailySeriesGrowsDayByDayPaysAtMostDayFiveAndBreaksAfterAMissedDay()
 	{
-		GameHost host = StartAtHome(TestGame.NewPrefsFile());
+		GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
 		WalletManager wallet = WalletManager.Instance();
 		PlayerSettingsManager settings = PlayerSettingsManager.Instance();
 		int[] savedSeries = { 4, 7, 3 };
@@ -212,7 +203,7 @@ public class SignInTests
 	public void CheckInRewardComesAnHourAfterTheLastOneAndNotFromAFutureTime()
 	{
 		string prefs = TestGame.NewPrefsFile();
-		GameHost host = StartAtHome(prefs);
+		GameHost host = TestGame.StartAtHome(prefs);
 		int props = Props();
 		FirstManager.Instance().GetRecheckInReward();
 		FirstManager.Instance().GetRecheckInReward();
@@ -224,7 +215,7 @@ public class SignInTests
 		PlayerSettingsManager.Instance().SetUInt("CheckIn_LastEnterGameTime", entered - 3600);
 		props = Props();
 		TestGame.Quit(host);
-		host = StartAtHome(prefs);
+		host = TestGame.StartAtHome(prefs);
 		int got = Props() - props;
 		Assert.InRange(got, 2, 4);
 		FirstManager.Instance().GetRecheckInReward();
@@ -234,7 +225,7 @@ public class SignInTests
 		PlayerSettingsManager.Instance().SetUInt("CheckIn_LastEnterGameTime", (uint)TimeHelper.GetTotalSecondsFromOrg() + 100000);
 		props = Props();
 		TestGame.Quit(host);
-		host = StartAtHome(prefs);
+		host = TestGame.StartAtHome(prefs);
 		Assert.Equal(props, Props());
 		Assert.True(PlayerSettingsManager.Instance().GetUInt("CheckIn_LastEnterGameTime") <= (uint)TimeHelper.GetTotalSecondsFromOrg());
 	}
