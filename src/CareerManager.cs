@@ -727,7 +727,7 @@ public class CareerManager
 		return true;
 	}
 
-	private void DoNormalSpeed(CareerChildData ccd, LevelData levelData)
+	public virtual void DoNormalSpeed(CareerChildData ccd, LevelData levelData)
 	{
 		if (ccd != null && levelData != null)
 		{

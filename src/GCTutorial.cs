@@ -31,21 +31,11 @@ public class GCTutorial : GCNormalSpeed
 		LevelData levelData = ccd == null ? null : LevelDataManager.Instance().GetData(ccd.mMapId);
 		if (levelData == null)
 			return false;
-		NormalSpeedGameData data = new NormalSpeedGameData();
-		data.mTotalLap = ccd.mLap;
-		data.mAiCount = ccd.mCareerLevelData.mAiCount;
-		data.mAiCarList = ccd.mCareerLevelData.mAiCarList;
-		data.mAiCharaList = ccd.mCareerLevelData.mAiCharaList;
-		data.mAiParam = ccd.mCareerLevelData.mAiSpeed;
-		data.mAiParam2 = ccd.mCareerLevelData.mAiBehindAdd;
-		data.mIsStoryMode = true;
-		data.mCCD = ccd;
-		GameCtrlData gameCtrlData = new GameCtrlData();
-		gameCtrlData.SetObject("NormalSpeed", data);
 		Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetMode(EGameCtrlMode.Tutorial);
 		// As CareerBegin: the result page leaves the story race through the last career stage.
 		CareerManager.Instance().SetLastCareerChildData(ccd);
-		return Singleton<GameCtrlManager>.Instance().BeginNewMatch(levelData, gameCtrlData);
+		CareerManager.Instance().DoNormalSpeed(ccd, levelData);
+		return true;
 	}
 
 	public override void OnMatchBeginCountDown()
