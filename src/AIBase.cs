@@ -129,9 +129,19 @@ public class AIBase
 		EndDrift();
 	}
 
-	// A push from a zone or an effect (world units a second), carried on top of the car's own
-	// speed; it fades within about a second (StepPush).
-	public virtual void AddVelocity(Vector3 velocity) { mPush += velocity; }
+	// A push from a zone or an effect (world units a second): the part against the car's heading
+	// brakes it; the rest is carried on top of the car's own speed and fades within about a second
+	// (StepPush).
+	public virtual void AddVelocity(Vector3 velocity)
+	{
+		float along = mTransform ? Vector3.Dot(velocity, mTransform.forward) : 0;
+		if (along < 0)
+		{
+			CurrentSpeed = Mathf.Max(0, CurrentSpeed + along);
+			velocity -= mTransform.forward * along;
+		}
+		mPush += velocity;
+	}
 	public virtual Vector3 GetVelocity() { return (mTransform ? mTransform.forward * CurrentSpeed : Vector3.zero) + mPush; }
 
 	public virtual void StepPush(float dt)

@@ -132,6 +132,41 @@ public class InRaceTests : IDisposable
 		TestGame.Quit(host);
 	}
 
+	/// <summary>A slow-down box that the car runs into takes from its speed while its effect lasts;
+	/// a force column facing against the car brakes it, one facing along pushes it ahead.</summary>
+	[Fact]
+	public void ASlowDownBoxAndForceColumnsBrakeOrPushTheHost()
+	{
+		GameHost host = StartRace();
+		CraftBase craft = Host().GetPlayerCraft();
+		GameObject car = CarCollider();
+		Drive(host, 3f);
+		float top = craft.GetCurSpeed();
+		GameObject box = new GameObject("TSlowDown1");
+		box.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject("TSlowDown1"));
+		box.GetComponent<TagObjectBehaviour>().OnCollisionEnter(new Collision { collider = craft.GetNativeObj().AddComponent<BoxCollider>() });
+		Drive(host, 0.4f);
+		Assert.True(craft.GetCurSpeed() < top);
+		Drive(host, 2f);
+		Assert.Equal(top, craft.GetCurSpeed(), 1);
+
+		Func<float, float> column = turn =>
+		{
+			GameObject go = new GameObject("TForce2");
+			go.transform.rotation = craft.GetRotation() * Quaternion.Euler(0, turn, 0);
+			go.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject("TForce2"));
+			go.GetComponent<TagObjectBehaviour>().OnTriggerEnter(car.GetComponent<BoxCollider>());
+			Drive(host, 0.3f);
+			float ahead = Vector3.Dot(craft.GetVelocity(), craft.GetRotation() * Vector3.forward);
+			Drive(host, 2f);
+			return ahead;
+		};
+		Assert.True(column(180f) < top - 5f);
+		Assert.True(column(0f) > top + 5f);
+		NoException();
+		TestGame.Quit(host);
+	}
+
 	static EComboType Combo(UiComboDataPad pad) { return Field<EComboType>(pad, "mCurType"); }
 
 	/// <summary>The combo pad of the race page: five seconds without a crash count one, a hard turn
