@@ -79,13 +79,19 @@ public class GameHost
 				control = field != null ? field.GetValue(control) : null;
 			}
 			UiButton button = control as UiButton;
-			if (button == null)
+			if (button != null)
 			{
-				EngineHost.Log("[host] no button " + words[2] + " on page " + words[1]);
+				page.OnButtonClick(button, 0);
+			}
+			else if (control is UiTouchButton)
+			{
+				// A touch control (the race's prop buttons): pressed and let go.
+				page.OnTouchCtrlDown((UiControl)control);
+				page.OnTouchCtrlUp((UiControl)control);
 			}
 			else
 			{
-				page.OnButtonClick(button, 0);
+				EngineHost.Log("[host] no button " + words[2] + " on page " + words[1]);
 			}
 		}
 		else if (words[0] == "pages")

@@ -3,6 +3,7 @@
 // (or GAME_SERVER=1) it first starts the game server's stand-in on the port that config/ip.csv
 // names, and shows what the stand-in was asked.
 using System;
+using UnityEngine;
 
 public static class Program
 {
@@ -29,10 +30,11 @@ public static class Program
 	/// </summary>
 	static void Run(GameHost host, float seconds, bool paced)
 	{
-		for (float t = 0f; t < seconds && host.Running; t += 0.1f)
+		// Whole frames, counted: summing the float step would now and then run a frame too many.
+		for (int n = 1; n <= Mathf.RoundToInt(seconds / GameHost.FrameStep) && host.Running; n++)
 		{
-			host.Run(0.1f);
-			if (paced)
+			host.Run(GameHost.FrameStep);
+			if (paced && n % 5 == 0)
 				System.Threading.Thread.Sleep(20);
 		}
 	}
