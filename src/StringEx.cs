@@ -268,6 +268,13 @@ public static class StringEx
 		}
 		return vBuffer;
 	}
+	/// <summary>
+	/// A mobile number: 11 digits starting with 1 (spaces and newlines taken out first).
+	/// </summary>
+	static public bool StringIsMobile(string str)
+	{
+		return !string.IsNullOrEmpty(str) && str.Length == 11 && str.StartsWith("1") && StringIsNumber(str);
+	}
 	static public bool StringIsNumber(string str)
 	{
 		bool result = true;

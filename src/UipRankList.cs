@@ -141,7 +141,7 @@ public class UipRankList : UiPageValteLin, IRanker
     {
         str = str.Replace("\n", string.Empty);
         str = str.Replace(" ", string.Empty);
-        if (string.IsNullOrEmpty(str) || str.Length != 11 || !str.StartsWith("1") || !StringEx.StringIsNumber(str))
+        if (!StringEx.StringIsMobile(str))
             mMsgLabel.SetText(GameMessageManager.Instance().GetString(1216));
         else
         {

@@ -37,9 +37,8 @@ public class UipRecordUserInfo : UiDialogValteLin
 			return;
 		if (button == mOKBtn)
 		{
-			// Same rule as the rank page: 11 digits starting with 1.
 			string mobile = mMobileEdit.GetText().Replace("\n", string.Empty).Replace(" ", string.Empty);
-			if (mobile.Length != 11 || !mobile.StartsWith("1") || !StringEx.StringIsNumber(mobile))
+			if (!StringEx.StringIsMobile(mobile))
 			{
 				mMsgLbl.SetText(GameMessageManager.Instance().GetString(1216));
 				return;

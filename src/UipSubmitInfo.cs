@@ -49,9 +49,8 @@ public class UipSubmitInfo : UiDialogValteLin
 			return;
 		if (button == mOKBtn)
 		{
-			// The number is checked as on the rank page: 11 digits starting with 1.
 			string phone = mPhoneEdit.GetText().Replace(" ", string.Empty).Replace("\n", string.Empty);
-			if (phone.Length != 11 || !phone.StartsWith("1") || !StringEx.StringIsNumber(phone))
+			if (!StringEx.StringIsMobile(phone))
 			{
 				mMsgLbl.SetText(GameMessageManager.Instance().GetString(1216));
 				return;
