@@ -103,8 +103,7 @@ public class UiEdit : UiControl
 	}
 
 	/// <summary>
-	/// A tap opens the device's edit dialog (its number pad for a number field) holding the text so
-	/// far; the text typed there comes back through the dialog's callback.
+	/// A tap opens the device's edit dialog (see OpenEditDialog).
 	/// </summary>
 	protected override void Draw(UiRenderState renderState)
 	{
@@ -114,17 +113,26 @@ public class UiEdit : UiControl
 		_guiStyle.alignment = _textAlignment;
 		_guiStyle.wordWrap = _WordWrap;
 		string shown = _isPassword ? new string(_maskChar, (_text ?? string.Empty).Length) : _text;
-		if (GUI.Button(GetRect(), shown, _guiStyle) && !_readOnly && !renderState.mRenderBackModal)
-		{
-			CallSysDialog call = new CallSysDialog();
-			call.mTitle = string.Empty;
-			call.mText = _text;
-			call.mEditChangeCallBack = OnEditBack;
-			if (_IsNumber)
-				SystemCaller.Instance().CreateNumEditDialog(call, _maxLength);
-			else
-				SystemCaller.Instance().CreateEditDialog(call, _maxLength);
-		}
+		if (GUI.Button(GetRect(), shown, _guiStyle) && !renderState.mRenderBackModal)
+			OpenEditDialog();
+	}
+
+	/// <summary>
+	/// What a tap on the field does: the device's edit dialog (its number pad for a number field)
+	/// holding the text so far; the text typed there comes back through the dialog's callback.
+	/// </summary>
+	public virtual void OpenEditDialog()
+	{
+		if (_readOnly)
+			return;
+		CallSysDialog call = new CallSysDialog();
+		call.mTitle = string.Empty;
+		call.mText = _text;
+		call.mEditChangeCallBack = OnEditBack;
+		if (_IsNumber)
+			SystemCaller.Instance().CreateNumEditDialog(call, _maxLength);
+		else
+			SystemCaller.Instance().CreateEditDialog(call, _maxLength);
 	}
 
 	bool OnEditBack(string text)

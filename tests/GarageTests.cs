@@ -31,7 +31,7 @@ public class GarageTests
 		host.Run(1f);
 		UipRecharge recharge = TestGame.Page<UipRecharge>();
 		Device.PayNextOrderForTest();
-		recharge.OnButtonClick(recharge.mBuyCoinItemList[0].mRechargeBtn, 0);
+		host.Type("click UipRecharge mBuyCoinItemList[0].mRechargeBtn");
 		host.Run(2f);
 		uint money = wm.GetCurrMoney();
 

@@ -419,7 +419,7 @@ public class ModesTests : IDisposable
 			Assert.True(raid.IsVisible());
 			Assert.Equal((int)GameServerStandIn.RaidMapId, RaidManager.Instance().GetMapId());
 			Assert.Equal(CraftDataManager.Instance().GetData((int)GameServerStandIn.RaidCarId).GetDisplayName(), raid.mCarNameTxt.GetText());
-			raid.OnButtonUp(raid.mGoOnBtn, UiEventDef.BUTTON_EVENTFLAG_CLICK);
+			host.Type("click UipRaid mGoOnBtn");
 			host.Run(1f);
 			UipRaceReady ready = TestGame.Page<UipRaceReady>();
 			Assert.True(ready.IsVisible());

@@ -23,13 +23,6 @@ public class SettingsTests
 		return GameObject.Find("BackgroundMusicPlayer").GetComponent<AudioSource>().volume;
 	}
 
-	// What a tap on the check box does: GUI.Toggle flips it, then the page is told.
-	static void Tap(UiPage page, UiCheckBox box)
-	{
-		box.SetCheck(!box.IsCheck());
-		page.OnCheckBoxChanged(box);
-	}
-
 	[Fact]
 	public void SettingsLastToTheNextRunAndAboutAndHelpOpenFromThem()
 	{
@@ -43,14 +36,20 @@ public class SettingsTests
 		UipSetting setting = TestGame.Page<UipSetting>();
 		host.Run(1f);
 		Assert.True(setting.mSoundSettingBox.mBtnBox.IsCheck() && setting.mMusicSettingBox.mBtnBox.IsCheck());
-		Tap(setting, setting.mSoundSettingBox.mBtnBox);
-		Tap(setting, setting.mMusicSettingBox.mBtnBox);
-		Tap(setting, setting.mVibrateSettingBox.mBtnBox);
-		Tap(setting, setting.mGravitySettingBox.mBtnBox);
+		host.Type("click UipSetting mSoundSettingBox.mBtnBox");
+		host.Type("click UipSetting mMusicSettingBox.mBtnBox");
+		host.Type("click UipSetting mVibrateSettingBox.mBtnBox");
+		host.Type("click UipSetting mGravitySettingBox.mBtnBox");
 		host.Run(0.2f);
 		Assert.Equal(0f, MusicVolume());
+		List<string> shown = new List<string>();
+		Action<string> log = EngineHost.Log;
+		EngineHost.Log = shown.Add;
+		host.Type("show UipSetting");
+		EngineHost.Log = log;
+		Assert.Contains("[host] mSoundSettingBox.mBtnBox: False", shown);
 
-		Tap(setting, setting.mAboutBox.mBtnBox);
+		host.Type("click UipSetting mAboutBox.mBtnBox");
 		host.Run(1f);
 		UipAbout about = TestGame.Page<UipAbout>();
 		Assert.True(about.IsVisible());
@@ -61,7 +60,7 @@ public class SettingsTests
 		Assert.False(about.IsVisible());
 		Assert.True(setting.IsVisible());
 
-		Tap(setting, setting.mHelpBox.mBtnBox);
+		host.Type("click UipSetting mHelpBox.mBtnBox");
 		host.Run(1f);
 		UipHelp help = TestGame.Page<UipHelp>();
 		Assert.True(help.IsVisible());
@@ -84,7 +83,7 @@ public class SettingsTests
 		setting = TestGame.Page<UipSetting>();
 		host.Run(1f);
 		Assert.False(setting.mSoundSettingBox.mBtnBox.IsCheck() || setting.mMusicSettingBox.mBtnBox.IsCheck() || setting.mVibrateSettingBox.mBtnBox.IsCheck());
-		Tap(setting, setting.mMusicSettingBox.mBtnBox);
+		host.Type("click UipSetting mMusicSettingBox.mBtnBox");
 		host.Run(0.2f);
 		Assert.Equal(0.8f, MusicVolume(), 3);
 	}
@@ -112,7 +111,8 @@ public class SettingsTests
 		host.Run(0.5f);
 		UipSystemDialog warning = (UipSystemDialog)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(UipSystemDialog)), d => ((UipSystemDialog)d).IsVisible());
 		Assert.False(warning.mCancelButton.IsVisible());
-		warning.OnButtonClick(warning.mOKButton, 0);
+		host.Type("click UipSystemDialog mCancelButton");	// not shown: no tap reaches it
+		host.Type("click UipSystemDialog mOKButton");
 		host.Run(0.5f);
 		Assert.False(warning.IsVisible());
 		Assert.Equal(new[] { "cancel", "ok" }, calls);
@@ -145,15 +145,15 @@ public class SettingsTests
 		host.Run(0.5f);
 		Assert.StartsWith("edit dialog", Device.Pending);
 		Assert.Contains("up to " + ActiveExChangeManager.CDKEY_MAX_INPUT_LEN, Device.Pending);
-		host.Type("ABC123");
+		host.Type("123456");
 		host.Run(0.2f);
-		Assert.Equal("ABC123", page.mCodeEdit.GetText());
+		Assert.Equal("123456", page.mCodeEdit.GetText());
 
-		host.Type("tap 200 120");
+		host.Type("click UipActiveExchange mCodeEdit");
 		host.Run(0.5f);
 		host.Type("cancel");
 		host.Run(0.2f);
-		Assert.Equal("ABC123", page.mCodeEdit.GetText());
+		Assert.Equal("123456", page.mCodeEdit.GetText());
 
 		host.Type("tap 200 120");
 		host.Run(0.5f);

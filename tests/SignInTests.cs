@@ -50,7 +50,7 @@ public class SignInTests
 		Assert.True(month.IsVisible());
 		Assert.Equal(DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month), month.mSignInItem.Length);
 		Assert.True(month.mSignInItem[0].mSelImg.IsVisible());
-		month.OnButtonClick(month.mSignInItem[0].mSignInBtn, 0);
+		host.Type("click UipMouthSignIn mSignInItem[0].mSignInBtn");
 		host.Run(0.5f);
 		Assert.Equal(money + 10000, wallet.GetCurrMoney());
 		Assert.Equal(1, MouthSignInManager.Instance().GetMouthSignCnt());
@@ -136,7 +136,7 @@ public class SignInTests
 
 		uint money = WalletManager.Instance().GetCurrMoney();
 		UipMouthSignIn month = OpenMonthly(host);
-		month.OnButtonClick(month.mSignInItem[0].mSignInBtn, 0);
+		host.Type("click UipMouthSignIn mSignInItem[0].mSignInBtn");
 		host.Run(0.5f);
 		Assert.Equal(money + 20000, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal("2", TestGame.Page<UipSignInReward>().mCountLbl.GetText());
@@ -167,7 +167,7 @@ public class SignInTests
 		Assert.Equal(0, MouthSignInManager.Instance().GetSignDaysBetween(1, 31));
 		Assert.False(month.mSignInItem[0].mAwardMask.IsVisible());
 		Assert.True(month.mSignInItem[0].mSelImg.IsVisible());
-		month.OnButtonClick(month.mSignInItem[0].mSignInBtn, 0);
+		host.Type("click UipMouthSignIn mSignInItem[0].mSignInBtn");
 		host.Run(0.5f);
 		Assert.Equal(money + 20000, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(1, MouthSignInManager.Instance().GetMouthSignCnt());

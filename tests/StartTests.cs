@@ -38,6 +38,7 @@ public class StartTests
 		UipFirstMain first = TestGame.Page<UipFirstMain>();
 		first.OnButtonClick(first.mStartBtn, 0);
 		host.Run(1f);
+		host.Type("ok");	// the device's notice at start: a typed line answers it before it is a key
 
 		host.Type("Escape");
 		host.Run(1f);
