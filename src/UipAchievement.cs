@@ -107,7 +107,7 @@ public class UipAchievement : UiDialogValteLin, IAchievement
 		}
 		foreach (UiTask row in mRows)
 		{
-			if (button == row.mAcceptBtn)
+			if (button == row.mAcceptBtn && AchievementManager.Instance().GetAchivFromBag((uint)row.GetUserData()).mState == EAchvState.State_Finish)
 			{
 				AchievementManager.Instance().OnAchieveAccepted((uint)row.GetUserData());
 				break;

@@ -71,6 +71,8 @@ public class TasksTests
 		Assert.Equal(EAchvState.State_Accepted, A(1).mState);
 		Assert.Equal(EAchvState.State_Unlock, A(2).mState);
 		Assert.Equal(1u, A(2).mFinishCnt);
+		achPage.OnButtonClick(Row(achPage.mAchvList, 2).mAcceptBtn, 0);
+		Assert.Equal(money + achGold, Money());
 
 		// Closed: the task page pops up next, its banner shown again and closing itself.
 		achPage.OnButtonClick(achPage.mCloseBtn, 0);
