@@ -27,7 +27,7 @@ public class UipRecordUserInfo : UiDialogValteLin
 
 	protected override void OnShow()
 	{
-		mMobileEdit.SetText(PlayerRankerManager.Instance().GetUserMobileNum());
+		mMobileEdit.SetText(PlayerRankerManager.Instance().GetUserMobileNum() ?? string.Empty);
 		mMsgLbl.SetText(string.Empty);
 	}
 

@@ -100,6 +100,8 @@ public class OnlineTests
 			UipRecordUserInfo record = TestGame.Page<UipRecordUserInfo>();
 			RunUntil(host, () => record.IsVisible());
 			Assert.True(record.IsVisible());
+			record.OnButtonClick(record.mOKBtn, 0);
+			Assert.Equal(Text(1216), record.mMsgLbl.GetText());
 			record.mMobileEdit.SetText("13800138000");
 			record.OnButtonClick(record.mOKBtn, 0);
 
