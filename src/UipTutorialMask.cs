@@ -19,6 +19,7 @@ public class UipTutorialMask : UiPage
 	protected override void Init()
 	{
 		_IsMask = true;
+		_PageSizeType = UiPageSizeType.FullScreenBoth;
 	}
 
 	protected override void CreateChild()

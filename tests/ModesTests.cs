@@ -489,7 +489,7 @@ public class ModesTests : IDisposable
 		host.Type("hold UpArrow");
 		host.Run(1f);
 		Assert.Equal(5, tm.GetCurrStep());
-		tm.GetUipTutorialMask().OnPageMouseUp(0);
+		host.Type("tap 480 288");
 		host.Run(0.1f);
 		Assert.Equal(1f, Time.timeScale);
 		foreach (UiControl button in new UiControl[] { inRace.mAccBtn, inRace.mAttackBtn, inRace.mShadowBtn, inRace.mShieldBtn })
