@@ -498,7 +498,8 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 					num += CalculateAdditionMoney(num);
 					// Stars for normal races: rank 1 gives 3, rank 2 gives 2, rank 3 gives 1,
 					// anything else 0.
-					CareerManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank <= 3) ? (3 - hostPlayerRank + 1) : 0);
+					if (hostPlayer.GetRaceInfo().IsFinish())
+						CareerManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank <= 3) ? (3 - hostPlayerRank + 1) : 0);
 					if (flag)
 					{
 						num2 += mGCData.mCCD.mReward[hostPlayerRank - 1];
@@ -516,7 +517,8 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 		else
 		{
 			// Quick matches credit no race reward; only collected coins plus bonuses are added.
-			QuickMatchManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank <= 3) ? (3 - hostPlayerRank + 1) : 0);
+			if (hostPlayer.GetRaceInfo().IsFinish())
+				QuickMatchManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank <= 3) ? (3 - hostPlayerRank + 1) : 0);
 			num += CalculateAdditionMoney(num);
 			if ((bool)mGameResult)
 			{

@@ -131,18 +131,34 @@ public class ModesTests : IDisposable
 	}
 
 	/// <summary>Survival from the free match page: the host drives alone against the stage's time;
-	/// laps done in time win and record the best time, a host still driving when the time runs out
-	/// is not finished and gets nothing but what it picked up.</summary>
+	/// a host still driving when the time runs out is not finished, gets nothing but what it picked
+	/// up and records nothing; laps done in time win and record the best time and the stars.</summary>
 	[Fact]
-	public void ASurvivalRaceIsWonInTimeAndLostWhenTheTimeRunsOut()
+	public void ASurvivalRaceIsLostWhenTheTimeRunsOutAndWonInTime()
 	{
+		// First run: the accelerator is never held; the time runs out.
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = FreeMatch(prefs, "mBtnSurvival");
 		Assert.Equal(EGameCtrlMode.Survival, GameCtrlManager.Instance().GetCurMode());
 		Assert.Single(PlayerManager.Instance().GetAllPlayerArray());
 		CareerChildData ccd = QuickMatchManager.Instance().GetCareer(2).mChildData[0];
 		float limit = ccd.mTime[(int)ETimeType.END];
+		uint money = WalletManager.Instance().GetCurrMoney();
 		UipRaceResult result = TestGame.Page<UipRaceResult>();
+		for (int k = 0; k < 300 && !result.IsVisible(); k++) host.Run(1f);
+		Assert.True(result.IsVisible());
+		Assert.False(Host().GetRaceInfo().IsFinish());
+		Assert.Equal(limit, Host().GetRaceInfo().GetTotalFinishTime(), 0);
+		Assert.True(result.mMidPad.mNotFinish.IsVisible());
+		Assert.Equal(money + (uint)Host().GetMoney(), WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(-1f, QuickMatchManager.Instance().GetBestTime(2, 0));
+		Assert.Equal(0, QuickMatchManager.Instance().GetStarCount(2, 0));
+		NoException();
+		TestGame.Quit(host);
+
+		// Second run: driven to the line in time.
+		host = FreeMatch(prefs, "mBtnSurvival");
+		result = TestGame.Page<UipRaceResult>();
 		host.Run(4f);
 		Drive(host, limit, until: () => result.IsVisible());
 		host.Run(4f);
@@ -153,20 +169,6 @@ public class ModesTests : IDisposable
 		Assert.False(result.mMidPad.mNotFinish.IsVisible());
 		Assert.Equal(time, QuickMatchManager.Instance().GetBestTime(2, 0), 2);
 		Assert.Equal(3, QuickMatchManager.Instance().GetStarCount(2, 0));
-		NoException();
-		TestGame.Quit(host);
-
-		// Second run: the accelerator is never held; the time runs out.
-		host = FreeMatch(prefs, "mBtnSurvival");
-		uint money = WalletManager.Instance().GetCurrMoney();
-		result = TestGame.Page<UipRaceResult>();
-		for (int k = 0; k < 300 && !result.IsVisible(); k++) host.Run(1f);
-		Assert.True(result.IsVisible());
-		Assert.False(Host().GetRaceInfo().IsFinish());
-		Assert.Equal(limit, Host().GetRaceInfo().GetTotalFinishTime(), 0);
-		Assert.True(result.mMidPad.mNotFinish.IsVisible());
-		Assert.Equal(money + (uint)Host().GetMoney(), WalletManager.Instance().GetCurrMoney());
-		Assert.Equal(time, QuickMatchManager.Instance().GetBestTime(2, 0), 2);
 		NoException();
 	}
 
