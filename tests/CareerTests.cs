@@ -25,6 +25,7 @@ public class CareerTests
 		CareerManager cm = CareerManager.Instance();
 		Assert.True(result.IsVisible());
 		Assert.Equal(1, Singleton<PlayerRankManager>.Instance().GetHostPlayerRank());
+		Assert.Equal("Next stage unlocked!", TestGame.Page<UitSysTips>().mLabel.GetText());
 		Assert.Equal(3, cm.GetStarCount(1, 0));
 		float best = cm.GetBestTime(1, 0);
 		Assert.True(best > 0f);
