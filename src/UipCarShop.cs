@@ -119,7 +119,8 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 		ShowUpgrade(mRightPad.mTurboUpgradeBtn, mRightPad.mTurboPrice, owned, 2);
 		ShowUpgrade(mRightPad.mAccUpgradeBtn, mRightPad.mAccPrice, owned, 3);
 		mFragment.SetVisible(!owned && fragmentCar);
-		mFragment.mFragmentFont.SetText(FragmentManager.Instance().GetCurFragmentCnt() + "/" + FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
+		if (fragmentCar)
+			mFragment.mFragmentFont.SetText(FragmentManager.Instance().GetCurFragmentCnt() + "/" + FragmentManager.Instance().GetCarFragmentCnt((uint)mCurCarId));
 		mRightPad.mSelectBtn.SetVisible(owned);
 		mRightPad.mSelectBtn.Enable(!isCur);
 		mCurFlag.SetVisible(isCur);
@@ -130,9 +131,9 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 	private void ShowUpgrade(UiButton button, UiLabel priceLbl, bool owned, int attrId)
 	{
 		int cost = GetUpgradeCost(attrId);
+		priceLbl.SetText(cost.ToString());
 		button.SetVisible(owned && cost >= 0);
 		priceLbl.SetVisible(owned && cost >= 0);
-		priceLbl.SetText(cost.ToString());
 	}
 
 	/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -36,7 +37,14 @@ public class GarageTests
 		uint money = wm.GetCurrMoney();
 
 		// Thunder costs gems: with none the page offers a gem pack, paid, and the next tap buys the car.
+		// Not owned, it shows no upgrade price; not a fragment car, its fragments are not asked for.
+		List<string> log = new List<string>();
+		Action<string> oldLog = EngineHost.Log;
+		EngineHost.Log = l => { log.Add(l); oldLog(l); };
 		UipCarShop shop = ShowCar(host, 12003);
+		EngineHost.Log = oldLog;
+		Assert.DoesNotContain(log, l => l.Contains("GetCarFragmentCnt Error"));
+		Assert.False(shop.mRightPad.mMaxSpeedPrice.IsVisible());
 		CraftData thunder = Singleton<CraftDataManager>.Instance().GetData(12003);
 		Assert.Equal(thunder.mCarPrice, shop.mLeftPad.mCarPrice.GetCurValue());
 		shop.OnButtonClick(shop.mRightPad.mBuyBtn, 0);
