@@ -9,7 +9,8 @@ using System.Collections.Generic;
 public class UiRacingProgress : UiControl
 {
     public UiBox mBarBg;
-    public List<UiBox> mPlayerHead = new List<UiBox>();
+    // One head a racer (four at most), hidden until a racer takes it, as the art had them.
+    public List<UiBox> mPlayerHead = new List<UiBox> { new UiBox { mIsVisible = false }, new UiBox { mIsVisible = false }, new UiBox { mIsVisible = false }, new UiBox { mIsVisible = false } };
 
     public int mProgressStartX = 2;
     public int mProgressLength = 100; 
