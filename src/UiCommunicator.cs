@@ -198,7 +198,8 @@ public class UiCommunicator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Saves and cleans up, then quits; the application's quit ends the process.
+    /// Saves and cleans up before killing the process; Application.Quit after Kill is not reached
+    /// while Kill succeeds.
     /// </summary>
     public IEnumerator LastSave()
     {
@@ -207,6 +208,8 @@ public class UiCommunicator : MonoBehaviour {
 		Singleton<NetworkManager>.Instance().OnApplicationQuit();     
         HotBloodRacing.Instance().ClearupOnQuit();
         SystemCaller.Instance().quitGame();
+		System.Diagnostics.Process.GetCurrentProcess().Kill();
+		
         Application.Quit();
         yield break;
     }

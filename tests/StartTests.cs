@@ -34,7 +34,8 @@ public class StartTests
 	[Fact]
 	public void BackOnTheHomePageEndsTheGameOnlyOnOk()
 	{
-		GameHost host = TestGame.Start(TestGame.NewPrefsFile());
+		string prefs = TestGame.NewPrefsFile();
+		GameHost host = TestGame.Start(prefs);
 		UipFirstMain first = TestGame.Page<UipFirstMain>();
 		first.OnButtonClick(first.mStartBtn, 0);
 		host.Run(1f);
@@ -52,5 +53,9 @@ public class StartTests
 		host.Type("ok");
 		host.Run(1f);
 		Assert.False(host.Running);
+
+		// The last save, kept as the device ends the game: the next run reads the time played.
+		TestGame.Start(prefs);
+		Assert.True(PlayerInfoManager.Instance().GetTotalTime() >= 8);
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's Android bridge (AndroidJavaClass/AndroidJavaObject) and, behind
 // it, the device and its SDKs: calls do nothing or answer from this machine; dialogs are printed
 // through the log sink and wait in Device for an answer, which comes back as the device's message
-// to the game object "UiCommunicator". Billing answers unpaid. Written from the game's calls.
+// to the game object "UiCommunicator". Billing answers unpaid. Quitting ends the run as the activity
+// ends the process: the engine quits (saving prefs) and the calling script stops there. Written from
+// the game's calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
