@@ -297,7 +297,7 @@ public class GameServerStandIn
 			}
 			case (eWebMSGID)5006:
 			case eWebMSGID.eWebCmd_GatherUserData:
-				// Kept as sent; the client waits for no answer.
+				// Only logged (their size); the client waits for no answer.
 				Log((msgId == 5006 ? "user info" : "user data") + " " + body.Length + " bytes");
 				break;
 			case eWebMSGID.eWebCmd_UploadUserInfo:
