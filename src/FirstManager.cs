@@ -38,11 +38,13 @@ public class FirstManager
     }
 
     /// <summary>
-    /// Order: server goods first, then the IMSI load, then SDK init and callbacks, then the
-    /// check-in reward of this entry.
+    /// Order: the starting grant on the very first start, server goods, then the IMSI load, then
+    /// SDK init and callbacks, then the check-in reward of this entry.
     /// </summary>
     public virtual  void FirstLoadToDo()
     {
+        if (!PlayerInfoManager.Instance().IsPresentInitGift())
+            PlayerInfoManager.Instance().PresentInitGift();
         ConnectToServer();
         GetIMSI();
         InitSDK();

@@ -22,6 +22,7 @@ public class UiManager
 	protected List<UiPage> mPageList = new List<UiPage>();
 	protected List<UiPage> mCreatedPages = new List<UiPage>();
 	protected List<string> mPageHistory = new List<string>();
+	protected string mCurPage;
 	protected List<UiPage> mModalList = new List<UiPage>();
 	protected int mTopZOrder = 0;
 	protected int mTopAlwaysZOrder = ALWAYS_ON_TOP_ZORDER;
@@ -69,6 +70,7 @@ public class UiManager
 		// A new start of the game begins with no page history or capture; pages of an earlier
 		// start are gone.
 		mPageHistory.Clear();
+		mCurPage = null;
 		OnDestroyScene();
 		mSkin = Resources.Load("Ui/Skin/UiSkin", typeof(GUISkin)) as GUISkin;
 		mBlankTexture = MakeTexture(Color.clear);
@@ -387,6 +389,10 @@ public class UiManager
 		{
 			PushHistory(curPage.Name);
 		}
+		if (page)
+		{
+			mCurPage = nextPage;
+		}
 		return page;
 	}
 
@@ -426,6 +432,7 @@ public class UiManager
 		}
 		string name = mPageHistory[mPageHistory.Count - 1];
 		mPageHistory.RemoveAt(mPageHistory.Count - 1);
+		mCurPage = name;
 		UiPage page = FindLoadedPage(name);
 		if (page)
 		{
@@ -433,6 +440,24 @@ public class UiManager
 			page.OnPageHistoryPop();
 		}
 		return page;
+	}
+
+	/// <summary>
+	/// The page that the last step of the history led to (a next page, or the page gone back
+	/// to), while it is shown; null on a page reached outside the history, such as home.
+	/// </summary>
+	public virtual UiPage GetCurPage()
+	{
+		UiPage page = mCurPage != null ? FindLoadedPage(mCurPage) : null;
+		return page && page.IsVisible() ? page : null;
+	}
+
+	/// <summary>
+	/// The page that PopPrePage would go back to, or null.
+	/// </summary>
+	public virtual string GetPrePage()
+	{
+		return mPageHistory.Count > 0 ? mPageHistory[mPageHistory.Count - 1] : null;
 	}
 
 	protected virtual void PushHistory(string pageName)

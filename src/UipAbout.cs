@@ -36,6 +36,7 @@ public class UipAbout : UiPage
         AddControl(mSpCode);
         AddControl(mSPIDLbl);
         AddControl(mIdentifyLbl);
+        AddControl(mBack);
     }
 
     /// <summary>

@@ -2,7 +2,8 @@ using System;
 
 /// <summary>
 /// Title page shown first when the main menu loads; a tap on Start opens the home page with the
-/// top bar, or on the first run (tutorial not yet done) starts the tutorial race.
+/// top bar (through the daily sign-in page when today is not signed yet), or on the first run
+/// (tutorial not yet done) starts the tutorial race.
 /// </summary>
 [Serializable]
 public class UipFirstMain : UiPage
@@ -25,6 +26,12 @@ public class UipFirstMain : UiPage
 		Hide();
 		if (PlayerInfoManager.Instance().GetIsFirstInGame() && TutorialMaskManager.Instance().GetCurrStep() == 0 && GCTutorial.Begin())
 			return;
+		// The day's first way home passes the daily sign-in page, whose own button goes on home.
+		if (!SignInManager.Instance().IsTodaySignin())
+		{
+			Singleton<UiManager>.Instance().GetUiPage(typeof(UipDaySignIn)).Show();
+			return;
+		}
 		UiPage topBar = Singleton<UiManager>.Instance().GetUiPage(typeof(UipTopBar));
 		if (topBar)
 			topBar.Show();

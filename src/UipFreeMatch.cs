@@ -223,7 +223,9 @@ public class UipFreeMatch : UiPageValteLin, IUnlockAllLevel {
 				mapBoxData.mIsLock		= QuickMatchManager.Instance().GetCareerChildIsLock(mCareerData.mLevel, i);
 				mapBoxData.mBestTime	= QuickMatchManager.Instance().GetBestTime(mCareerData.mLevel, i);
 				mapBoxData.mStarCount	= QuickMatchManager.Instance().GetStarCount(mCareerData.mLevel, i);
-				mapBoxData.mMapName		= mCareerData.mChildData[i].mMapName;
+				// The quick tracks' names carry a two-character prefix, dropped as the raid and
+				// stations pages drop it.
+				mapBoxData.mMapName		= mCareerData.mChildData[i].mMapName.Substring(2);
 				mMapBoxDataList.Add(mapBoxData);
 			}
 		}

@@ -31,6 +31,7 @@ public class UipHelp : UiPage
         AddControl(mDecoration);
         AddControl(mTitle);
         AddControl(mText);
+        AddControl(mBack);
     }
 
     protected override void OnShow()

@@ -3,7 +3,8 @@ using System;
 /// <summary>
 /// Bar over the menu pages showing the player's gold and gems, kept current through the wallet
 /// notifications; its plus buttons open the gold and gem purchases, its settings button the settings
-/// page (nothing else in the game opens it).
+/// page (nothing else in the game opens it) over the page shown, and its back button goes back one
+/// page, as the pages' own back buttons do (not shown on home).
 /// </summary>
 [Serializable]
 public class UipTopBar : UiPage, IWallet
@@ -16,6 +17,7 @@ public class UipTopBar : UiPage, IWallet
 	public UiLabel mGemLbl;
 	public UiButton mAddGemBtn;
 	public UiButton mSettingBtn;
+	public UiButton mBackBtn;
 
 	protected override void CreateChild()
 	{
@@ -27,6 +29,7 @@ public class UipTopBar : UiPage, IWallet
 		AddControl(mGemLbl);
 		AddControl(mAddGemBtn);
 		AddControl(mSettingBtn);
+		AddControl(mBackBtn);
 	}
 
 	protected override void OnShow()
@@ -34,6 +37,12 @@ public class UipTopBar : UiPage, IWallet
 		WalletManager.Instance().RegisterNotify(this);
 		mMoneyLbl.SetText(WalletManager.Instance().GetCurrMoney().ToString());
 		mGemLbl.SetText(WalletManager.Instance().GetCurrentGem().ToString());
+	}
+
+	protected override void Tick(float deltaTime)
+	{
+		UiManager ui = Singleton<UiManager>.Instance();
+		mBackBtn.SetVisible(!ui.IsUiPageLoaded(typeof(UipHome)) || !ui.GetUiPage(typeof(UipHome)).IsVisible());
 	}
 
 	protected override void OnHide()
@@ -50,7 +59,20 @@ public class UipTopBar : UiPage, IWallet
 		else if (button == mAddGemBtn)
 			WalletManager.Instance().PurchaseGem();
 		else if (button == mSettingBtn)
-			Singleton<UiManager>.Instance().ShowNextPage(typeof(UipHome), "UipSetting");
+		{
+			UiPage page = Singleton<UiManager>.Instance().GetCurPage();
+			Singleton<UiManager>.Instance().ShowNextPage(page ? page.GetType() : typeof(UipHome), "UipSetting");
+		}
+		else if (button == mBackBtn)
+		{
+			UiManager ui = Singleton<UiManager>.Instance();
+			UiPage page = ui.GetCurPage();
+			if (page)
+				page.Hide();
+			// The page gone back to is loaded first: after a race the menu's pages are new.
+			ui.GetUiPage(ui.GetPrePage());
+			ui.PopPrePage();
+		}
 	}
 
 	public virtual void OnChangeWallet(int curValue)

@@ -14,6 +14,7 @@ public class CareerTests
 	{
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = StartWithCar(prefs);
+		uint money = WalletManager.Instance().GetCurrMoney();
 		UipSubCareer sub = OpenChapter(host);
 		Assert.Equal("1 / 4", sub.mStageLabel.GetText());
 		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
@@ -29,7 +30,7 @@ public class CareerTests
 		float best = cm.GetBestTime(1, 0);
 		Assert.True(best > 0f);
 		Assert.False(cm.GetCareerChildIsLock(1, 1));
-		Assert.Equal(3000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(money + 3000u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(1, cm.GetMatchResultSuccCount()[0]);
 		Assert.Equal(1, cm.GetTotoalPlay());
 		result.OnButtonClick(result.mBtnMainMenu, 0);
@@ -39,7 +40,7 @@ public class CareerTests
 		// Second run: stage 1 shows its stars and time, stage 2 (the chapter's duel) is open.
 		host = TestGame.StartAtHome(prefs);
 		cm = CareerManager.Instance();
-		Assert.Equal(3000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(money + 3000u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(best, cm.GetBestTime(1, 0));
 		Assert.Equal(1, cm.GetTotoalPlay());
 		sub = OpenChapter(host);
@@ -55,16 +56,17 @@ public class CareerTests
 		Assert.True(cm.GetStarCount(1, 1) > 0);
 		Assert.False(cm.GetCareerChildIsLock(1, 2));
 		Assert.True(cm.GetCareerIsLock(2));
-		Assert.Equal(3000u + 3500u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(money + 3000u + 3500u, WalletManager.Instance().GetCurrMoney());
 		result.OnButtonClick(result.mBtnMainMenu, 0);
 		host.Run(3f);
 
-		// Home again: the chapter's closing talk and its first-finish reward, paid once.
+		// Home again with the top bar's back, a page at a time: the chapter's closing talk and its
+		// first-finish reward, paid once.
 		BackHome(host);
 		UipTalking talk = TestGame.Page<UipTalking>();
 		Assert.True(talk.IsVisible());
 		Assert.Equal("Alex", talk.mCharName.GetText());
-		Assert.Equal(3000u + 3500u + 20000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(money + 3000u + 3500u + 20000u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
 		Assert.False(cm.IsFirsitFinish(1));
 		for (int i = 0; i < 3 && talk.IsVisible(); i++)
@@ -82,7 +84,7 @@ public class CareerTests
 		Assert.True(home.IsPetBtnActive());
 		Assert.False(home.IsStationsBtnActive());
 		Assert.False(cm.IsFirsitFinish(1));
-		Assert.Equal(26500u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(money + 26500u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
 		sub = OpenChapter(host);
 		sub.OnButtonClick(sub.mRightSelectBtn, 0);
@@ -131,6 +133,14 @@ public class CareerTests
 		Assert.False(CareerManager.Instance().GetCareerIsLock(2));
 		Assert.Equal("2 / 4", sub.mStageLabel.GetText());
 		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
+
+		// Every chapter open: back on the story page, all five boxes are open.
+		UipTopBar bar = TestGame.Page<UipTopBar>();
+		bar.OnButtonClick(bar.mBackBtn, 0);
+		host.Run(1f);
+		UipStory story = TestGame.Page<UipStory>();
+		Assert.True(story.IsVisible());
+		Assert.All(story.mCareerBox, box => Assert.False(box.IsLocked()));
 	}
 
 	[Fact]
@@ -138,6 +148,7 @@ public class CareerTests
 	{
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = TestGame.StartAtHome(prefs);
+		uint money = WalletManager.Instance().GetCurrMoney();
 		CareerManager cm = CareerManager.Instance();
 		CareerChildData first = cm.GetCareer(1).mChildData[0];
 		CareerChildData last = cm.GetCareer(1).mChildData[3];
@@ -168,8 +179,20 @@ public class CareerTests
 			home.Show();
 			host.Run(1f);
 			Assert.False(cm.IsNeedRemindFinish());
-			Assert.Equal(20000u, WalletManager.Instance().GetCurrMoney());
+			Assert.Equal(money + 20000u, WalletManager.Instance().GetCurrMoney());
 		}
+
+		// Chapter 2's last stage opens chapter 3, which the story page then opens.
+		cm.UnlockNextMap(cm.GetCareer(2).mChildData[0]);
+		cm.UnlockNextMap(cm.GetCareer(2).mChildData[1]);
+		Assert.False(cm.GetCareerIsLock(3));
+		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
+		host.Run(2f);
+		UipStory story = TestGame.Page<UipStory>();
+		Assert.Equal("City Ghosts", story.mCareerName.GetText());
+		story.OnButtonClick(story.mGoBtn, 0);
+		host.Run(1f);
+		Assert.Equal("1 / 2", TestGame.Page<UipSubCareer>().mStageLabel.GetText());
 		TestGame.Quit(host);
 
 		TestGame.Start(prefs);
@@ -255,21 +278,23 @@ public class CareerTests
 	}
 
 	/// <summary>
-	/// Back to the home page through the page history (these pages have no back control of their
-	/// own in the code; their prefabs held it).
+	/// From the ready page that the result's main menu reopens, back to the home page with the top
+	/// bar's back button: one page at a time, the button itself not shown on home.
 	/// </summary>
 	static void BackHome(GameHost host)
 	{
-		for (int i = 0; i < 4 && !TestGame.Page<UipHome>().IsVisible(); i++)
+		UipTopBar bar = TestGame.Page<UipTopBar>();
+		UiPage shown = TestGame.Page<UipRaceReady>();
+		foreach (Type back in new Type[] { typeof(UipSubCareer), typeof(UipStory), typeof(UipHome) })
 		{
-			foreach (UiPage page in new UiPage[] { TestGame.Page<UipRaceReady>(), TestGame.Page<UipSubCareer>(), TestGame.Page<UipStory>() })
-			{
-				if (page.IsVisible())
-					page.Hide();
-			}
-			Singleton<UiManager>.Instance().PopPrePage();
+			Assert.True(shown.IsVisible() && bar.mBackBtn.IsVisible());
+			bar.OnButtonClick(bar.mBackBtn, 0);
 			host.Run(0.5f);
+			Assert.False(shown.IsVisible());
+			shown = Singleton<UiManager>.Instance().GetUiPage(back);
+			Assert.True(shown.IsVisible());
 		}
+		Assert.False(bar.mBackBtn.IsVisible());
 		host.Run(1f);
 	}
 }

@@ -54,16 +54,17 @@ public class ChestTests : IDisposable
 			// What a chest picked up in a race and the race's gold give.
 			player.ChestAddition(3);
 			wallet.MoneyAddition(50000);
+			uint money = wallet.GetCurrMoney();
 
 			UipChest page = OpenChestPage(host);
 			Assert.True(page.IsVisible());
 			Assert.Equal("3", page.mChestCountLbl.GetText());
 			page.OnButtonClick(page.mOpenBtn, 0);
 			RunReal(host, 5f);
-			Match drawn = Regex.Match(string.Join("\n", server.Lines()), @"chest open with 50000 gold: prize (\d+)");
+			Match drawn = Regex.Match(string.Join("\n", server.Lines()), "chest open with " + money + @" gold: prize (\d+)");
 			Assert.True(drawn.Success);
 			ChestRewardData prize = ChestManager.Instance().GetRewardData(int.Parse(drawn.Groups[1].Value));
-			Assert.Equal(30000 + (prize.mRewardType == ERewardType.RT_Money ? prize.mRewardValue : 0), (int)wallet.GetCurrMoney());
+			Assert.Equal((int)money - 20000 + (prize.mRewardType == ERewardType.RT_Money ? prize.mRewardValue : 0), (int)wallet.GetCurrMoney());
 			Assert.Equal(prize.mRewardType == ERewardType.RT_Gem ? prize.mRewardValue : 0, (int)wallet.GetCurrentGem());
 			Assert.Equal(2u, player.GetChestCount());
 			Assert.Equal(1u, ChestManager.Instance().GetOpenChestTimes());
@@ -85,7 +86,7 @@ public class ChestTests : IDisposable
 			host.Run(0.5f);
 			Assert.True(GarageManager.Instance().IsBuyCar(12002));
 			Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
-			uint money = wallet.GetCurrMoney();
+			money = wallet.GetCurrMoney();
 			TestGame.Quit(host);
 
 			TestGame.Start(prefs);
@@ -111,7 +112,7 @@ public class ChestTests : IDisposable
 			Assert.Equal("You have no chests. Win races to find more.", Dialog());
 
 			PlayerInfoManager.Instance().ChestAddition(1);
-			WalletManager.Instance().MoneyAddition(19999);
+			WalletManager.Instance().ChangeMoney(19999);
 			page.OnButtonClick(page.mOpenBtn, 0);
 			RunReal(host, 1f);
 			UipBuyItems offer = TestGame.Page<UipBuyItems>();
@@ -131,14 +132,16 @@ public class ChestTests : IDisposable
 		TestGame.StartAtHome(TestGame.NewPrefsFile());
 		ChestManager chests = ChestManager.Instance();
 		PlayerInfoManager player = PlayerInfoManager.Instance();
+		uint money = WalletManager.Instance().GetCurrMoney();
+		int props1 = player.GetPropCount(1), props4 = player.GetPropCount(4);
 		chests.OnProcessChestReward(1);
 		chests.OnProcessChestReward(2);
 		chests.OnProcessChestReward(3);
 		chests.OnProcessChestReward(4);
-		Assert.Equal(20000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(money + 20000u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(10u, WalletManager.Instance().GetCurrentGem());
-		Assert.Equal(3, player.GetPropCount(1));
-		Assert.Equal(3, player.GetPropCount(4));
+		Assert.Equal(props1 + 3, player.GetPropCount(1));
+		Assert.Equal(props4 + 3, player.GetPropCount(4));
 		// A fragment car only; a car not in the table is not exchanged.
 		FragmentManager.Instance().AddFragmentCnt(100);
 		Assert.False(FragmentManager.Instance().DoExchangeCar(12003));

@@ -102,7 +102,7 @@ public class GarageTests
 	{
 		GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
 		GarageManager gm = GarageManager.Instance();
-		Assert.Equal(0u, WalletManager.Instance().GetCurrMoney());
+		WalletManager.Instance().ChangeMoney(0);	// the starting grant and the day's sign-in spent
 
 		// The starter car is free; its upgrade is not, and the wallet offers the gold exchange instead.
 		UipCarShop shop = ShowCar(host, GarageManager.Default_Car_ID);

@@ -530,6 +530,9 @@ public class ModesTests : IDisposable
 		first = TestGame.Page<UipFirstMain>();
 		first.OnButtonClick(first.mStartBtn, 0);
 		host.Run(1f);
+		UipDaySignIn day = TestGame.Page<UipDaySignIn>();
+		day.OnButtonClick(day.mSignIn, 0);	// the day's sign-in page, on the way home
+		host.Run(1f);
 		UipHome home = TestGame.Page<UipHome>();
 		Assert.True(home.IsVisible());
 		Talk(host, 13);

@@ -64,12 +64,12 @@ public class PetsTests
 		host.Run(1f);
 		Assert.False(guide.IsVisible());
 
-		// Race winnings pay for the gold draw: Pebble, the only pet of the gold pool.
-		Wallet.MoneyAddition(60000);
+		// The starting grant pays for the gold draw (50000): Pebble, the only pet of the gold pool.
+		uint money = Wallet.GetCurrMoney();
 		UipPetAward award = Award(host);
 		award.OnButtonClick(award.mJuniorElem.mAwardBtn, 0);
 		host.Run(0.5f);
-		Assert.Equal(10000u, Wallet.GetCurrMoney());
+		Assert.Equal(money - 50000, Wallet.GetCurrMoney());
 		Assert.True(Pets.IsOwnedPet(3));
 		Assert.True(TestGame.Page<UipGetNewPet>().IsVisible());
 		host.Run(5f);
@@ -85,7 +85,7 @@ public class PetsTests
 		Assert.Equal("1000", shop.mRightPad.mPriceLbl.GetText());
 		shop.OnButtonClick(shop.mRightPad.mUpgradeBtn, 0);
 		host.Run(1f);
-		Assert.Equal(9000u, Wallet.GetCurrMoney());
+		Assert.Equal(money - 51000, Wallet.GetCurrMoney());
 		Assert.Equal(2, Pets.GetPetData(3).mCurLevel);
 		Assert.Equal("Lv 2/5", shop.mLeftPad.mPetLevel.GetText());
 
@@ -109,7 +109,7 @@ public class PetsTests
 		award = Award(host);
 		award.OnButtonClick(award.mJuniorElem.mAwardBtn, 0);
 		host.Run(0.5f);
-		Assert.Equal(9000u, Wallet.GetCurrMoney());
+		Assert.Equal(money - 51000, Wallet.GetCurrMoney());
 		Assert.True(TestGame.Page<UipGetNewPet>().IsVisible());
 		// The same pet again levels it up, and the next free pet is 3 hours away.
 		Assert.Equal(3, Pets.GetPetData(3).mCurLevel);
@@ -134,6 +134,7 @@ public class PetsTests
 		TestGame.Quit(host);
 
 		host = PetMain(TestGame.NewPrefsFile());
+		Wallet.ChangeMoney(0);	// the starting grant and the day's sign-in spent
 		UipPetMain main = TestGame.Page<UipPetMain>();
 		// No pet yet: the shop does not open.
 		main.OnButtonClick(main.mOwnPetElem, 0);

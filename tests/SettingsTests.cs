@@ -37,11 +37,18 @@ public class SettingsTests
 		GameHost host = StartAtHome(prefs);
 		Assert.Equal(0.8f, MusicVolume(), 3);
 
-		// The top bar's settings button opens the settings page.
+		// The top bar's settings button opens the settings page over the page shown, here the
+		// career's chapter page.
+		UipHome home = TestGame.Page<UipHome>();
+		home.OnButtonClick(home.mBottomPad.mCareerBtn, 0);
+		host.Run(2f);
+		UipStory story = TestGame.Page<UipStory>();
 		UipTopBar bar = TestGame.Page<UipTopBar>();
 		bar.OnButtonClick(bar.mSettingBtn, 0);
 		UipSetting setting = TestGame.Page<UipSetting>();
 		host.Run(1f);
+		Assert.True(setting.IsVisible());
+		Assert.False(story.IsVisible());
 		Assert.True(setting.mSoundSettingBox.mBtnBox.IsCheck() && setting.mMusicSettingBox.mBtnBox.IsCheck());
 		Tap(setting, setting.mSoundSettingBox.mBtnBox);
 		Tap(setting, setting.mMusicSettingBox.mBtnBox);
@@ -56,6 +63,7 @@ public class SettingsTests
 		Assert.True(about.IsVisible());
 		Assert.False(setting.IsVisible());
 		Assert.Equal(VersionManager.Instance().GetVersionString() + ":" + VersionManager.Instance().GetPlatformId(), about.mSPIDLbl.GetText());
+		Assert.Same(about, about.mBack.GetParentPage());
 		about.OnButtonClick(about.mBack, 0);
 		host.Run(1f);
 		Assert.False(about.IsVisible());
@@ -65,10 +73,18 @@ public class SettingsTests
 		host.Run(1f);
 		UipHelp help = TestGame.Page<UipHelp>();
 		Assert.True(help.IsVisible());
+		Assert.Same(help, help.mBack.GetParentPage());
 		help.OnButtonClick(help.mBack, 0);
 		host.Run(1f);
 		Assert.True(setting.IsVisible());
-		setting.Hide();
+		// The top bar's back: to the chapter page, then home.
+		bar.OnButtonClick(bar.mBackBtn, 0);
+		host.Run(1f);
+		Assert.False(setting.IsVisible());
+		Assert.True(story.IsVisible());
+		bar.OnButtonClick(bar.mBackBtn, 0);
+		host.Run(1f);
+		Assert.True(home.IsVisible());
 		TestGame.Quit(host);
 
 		// The second run plays nothing: the music stays silent and a sound plays at volume 0.

@@ -76,28 +76,28 @@ public class SignInTests
 		Assert.False(month.IsVisible());
 		Assert.True(TestGame.Page<UipHome>().IsVisible());
 
-		// The daily sign-in: day one of a series pays 8000 and two props, once.
+		// The daily sign-in was on the way home (day one of a series); shown again today, it pays
+		// nothing more.
+		Assert.Equal(1, SignInManager.Instance().GetSeries());
+		Assert.True(SignInManager.Instance().IsTodaySignin());
 		int props = Props();
 		UipDaySignIn day = ShowDaily(host);
 		day.OnButtonClick(day.mSignIn, 0);
 		host.Run(0.5f);
-		Assert.Equal(money + 18000, wallet.GetCurrMoney());
-		Assert.Equal(props + 2, Props());
-		Assert.Equal(1, SignInManager.Instance().GetSeries());
-		day = ShowDaily(host);
-		day.OnButtonClick(day.mSignIn, 0);
-		host.Run(0.5f);
-		Assert.Equal(money + 18000, wallet.GetCurrMoney());
+		Assert.Equal(money + 10000, wallet.GetCurrMoney());
+		Assert.Equal(props, Props());
 		Assert.Equal(1, SignInManager.Instance().GetSeries());
 
-		// Move the saved sign-in days back one day; the next run offers both again.
+		// Move the saved sign-in days back one day; the next run offers both again, the daily one
+		// on the way home (day two: 11000).
 		PlayerSettingsManager.Instance().SetString("MouthSignDay", Day(-1));
 		PlayerSettingsManager.Instance().SetString("Days", Day(-1));
 		TestGame.Quit(host);
 
 		host = TestGame.StartAtHome(prefs);
 		wallet = WalletManager.Instance();
-		Assert.Equal(money + 18000, wallet.GetCurrMoney());
+		Assert.Equal(2, SignInManager.Instance().GetSeries());
+		Assert.Equal(money + 10000 + 11000, wallet.GetCurrMoney());
 		bool sameMonth = DateTime.Now.AddDays(-1).Month == DateTime.Now.Month;
 		int cnt = sameMonth ? 1 : 0;
 		Assert.Equal(1, MouthSignInManager.Instance().GetMouthSignCnt());
@@ -105,14 +105,8 @@ public class SignInTests
 		Assert.True(month.mSignInItem[cnt].mSelImg.IsVisible());
 		month.OnButtonClick(month.mSignInItem[cnt].mSignInBtn, 0);
 		host.Run(0.5f);
-		Assert.Equal(money + 28000, wallet.GetCurrMoney());
+		Assert.Equal(money + 10000 + 11000 + 10000, wallet.GetCurrMoney());
 		Assert.Equal(cnt + 1, MouthSignInManager.Instance().GetMouthSignCnt());
-
-		day = ShowDaily(host);
-		day.OnButtonClick(day.mSignIn, 0);
-		host.Run(0.5f);
-		Assert.Equal(2, SignInManager.Instance().GetSeries());
-		Assert.Equal(money + 28000 + 11000, wallet.GetCurrMoney());
 	}
 	static string OtherDayThisMonth()
 	{
@@ -218,6 +212,9 @@ public class SignInTests
 		host = TestGame.StartAtHome(prefs);
 		int got = Props() - props;
 		Assert.InRange(got, 2, 4);
+		UipSystemDialog dialog = (UipSystemDialog)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(UipSystemDialog)), d => ((UipSystemDialog)d).IsVisible());
+		Assert.Equal("Check-in Reward", dialog.mTitle.GetText());
+		Assert.StartsWith("Welcome back! You receive " + got + " ", dialog.mText.GetText());
 		FirstManager.Instance().GetRecheckInReward();
 		Assert.Equal(props + got, Props());
 

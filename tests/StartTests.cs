@@ -5,18 +5,40 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void StartShowsTheFirstPageThenTheHomePageWithTheDefaultCar()
+	public void StartShowsTheFirstPageTheDaysSignInThenTheHomePageWithTheDefaultCarAndTheStartingGrant()
 	{
-		GameHost host = TestGame.Start(TestGame.NewPrefsFile());
+		string prefs = TestGame.NewPrefsFile();
+		GameHost host = TestGame.Start(prefs);
 		UipFirstMain first = TestGame.Page<UipFirstMain>();
 		Assert.True(first.IsVisible());
 
+		// A new player: the starting grant, then the day's sign-in page on the way home.
 		first.OnButtonClick(first.mStartBtn, 0);
 		host.Run(1f);
 		Assert.False(first.IsVisible());
+		UipDaySignIn day = TestGame.Page<UipDaySignIn>();
+		Assert.True(day.IsVisible());
+		Assert.False(TestGame.Page<UipHome>().IsVisible());
+		day.OnButtonClick(day.mSignIn, 0);
+		host.Run(0.5f);
+		Assert.False(day.IsVisible());
 		Assert.True(TestGame.Page<UipHome>().IsVisible());
-		Assert.True(TestGame.Page<UipTopBar>().IsVisible());
+		UipTopBar bar = TestGame.Page<UipTopBar>();
+		Assert.True(bar.IsVisible());
+		Assert.False(bar.mBackBtn.IsVisible());
+		Assert.Equal("258000", bar.mMoneyLbl.GetText());
+		Assert.Equal(5 * 4 + 2, PlayerInfoManager.Instance().GetPropCount(1) + PlayerInfoManager.Instance().GetPropCount(2) + PlayerInfoManager.Instance().GetPropCount(3) + PlayerInfoManager.Instance().GetPropCount(4));
+		Assert.StartsWith("Signed in: 8000 gold and 2 ", TestGame.Page<UitSysTips>().mLabel.GetText());
 		Assert.Equal(GarageManager.Default_Car_ID, GarageManager.Instance().GetSelectedCarId());
+		TestGame.Quit(host);
+
+		// The same day again: home at once, neither paid twice.
+		host = TestGame.Start(prefs);
+		first = TestGame.Page<UipFirstMain>();
+		first.OnButtonClick(first.mStartBtn, 0);
+		host.Run(1f);
+		Assert.True(TestGame.Page<UipHome>().IsVisible());
+		Assert.Equal(258000u, WalletManager.Instance().GetCurrMoney());
 	}
 
 	[Fact]
@@ -34,10 +56,7 @@ public class StartTests
 	[Fact]
 	public void BackOnTheHomePageEndsTheGameOnlyOnOk()
 	{
-		GameHost host = TestGame.Start(TestGame.NewPrefsFile());
-		UipFirstMain first = TestGame.Page<UipFirstMain>();
-		first.OnButtonClick(first.mStartBtn, 0);
-		host.Run(1f);
+		GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());
 
 		host.Type("Escape");
 		host.Run(1f);

@@ -35,13 +35,20 @@ public static class TestGame
 		return host;
 	}
 
-	/// <summary>Starts a run and taps Start on the first page: the home page is then up.</summary>
+	/// <summary>Starts a run and taps Start on the first page, and the daily sign-in page's button
+	/// when it is shown (it pays the day's reward): the home page is then up.</summary>
 	public static GameHost StartAtHome(string prefsFile)
 	{
 		GameHost host = Start(prefsFile);
 		UipFirstMain first = Page<UipFirstMain>();
 		first.OnButtonClick(first.mStartBtn, 0);
 		host.Run(1f);
+		UipDaySignIn day = Page<UipDaySignIn>();
+		if (day.IsVisible())
+		{
+			day.OnButtonClick(day.mSignIn, 0);
+			host.Run(1f);
+		}
 		return host;
 	}
 

@@ -16,6 +16,7 @@ public class WalletTests
 	{
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = TestGame.StartAtHome(prefs);
+		uint money = Wallet.GetCurrMoney();
 		UipTopBar bar = TestGame.Page<UipTopBar>();
 		bar.OnButtonClick(bar.mAddMoneyBtn, 0);
 		host.Run(1f);
@@ -28,7 +29,7 @@ public class WalletTests
 
 		shop.OnButtonClick(pack.mRechargeBtn, 0);
 		host.Run(1f);
-		Assert.Equal(0u, Wallet.GetCurrMoney());
+		Assert.Equal(money, Wallet.GetCurrMoney());
 		Assert.True(Wallet.CanFristPurchase());
 		Assert.Equal(0u, PurchaseManager.Instance().GetPurchaseCount());
 		Assert.False(TestGame.Page<UipPurchase>().IsVisible());
@@ -39,15 +40,15 @@ public class WalletTests
 		shop.OnButtonClick(pack.mRechargeBtn, 0);
 		host.Run(1f);
 		// The first purchase is doubled.
-		Assert.Equal(180000u, Wallet.GetCurrMoney());
+		Assert.Equal(money + 180000u, Wallet.GetCurrMoney());
 		Assert.False(Wallet.CanFristPurchase());
 		Assert.Equal(90000u, PurchaseManager.Instance().GetTotalReChargeGold());
-		Assert.Equal("180000", bar.mMoneyLbl.GetText());
+		Assert.Equal((money + 180000u).ToString(), bar.mMoneyLbl.GetText());
 
 		// The same bill again grants nothing: the order it answered is gone.
 		GameObject.Find("UiCommunicator").SendMessage("OnBillingFinish", "IAP40001@" + IAPPair.PAID_STATE);
 		host.Run(1f);
-		Assert.Equal(180000u, Wallet.GetCurrMoney());
+		Assert.Equal(money + 180000u, Wallet.GetCurrMoney());
 		Assert.Equal(2u, PurchaseManager.Instance().GetPurchaseCount());
 
 		// An order soon after a paid one waits its turn, then goes (and is answered unpaid).
@@ -58,11 +59,11 @@ public class WalletTests
 		Assert.True(TestGame.Page<UipPurchase>().IsVisible());
 		host.Run(15f);
 		Assert.False(TestGame.Page<UipPurchase>().IsVisible());
-		Assert.Equal(180000u, Wallet.GetCurrMoney());
+		Assert.Equal(money + 180000u, Wallet.GetCurrMoney());
 		TestGame.Quit(host);
 
 		TestGame.Start(prefs);
-		Assert.Equal(180000u, Wallet.GetCurrMoney());
+		Assert.Equal(money + 180000u, Wallet.GetCurrMoney());
 		Assert.False(Wallet.CanFristPurchase());
 		Assert.Equal(2u, PurchaseManager.Instance().GetPurchaseCount());
 	}
@@ -73,11 +74,12 @@ public class WalletTests
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = TestGame.StartAtHome(prefs);
 		UipTopBar bar = TestGame.Page<UipTopBar>();
+		uint money = Wallet.GetCurrMoney();
 
 		// Short of gems: nothing moves, and the gems to buy are offered.
 		Wallet.ExChangeGoldMeal(1);
 		host.Run(1f);
-		Assert.Equal(0u, Wallet.GetCurrMoney());
+		Assert.Equal(money, Wallet.GetCurrMoney());
 		Assert.Equal(0u, Wallet.GetCurrentGem());
 		UipPurchaseConfirm confirm = TestGame.Page<UipPurchaseConfirm>();
 		Assert.True(confirm.IsVisible());
@@ -100,8 +102,8 @@ public class WalletTests
 		Wallet.ExChangeGoldMeal(1);
 		host.Run(1f);
 		Assert.Equal(50u, Wallet.GetCurrentGem());
-		Assert.Equal(20000u, Wallet.GetCurrMoney());
-		Assert.Equal("20000", bar.mMoneyLbl.GetText());
+		Assert.Equal(money + 20000u, Wallet.GetCurrMoney());
+		Assert.Equal((money + 20000u).ToString(), bar.mMoneyLbl.GetText());
 		// A meal the table does not have changes nothing.
 		Wallet.ExChangeGoldMeal(9);
 		Assert.Equal(50u, Wallet.GetCurrentGem());
@@ -109,7 +111,7 @@ public class WalletTests
 
 		TestGame.Start(prefs);
 		Assert.Equal(50u, Wallet.GetCurrentGem());
-		Assert.Equal(20000u, Wallet.GetCurrMoney());
+		Assert.Equal(money + 20000u, Wallet.GetCurrMoney());
 	}
 
 	[Fact]
