@@ -51,6 +51,7 @@ public class ModesTests : IDisposable
 		host.Run(2f);
 		UipFreeMatch fm = TestGame.Page<UipFreeMatch>();
 		Assert.True(fm.IsVisible());
+		Assert.Equal("City", fm.mSelectMapBox.mMapName.GetText());
 		if (modeBtn != null) fm.OnButtonClick(Field<UiBoxButton>(fm, modeBtn), 0);
 		host.Run(1f);
 		fm.OnButtonClick(Field<UiBoxButton>(fm, "mBtnChanllenge"), 0);
@@ -364,6 +365,7 @@ public class ModesTests : IDisposable
 			home.ShowStations();
 			UipStations stations = TestGame.Page<UipStations>();
 			RunUntil(host, () => PlayerRankerManager.Instance().IsGotRankingInfo());
+			Assert.Equal("City", stations.mRightPad.mRightTitleTxt.GetText());
 			stations.OnButtonClick(stations.mRightPad.mBattleBtn, 0);
 			UipRecordUserInfo record = TestGame.Page<UipRecordUserInfo>();
 			RunUntil(host, () => record.IsVisible());
@@ -419,6 +421,7 @@ public class ModesTests : IDisposable
 			Assert.True(raid.IsVisible());
 			Assert.Equal((int)GameServerStandIn.RaidMapId, RaidManager.Instance().GetMapId());
 			Assert.Equal(CraftDataManager.Instance().GetData((int)GameServerStandIn.RaidCarId).GetDisplayName(), raid.mCarNameTxt.GetText());
+			Assert.Equal("Harbor", raid.mMapName.GetText());
 			raid.OnButtonUp(raid.mGoOnBtn, UiEventDef.BUTTON_EVENTFLAG_CLICK);
 			host.Run(1f);
 			UipRaceReady ready = TestGame.Page<UipRaceReady>();
