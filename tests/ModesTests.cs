@@ -426,6 +426,7 @@ public class ModesTests : IDisposable
 			host.Run(1f);
 			UipRaceReady ready = TestGame.Page<UipRaceReady>();
 			Assert.True(ready.IsVisible());
+			Assert.Equal("Raid", ready.mRRRightPad.mTitle.GetText());
 			uint money = WalletManager.Instance().GetCurrMoney();
 			ready.OnButtonClick(ready.mGoOnBtn, 0);
 			RunUntil(host, () => GameCtrlManager.Instance().GetCurMode() != EGameCtrlMode.NotPlaying);

@@ -162,6 +162,7 @@ public class WalletTests
 		host.Run(1f);
 		Assert.False(player.IsLuckyBag());
 		Assert.Equal(nitro + 5, player.GetPropCount(1));
+		Assert.Equal("Lucky gift bag: you received 5 of each prop.", TestGame.Page<UitSysTips>().mLabel.GetText());
 		Assert.Equal(2u, PurchaseManager.Instance().GetPurchaseCount());
 
 		// Bought: the button opens nothing more.
