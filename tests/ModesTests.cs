@@ -51,6 +51,7 @@ public class ModesTests : IDisposable
 		host.Run(2f);
 		UipFreeMatch fm = TestGame.Page<UipFreeMatch>();
 		Assert.True(fm.IsVisible());
+		Assert.Equal("City", fm.mSelectMapBox.mMapName.GetText());
 		if (modeBtn != null) fm.OnButtonClick(Field<UiBoxButton>(fm, modeBtn), 0);
 		host.Run(1f);
 		fm.OnButtonClick(Field<UiBoxButton>(fm, "mBtnChanllenge"), 0);
@@ -366,6 +367,7 @@ public class ModesTests : IDisposable
 			home.ShowStations();
 			UipStations stations = TestGame.Page<UipStations>();
 			RunUntil(host, () => PlayerRankerManager.Instance().IsGotRankingInfo());
+			Assert.Equal("City", stations.mRightPad.mRightTitleTxt.GetText());
 			stations.OnButtonClick(stations.mRightPad.mBattleBtn, 0);
 			UipRecordUserInfo record = TestGame.Page<UipRecordUserInfo>();
 			RunUntil(host, () => record.IsVisible());
@@ -421,10 +423,12 @@ public class ModesTests : IDisposable
 			Assert.True(raid.IsVisible());
 			Assert.Equal((int)GameServerStandIn.RaidMapId, RaidManager.Instance().GetMapId());
 			Assert.Equal(CraftDataManager.Instance().GetData((int)GameServerStandIn.RaidCarId).GetDisplayName(), raid.mCarNameTxt.GetText());
+			Assert.Equal("Harbor", raid.mMapName.GetText());
 			host.Type("click UipRaid mGoOnBtn");
 			host.Run(1f);
 			UipRaceReady ready = TestGame.Page<UipRaceReady>();
 			Assert.True(ready.IsVisible());
+			Assert.Equal("Raid", ready.mRRRightPad.mTitle.GetText());
 			uint money = WalletManager.Instance().GetCurrMoney();
 			ready.OnButtonClick(ready.mGoOnBtn, 0);
 			RunUntil(host, () => GameCtrlManager.Instance().GetCurMode() != EGameCtrlMode.NotPlaying);
@@ -531,6 +535,9 @@ public class ModesTests : IDisposable
 		// (step 27) ends it and saves the flag.
 		first = TestGame.Page<UipFirstMain>();
 		first.OnButtonClick(first.mStartBtn, 0);
+		host.Run(1f);
+		UipDaySignIn day = TestGame.Page<UipDaySignIn>();
+		day.OnButtonClick(day.mSignIn, 0);	// the day's sign-in page, on the way home
 		host.Run(1f);
 		UipHome home = TestGame.Page<UipHome>();
 		Assert.True(home.IsVisible());
