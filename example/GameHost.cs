@@ -74,7 +74,7 @@ public class GameHost
 		{
 			UiPage page = ShownPage(words[1]);
 			UiControl control = page ? Find(page, words[2]) as UiControl : null;
-			if (control == null || !control.IsRealVisible() || !control.IsEnable())
+			if (control == null || control.GetParentPage() != page || !control.IsRealVisible() || !control.IsEnable())
 			{
 				EngineHost.Log("[host] no control " + words[2] + " to tap on page " + words[1]);
 			}
@@ -101,7 +101,7 @@ public class GameHost
 			UiPage page = ShownPage(words[1]);
 			if (page)
 			{
-				Show(page, page, "", new System.Collections.Generic.HashSet<object>());
+				Show(page, page, "", new System.Collections.Generic.HashSet<object>(), false);
 			}
 		}
 		else if (words[0] == "pages")
@@ -149,15 +149,18 @@ public class GameHost
 	}
 
 	/// <summary>
-	/// A control by its path of fields, e.g. mBottomPad.mCareerBtn; [i] takes an item of an array or
-	/// list, or a control's i-th child (the rows of a scroll list): mBuyCoinItemList[0].mRechargeBtn.
+	/// A control by its path of fields, whatever their access, e.g. mBottomPad.mCareerBtn; [i] takes an
+	/// item of an array or list, or a control's i-th child (the rows of a scroll list):
+	/// mBuyCoinItemList[0].mRechargeBtn.
 	/// </summary>
+	const BindingFlags AnyField = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
 	static object Find(object control, string path)
 	{
 		foreach (string name in path.Split('.'))
 		{
 			string[] parts = name.Split('[', ']');
-			FieldInfo field = control != null ? control.GetType().GetField(parts[0]) : null;
+			FieldInfo field = control != null ? control.GetType().GetField(parts[0], AnyField) : null;
 			control = field != null ? field.GetValue(control) : null;
 			for (int i = 1; i < parts.Length - 1; i += 2)
 			{
@@ -172,12 +175,13 @@ public class GameHost
 	/// <summary>
 	/// Prints by field path what the page shows, as the stand-in draws nothing: each shown label's
 	/// text, number, bar, time, check and edit box, then the rows that a control holds beyond its
-	/// fields (a list's items).
+	/// fields (a list's items). A control that a shown control holds outside the page and draws
+	/// itself (the race's rank and lap numbers) is shown too.
 	/// </summary>
-	static void Show(UiPage page, object holder, string path, System.Collections.Generic.HashSet<object> seen)
+	static void Show(UiPage page, object holder, string path, System.Collections.Generic.HashSet<object> seen, bool drawn)
 	{
 		UiControl control = holder as UiControl;
-		if (!seen.Add(holder) || control != null && (!control.IsVisible() || control.GetParentPage() != page))
+		if (!seen.Add(holder) || control != null && (!control.IsVisible() || control.GetParentPage() != page && !(drawn && control.GetParentPage() == null)))
 		{
 			return;
 		}
@@ -191,13 +195,17 @@ public class GameHost
 				break;
 			}
 		}
-		foreach (FieldInfo field in holder.GetType().GetFields())
+		foreach (FieldInfo field in holder.GetType().GetFields(AnyField))
 		{
+			if (!field.IsPublic && (field.DeclaringType == typeof(UiControl) || field.DeclaringType == typeof(UiPage)))
+			{
+				continue; // the pages' and controls' own lists of what they hold: their rows follow below
+			}
 			object item = field.GetValue(holder);
 			string at = path.Length > 0 ? path + "." + field.Name : field.Name;
 			if (item is UiControl)
 			{
-				Show(page, item, at, seen);
+				Show(page, item, at, seen, control != null);
 			}
 			else if (item is IList && !(item is UnityEngine.Object))
 			{
@@ -205,14 +213,14 @@ public class GameHost
 				{
 					if (((IList)item)[i] is UiControl)
 					{
-						Show(page, ((IList)item)[i], at + "[" + i + "]", seen);
+						Show(page, ((IList)item)[i], at + "[" + i + "]", seen, control != null);
 					}
 				}
 			}
 		}
 		for (int i = 0; control != null && control.GetChildList() != null && i < control.GetChildList().Count; i++)
 		{
-			Show(page, control.GetChildList()[i], path + "[" + i + "]", seen);
+			Show(page, control.GetChildList()[i], path + "[" + i + "]", seen, false);
 		}
 	}
 }

@@ -49,6 +49,7 @@ public class UipBuyGems : UiDialogValteLin, IWallet
 			item.SetUserData((int)cfg.mIAPCode);
 			mGemItemList.Add(item);
 			AddControl(item);
+			item.Startup(this);
 		}
 		mCurGemLbl.SetText(WalletManager.Instance().GetCurrentGem().ToString());
 		WalletManager.Instance().RegisterNotify(this);

@@ -41,6 +41,9 @@ public class InRaceTests : IDisposable
 		Drive(host, 1f);
 		List<Player> ranks = PlayerRankManager.Instance().GetRankPlayerList();
 		Player ahead = ranks[ranks.IndexOf(Host()) - 1];
+		host.Type("show UipInRace");
+		Assert.Contains("[host] mRankNumber._curRound: " + (ranks.IndexOf(Host()) + 1), mLog);
+		Assert.Contains("[host] mRoundNumber._totalRound: 2", mLog);
 		int missiles = PlayerInfoManager.Instance().GetPropCount(2);
 
 		page.OnTouchCtrlDown(page.mAttackBtn);

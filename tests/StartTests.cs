@@ -19,6 +19,13 @@ public class StartTests
 		UipDaySignIn day = TestGame.Page<UipDaySignIn>();
 		Assert.True(day.IsVisible());
 		Assert.False(TestGame.Page<UipHome>().IsVisible());
+		// Its skip button is never added to the page, so a click finds no control there.
+		Action<string> log = EngineHost.Log;
+		string said = null;
+		EngineHost.Log = l => said = said ?? l;
+		host.Type("click UipDaySignIn mSkip");
+		EngineHost.Log = log;
+		Assert.Equal("[host] no control mSkip to tap on page UipDaySignIn", said);
 		day.OnButtonClick(day.mSignIn, 0);
 		host.Run(0.5f);
 		Assert.False(day.IsVisible());

@@ -94,7 +94,7 @@ public class WalletTests
 		Assert.Equal(new[] { "6", "30" }, packs.ConvertAll(p => p.mGemCntLbl.GetText()));
 		Assert.Equal(new[] { "2", "10" }, packs.ConvertAll(p => p.mPriceLbl.GetText()));
 		Device.PayNextOrderForTest();
-		gems.OnButtonClick(packs[1].mClickBtn, 0);
+		host.Type("click UipBuyGems mGemItemList[1].mClickBtn");
 		host.Run(1f);
 		Assert.Equal(60u, Wallet.GetCurrentGem());
 
