@@ -3,8 +3,8 @@ using System;
 /// <summary>
 /// Garage: browse the cars of the craft table, see the one on show with its attribute levels and price, buy it with
 /// gold or gems (its money unit), upgrade an owned car's attributes with gold, drive an owned car or trade fragments
-/// for a fragment car. In the first-run tutorial (step 14) it points at Back, which
-/// returns home and moves the tutorial on to step 18.
+/// for a fragment car. In the first-run tutorial (step 14) it points at the buy button while the selected car is not
+/// owned, then at Back, which returns home and moves the tutorial on to step 18.
 /// </summary>
 [Serializable]
 public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITutorial
@@ -238,8 +238,10 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 		UipTutorialMask mask = TutorialMaskManager.Instance().GetUipTutorialMask();
 		if (mask == null)
 			return;
-		mask.AddGuestControl(mBackBtn);
-		mask.SetArrowPoint(mBackBtn);
+		UiButton target = GarageManager.Instance().IsSelectedCarBuy() ? mBackBtn : mRightPad.mBuyBtn;
+		mask.ClearGuestControl();
+		mask.AddGuestControl(target);
+		mask.SetArrowPoint(target);
 		mask.RefreshMask();
 		mask.Show();
 	}
@@ -252,6 +254,7 @@ public class UipCarShop : UiPageValteLin, IFragment, IOwnCar, IUpgradeCar, ITuto
 	public virtual void OnChangeCarCount(int curValue)
 	{
 		Refresh();
+		OnTutorialAction(TutorialMaskManager.Instance().GetCurrStep());
 	}
 
 	public virtual void OnUpgradeCarLevel(int newLevel, int attrId)

@@ -38,7 +38,7 @@ public class CareerTests
 		host.Run(3f);
 		TestGame.Quit(host);
 
-		// Second run: stage 1 shows its stars and time, stage 2 (the chapter's duel) is open.
+		// Second run: stage 1 shows its stars and time, stage 2 is open.
 		host = TestGame.StartAtHome(prefs);
 		cm = CareerManager.Instance();
 		Assert.Equal(money + 3000u, WalletManager.Instance().GetCurrMoney());
@@ -52,30 +52,17 @@ public class CareerTests
 		Assert.False(sub.mSelectMapBox.mLockBox.IsVisible());
 		Assert.True(cm.GetCareerChildIsLock(1, 2));
 
+		// Stage 2 is a race, not the chapter's last: home pays no chapter clear.
 		result = Race(host, sub);
 		Assert.True(result.IsVisible());
 		Assert.True(cm.GetStarCount(1, 1) > 0);
 		Assert.False(cm.GetCareerChildIsLock(1, 2));
-		Assert.True(cm.GetCareerIsLock(2));
-		Assert.Equal(money + 3000u + 3500u, WalletManager.Instance().GetCurrMoney());
 		result.OnButtonClick(result.mBtnMainMenu, 0);
 		host.Run(3f);
-
-		// Home again with the top bar's back, a page at a time: the chapter's closing talk and its
-		// first-finish reward, paid once.
 		BackHome(host);
-		UipTalking talk = TestGame.Page<UipTalking>();
-		Assert.True(talk.IsVisible());
-		Assert.Equal("Alex", talk.mCharName.GetText());
-		Assert.Equal(money + 3000u + 3500u + 20000u, WalletManager.Instance().GetCurrMoney());
-		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
-		Assert.False(cm.IsFirsitFinish(1));
-		for (int i = 0; i < 3 && talk.IsVisible(); i++)
-		{
-			talk.OnButtonClick(talk.mInvisibleBtn, 0);
-			host.Run(0.5f);
-		}
-		Assert.False(talk.IsVisible());
+		Assert.False(TestGame.Page<UipTalking>().IsVisible());
+		Assert.Equal(money + 3000u + 3500u, WalletManager.Instance().GetCurrMoney());
+		Assert.True(cm.IsFirsitFinish(1));
 		TestGame.Quit(host);
 
 		// Third run: stage 3 is open, so is the pet button; winning stage 3 opens stage 4 and the stations.
@@ -84,9 +71,6 @@ public class CareerTests
 		UipHome home = TestGame.Page<UipHome>();
 		Assert.True(home.IsPetBtnActive());
 		Assert.False(home.IsStationsBtnActive());
-		Assert.False(cm.IsFirsitFinish(1));
-		Assert.Equal(money + 26500u, WalletManager.Instance().GetCurrMoney());
-		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
 		sub = OpenChapter(host);
 		sub.OnButtonClick(sub.mRightSelectBtn, 0);
 		sub.OnButtonClick(sub.mRightSelectBtn, 0);
@@ -98,6 +82,36 @@ public class CareerTests
 		Assert.False(cm.GetCareerChildIsLock(1, 3));
 		Assert.True(home.IsStationsBtnActive());
 		Assert.True(cm.GetCareerIsLock(2));
+
+		// Stage 4, the chapter's duel, opens chapter 2; home then gives the closing talk and the
+		// first-finish reward, paid once.
+		result.OnButtonClick(result.mBtnMainMenu, 0);
+		host.Run(3f);
+		UipTopBar bar = TestGame.Page<UipTopBar>();
+		bar.OnButtonClick(bar.mBackBtn, 0);
+		host.Run(0.5f);
+		sub = TestGame.Page<UipSubCareer>();
+		sub.OnButtonClick(sub.mRightSelectBtn, 0);
+		Assert.Equal("4 / 4", sub.mStageLabel.GetText());
+		result = Race(host, sub);
+		Assert.Equal(1, Singleton<PlayerRankManager>.Instance().GetHostPlayerRank());
+		Assert.False(cm.GetCareerIsLock(2));
+		money = WalletManager.Instance().GetCurrMoney();
+		result.OnButtonClick(result.mBtnMainMenu, 0);
+		host.Run(3f);
+		BackHome(host);
+		UipTalking talk = TestGame.Page<UipTalking>();
+		Assert.True(talk.IsVisible());
+		Assert.Equal("Alex", talk.mCharName.GetText());
+		Assert.Equal(money + 20000u, WalletManager.Instance().GetCurrMoney());
+		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
+		Assert.False(cm.IsFirsitFinish(1));
+		for (int i = 0; i < 3 && talk.IsVisible(); i++)
+		{
+			talk.OnButtonClick(talk.mInvisibleBtn, 0);
+			host.Run(0.5f);
+		}
+		Assert.False(talk.IsVisible());
 	}
 
 	[Fact]

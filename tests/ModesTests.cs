@@ -472,7 +472,8 @@ public class ModesTests : IDisposable
 	/// <summary>A fresh first run: Start begins the tutorial race; each lesson stops the race until
 	/// its input (a tap on the steering hint, then the nitro, missile, shadow and shield buttons);
 	/// the race is driven to the line; the result's talk leads to Main Menu, the menus' talks to the
-	/// first career race, whose start ends the first run; the next run goes straight home.</summary>
+	/// garage, where the selected car is bought, and to the first career race, whose start ends the
+	/// first run; the next run goes straight home.</summary>
 	[Fact]
 	public void ATutorialRaceOnTheFirstRunWaitsForEachLessonsInputAndIsNotOfferedAgain()
 	{
@@ -545,7 +546,12 @@ public class ModesTests : IDisposable
 		home.OnButtonClick(home.mBottomPad.mGarageBtn, 0);
 		host.Run(1f);
 		Assert.Equal(14, tm.GetCurrStep());
+		// The garage points at the buy button while the selected car is not owned, then at Back.
 		UipCarShop shop = TestGame.Page<UipCarShop>();
+		Assert.True(tm.GetUipTutorialMask().ContainGuestControl(shop.mRightPad.mBuyBtn));
+		host.Type("click UipCarShop mRightPad.mBuyBtn");
+		Assert.True(GarageManager.Instance().IsSelectedCarBuy());
+		Assert.True(tm.GetUipTutorialMask().ContainGuestControl(shop.mBackBtn));
 		shop.OnButtonClick(shop.mBackBtn, 0);
 		host.Run(1f);
 		Talk(host, 19);
@@ -566,6 +572,8 @@ public class ModesTests : IDisposable
 		ready.OnButtonClick(Field<UiButton>(ready, "mGoOnBtn"), 0);
 		Assert.Equal(27, tm.GetCurrStep());
 		Assert.False(PlayerInfoManager.Instance().GetIsFirstInGame());
+		host.Run(3f);
+		Assert.NotEqual(EGameCtrlMode.NotPlaying, GameCtrlManager.Instance().GetCurMode());
 		NoException();
 		TestGame.Quit(host);
 

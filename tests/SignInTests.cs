@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -46,8 +47,16 @@ public class SignInTests
 		WalletManager wallet = WalletManager.Instance();
 		uint money = wallet.GetCurrMoney();
 
+		List<string> log = new List<string>();
+		Action<string> oldLog = EngineHost.Log;
+		EngineHost.Log = l => { log.Add(l); oldLog(l); };
 		UipMouthSignIn month = OpenMonthly(host);
+		EngineHost.Log = oldLog;
 		Assert.True(month.IsVisible());
+		// The fragment pad: none held of the fragment car's price.
+		Assert.DoesNotContain(log, l => l.Contains("GetCarFragmentCnt Error"));
+		int carPrice = Singleton<CraftDataManager>.Instance().GetData(FragmentManager.Instance().GetTotalFragmentCarID()).mCarPrice;
+		Assert.Equal("0  /  " + carPrice, month.mLeftPad.mLeftBottomBarFont.GetText());
 		Assert.Equal(DateTime.DaysInMonth(DateTime.Now.Year, DateTime.Now.Month), month.mSignInItem.Length);
 		Assert.True(month.mSignInItem[0].mSelImg.IsVisible());
 		host.Type("click UipMouthSignIn mSignInItem[0].mSignInBtn");
