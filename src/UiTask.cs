@@ -81,6 +81,7 @@ public class UiTask : UiControl
 
     public override void SetName(string name)
     {
+        mName.SetText(name);
     }
 
     public virtual void SetContent(string content)

@@ -59,6 +59,8 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		AddControl(mBtnRestart);
 		AddControl(mBtnNext);
 		AddControl(mBtnMainMenu);
+		AddControl(mBtnShareWX);
+		AddControl(mWXReward);
 	}
 
 	protected override void Init()

@@ -82,6 +82,8 @@ using UnityEngine;
 			AddControl(mBtnRestart);
 			AddControl(mBtnNext);
 			AddControl(mBtnMainMenu);
+			AddControl(mBtnShareWX);
+			AddControl(mWXReward);
 		}
 		
 		protected override void Init()
