@@ -101,6 +101,12 @@ public class ChestTests : IDisposable
 	[Fact]
 	public void AChestIsRefusedWithoutAChestOrWithTooLittleGold()
 	{
+		// Without the server the chest page can't be had: its dialog says so.
+		using (GameServerProcess.HoldPort(IPManager.Instance().GetPort()))
+		{
+			OpenChestPage(TestGame.StartAtHome(TestGame.NewPrefsFile()));
+			Assert.Equal("The chest info could not be fetched. Please try again later.", Dialog());
+		}
 		using (GameServerProcess server = GameServerProcess.Start(IPManager.Instance().GetPort()))
 		{
 			GameHost host = TestGame.StartAtHome(TestGame.NewPrefsFile());

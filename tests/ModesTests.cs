@@ -424,6 +424,10 @@ public class ModesTests : IDisposable
 			Assert.Equal((int)GameServerStandIn.RaidMapId, RaidManager.Instance().GetMapId());
 			Assert.Equal(CraftDataManager.Instance().GetData((int)GameServerStandIn.RaidCarId).GetDisplayName(), raid.mCarNameTxt.GetText());
 			Assert.Equal("Harbor", raid.mMapName.GetText());
+			// The raid's car, not owned: the offer to buy it, named.
+			host.Type("click UipRaid mCarBtn");
+			Assert.Contains(raid.mCarNameTxt.GetText(), TestGame.Page<UipSystemDialog>().mText.GetText());
+			host.Type("click UipSystemDialog mCancelButton");
 			host.Type("click UipRaid mGoOnBtn");
 			host.Run(1f);
 			UipRaceReady ready = TestGame.Page<UipRaceReady>();

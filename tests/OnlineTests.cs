@@ -144,7 +144,7 @@ public class OnlineTests
 			GameHost host = Start(TestGame.NewPrefsFile());
 			UipHome home = Home(host);
 			home.ShowStations();
-			Assert.Equal(Text(1133), DialogText(host));
+			Assert.Equal("Could not reach the server. Please try again later.", DialogText(host));
 			Assert.False(PlayerRankerManager.Instance().IsGotRankingInfo());
 			TestGame.Page<UipStations>().Hide();
 			home.OnButtonClick(home.mRightPad.mCustomService.mSendCustomServiceBtn, 0);

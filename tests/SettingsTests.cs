@@ -190,21 +190,24 @@ public class SettingsTests
 	{
 		string prefs = TestGame.NewPrefsFile();
 		GameHost host = StartAtHome(prefs);
-		// The result page as a race ends in it.
-		UipGoldResult result = TestGame.Page<UipGoldResult>();
-		result.Show();
+		// The result pages as a race ends in them; their share button is tapped.
+		UipRaceResult race = TestGame.Page<UipRaceResult>();
+		race.Show();
 		host.Run(1f);
-		Assert.True(result.mWXReward.IsVisible());
-
-		result.OnButtonClick(result.mBtnShareWX, 0);
+		Assert.True(race.mWXReward.IsVisible());
+		host.Type("click UipRaceResult mBtnShareWX");
 		host.Run(0.2f);
 		Assert.Equal("share \"" + GameMessageManager.Instance().GetString(10010) + "\" " + GameMessageManager.Instance().GetString(10012) + ": ok or cancel", Device.Pending);
 		host.Type("cancel");
 		host.Run(0.2f);
-		Assert.True(result.mWXReward.IsVisible());
+		Assert.True(race.mWXReward.IsVisible());
 		Assert.False(ShareManager.Instance().isShareToday());
+		race.Hide();
 
-		result.OnButtonClick(result.mBtnShareWX, 0);
+		UipGoldResult result = TestGame.Page<UipGoldResult>();
+		result.Show();
+		host.Run(1f);
+		host.Type("click UipGoldResult mBtnShareWX");
 		host.Run(0.2f);
 		host.Type("ok");
 		host.Run(0.2f);

@@ -64,6 +64,7 @@ public class TasksTests
 		// Claimed from its row: paid once, the next of the chain is unlocked.
 		uint money = Money();
 		UiTask achRow = Row(achPage.mAchvList, 1);
+		Assert.Equal(AchievementManager.Instance().GetAchivCfg(1).mName, achRow.mName.GetText());
 		achPage.OnButtonClick(achRow.mAcceptBtn, 0);
 		achPage.OnButtonClick(achRow.mAcceptBtn, 0);
 		uint achGold = AchievementManager.Instance().GetAchivCfg(1).mGoldReward;
@@ -88,6 +89,7 @@ public class TasksTests
 		UiTask won = Row(taskPage.mTaskList, 3);
 		taskPage.OnButtonClick(won.mAcceptBtn, 0);
 		taskPage.OnButtonClick(won.mAcceptBtn, 0);
+		Assert.Equal(TaskManager.Instance().GetTaskCfg((uint)won.GetUserData()).mName, won.mName.GetText());
 		taskPage.OnButtonClick(Row(taskPage.mTaskList, 2).mAcceptBtn, 0);
 		uint taskGold = TaskManager.Instance().GetTaskCfg(3).mGoldReward * (WalletManager.Instance().CanFristPurchase() ? 1u : 2u);
 		Assert.Equal(money + taskGold, Money());
