@@ -399,8 +399,14 @@ public class AchievementManager
             uint step = xml2.GetAttrib_UInt("step", 1);
 
             // Elements with an id or type of 0 are skipped.
-            if (!xml2.IntoNode() || id == 0 || type == 0)
+            if (!xml2.IntoNode())
             {
+                continue;
+            }
+
+            if (id == 0 || type == 0)
+            {
+                xml2.OutNode();
                 continue;
             }
 
