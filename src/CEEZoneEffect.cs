@@ -174,7 +174,7 @@ public class CEEZoneEffect : CoEffectElement
 
 		Quaternion curRotation = mZoneEffect.transform.rotation;
 
-		Quaternion dstRotation = mZoneEffect.transform.rotation;
+		Quaternion dstRotation = Quaternion.LookRotation(mZonePickRotForward, mZonePickRotUp);
 
 		float interval = Mathf.Abs(Quaternion.Angle(curRotation, dstRotation));
 		float speed = 360.0f;
