@@ -27,10 +27,10 @@ public class CarPhyController
 
     public virtual int GetForward()
     {
-        // The cast truncates toward zero, so reverse gives 0, the same as no key held.
+        // Rounding down keeps reverse negative, distinct from no key held.
         float backward = -0.5f;
         // Down takes priority over Up.
-        if( mIsDownKeyDown ) return (int)backward;
+        if( mIsDownKeyDown ) return Mathf.FloorToInt(backward);
         if( mIsUpKeyDown ) return 1;
         return 0;
     }
