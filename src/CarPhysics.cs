@@ -110,14 +110,14 @@ public class CarPhysics
             }
             
             // Any slip angle above 15 degrees is treated as 90. Mathf.Sin takes radians, so the
-            // number passed here is read as radians, not degrees.
+            // angle is converted from degrees before it is passed.
             float angle = Vector3.Angle(mTransAttach.forward, mRigidBody.velocity);
             if ( angle > 15)
                 angle = 90;
 
             {
                 Debug.DrawLine(mTransAttach.position, mTransAttach.position + mRigidBody.velocity, Color.yellow);
-                mRigidBody.AddForce(-mRigidBody.velocity * Mathf.Sin(angle));
+                mRigidBody.AddForce(-mRigidBody.velocity * Mathf.Sin(angle * Mathf.Deg2Rad));
             }
 
             
@@ -215,9 +215,9 @@ public class CarPhysics
             {
                 Vector3 nextPos = new Vector3();
                 // The car is snapped so it sits CAR_LAND_INTERVAL above the hit point; for
-                // example, ground at y=2 puts the car at y=2.3. Only the y part of the transformed
-                // vector is used.
-                nextPos = mTransAttach.TransformDirection(0, CAR_LAND_INTERVAL + hitInfo.point.y, 0);
+                // example, ground at y=2 puts the car at y=2.3. Only the y part of the vector is
+                // used.
+                nextPos = new Vector3(0, CAR_LAND_INTERVAL + hitInfo.point.y, 0);
                 Vector3 position = mTransAttach.position;
                 position.y = nextPos.y;
                 mTransAttach.position = position;
