@@ -546,8 +546,8 @@ public class CareerManager
 		CareerData career = GetCareer(careerId);
 		if (career != null)
 		{
-			// Returns null for the last stage, matching GetNextChildData.
-			return (career.mChildCount - 1 == lvlId) ? null : career.mChildData[lvlId];
+			// Returns the stage at the given index, the last stage included.
+			return career.mChildData[lvlId];
 		}
 		return null;
 	}
