@@ -97,6 +97,7 @@ public partial class CharacterObject : ObjectBase
         mAnimArray.Clear();
         if (mAnimator)
             mAnimator.Stop();
+        mAnimType = ECharacterAnimType.None;
 
         for (int i = 0; animArray != null && i < animArray.Length; ++i)
         {
@@ -202,7 +203,7 @@ public partial class CharacterObject : ObjectBase
         {
             //转换坐标系
             Vector3 tmpPos = tmpMesh.vertices[i];//用模型空间坐标
-            // Stored in world space so it can be rebased onto each bone below.
+            // Stored in world space.
             tmpPos = skmr.transform.TransformPoint(tmpPos);//先存世界坐标
 
             //考虑多骨骼绑定
@@ -231,7 +232,7 @@ public partial class CharacterObject : ObjectBase
                 CG_MESH_BONE tmpMCG_Bone = new CG_MESH_BONE();
                 tmpMCG_Bone.mBone = skmr.bones[tmpIndexArray[j]];
                 tmpMCG_Bone.mWeight = tmpWeightArray[j];
-                tmpMCG_Bone.mDelta = tmpMCG_Bone.mBone.InverseTransformPoint(tmpPos);
+                tmpMCG_Bone.mDelta = tmpMesh.bindposes[tmpIndexArray[j]].MultiplyPoint3x4(tmpMesh.vertices[i]);
                 tmpList.Add(tmpMCG_Bone);
             }
             tmpBoneList.Add(tmpList.ToArray());
@@ -272,16 +273,15 @@ public partial class CharacterObject : ObjectBase
             if (!tmpSkinnedNode)
             {
                 DebugLog.Error("No Found Transform");
-                // A missing node stops the whole pass, leaving mBoneList filled and the state
-                // still Ready, so it is retried next Update.
-                return;
+                // A missing node skips that mesh; the pass goes on with the rest.
+                continue;
             }
 
             SkinnedMeshRenderer skmr = tmpSkinnedNode.GetComponent<SkinnedMeshRenderer>();
             if (!skmr)
             {
                 DebugLog.Error("No Skinned Mesh Renderer");
-                return;
+                continue;
             }
 
             GameObject tmpGameObj = new GameObject(tmpMeshName);
@@ -297,7 +297,9 @@ public partial class CharacterObject : ObjectBase
             // The positions are world space, while the new object under the avatar keeps its own
             // local transform.
             tmpMesh.vertices = tmpVerticesList.ToArray();
-            tmpMesh.triangles = tmpSharedMesh.triangles;
+            tmpMesh.subMeshCount = tmpSharedMesh.subMeshCount;
+            for (int k = 0; k < tmpSharedMesh.subMeshCount; ++k)
+                tmpMesh.SetTriangles(tmpSharedMesh.GetTriangles(k), k);
             tmpMesh.uv = tmpSharedMesh.uv;
             tmpMesh.RecalculateNormals();
             tmpMesh.RecalculateBounds();

@@ -201,13 +201,19 @@ namespace UnityEngine
 		public Color[] colors { get { return (Color[])mColors.Clone(); } set { mColors = (Color[])(value ?? new Color[0]).Clone(); } }
 		public BoneWeight[] boneWeights { get { return (BoneWeight[])mBoneWeights.Clone(); } set { mBoneWeights = (BoneWeight[])(value ?? new BoneWeight[0]).Clone(); } }
 		public int vertexCount => mVertices.Length;
-		public int subMeshCount => mSubMeshes.Count;
+		public Matrix4x4[] bindposes = new Matrix4x4[0];
+		public int subMeshCount
+		{
+			get { return mSubMeshes.Count; }
+			set { while (mSubMeshes.Count < value) mSubMeshes.Add(new int[0]); if (value > 0) mSubMeshes.RemoveRange(value, mSubMeshes.Count - value); }
+		}
 		public int[] triangles
 		{
 			get { List<int> all = new List<int>(); foreach (int[] s in mSubMeshes) all.AddRange(s); return all.ToArray(); }
 			set { mSubMeshes = new List<int[]> { (int[])(value ?? new int[0]).Clone() }; }
 		}
 		public int[] GetTriangles(int submesh) => (int[])mSubMeshes[submesh].Clone();
+		public void SetTriangles(int[] triangles, int submesh) { mSubMeshes[submesh] = (int[])(triangles ?? new int[0]).Clone(); }
 		public void Clear()
 		{
 			mVertices = new Vector3[0]; mNormals = new Vector3[0]; mUv = new Vector2[0]; mColors = new Color[0]; mBoneWeights = new BoneWeight[0];
