@@ -369,8 +369,13 @@ public class ChestManager
 
             // Attributes are read before IntoNode because afterwards the cursor sits inside the
             // element; entries with id 0 are skipped.
-            if (!xml.IntoNode() || id == 0)
+            if (!xml.IntoNode())
                 continue;
+            if (id == 0)
+            {
+                xml.OutNode();
+                continue;
+            }
 
             var reward = new ChestRewardData();
             reward.mRewardId = id;
