@@ -1216,10 +1216,10 @@ public class CEASceneObject : CEARunTimeObject
 			return;
 		}
 				
-		// The owner's world pose is written into local fields while the child is still parented.
-		// Only the values are kept once it is unparented.
-		child.transform.localPosition = owner.transform.position;
-		child.transform.localRotation = owner.transform.rotation;
+		// The owner's world pose is applied to the child while it is still parented.
+		// Unparenting keeps that world pose.
+		child.transform.position = owner.transform.position;
+		child.transform.rotation = owner.transform.rotation;
 		child.transform.parent = null;
 	}
 }
