@@ -101,10 +101,10 @@ public class CEAPlayer : CEARunTimeObject
 		// left alone.
 		if (child.transform.parent != anchor) return;
 		
-		// Local values are set from the vehicle's world pose before unparenting, so after the
-		// parent is cleared they act as world values and the child stays where the vehicle was.
-		child.transform.localPosition = myself.transform.position;
-		child.transform.localRotation = myself.transform.rotation;
+		// World values are set from the vehicle's world pose before unparenting, and clearing the
+		// parent keeps the world pose, so the child stays where the vehicle was.
+		child.transform.position = myself.transform.position;
+		child.transform.rotation = myself.transform.rotation;
 		
 		child.transform.parent = null;
 	}
@@ -150,8 +150,9 @@ public class CEAPlayer : CEARunTimeObject
 	
 	public override void PhsControlFreeze()
 	{
-		// Uses the cached mPlayer without refreshing or null checks, so a successful
-		// initialization with the player still present is required.
+		// Refreshes the cached mPlayer and does nothing when the player or craft is missing.
+		this.GetPlayer();
+		if (mPlayer == null || mPlayer.GetPlayerCraft() == null) return;
 		mPlayer.GetPlayerCraft().FreezeCar();
 	}
 	
