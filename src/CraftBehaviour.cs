@@ -46,9 +46,8 @@ public class CraftBehaviour : MonoBehaviour
         if (collision.gameObject == null)
             return;
 
-        // Remote crafts skip contact handling. When mCraftBase is null the check passes, and the
-        // following calls then dereference it.
-        if (mCraftBase != null && mCraftBase.GetPlayer().IsRemote())
+        // Remote crafts skip contact handling, as does a behaviour that has no craft yet.
+        if (mCraftBase == null || mCraftBase.GetPlayer().IsRemote())
             return;
 
 
