@@ -335,7 +335,9 @@ public class CraftObject : ObjectBase {
     // for effect
     static void _SetShowEffectList (List<Effect> list, bool show) {
         for (int index = 0; index < list.Count; index++) {
-            list[index].SetShow (show);
+            if (list[index] != null) {
+                list[index].SetShow (show);
+            }
         }
     }
 
