@@ -20,9 +20,9 @@ public class CraftSurpassData : ComboData {
 			return;
 		if(mDeltaTime <= mMaxOverTime)
 		{
-			// After the subtraction the timer goes negative, so the next overtake must come within
+			// Restart the timer, so the next overtake must come within
 			// 30 seconds of this one.
-			mDeltaTime -= mMaxOverTime;
+			mDeltaTime = 0;
 			mComboValue += 1;
 			NotifyCombo(EComboType.ECT_CraftSurpass,mComboValue);
 		}else
