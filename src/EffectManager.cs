@@ -113,6 +113,7 @@ public  class EffectManager : Singleton<EffectManager> {
 			UnityEngine.Object.Destroy(e.mNativeObj);
 			
 			mEffectList.Remove(effectID);
+			mLifeTimeEffectList.Remove(e);
 			
 		}
 	
@@ -190,8 +191,8 @@ public  class EffectManager : Singleton<EffectManager> {
 		for(int i = RemoveList.Count-1; i >= 0; i--)
 		{
 			Effect e = mLifeTimeEffectList[ RemoveList[i] ];
-			DeleteEffect(e);
 			mLifeTimeEffectList.RemoveAt( RemoveList[i] );
+			DeleteEffect(e);
 		}
 		
 			UpdateCoEffects(deltaTime);
