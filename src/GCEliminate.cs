@@ -274,7 +274,7 @@ public class GCEliminate : GameCtrl, IPetSkillTrigger,
 
         // Startpoint Code Here
         StartPoint[] sp_list = LevelManager.Instance().GetCurrentLevel().GetStartpointList();
-        if (sp_list.Length < aicount)
+        if (sp_list.Length <= aicount)
         {
             Debug.LogError("sp List overflow!");
             return;
@@ -296,8 +296,7 @@ public class GCEliminate : GameCtrl, IPetSkillTrigger,
         }
 
         // The host takes the slot right after the AI slots, so the start-point list needs at least
-        // aicount + 1 entries; the length check above only guarantees aicount, so an exact match
-        // would index past the end.
+        // aicount + 1 entries, which the length check above guarantees.
         StartPoint startpoint = sp_list[aicount];
         if (startpoint != null)
         {
