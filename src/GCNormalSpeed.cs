@@ -196,7 +196,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			traceHostPlayerController.mBanlanceSpeedPercent = nowCarParam.MAX_SPEED;
 		}
 		StartPoint[] startpointList = Singleton<LevelManager>.Instance().GetCurrentLevel().GetStartpointList();
-		if (startpointList.Length < num2)
+		if (startpointList.Length <= num2)
 		{
 			Debug.LogError("sp List overflow!");
 			return;
@@ -214,8 +214,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			uipInRace.RegisterRacePlayer(player);
 		}
 		// The host takes the slot just past the computer-driven cars, which use slots
-		// 0..mAiCount-1; the length check above only ensures Length >= mAiCount, so this index
-		// needs one more slot than it proves.
+		// 0..mAiCount-1; the length check above ensures Length > mAiCount, so this slot exists.
 		StartPoint startPoint = startpointList[num2];
 		if (startPoint != null)
 		{
