@@ -128,9 +128,9 @@ public class GemCfgManager
     {
       uint iap = gemCfgXml.GetAttrib_UInt("iap", 0u);
       uint state = gemCfgXml.GetAttrib_UInt("state", 0u);
-      // IntoNode is evaluated before the iap check, so a zero-iap element may still be entered
-      // without a matching OutNode.
-      if (gemCfgXml.IntoNode() && iap != 0u)
+      // The iap check is evaluated before IntoNode, so a zero-iap element is never entered
+      // and needs no matching OutNode.
+      if (iap != 0u && gemCfgXml.IntoNode())
       {
         GemCfg cfg = new GemCfg();
         cfg.mIAPCode = iap;
