@@ -557,7 +557,7 @@ public class InputManager
             KeyCode kc = mGameKeyMapping[i].GetKey(key);
             if(kc == KeyCode.None) 
                 continue;
-            if(!UnityEngine.Input.GetKey(kc))
+            if(UnityEngine.Input.GetKey(kc))
                 return false;
         }
 
@@ -567,7 +567,7 @@ public class InputManager
             if(kc == EScreenKey.None)
                 continue;
             EState pressed = this_.GetScreenInputState(kc);
-            if(pressed != EState.Pressed)
+            if(pressed == EState.Pressed)
                 return false;
         }
         return true;
