@@ -694,8 +694,8 @@ public class UiScrollCtrl : UiControl {
     }
     
     public virtual  void SetScrollPage(int cxPage, int cyPage) {
-        _SizePage.width = CalcLineOrPage(cxPage, ((int)(((UiControl)(this)).GetWidth())), 100);
-        _SizePage.height = CalcLineOrPage(cyPage, ((int)(((UiControl)(this)).GetHeight())), 100);
+        _SizePage.width = CalcLineOrPage(cxPage, ((int)(((UiControl)(this)).GetWidth())), 1);
+        _SizePage.height = CalcLineOrPage(cyPage, ((int)(((UiControl)(this)).GetHeight())), 1);
     }
     
     /// <summary>
@@ -739,7 +739,7 @@ public class UiScrollCtrl : UiControl {
             _VerticalScroll.SetPos(_ViewOffset.y);
         }
         // Passing zero resets the line and page steps to the defaults: one hundredth of the
-        // control width or height, at least 1.
+        // control width or height for a line and the full width or height for a page, at least 1.
         SetScrollLine(0, 0);
         SetScrollPage(0, 0);
     }
@@ -805,9 +805,9 @@ public class UiScrollCtrl : UiControl {
     }
     
     public virtual  void ScrollToView(UiOffset pt) {
-        // A point becomes a rect with that point as both position and size arguments, taken as
-        // they stand by the UiRect constructor.
-        UiRect rect = new UiRect(pt.x, pt.y, pt.x, pt.y);
+        // A point becomes an empty rect positioned at that point, taken as it stands by the
+        // UiRect constructor.
+        UiRect rect = new UiRect(pt.x, pt.y, 0, 0);
         ScrollToView(rect);
     }
     
