@@ -84,7 +84,7 @@ public class LookOtherARoundCameraBehaviour : AnimCameraBaseBehaviour
 		if(0 <= mPosIndex && mPosIndex < mPosList.Count)
 		{
 			// Orbiting is held while the mask is fully opaque.
-			if(IsVaild() && mAlpha != 1)
+			if(IsVaild() && mAlpha != 1 && this.mCurrentTargetTransform)
 			{				
 				transform.RotateAround(this.mCurrentTargetTransform.position,mCurrentTargetTransform.up,mRotateSpeed*deltaTime);
 				transform.LookAt(this.mCurrentTargetTransform);	
@@ -222,7 +222,7 @@ public class LookOtherARoundCameraBehaviour : AnimCameraBaseBehaviour
 		
 		// Offset is in the target's local space: PosList entry (0,2,-5) places the camera 2 up and
 		// 5 behind the car as it faces.
-		if(0 <= mPosIndex && mPosIndex < mPosList.Count)
+		if(this.mCurrentTargetTransform && 0 <= mPosIndex && mPosIndex < mPosList.Count)
 			transform.position  = this.mCurrentTargetTransform.position +  this.mCurrentTargetTransform.rotation * mPosList[index];		
 	}
 }
