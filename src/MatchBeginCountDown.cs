@@ -67,6 +67,7 @@ public class MatchBeginCountDown
 	{
 		mIsBegin = true;
 		mIsCounting = true;
+		mTickTime = 0.0f;
 		
 		// If there is no player camera or screen camera, the countdown still runs and notifies,
 		// just without the effect.
