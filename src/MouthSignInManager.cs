@@ -371,9 +371,11 @@ public class MouthSignInManager
 		mCurMouthCache = DateTime.Now.Month;
 
 		MouthSignInCfg[] AwardCfgAry = GetCfgByCurMouth();
-		// Array slots left null by a short config list would throw on the member access below.
+		// Array slots left null by a short config list are skipped.
 		for(uint i = 0; i < AwardCfgAry.Length; ++i)
 		{
+			if( null == AwardCfgAry[i] )
+				continue;
 			if( mMouthReplaceItem.ContainsKey(AwardCfgAry[i].mAwardItemID) 
 				&& ItemManger.Instance().GetIfOwnForeverItemById(AwardCfgAry[i].mAwardItemID) )
 			{
