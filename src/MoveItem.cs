@@ -60,12 +60,18 @@ public class MoveItem : Item
 			effectObj.SetActiveRecursively(false);
 		}
 		
-		mTransform.position = Pos;
-		mTransform.rotation = Quaternion.LookRotation(moveDirection);
+		if( mTransform )
+		{
+			mTransform.position = Pos;
+			mTransform.rotation = Quaternion.LookRotation(moveDirection);
+		}
 		
-		MoveItemControl mic = mItem.AddComponent(typeof(MoveItemControl)) as MoveItemControl ;
-		if( mic )
-			mic.SetIndex( index ) ;
+		if( mItem )
+		{
+			MoveItemControl mic = mItem.AddComponent(typeof(MoveItemControl)) as MoveItemControl ;
+			if( mic )
+				mic.SetIndex( index ) ;
+		}
 
 	}
 	
@@ -75,16 +81,16 @@ public class MoveItem : Item
 		{
 			// An effect still active while alive means respawn happened; it is hidden and the item
 			// moved back to start.
-			if( effectObj.active )
+			if( effectObj && effectObj.active )
 			{
 				effectObj.SetActiveRecursively(false);
 				Reset();
 			}
 			
 			mTransform.position += moveSpeed * moveDirection * deltaTime;
-			// Reaching within 1 unit of the end hides the item and returns it to start until
-			// reborn.
-			if( ( EndPos -  mTransform.position ).sqrMagnitude < 1 )
+			// Reaching within 1 unit of the end, or moving past it, hides the item and returns it
+			// to start until reborn.
+			if( ( EndPos -  mTransform.position ).sqrMagnitude < 1 || Vector3.Dot( EndPos - mTransform.position, moveDirection ) < 0 )
 			{
 				Show( false );
 				Reset();
