@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Globalization;
 
 
 public class MoveItemPointReader
@@ -77,6 +78,10 @@ public class MoveItemPointReader
 			{
 				break;
 			}
+			if(mCurReadString.Trim().Length == 0)
+			{
+				continue;
+			}
 			int fishIndex = ReadInt();
 			// Rows whose first field is not the next expected index are skipped, so records must
 			// appear in order 0,1,2; missing ones leave trailing null slots.
@@ -131,7 +136,7 @@ public class MoveItemPointReader
 		float fValue = 0;
 		try
 		{
-			fValue = Convert.ToSingle(mItemString);
+			fValue = Convert.ToSingle(mItemString, CultureInfo.InvariantCulture);
 		}
 		catch(Exception e)
 		{
@@ -179,11 +184,11 @@ public class MoveItemPointReader
 			return vec;
 		try
 		{
-			// Convert uses the current culture, so a locale with comma decimals would misparse
-			// these values.
-			vec.x = Convert.ToSingle(vecString[0]);
-			vec.y = Convert.ToSingle(vecString[1]);
-			vec.z = Convert.ToSingle(vecString[2]);
+			// Convert uses the invariant culture, so a period is the decimal separator
+			// regardless of locale.
+			vec.x = Convert.ToSingle(vecString[0], CultureInfo.InvariantCulture);
+			vec.y = Convert.ToSingle(vecString[1], CultureInfo.InvariantCulture);
+			vec.z = Convert.ToSingle(vecString[2], CultureInfo.InvariantCulture);
 		}
 		catch(Exception e)
 		{
