@@ -67,6 +67,8 @@ public class MsgList : UiControl
         newItem.SetText(rank, title, score);
         newItem.Startup(GetParentPage());
         newItem.SetId(id);
+        if (read)
+            newItem.Read();
         AddChild(newItem);
         msgList.Add(newItem);
         
@@ -194,10 +196,10 @@ public class MsgList : UiControl
                 // position.
                 if (inputPos.y < 0)
                     inputPos = mLastPos;
-                // Scroll amount is the vertical mouse movement since the last wheel event, scaled
-                // by 5; a jump larger than half the control height is dropped, e.g. height 200 and
-                // a 150 px jump gives 0.
-                int mInput = (int)(inputPos.y - mLastPos.y);
+                // Scroll amount is the vertical wheel delta of this event, scaled by 5; a delta
+                // larger than half the control height is dropped, e.g. height 200 and a delta of
+                // 150 gives 0.
+                int mInput = (int)Event.current.delta.y;
                 if (Mathf.Abs(mInput) > GetHeight() / 2)
                     mInput = 0;
                 mScrollPosition.y += mInput * 5;

@@ -19,6 +19,7 @@ namespace UnityEngine
 		public static Event current { get; set; }
 		public EventType type;
 		public Vector2 mousePosition;
+		public Vector2 delta;
 		public KeyCode keyCode;
 		public int button;
 		public void Use() { type = EventType.Used; }
