@@ -252,9 +252,10 @@ public class NetData
             var value = field.GetValue(this) as NetData;
             if (value == null)
             {
-                // The created instance is filled but not stored back into the field, so the read
-                // values are not kept on this object.
+                // The created instance is stored back into the field, so the read values are kept
+                // on this object.
                 value = Activator.CreateInstance(type) as NetData;
+                field.SetValue(this, value);
             }
             // The nested object consumes its own bytes from the shared list.
             value.SetBytes(listByte);
@@ -466,9 +467,9 @@ public class NetData
         }
         if (dataType == typeof(sbyte))
         {
-            // Convert throws above 127, so negative sbyte values written as raw bytes do not read
+            // The raw byte is reinterpreted, so negative sbyte values written as raw bytes read
             // back.
-            return Convert.ToSByte(data[0]);
+            return unchecked((sbyte)data[0]);
         }
         if (dataType == typeof(char))
         {
@@ -525,8 +526,8 @@ public class NetData
         }
         if (dataType == typeof(sbyte))
         {
-            // Convert.ToByte throws for negative sbyte values.
-            return new byte[1] { Convert.ToByte(obj) };
+            // Negative sbyte values are written as their raw byte.
+            return new byte[1] { unchecked((byte)Convert.ToSByte(obj)) };
         }
         if (dataType == typeof(char))
         {
@@ -618,8 +619,8 @@ public class NetData
         else if (type.IsArray)
         {
             // An array field's length comes from a public static named field plus "_SIZE" on the
-            // declaring type, e.g. a field Items needs Items_SIZE.
-            var arraySize = parentType.GetField(field.Name + "_SIZE", BindingFlags.Static | BindingFlags.Public);
+            // type or one of its base types, e.g. a field Items needs Items_SIZE.
+            var arraySize = parentType.GetField(field.Name + "_SIZE", BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
             if(arraySize == null)
             {
                 DebugLog.Error("Can't get byte count from Array!!! type: " + field + " Please define a var name: " + field.Name +"_SIZE" );
