@@ -444,8 +444,8 @@ public partial class ObjectBase
 		if(child.transform.parent != anchor)
 			return;
 		
-		child.transform.localPosition = parent.position;
-		child.transform.localRotation = parent.rotation;
+		child.transform.position = parent.position;
+		child.transform.rotation = parent.rotation;
 		child.transform.parent = null;
 	}
 	
@@ -528,9 +528,8 @@ public partial class ObjectBase
 				foreach(Transform bone in skins[i].bones)
 					combineBones.Add(bone);	
 				
-				// Only the first skin in the list is kept as the merge target. If skins[0] is
-				// disabled it is destroyed, and nothing is combined.
-				if(i > 0)
+				// Only the first enabled skin in the list is kept as the merge target.
+				if(combSkin != null)
 					Object.Destroy(skins[i].gameObject);
 				else
 					combSkin = skins[i];
