@@ -98,6 +98,7 @@ public partial class PetObject : ObjectBase
 
         if (mAnimator)
             mAnimator.Stop();
+        mAnimType = EPetAnimType.None;
 
         for (int i = 0; animArray != null && i < animArray.Length; ++i)
         {
@@ -251,9 +252,9 @@ public partial class PetObject : ObjectBase
                 CG_MESH_BONE meshBone = new CG_MESH_BONE();
                 meshBone.mBone = skmr.bones[boneIndices[j]];
                 meshBone.mWeight = weights[j];
-                // The vertex is stored in each bone's local space so it can later be rebuilt in
+                // The vertex is stored in each bone's bind-pose space so it can later be rebuilt in
                 // world space from the bone's posed transform.
-                meshBone.mDelta = meshBone.mBone.InverseTransformPoint(srcPos);	//for world space
+                meshBone.mDelta = itsMesh.bindposes[boneIndices[j]].MultiplyPoint3x4(itsMesh.vertices[i]);
 
 				meshBones.Add(meshBone);
             }
@@ -301,16 +302,16 @@ public partial class PetObject : ObjectBase
             Transform node = root.Find(key);
             if (!node)
             {
-                // Returning here leaves mBoneList partly processed and the state not Done.
+                // A missing node skips that mesh; the pass goes on with the rest.
                 DebugLog.Error("No Found Transform");
-                return;
+                continue;
             }
 
             SkinnedMeshRenderer skmr = node.GetComponent<SkinnedMeshRenderer>();
             if (!skmr)
             {
                 DebugLog.Error("No Skinned Mesh Renderer");
-                return;
+                continue;
             }
 
             GameObject partGO = new GameObject(key);
@@ -327,7 +328,9 @@ public partial class PetObject : ObjectBase
             Mesh mesh = new Mesh();
             mesh.name = key;
             mesh.vertices = vertexPosList.ToArray();
-            mesh.triangles = srcMesh.triangles; //ib
+            mesh.subMeshCount = srcMesh.subMeshCount;
+            for (int k = 0; k < srcMesh.subMeshCount; ++k)
+                mesh.SetTriangles(srcMesh.GetTriangles(k), k); //ib
             mesh.uv = srcMesh.uv;
 
             //rebuild bounds
