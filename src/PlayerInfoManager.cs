@@ -1065,6 +1065,7 @@ public class PlayerInfoManager
         {
             SystemCaller.Instance()
                 .CreateToast("您已经拥有太多【" + prop + "】道具，无法继续购买，请购买其他道具", 2, 3000);
+            Singleton<PauseManager>.Instance().Resume();
             return;
         }
         // With at least 20 gems, a confirm dialog is shown. Otherwise the flow goes to a gem
@@ -1091,10 +1092,13 @@ public class PlayerInfoManager
             else
             {
                 // The second dialog needs IAP unit 10002 for its extra text. If it is missing, the
-                // flow returns and the game stays paused.
+                // flow resumes the game and returns.
                 var miao = PurchaseManager.Instance().GetIAPUnit(10002);
                 if (miao == null)
+                {
+                    Singleton<PauseManager>.Instance().Resume();
                     return;
+                }
                 dialog.mTitle = GameMessageManager.Instance().GetString(1149);
                 dialog.mText = GameMessageManager.Instance().GetString(1150)
                     .ComposeString(payNum, exString);
@@ -1177,6 +1181,7 @@ public class PlayerInfoManager
         {
             SystemCaller.Instance()
                 .CreateToast("您已经拥有太多【" + prop + "】道具，无法继续购买，请购买其他道具", 2, 3000);
+            Singleton<PauseManager>.Instance().Resume();
             return true;
         }
         // The payNum check decides only whether there is enough money. The amount actually charged
