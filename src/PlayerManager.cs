@@ -265,8 +265,8 @@ public class PlayerManager : Singleton<PlayerManager>
     // Disable the host or ai player
     public virtual void DeletePlayer(int id)
     {
-        // Dereferences mHostPlayer without a null check.
-        if (mHostPlayer.GetPlayerId() == id)
+        // Checks the host player first, then the AI players.
+        if (mHostPlayer != null && mHostPlayer.GetPlayerId() == id)
         {
             mHostPlayer.SetEnable(false);
         }
@@ -299,7 +299,7 @@ public class PlayerManager : Singleton<PlayerManager>
     // traverse player iteration
     public virtual bool ForeachPlayerDo(Func<Player, bool> fun)
     {
-        bool result = false;
+        bool result = true;
         if (mHostPlayer != null)
             result = fun(mHostPlayer);
 
