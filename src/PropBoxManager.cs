@@ -112,8 +112,8 @@ public class PropBoxManager : Singleton<PropBoxManager>, ISceneObjectTriggerNoti
 		{
 			for (int i = 0, len = mSOPointList.Length; i < len; ++i)
 			{
-				// Assumes no null entries, unlike CreateSceneObject(), which skips them.
-				if (id == mSOPointList[i].mID)
+				// Skips null entries, as CreateSceneObject() does.
+				if (mSOPointList[i] != null && id == mSOPointList[i].mID)
 					return mSOPointList[i];
 			}
 		}
