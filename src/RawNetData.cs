@@ -249,8 +249,8 @@ public class RawNetData
 	}
 
 	/// <summary>
-	/// On an empty array bytes stays null and the return line dereferences it. The other numeric
-	/// array writers follow the same pattern.
+	/// Returns the element size times Length, so an empty array writes nothing and returns 0. The
+	/// other numeric array writers follow the same pattern.
 	/// </summary>
 	public static int Raw_GetBytes(byte[] data, int start, int[] val)
 	{
@@ -263,7 +263,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, uint val)
@@ -284,7 +284,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, short val)
@@ -305,7 +305,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, ushort val)
@@ -326,7 +326,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, float val)
@@ -347,7 +347,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, double val)
@@ -368,7 +368,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, char val)
@@ -393,7 +393,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return 2 * val.Length;
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, long val)
@@ -414,7 +414,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	public static int Raw_GetBytes(byte[] data, int start, ulong val)
@@ -435,7 +435,7 @@ public class RawNetData
 			start += bytes.Length;
 		}
 
-		return bytes.Length * val.Length;
+		return Raw_GetSize(val);
 	}
 
 	/// <summary>
@@ -725,18 +725,18 @@ public class RawNetData
 
 	public static void Raw_SetBytes(byte[] data, SetBytesParam param, long[] val)
 	{
-		for (int i = 0; i < val.Length; ++i)
-			val[i] = (long)Raw_SetBytes_Int64(data, param);
+		Raw_SetBytes(data, param.mStart, param.mRtVal, val);
+		param.EndSetBytes();
 	}
 
 	/// <summary>
-	/// The value is cast to long and then to double. Large values lose precision, and values at or
-	/// above 2^63 become negative. The ulong array overload that takes start reads exactly.
+	/// The value is converted to double, so values above 2^53 lose precision. The ulong array
+	/// overload that takes start reads exactly.
 	/// </summary>
 	public static double Raw_SetBytes_UInt64(byte[] data, int start, RtVal size)
 	{
 		size.mSize = 8;
-		return (long)(BitConverter.ToUInt64(data, start));
+		return (BitConverter.ToUInt64(data, start));
 	}
 
 	public static double Raw_SetBytes_UInt64(byte[] data, SetBytesParam param)
@@ -760,7 +760,7 @@ public class RawNetData
 
 	public static void Raw_SetBytes(byte[] data, SetBytesParam param, ulong[] val)
 	{
-		for (int i = 0; i < val.Length; ++i)
-			val[i] = (ulong)Raw_SetBytes_UInt64(data, param);
+		Raw_SetBytes(data, param.mStart, param.mRtVal, val);
+		param.EndSetBytes();
 	}
 }
