@@ -484,6 +484,7 @@ public class SceneHinderManager : Singleton<SceneHinderManager>
             for (i = 0; i < mPendingDelHinderList.Count; i++)
             {
                 mPendingDelHinderList[i].Clear();
+                mPendingDelHinderList[i].Destroy();
 
                 if (mCarHinderList.Contains(mPendingDelHinderList[i]))
                 {
@@ -527,7 +528,7 @@ public class SceneHinderManager : Singleton<SceneHinderManager>
                 int sampleCardStartIndex = 0;
                 // Tutorial spawns a single hinder 5 samples ahead of the host in the host's
                 // lateral offset so it lies directly in the path.
-                sampleCardStartIndex = controller.CurrentIndex + 5;
+                sampleCardStartIndex = (controller.CurrentIndex + 5) % AISampleList.Instance().SampleCount;
                 // Random.Range with ints excludes the upper bound, so this picks model 1, 2 or 3.
                 int nPingMinChe = UnityEngine.Random.Range(0, 3) + 1;
                 GameObject lowObject = ObjectLoader.LoadGameObject(PING_MIN_CHE_PATH + nPingMinChe);
@@ -582,7 +583,7 @@ public class SceneHinderManager : Singleton<SceneHinderManager>
                 // First car starts 8 samples ahead of the host, each next one 4 further, wrapping
                 // around the sample list so a lap end stays valid: with 100 samples and a host at
                 // 95, cars go to 3, 7, 11.
-                sampleCardStartIndex = controller.CurrentIndex + 8;
+                sampleCardStartIndex = (controller.CurrentIndex + 8) % AISampleList.Instance().SampleCount;
 
                 for (int i = 0; i < nMingChecount; i++)
                 {
