@@ -153,8 +153,9 @@ public virtual  void  CancelLoadingDialog ()
 		uipSystemBlock.BeginHide();
 	}
 	
-	// Resets the timer but leaves mShowLoading set, so the timeout keeps counting from zero.
+	// Resets the timer and stops the timeout.
 	mLoadingTimePass = 0;
+	mShowLoading = false;
 }
 
 /// <summary>
