@@ -27,7 +27,7 @@ public class TOTWeatherEx : TOTrigger {
 	}
 	
 	protected override void InternalResume() {
-		mStayInSections.Clear();
+		CheckSectionChange();
 		mNeedToRefresh = true;
 	}
 	public override void OnTriggerEnter(GameObject obj, GameObject other) {
