@@ -179,7 +179,7 @@ public class UitSysTips : UiTips
 			break;
 		case EToastType.Bot:
 			mTargetPos.x = (1200 - txtSize.x) / 2;
-			mTargetPos.y = 700;
+			mTargetPos.y = 720 - 20 - (txtSize.y + mLabel.GetY() * 2);
 			break;
 		}
 
