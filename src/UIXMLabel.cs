@@ -108,6 +108,7 @@ public partial class UIXMLabel : UiControl, IXMObjectHost
 	public virtual void SetTextColor(Color color)
 	{
 		_TextStyle.SetColor(color);
+		RefreshTextObject(false);
 	}
 	
 	public virtual bool IsMultiline()
