@@ -117,6 +117,10 @@ public class UdpServerBase
     /// exceeds mProcessBuffSize.
     /// </summary>
     int mCurProcessFillSize;
+    /// <summary>
+    /// Bytes at the start of mProcessBuff left unparsed by notices already handled.
+    /// </summary>
+    int mUnparsedNoticeSize;
 
     List<NotifyInfo> mNotifyList = new List<NotifyInfo>();
     object mMutexNotifyList;
@@ -303,6 +307,7 @@ public class UdpServerBase
             mIpEndPoint = null;
             // Drops any unparsed received bytes so they are not joined to data on a later socket.
             mCurProcessFillSize = 0;
+            mUnparsedNoticeSize = 0;
         }
         EndWriteSocket();
 
@@ -593,7 +598,8 @@ public class UdpServerBase
         BeginWriteProcessBuffer();
         // Parses messages from the front of the buffer. A partial message stays until more bytes
         // come in.
-        NetMessage message = NetMessage.UnPackMessage( mProcessBuff, 0, mCurProcessFillSize );
+        int parseSize = Math.Min( mCurProcessFillSize, mUnparsedNoticeSize + (int)notifyInfo.GetParam().GetObject( "size" ) );
+        NetMessage message = parseSize > 0 ? NetMessage.UnPackMessage( mProcessBuff, 0, parseSize ) : null;
         while( message != null )
         {
             // 移动剩余字节至缓存头部
@@ -607,14 +613,15 @@ public class UdpServerBase
             {
                 mCurProcessFillSize = 0;
             }
+            parseSize = Math.Max( 0, parseSize - messageByteSize );
             // The lock is released while OnReceiveData runs, so the receive callback can keep
             // adding bytes.
             EndWriteProcessBuffer();
 
             try
             {
-                // Every message parsed here is tagged with this notice's sender, even if the
-                // buffer holds bytes from several datagrams.
+                // Only bytes up to this notice's datagram are parsed, so messages are tagged
+                // with this notice's sender.
                 EndPoint sender = notifyInfo.GetParam().GetObject( "sender" ) as EndPoint;
                 message.SetSender( sender );
                 OnReceiveData( message );
@@ -626,11 +633,13 @@ public class UdpServerBase
 
 
             BeginWriteProcessBuffer();
-            if( mCurProcessFillSize > 0 )
-                message = NetMessage.UnPackMessage( mProcessBuff, 0, mCurProcessFillSize );
+            parseSize = Math.Min( parseSize, mCurProcessFillSize );
+            if( parseSize > 0 )
+                message = NetMessage.UnPackMessage( mProcessBuff, 0, parseSize );
             else
                 message = null;
         }
+        mUnparsedNoticeSize = Math.Min( parseSize, mCurProcessFillSize );
         EndWriteProcessBuffer();
     }
 
