@@ -39,10 +39,10 @@ using UnityEngine;
 			if( !_Texture )
 				return;
 			var hasAlpha = GuiCtrl.HasAlpha( _Texture );
-			// A group is opened only when the rect sits at the origin, so in that case the slice
+			// A group is opened only when the rect is away from the origin, so in that case the slice
 			// rects, which start at 0, are drawn inside it.
 			var noTrans = rect.x == 0 && rect.y == 0;
-			if( noTrans )
+			if( !noTrans )
 				GUI.BeginGroup( rect );	
 			var srcLTRect = new Rect( 0, 0, _StretchRect.left, _StretchRect.top );
 			var srcRTRect = new Rect( _StretchRect.right, 0, _Texture.width - _StretchRect.right, _StretchRect.top );
@@ -107,7 +107,7 @@ using UnityEngine;
 				UiRender.DrawTexture( drawCentenRect, _Texture, srcCentenRect, hasAlpha );
 			}
 			
-			if( noTrans )
+			if( !noTrans )
 				GUI.EndGroup();
 		}
 	}
