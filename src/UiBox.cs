@@ -38,11 +38,11 @@ public class NineSlicing
 	}
 	
 	/// <summary>
-	/// The fields are passed to RectOffset in the order mLeft, mTop, mRight, mBot.
+	/// The fields are passed to RectOffset in the order mLeft, mRight, mTop, mBot.
 	/// </summary>
 	public virtual RectOffset	GetBroder()
 	{
-		return new RectOffset( mLeft, mTop, mRight, mBot );
+		return new RectOffset( mLeft, mRight, mTop, mBot );
 	}
 }
 
@@ -99,6 +99,7 @@ public class UiBox : UiControl
 		_AutoSize = other._AutoSize;
 		_Alpha = other._Alpha;
         _drawType = other._drawType;
+        _drawOffset = other._drawOffset;
         _alphablendSetting = new ForceAlphaBlend(other._alphablendSetting);
 		mNineSlicing = new NineSlicing(other.mNineSlicing);
 		mUseMainBox = other.mUseMainBox;
