@@ -374,14 +374,14 @@ public class UiButton : UiControl
 		// The width > 0 check keeps the aspect division below from dividing by zero.
 		if( IsEnable() && mScaleAnim.mPlayAnim && ret.width > 0 )
 		{
-			// The height growth is also multiplied by this ratio. Example: for 100x50 with
-			// mDelScale 1.2, the width grows by 10 on each side, and the y term is (1.2*50*0.5 -
-			// 50) / 2 = -10.
+			// The height grows by the same factor as the width. Example: for 100x50 with
+			// mDelScale 1.2, the width grows by 10 on each side, and the y term is (1.2*50 -
+			// 50) / 2 = 5.
 			float	Scale	=	ret.height / ret.width;		//宽高比
 			ret.xMin	-= ( mScaleAnim.mDelScale * ret.width - ret.width ) / 2;
-			ret.yMin	-= ( mScaleAnim.mDelScale * ret.height * Scale - ret.height ) / 2;
+			ret.yMin	-= ( mScaleAnim.mDelScale * ret.height - ret.height ) / 2;
 			ret.xMax	+= ( mScaleAnim.mDelScale * ret.width - ret.width ) / 2;
-			ret.yMax	+= ( mScaleAnim.mDelScale * ret.height * Scale - ret.height ) / 2;
+			ret.yMax	+= ( mScaleAnim.mDelScale * ret.height - ret.height ) / 2;
 		}
 		return ret;
 	}
