@@ -38,7 +38,7 @@ public class UiCheckBox : UiControl
 	/// Copies the texture, text and nine-slicing settings of another check box; _pressTexture,
 	/// _useShowRect, _showRect and _autoFitSize keep their defaults.
 	/// </summary>
-	public 	UiCheckBox(UiCheckBox other)
+	public 	UiCheckBox(UiCheckBox other) : base(other)
 	{
 		_isCheck		= other._isCheck;
 		_text			= other._text;
