@@ -273,7 +273,7 @@ public class UiComboBox : UiControl
 				// edit at y 10, height 20 and offset y 2 gives rect.y equal to the global y plus
 				// 32.
 				int width = (int)((_ItemWidth == -1 ? _edit.GetWidth() : _ItemWidth) + _ListBorder.left + _ListBorder.right);
-                int height = _ItemHeight * GetItemCount() + _ListBorder.top + _ListBorder.bottom;
+                int height = _ItemHeight * Mathf.Min(GetItemCount(), _dropDownMaxItem) + _ListBorder.top + _ListBorder.bottom;
 				
 				Rect rect = GetGlobalRect();
 				rect.x += (_edit.GetX() + _ListOffset.x);
@@ -389,7 +389,7 @@ public class UiComboBoxList : UiPage
 			 _ComboBoxSlot.GetScrollPos(), windowRect, _ComboBoxSlot._alwaysShowHorizontal, _ComboBoxSlot._alwaysShowVertial);
 		_ComboBoxSlot.SetScrollPos(scrollPos);
 		
-		string[] containText = _ComboBoxSlot.GetContainTextArray();
+		string[] containText = _ComboBoxSlot.GetContainTextArray() ?? new string[0];
 		int newSel = GUI.SelectionGrid(new Rect(0, 0, width , totalWidth), 
 			_ComboBoxSlot.GetCurSel(), containText, 1, _ListButtonGuiStyle);
 		
