@@ -18,12 +18,8 @@ public class UiEaseBounceOut : UiEaseAction
 	//---------------------------------------------------------------
 	public override void Update(float deltaTime)
 	{
-		// The constant sets how far the curve overshoots before settling. Shifting t by one keeps
-		// both ends fixed: t=0 gives (-1)²·(2.70158·(-1)+1.70158)+1 = 0, and t=1 gives 1.
-		float tmp = 1.70158f;
-		deltaTime -= 1;
-
-		mInnerAction.Update(deltaTime * deltaTime * ((tmp + 1) * deltaTime + tmp) + 1);
+		// Successive parabolic arcs of shrinking height make the motion bounce before settling.
+		mInnerAction.Update(GlobalFunc.BounceTime(deltaTime));
 	}
 
 	//---------------------------------------------------------------
