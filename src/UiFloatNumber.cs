@@ -52,6 +52,8 @@ public class UiFloatNumber : UiNumber
     public virtual void SetTargetNumWithoutAnim(int val)
     {
         _curValue = val;
+        mCurrentValue = (uint)val;
+        mTargetValue = (uint)val;
         mTimePass = 0;
     }
 
