@@ -94,8 +94,8 @@ public class UiFrameAnim : UiIntervalAction
 			return;
 
 		// Advances at most one frame per call. Frame k+1 appears once elapsed time reaches
-		// k·mDeltaGap, so frame 0 is replaced on the first update; the last entry stays shown.
-		if ((deltaTime * mDuration) < (mCurFrameIndex * mDeltaGap))
+		// (k+1)·mDeltaGap, so frame 0 stays shown for one gap; the last entry stays shown.
+		if ((deltaTime * mDuration) < ((mCurFrameIndex + 1) * mDeltaGap))
 			return;
 		
 		if (mCurFrameIndex < mFrameTexArray.Count - 1)
