@@ -88,8 +88,12 @@ public class UiFramesCache{
 			string key = xmlCfg.GetAttrib("key");
 			uint count = xmlCfg.GetAttrib_UInt("totalFrames", 0);
 			
-			if(!xmlCfg.IntoNode() || count == 0 || key == String.Empty || mFramesCache.ContainsKey(key))
+			if(!xmlCfg.IntoNode())
 				continue;
+			if(count == 0 || key == String.Empty || mFramesCache.ContainsKey(key)){
+				xmlCfg.OutNode();
+				continue;
+			}
 				
 			FramesData fd = new FramesData();
 			if(xmlCfg.FindNode("Path"))
