@@ -90,11 +90,13 @@ public class UiLocalRankList : UiControl
         for (int ix = 0; ix < mRankItem.Count; ix++)
         {
             mRankItem[ix].SetY(ypos);
-            // Rows are spaced by mContainSpace, but the content height below adds only row
-            // heights, so the scroll area excludes the gaps.
+            // Rows are spaced by mContainSpace, and the content height below includes the
+            // gaps between rows.
             ypos += (int)(mRankItem[ix].GetHeight() + mContainSpace);
 
             mContainRect.height += (int)mRankItem[ix].GetHeight();
+            if (ix > 0)
+                mContainRect.height += mContainSpace;
 
             if (maxWidth < mRankItem[ix].GetWidth())
                 maxWidth = (int)mRankItem[ix].GetWidth();
