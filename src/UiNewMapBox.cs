@@ -24,7 +24,9 @@ public class UiNewMapBox : UiControl
 	
 	public UiNewMapBox	(UiNewMapBox other):base(other)
 	{
-		mRaceStar = new UiBox[3];
+		mRaceStar = new UiBox[other.mRaceStar.Length];
+		for(int i = 0; i<mRaceStar.Length; i++)
+			mRaceStar[i] = new UiBox(other.mRaceStar[i]);
 		mMapBox = new UiBox(other.mMapBox);
 		mRaceTrackBox = new UiBox(other.mRaceTrackBox);
 		mLockBox = new UiBox(other.mLockBox);
