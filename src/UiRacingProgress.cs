@@ -27,7 +27,12 @@ public class UiRacingProgress : UiControl
     public UiRacingProgress(UiRacingProgress other)
         : base(other)
     {
-
+        mBarBg = new UiBox(other.mBarBg);
+        mPlayerHead = new List<UiBox>();
+        for (int i = 0; i < other.mPlayerHead.Count; ++i)
+            mPlayerHead.Add(new UiBox(other.mPlayerHead[i]));
+        mProgressStartX = other.mProgressStartX;
+        mProgressLength = other.mProgressLength;
     }
 	
 	public override void CreateChild()
