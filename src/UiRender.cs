@@ -259,7 +259,7 @@ public class UiRender
 
         // Writing requires a texture that is readable. Apply uploads the changed pixels to the
         // GPU.
-        dest.SetPixels(destX, destY, width, height, destPixle);
+        dest.SetPixels(destX, dest.height - destY - height, width, height, destPixle);
         dest.Apply();
     }
 
