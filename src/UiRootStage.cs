@@ -22,6 +22,7 @@ public class UiRootStage : UiControl
 		mStar = new UiBox[STAR_MAX];
 		
 		mBg = new UiBox(other.mBg);
+		mStageBtn = new UiButton(other.mStageBtn);
 		// At most STAR_MAX stars are copied from the source, even if it holds more.
 		int minStarCnt = Mathf.Min(mStar.Length, other.mStar.Length);
 		for(int i = 0; i < minStarCnt; i ++)
