@@ -212,7 +212,8 @@ public class UiScrollList : UiControl
 
         //! Draw vertial scroll bar
         float vertialBarHeight = _containRect.height - GetHeight();
-        if (_vertialBarImage
+        if (this.mIsVisible && this.mIsEnable
+            && _vertialBarImage
             && vertialBarHeight > 0)
         {
             // The group is widened by the image size so a bar placed at the right or bottom edge
@@ -234,7 +235,8 @@ public class UiScrollList : UiControl
 
         //! Draw horizontal scroll bar
         float horiBarWidth = _containRect.width - GetWidth();
-        if (_horizontalBarImage
+        if (this.mIsVisible && this.mIsEnable
+            && _horizontalBarImage
             && horiBarWidth > 0)
         {
             GUI.BeginGroup(new Rect(
@@ -320,7 +322,7 @@ public class UiScrollList : UiControl
                 //! Horizontal 
                 if (_isHorizontalScroll && Mathf.Abs(delEvent.x) >= 3)
                 {
-                    _scrollPosition.x += delEvent.x * _moveFactor;
+                    _scrollPosition.x -= delEvent.x * _moveFactor;
                     mTLast = mousePosition;
                 }
 
