@@ -367,13 +367,14 @@ public class UiScrollTouch
         }
         else
         {
-            // The finger id is used as an index into the touch array; when there are fewer touches
-            // than that id, tracking ends without a fling.
-            if (mCurTouchID >= Input.touchCount)
+            // The touch is looked up by its finger id; when that finger is no longer present,
+            // tracking ends without a fling.
+            int touchIndex = FindTouchIndex(mCurTouchID);
+            if (touchIndex < 0)
                 EndTouch();
             else
             {
-                Touch tChange = Input.GetTouch(mCurTouchID);
+                Touch tChange = Input.GetTouch(touchIndex);
 
                 //! Record the last touch info
                 //! update at the end only
@@ -428,9 +429,9 @@ public class UiScrollTouch
                             moveSpeed = mListenRect.width <= 0 ? 1.0f : mDistanceX / mListenRect.width;
                             distance = speed * RUN_TIME * moveSpeed;
                             useTime = distance / (speed * moveSpeed);
-                            // On the x axis the sign is flipped for Right, the opposite of the y
-                            // axis convention.
-                            if (mHorizontalDir == ETouchHorizontalDir.Right)
+                            // On the x axis the sign is flipped for Left, so the fling follows the
+                            // sign of the drag deltas.
+                            if (mHorizontalDir == ETouchHorizontalDir.Left)
                                 distance = -distance;
 
                             mLastRunInfoX.Run(distance, useTime);
@@ -513,6 +514,16 @@ public class UiScrollTouch
         }
     }
     //-------------End Tick--------------
+    //Find the index of the touch with this finger id, or -1
+    private int FindTouchIndex(int fingerId)
+    {
+        for (int i = 0, iend = Input.touchCount; i < iend; i++)
+        {
+            if (Input.GetTouch(i).fingerId == fingerId)
+                return i;
+        }
+        return -1;
+    }
     //End Touch
     void EndTouch()
     {
