@@ -247,9 +247,9 @@ public class UiTaskSelection : UiControl
                 return;
             }
 
-            // The offset is counted once in x and again in this term, so the gap grows with each
-            // slot: two 100-wide items with offset 10 sit at x 0 and 120.
-            msgList[i].SetX(x + (i - mStartIndex) * mOffset.x);
+            // The offset is counted once in x, so the gap stays equal for each
+            // slot: two 100-wide items with offset 10 sit at x 0 and 110.
+            msgList[i].SetX(x);
             
             // Width comes from the normal background texture when there is one, otherwise from the
             // control width.
