@@ -41,6 +41,7 @@ public class UiTimeCount : UiControl
         _secondSplit = new UiBox();
 
         _TimePrefab = other._TimePrefab;
+        _AccToMilliSecond = other._AccToMilliSecond;
     }
 
     public virtual float GetTime()
