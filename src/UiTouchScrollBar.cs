@@ -31,7 +31,7 @@ public class UiTouchScrollBar
         // _ThumbImage to be set.
         if (this._Type == Type.Horizontal)
         {
-            return (this._StretchRect.x + (this._ThumbImage.width - this._StretchRect.width));
+            return (this._ThumbImage.width - this._StretchRect.width);
         }
         return 0;
     }
@@ -45,7 +45,7 @@ public class UiTouchScrollBar
         }
         if (this._Type == Type.Vertical)
         {
-            return (this._StretchRect.y + (this._ThumbImage.height - this._StretchRect.height));
+            return (this._ThumbImage.height - this._StretchRect.height);
         }
         return 0;
     }
