@@ -170,7 +170,7 @@ public class UiTouchScrollView : UiControl
                 needToDrawVertical = true;
                 // The bar is drawn just right of the visible area; the returned rect is the thumb,
                 // and dragVbarRect is the whole track used for hit testing.
-                dragbarVRect = _ScrollbarVertical.Draw( (int)(selfRect.x + selfRect.width), dragYBarPos, dragHeight );
+                dragbarVRect = _ScrollbarVertical.Draw( (int)(selfRect.x + selfRect.width), (int)(selfRect.y + dragYBarPos), dragHeight );
                 dragVbarRect = new Rect( selfRect.x + selfRect.width, selfRect.y, _ScrollbarVertical.GetWidth(),  selfRect.height);
             }
         }
@@ -194,7 +194,7 @@ public class UiTouchScrollView : UiControl
                     }
                 }
                 needToDrawHorizontal = true;
-                dragbarHRect = _ScrollbarHorizontal.Draw( dragXBarPos, (int)(selfRect.y + selfRect.height ), dragWidth );
+                dragbarHRect = _ScrollbarHorizontal.Draw( (int)(selfRect.x + dragXBarPos), (int)(selfRect.y + selfRect.height ), dragWidth );
                 dragHbarRect = new Rect(selfRect.x, selfRect.y + selfRect.height ,selfRect.width ,  _ScrollbarHorizontal.GetHeight() );
             }
         }
@@ -216,7 +216,7 @@ public class UiTouchScrollView : UiControl
                     }
                 } 
                 needToDrawVertical = true;
-                dragbarVRect = _ScrollbarVertical.Draw( (int)(selfRect.x + selfRect.width), dragYBarPos, dragHeight );
+                dragbarVRect = _ScrollbarVertical.Draw( (int)(selfRect.x + selfRect.width), (int)(selfRect.y + dragYBarPos), dragHeight );
                 dragVbarRect = new Rect( selfRect.x + selfRect.width, selfRect.y, _ScrollbarVertical.GetWidth(),  selfRect.height);
             }
 
@@ -236,7 +236,7 @@ public class UiTouchScrollView : UiControl
                     }
                 }
                 needToDrawHorizontal = true;
-                dragbarHRect = _ScrollbarHorizontal.Draw( dragXBarPos, (int)(selfRect.y + selfRect.height ), dragWidth );
+                dragbarHRect = _ScrollbarHorizontal.Draw( (int)(selfRect.x + dragXBarPos), (int)(selfRect.y + selfRect.height ), dragWidth );
                 dragHbarRect = new Rect(selfRect.x, selfRect.y + selfRect.height ,selfRect.width ,  _ScrollbarHorizontal.GetHeight() );
             }
         }
