@@ -17,7 +17,7 @@ public class UiTypingLabel : UiLabel
     public virtual void SetTotalStr(string str)
     {
         this.mTotalStr = str;
-        // Starts from a single space; ticks then append to the current text.
+        // Starts from a single space so the label stays shown and ticks; the first tick replaces it.
         SetText(" ");
         this.mTimePass = 0;
         this.mCurrentIndex = -1;
@@ -59,7 +59,7 @@ public class UiTypingLabel : UiLabel
 				// after the final letter.
 				if (mCurrentIndex < mTotalStr.Length)
 				{
-					_text += mTotalStr[mCurrentIndex];
+					_text = mTotalStr.Substring(0, mCurrentIndex + 1);
 					SetText(_text);
 				}
 				else
