@@ -331,6 +331,7 @@ public class UiViewportBox : UiControl
             {
                 mPetObject.Destroy();
                 mPetObject = null;
+                mPetCurId = 0;
             }
             CharacterObject c = CharacterObject.CreateObj(characterId);
             if (c == null)
@@ -397,6 +398,7 @@ public class UiViewportBox : UiControl
             {
                 mCharacterObject.Destroy();
                 mCharacterObject = null;
+                mCharacterCurId = 0;
             }
             if (mPetObject != null)
             {
