@@ -83,8 +83,8 @@ public class UipDaySignIn : UiPageValteLin
 	}
 
 	/// <summary>
-	/// Resets every day slot to unsigned, then marks the streak; the highlight moves relative to
-	/// its current X, so each call shifts it further.
+	/// Resets every day slot to unsigned, then marks the streak; the highlight is placed at the
+	/// slot for the streak, so repeated calls keep it in the same place.
 	/// </summary>
 	private void SetupPage ()
 	{
@@ -151,13 +151,13 @@ public class UipDaySignIn : UiPageValteLin
 	}
 
 	/// <summary>
-	/// Adds to the box's present X rather than setting it from a fixed origin; with interval 100,
-	/// index 2 moves it 200 right.
+	/// Moves the box from the previously marked slot to the given one; with interval 100,
+	/// going from index 0 to index 2 moves it 200 right.
 	/// </summary>
 	private void CalculateHightLinePos ( int index )
 	{
 		int x = (int)mHeightLineBox.GetX();
-		x = x + index * mHeightLineInterval;
+		x = x + (index - mSignedPos) * mHeightLineInterval;
 		mHeightLineBox.SetX(x);
 	}
 
