@@ -156,8 +156,8 @@ public class UipGameCountDown : UiPage
 				// Grows by 0.1 per tick with a nonzero delta, and stops once the scale passes 1.7.
 				mScale += new Vector2(0.1f, 0.1f);
 				float alpha = GetAlpha();
-				alpha = (alpha - 0.5f <= 0) ? 0.5f : alpha;
-				SetAlpha(GetAlpha() - 0.5f);
+				alpha = (alpha - 0.5f <= 0) ? 0.5f : alpha - 0.5f;
+				SetAlpha(alpha);
 			}
 			// Called on every tick in this window, but mNotify is cleared after the first call, so
 			// the notification is sent once.
@@ -181,6 +181,7 @@ public class UipGameCountDown : UiPage
 		mBeginCount = true;
 		mCurVal = 1.0f;
 		mProcessVal = 0;
+		mGoAlpha = 1;
 		Show();
 		Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.Begin_Three);
 	}
