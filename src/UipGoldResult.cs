@@ -186,6 +186,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 
 	public virtual void ShowQuickResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime)
 	{
+		mStroyMode = false;
 		mIsWin = isWin;
 		mGetMoneyCount = (uint)getMoney;
 		mPickMoneyCount = (uint)pickMoney;
@@ -195,6 +196,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 			mChestBox.Show();
 			mChestLabel.Show();
 			mMidPad.mNotFinish.Hide();
+			mRank.Show();
 		}
 		else
 		{
@@ -703,9 +705,9 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 		{
 			OnPlayRankTextAnimmCallBack();
 		};
-		mMidPad.mNotFinish.SetPivotScale(6f, 6f);
+		mRankText.SetPivotScale(6f, 6f);
 		UiSequence action = UiSequence.Create(UiDelayTime.Create(mDelayTime), UiShow.Create(), UiEaseBounceOut.Create(UiScaleTo.Create(0.3f, 1f)));
-		mMidPad.mNotFinish.RunUiAction(UiSequence.CreateWithTwoActions(action, uiCallFunc));
+		mRankText.RunUiAction(UiSequence.CreateWithTwoActions(action, uiCallFunc));
 	}
 
 	private void OnPlayRankTextAnimmCallBack()
