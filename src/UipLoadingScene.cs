@@ -44,6 +44,7 @@ public class UipLoadingScene : UiPage
     {
         AddControl(mLoadingBG);
         AddControl(mLoadingLbl);
+        AddControl(mLoadBar);
         AddControl(mBox);
         AddControl(mCarImage);
         AddControl(mLoadingTips);
