@@ -253,7 +253,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
     }
 
     /// <summary>
-    /// Race preparation is refused while the countdown is above zero, and also when no map is set.
+    /// Race preparation is refused once the countdown reaches zero, and also when no map is set.
     /// Only then is the challenge data passed on.
     /// </summary>
     void GoToReady()
@@ -261,7 +261,7 @@ public class UipRaid : UiPage , IRaidMatch, IWallet  ,IPropertyUpdate,ITutorial
         int mapId = RaidManager.Instance().GetMapId();
         int kindId = RaidManager.Instance().GetKindId();
         CallSysDialog dlg = null;
-        if (mCountDown.GetTime() > 0)
+        if (mCountDown.GetTime() <= 0)
         {
 			dlg = new CallSysDialog();
             dlg.mTitle = GameMessageManager.Instance().GetString(GameMessage.MSG_TIP_TIP);

@@ -39,9 +39,9 @@ public class GameServerStandIn
 
 	/// <summary>The rank contest this server runs: map, car, laps and the time limit (1/100 s).</summary>
 	public const uint RankMapId = 1, RankCarId = 12001, RankLaps = 2, RankTimeLimit = 12000;
-	/// <summary>The raid this server runs: open now (no time left to wait), on the survival races' map
-	/// 2, in the Thunder; a start is granted with code 1008.</summary>
-	public const uint RaidKindId = 2, RaidMapId = 2, RaidCarId = 12003, RaidStartGranted = 1008;
+	/// <summary>The raid this server runs: open now for another hour (in seconds), on the survival
+	/// races' map 2, in the Thunder; a start is granted with code 1008.</summary>
+	public const uint RaidKindId = 2, RaidMapId = 2, RaidCarId = 12003, RaidStartGranted = 1008, RaidRemainTime = 3600;
 	public const string NoticeTitle = "Server notice", NoticeText = "Weekend race: double gold!";
 
 	readonly int mPort;
@@ -271,7 +271,7 @@ public class GameServerStandIn
 			case eWebMSGID.eWebCmd_GetRaidInfo:
 			{
 				bool start = Read<C2G_GetRaidInfo>(body).ucRequestType == (byte)RAID_REQUEST_TYPE.RaidStart;
-				G2C_GetRaidInfo reply = new G2C_GetRaidInfo { unKindId = RaidKindId, unMapId = RaidMapId, unCarId = RaidCarId };
+				G2C_GetRaidInfo reply = new G2C_GetRaidInfo { unKindId = RaidKindId, unMapId = RaidMapId, unCarId = RaidCarId, unRemainTime = RaidRemainTime };
 				Log(start ? "raid start" : "raid info");
 				Send(socket, msgId, start ? RaidStartGranted : (uint)ServerReturnValue.CMD_ERROR_NO, reply);
 				break;
