@@ -29,7 +29,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
 	
 	/// <summary>
 	/// Once a chapter has been set up, OnShow keeps it and does not rebuild from the stored
-	/// selection.
+	/// selection until the page is hidden.
 	/// </summary>
 	private bool mSetup = false;
 	
@@ -66,6 +66,7 @@ public class UipSubCareer : UiPage , IUnlockAllLevel, ITutorial{
         }
 		// Clearing the data here means UpdateUI must not run again until InitializeMapUI sets it.
 		mCareerData = null;
+		mSetup = false;
         CareerManager.Instance().UnRegisterNotify(this);
 	}
 	
