@@ -49,8 +49,9 @@ public class UnityTexture {
 			Debug.LogError("already load material!!");	
 			return;
 		}
-		Texture2D t = new Texture2D(1, 1, TextureFormat.DXT5, true);
+		Texture2D t = new Texture2D(1, 1, TextureFormat.RGBA32, true);
 		t.SetPixel(0,0,Color.clear);
+		t.Apply();
 		if(!t)
 			return;
 		
