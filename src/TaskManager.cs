@@ -543,7 +543,7 @@ public class TaskManager
             uint type = cfgXml.GetAttrib_UInt("type", 0);
             uint key = cfgXml.GetAttrib_UInt("key", 0);
             uint state = cfgXml.GetAttrib_UInt("state", 0);           
-            if (!cfgXml.IntoNode() || id == 0 || type == 0)
+            if (id == 0 || type == 0 || !cfgXml.IntoNode())
                 continue;
 
             TaskCfg cfg = new TaskCfg();
