@@ -124,8 +124,8 @@ public class CoinCfgManager
 	        uint iap_Id = xml.GetAttrib_UInt("iap");
             uint state = xml.GetAttrib_UInt("state");
             // The IAP code and state are read before IntoNode, which moves the cursor inside the
-            // element; an IAP of 0 skips the entry.
-            if(!xml.IntoNode() || 0 == iap_Id)
+            // element; an IAP of 0 skips the entry without entering it.
+            if(0 == iap_Id || !xml.IntoNode())
 				continue;
             CoinCfg cfg = new CoinCfg();
             //获取iap编码
