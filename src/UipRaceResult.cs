@@ -223,6 +223,7 @@ using UnityEngine;
 		
 		public virtual void ShowQuickResult(bool isWin, bool newRecord, float time, int rank, int getMoney, int pickMoney, float bestTime, int getFragment)
 		{
+			mStroyMode = false;
 			mIsWin = isWin;
 			
 			mGetMoneyCount = (uint)getMoney;
