@@ -115,7 +115,7 @@ public class ARoundCameraBehaviour : AnimCameraBaseBehaviour
 		{
 			// The orbit is paused while the overlay is fully opaque, so cuts happen unseen; the
 			// -12 degree pitch tilts the view up from the car.
-			if (IsVaild() && (mAlpha != 1f))
+			if (IsVaild() && (mAlpha != 1f) && (bool)mTargetTransform)
 			{
 				transform.RotateAround(mTargetTransform.position, mTargetTransform.up, mRotateSpeed * deltaTime);
 				transform.LookAt(mTargetTransform);
@@ -219,7 +219,7 @@ public class ARoundCameraBehaviour : AnimCameraBaseBehaviour
     private void UpdatePos(Int32 index)
     {
         // Bounds are checked on mPosIndex rather than index; callers always pass mPosIndex.
-        if ((mPosIndex >= 0) && (mPosIndex < mPosList.Count))
+        if ((bool)mTargetTransform && (mPosIndex >= 0) && (mPosIndex < mPosList.Count))
         {
             transform.position = mTargetTransform.position + mTargetTransform.rotation * mPosList[index];
         }
