@@ -60,7 +60,7 @@ public class TOTSectionVision : TOTrigger
     }
     protected override void InternalResume()
     {
-        mStayInSections.Clear();
+        CheckSectionChange();
         mNeedToRefresh = true;
     }
 
