@@ -30,11 +30,10 @@ public class UiEdit : UiControl
 	}
 
 	/// <summary>
-	/// Copies the editable settings but not _editType, and calls the base default constructor, so
-	/// base state is not copied from other.
+	/// Copies the editable settings but not _editType, and the base state from other.
 	/// </summary>
 	public UiEdit(UiEdit other)
-		: base()
+		: base(other)
 	{
 		_text = other._text;
 		_textColor = other._textColor;
