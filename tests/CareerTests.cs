@@ -103,6 +103,10 @@ public class CareerTests
 		UipTalking talk = TestGame.Page<UipTalking>();
 		Assert.True(talk.IsVisible());
 		Assert.Equal("Alex", talk.mCharName.GetText());
+		// The words are typed in from their first letter.
+		host.Run(0.5f);
+		Assert.NotEmpty(talk.mText.GetText());
+		Assert.StartsWith(talk.mText.GetText(), talk.mText.mTotalStr);
 		Assert.Equal(money + 20000u, WalletManager.Instance().GetCurrMoney());
 		Assert.Equal(5u, FragmentManager.Instance().GetCurFragmentCnt());
 		Assert.False(cm.IsFirsitFinish(1));

@@ -463,6 +463,9 @@ public class ModesTests : IDisposable
 			Assert.NotEqual(RaidManager.Instance().GetCarId(), GarageManager.Instance().GetSelectedCarId());
 			Assert.Equal(30u, result.mMidPad.mPickUpMoney.GetTargetValue());
 			Assert.Equal(money + 30u, WalletManager.Instance().GetCurrMoney());
+			// The win shows its rank, not the loss's "not finished".
+			Assert.True(result.mRankText.IsVisible());
+			Assert.False(result.mMidPad.mNotFinish.IsVisible());
 			result.OnButtonClick(result.mBtnMainMenu, 0);
 			host.Run(3f);
 			Assert.True(Shown<UipRaid>() != null, Pages());
