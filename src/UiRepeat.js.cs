@@ -90,7 +90,7 @@ public class UiRepeat : UiIntervalAction
 				mNextDt += mInnerAction.GetDuration() / mDuration;			
 			}
 			
-			// fix for issue #1288, incorrect end value of repeat
+			// fix for an incorrect end value of the repeat
 			if (dt >= 1.0f && mTotal < mTimes) 
 			{
 				mTotal++;
@@ -106,7 +106,7 @@ public class UiRepeat : UiIntervalAction
 				}
 				else
 				{
-					// issue #390 prevent jerk, use right update
+					// prevent jerk, use right update
 					mInnerAction.Update(dt - (mNextDt - mInnerAction.GetDuration() / mDuration));
 				}
 			}

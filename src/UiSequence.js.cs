@@ -131,7 +131,6 @@ public class UiSequence : UiIntervalAction
 	//------------------------------------------------------------
 	public override void Stop()
 	{
-		// Issue #1305
 		if( mLast != -1)
 			mInnerActionList[mLast].Stop();
 			
