@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Vec3 = UnityEngine.Vector3;
-
 [Serializable]
 public class Action3D
 {
