@@ -138,12 +138,12 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			return;
 		}
 		// A lap count of 0 in the game data means use the mode's default round count.
-		int num = ((mGCData.mTotalLap == 0) ? dataNormalSpeedMode.mTotalRound : mGCData.mTotalLap);
-		int num2 = mGCData.mAiCount;
+		int totalLap = ((mGCData.mTotalLap == 0) ? dataNormalSpeedMode.mTotalRound : mGCData.mTotalLap);
+		int aiCount = mGCData.mAiCount;
 		Singleton<LevelManager>.Instance().LoadSPLevel(levelData.GetLevelID(), mGCData.mCCD.mIsForward);
 		Singleton<SceneDirectorManager>.Instance().CreateLevelDirector(mGCData.mCCD);
 		Singleton<SceneDirectorManager>.Instance().OnScenceInit();
-		Singleton<RaceManager>.Instance().ReadyNewRace(num);
+		Singleton<RaceManager>.Instance().ReadyNewRace(totalLap);
 		IndicatorManager.Instance().LoadIndicator(levelData.mSettingName);
 		RandomSceneItemManager.Instance().LoadItems(levelData.GetLevelID(), false, mGCData.mCCD.mIsForward);
 		Player player = Singleton<PlayerManager>.Instance().CreateHostPlayer();
@@ -196,7 +196,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			traceHostPlayerController.mBanlanceSpeedPercent = nowCarParam.MAX_SPEED;
 		}
 		StartPoint[] startpointList = Singleton<LevelManager>.Instance().GetCurrentLevel().GetStartpointList();
-		if (startpointList.Length <= num2)
+		if (startpointList.Length <= aiCount)
 		{
 			Debug.LogError("sp List overflow!");
 			return;
@@ -215,7 +215,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 		}
 		// The host takes the slot just past the computer-driven cars, which use slots
 		// 0..mAiCount-1; the length check above ensures Length > mAiCount, so this slot exists.
-		StartPoint startPoint = startpointList[num2];
+		StartPoint startPoint = startpointList[aiCount];
 		if (startPoint != null)
 		{
 			Vector3 point = startPoint.GetPoint();
@@ -231,26 +231,26 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			startPoint.mPoint = point;
 			traceHostPlayerPlayerCraft.SetPosition(startPoint.GetPoint());
 			traceHostPlayerPlayerCraft.ResetDirection(startPoint.GetRotation());
-			traceHostPlayerPlayerCraft.CalculateTrace(true, startPoint, num);
+			traceHostPlayerPlayerCraft.CalculateTrace(true, startPoint, totalLap);
 		}
 		traceHostPlayerPlayerCraft.SetWaitForStart(true);
-		List<int> list = new List<int>();
-		for (int num3 = CharacterManager.Instance().GetCharacterCount(); num3 >= 1; num3--)
+		List<int> spareCharacterIds = new List<int>();
+		for (int characterId = CharacterManager.Instance().GetCharacterCount(); characterId >= 1; characterId--)
 		{
-			list.Add(num3);
+			spareCharacterIds.Add(characterId);
 		}
 		if (curCharacter != null)
 		{
-			list.Remove((int)curCharacter.GetCharacterID());
+			spareCharacterIds.Remove((int)curCharacter.GetCharacterID());
 		}
 		// Stops early when no spare character remains, so fewer cars than mAiCount may be created;
 		// mAiCarList, mAiParam and mAiParam2 must each hold at least mAiCount entries.
-		for (int i = 0; i < mGCData.mAiCount && list.Count > 0; i++)
+		for (int i = 0; i < mGCData.mAiCount && spareCharacterIds.Count > 0; i++)
 		{
 			// Characters are handed out from the highest id down, skipping the player's own; when
 			// there are more computer cars than spare characters, the last one in the list is
 			// reused, e.g. 5 characters, player is 3, list is 5,4,2,1, so a fifth car also gets 1.
-			int num4 = ((i < list.Count) ? list[i] : list[list.Count - 1]);
+			int aiCharacterId = ((i < spareCharacterIds.Count) ? spareCharacterIds[i] : spareCharacterIds[spareCharacterIds.Count - 1]);
 			AiPlayer aiPlayer = Singleton<PlayerManager>.Instance().CreateAiPlayer();
 			TraceAIPlayerCraft traceAIPlayerCraft = TraceAIPlayerCraft.CreateObj(mGCData.mAiCarList[i], false);
 			traceAIPlayerCraft.SetCraftSound(false);
@@ -265,13 +265,13 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			{
 				mLookList.Add(aiPlayer.GetPlayerId());
 			}
-			Character character = CharacterManager.Instance().GetCharacter(num4);
+			Character character = CharacterManager.Instance().GetCharacter(aiCharacterId);
 			if (character != null)
 			{
-				CharacterObject characterObject2 = CharacterObject.CreateObj((int)character.GetCharacterID());
-				if (characterObject2 != null)
+				CharacterObject aiCharacterObject = CharacterObject.CreateObj((int)character.GetCharacterID());
+				if (aiCharacterObject != null)
 				{
-					traceAIPlayerCraft.SetCharacter(characterObject2);
+					traceAIPlayerCraft.SetCharacter(aiCharacterObject);
 				}
 			}
 			CarPhy.CarParam carData = CarDataManager.Instance().GetCarData(mGCData.mAiCarList[i], 1);
@@ -295,7 +295,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 				traceAIPlayerCraft.GetCarAi().SetAIOffset(startPoint.GetDefaultPoint().x);
 				traceAIPlayerCraft.SetPosition(startPoint.GetPoint());
 				traceAIPlayerCraft.ResetDirection(startPoint.GetRotation());
-				traceAIPlayerCraft.CalculateTrace(false, startPoint, num);
+				traceAIPlayerCraft.CalculateTrace(false, startPoint, totalLap);
 			}
 			traceAIPlayerCraft.SetWaitForStart(true);
 			if ((bool)uipInRace)
@@ -410,7 +410,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			Debug.LogError("EState mot MatchOver!! Cur State: " + GetState());
 			return;
 		}
-		bool flag = false;
+		bool isWin = false;
 		int hostPlayerRank = 0;
 		Player hostPlayer = Singleton<PlayerManager>.Instance().GetHostPlayer();
 		if (hostPlayer != null && hostPlayer.GetRaceInfo().IsFinish())
@@ -424,7 +424,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			// A host who has not finished keeps rank 0 and counts as failed.
 			if (hostPlayerRank <= 3)
 			{
-				flag = true;
+				isWin = true;
 			}
 		}
 		if ((bool)mUipInGame)
@@ -435,7 +435,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			}
 			mUipInGame.ClearUi();
 		}
-		if (flag)
+		if (isWin)
 		{
 			Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.Finish);
 		}
@@ -443,47 +443,47 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 		{
 			Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.NotFinish);
 		}
-		// num starts as the coins collected during the race and ends as the total credited to the
+		// totalMoney starts as the coins collected during the race and ends as the total credited to the
 		// wallet.
-		int num = hostPlayer.GetMoney();
-		int num2 = 0;
+		int totalMoney = hostPlayer.GetMoney();
+		int rewardMoney = 0;
 		if (mGCData.mIsStoryMode)
 		{
 			if ((bool)mGameResult)
 			{
 				if (EMATCH_TYPE.Against == (EMATCH_TYPE)mGCData.mCCD.mMatchType)
 				{
-					flag = hostPlayerRank == 1;
-					num += CalculateAdditionMoney(num);
+					isWin = hostPlayerRank == 1;
+					totalMoney += CalculateAdditionMoney(totalMoney);
 					int finalAgainstDistance = mUipInGame.GetFinalAgainstDistance();
-					int num3 = 0;
+					int stars = 0;
 					if (hostPlayerRank == 1)
 					{
 						// Stars by lead distance: reaching mLeadDistance[0] gives 3, [1] gives 2,
 						// any win below that gives 1; a loss gives 0.
 						if (finalAgainstDistance >= mGCData.mCCD.mLeadDistance[0])
 						{
-							num3 = 3;
+							stars = 3;
 						}
 						else if (finalAgainstDistance >= mGCData.mCCD.mLeadDistance[1])
 						{
-							num3 = 2;
+							stars = 2;
 						}
 						else
 						{
-							num3 = 1;
+							stars = 1;
 						}
 					}
-					CareerManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), num3);
+					CareerManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), stars);
 					if (hostPlayerRank == 1)
 					{
 						// Reward is indexed by rank minus one, so only ranks with a reward entry
 						// may reach here.
-						num2 += mGCData.mCCD.mReward[hostPlayerRank - 1];
+						rewardMoney += mGCData.mCCD.mReward[hostPlayerRank - 1];
 					}
-					num2 += CalculateAdditionMoney(num2);
-					mGameResult.ShowAgainstResult((hostPlayerRank != 1) ? false : true, false, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank != 1) ? 7 : 1, num2, num, CareerManager.Instance().GetBestTime(mGCData.mCCD.mCareerLevel, mGCData.mCCD.mChildId), num3, hostPlayer.GetFrgment());
-					num += num2;
+					rewardMoney += CalculateAdditionMoney(rewardMoney);
+					mGameResult.ShowAgainstResult((hostPlayerRank != 1) ? false : true, false, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank != 1) ? 7 : 1, rewardMoney, totalMoney, CareerManager.Instance().GetBestTime(mGCData.mCCD.mCareerLevel, mGCData.mCCD.mChildId), stars, hostPlayer.GetFrgment());
+					totalMoney += rewardMoney;
 					if (hostPlayerRank == 1)
 					{
 						if (CareerManager.Instance().IsFirsitFinish(mGCData.mCCD.mCareerLevel))
@@ -494,21 +494,21 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 				}
 				else
 				{
-					num += CalculateAdditionMoney(num);
+					totalMoney += CalculateAdditionMoney(totalMoney);
 					// Stars for normal races: rank 1 gives 3, rank 2 gives 2, rank 3 gives 1,
 					// anything else 0.
 					if (hostPlayer.GetRaceInfo().IsFinish())
 						CareerManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank <= 3) ? (3 - hostPlayerRank + 1) : 0);
-					if (flag)
+					if (isWin)
 					{
-						num2 += mGCData.mCCD.mReward[hostPlayerRank - 1];
+						rewardMoney += mGCData.mCCD.mReward[hostPlayerRank - 1];
 					}
-					num2 += CalculateAdditionMoney(num2);
-					mGameResult.ShowResult(flag, false, hostPlayer.GetRaceInfo().GetTotalFinishTime(), hostPlayerRank, num2, num, CareerManager.Instance().GetBestTime(mGCData.mCCD.mCareerLevel, mGCData.mCCD.mChildId), hostPlayer.GetFrgment());
-					num += num2;
+					rewardMoney += CalculateAdditionMoney(rewardMoney);
+					mGameResult.ShowResult(isWin, false, hostPlayer.GetRaceInfo().GetTotalFinishTime(), hostPlayerRank, rewardMoney, totalMoney, CareerManager.Instance().GetBestTime(mGCData.mCCD.mCareerLevel, mGCData.mCCD.mChildId), hostPlayer.GetFrgment());
+					totalMoney += rewardMoney;
 				}
 			}
-			if (flag)
+			if (isWin)
 			{
 				CareerManager.Instance().UnlockNextMap(mGCData.mCCD);
 			}
@@ -518,21 +518,21 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			// Quick matches credit no race reward; only collected coins plus bonuses are added.
 			if (hostPlayer.GetRaceInfo().IsFinish())
 				QuickMatchManager.Instance().SaveCareer(mGCData.mCCD, hostPlayer.GetRaceInfo().GetTotalFinishTime(), (hostPlayerRank <= 3) ? (3 - hostPlayerRank + 1) : 0);
-			num += CalculateAdditionMoney(num);
+			totalMoney += CalculateAdditionMoney(totalMoney);
 			if ((bool)mGameResult)
 			{
-				mGameResult.ShowQuickResult(flag, false, hostPlayer.GetRaceInfo().GetTotalFinishTime(), hostPlayerRank, 0, num, QuickMatchManager.Instance().GetBestTime(mGCData.mCCD.mCareerLevel, mGCData.mCCD.mChildId), hostPlayer.GetFrgment());
+				mGameResult.ShowQuickResult(isWin, false, hostPlayer.GetRaceInfo().GetTotalFinishTime(), hostPlayerRank, 0, totalMoney, QuickMatchManager.Instance().GetBestTime(mGCData.mCCD.mCareerLevel, mGCData.mCCD.mChildId), hostPlayer.GetFrgment());
 			}
-			if (flag)
+			if (isWin)
 			{
 				QuickMatchManager.Instance().UnlockNextMap(mGCData.mCCD);
 			}
 		}
-		WalletManager.Instance().MoneyAddition(num);
+		WalletManager.Instance().MoneyAddition(totalMoney);
 		SetState(GCNormalSpeed.EState.Finish);
 		// Moves straight to FinishEnd so the next touch can leave the match.
 		OnRaceWaitTimer(2);
-		if (flag)
+		if (isWin)
 		{
 			AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_Victor, 1u);
 			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 9, 1u);
@@ -555,8 +555,8 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			CareerManager.Instance().UpdateMatchResultFail(EMATCH_TYPE.NormalSpeed);
 		}
 		// Collected and reward coins together are counted for the coin achievement and task.
-		AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_CoinPick, (uint)num);
-		TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Currency_Get, 1, (uint)num);
+		AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_CoinPick, (uint)totalMoney);
+		TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Currency_Get, 1, (uint)totalMoney);
 	}
 
 	/// <summary>
@@ -566,9 +566,9 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 	/// </summary>
 	private int CalculateAdditionMoney(int getMoney)
 	{
-		int num = PrivilegeManager.Instance().CalculateRaceReward(EAdditionReward.AR_GoldCoin, getMoney) - getMoney;
-		num = (int)((float)num + (float)getMoney * CharacterManager.Instance().GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd));
-		return (int)((float)num + (float)getMoney * PetManager.Instance().GetCurPetSkillRatio(ESkillType.ST_GoldAdd));
+		int addition = PrivilegeManager.Instance().CalculateRaceReward(EAdditionReward.AR_GoldCoin, getMoney) - getMoney;
+		addition = (int)((float)addition + (float)getMoney * CharacterManager.Instance().GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd));
+		return (int)((float)addition + (float)getMoney * PetManager.Instance().GetCurPetSkillRatio(ESkillType.ST_GoldAdd));
 	}
 
 	/// <summary>
@@ -783,8 +783,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 	/// </summary>
 	public virtual void OnRaceWaitTimer(int userData)
 	{
-		int num = userData;
-		if (num == 0)
+		if (userData == 0)
 		{
 			ObjectLoader.HidePreLoad();
 			Singleton<GameCtrlManager>.Instance().EndLoadScene();
@@ -807,13 +806,13 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			Singleton<SceneDirectorManager>.Instance().Start(ESCENE_EFFECT_CONTROL_TYPE.All);
 			SetState(GCNormalSpeed.EState.WaitCountDown);
 		}
-		else if (num == 1)
+		else if (userData == 1)
 		{
 			if ((bool)mUipInGame)
 			{
 				mUipInGame.Show();
 			}
-			bool flag = false;
+			bool tipsShown = false;
 			if (mFirstNormalSpeed && EMATCH_TYPE.NormalSpeed == (EMATCH_TYPE)mGCData.mCCD.mMatchType)
 			{
 				// The first-time tips pause the game and start the countdown only from their OK
@@ -825,7 +824,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 					uipNormalSpeedTips.ShowModal();
 					uipNormalSpeedTips.mOkCallBack = mUipGameCountDown.BeginCountDown;
 				}
-				flag = true;
+				tipsShown = true;
 				// The tip is marked as seen at once and saved in player settings, so it shows only
 				// once even if the race is quit.
 				PassFirstNormalSpeed();
@@ -839,7 +838,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 					uipAgainstSpeedTips.ShowModal();
 					uipAgainstSpeedTips.mOkCallBack = mUipGameCountDown.BeginCountDown;
 				}
-				flag = true;
+				tipsShown = true;
 				PassFirstAgainstSpeed();
 			}
 			if (EMATCH_TYPE.Against == (EMATCH_TYPE)mGCData.mCCD.mMatchType)
@@ -847,7 +846,7 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 				mUipInGame.OpenAgainstDistance();
 			}
 			Singleton<GameCtrlManager>.Instance().SetCanBack(true);
-			if ((bool)mUipGameCountDown && !flag)
+			if ((bool)mUipGameCountDown && !tipsShown)
 			{
 				mUipGameCountDown.BeginCountDown();
 			}
@@ -866,19 +865,19 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 			}
 			InitPos();
 		}
-		else if (num == 2)
+		else if (userData == 2)
 		{
 			SetState(GCNormalSpeed.EState.FinishEnd);
 		}
-		else if (num == 3)
+		else if (userData == 3)
 		{
 			MatchFinish();
 		}
-		else if (num == 4)
+		else if (userData == 4)
 		{
 			Singleton<ScreenBillboardManager>.Instance().DestroyBillboard(mFinishEffectId);
 		}
-		else if (num == 5)
+		else if (userData == 5)
 		{
 			// Computer cars that have not finished are set to finish, so the rankings and result
 			// can settle.
