@@ -35,9 +35,8 @@ public class GamePusherManager
   /// </summary>
   public virtual void ShowPushUnit()
   {
-    GamePusherManager gamePusherManager = this;
     if (!mShowPush)
-      gamePusherManager.InternalShowPage();
+      InternalShowPage();
     mShowPush = true;
   }
 
@@ -46,8 +45,7 @@ public class GamePusherManager
   /// </summary>
   public virtual void GameShowPushUnit()
   {
-    GamePusherManager gamePusherManager = this;
-    gamePusherManager.InternalShowPage();
+    InternalShowPage();
   }
 
   public virtual bool IsAutoShow()
@@ -62,7 +60,7 @@ public class GamePusherManager
   private void InternalShowPage()
   {
     string content = null;
-    int state = 0;
+    int pageTag = 0;
     if (mPushUnit != null)
     {
       content = mPushUnit.GetContent();
@@ -77,10 +75,10 @@ public class GamePusherManager
         switch (mPushUnit.ucDialogType)
         {
           case 1:
-            state = 0;
+            pageTag = 0;
             break;
           case 2:
-            state = 1;
+            pageTag = 1;
             break;
         }
       }
@@ -95,7 +93,7 @@ public class GamePusherManager
     if (promotePage && !promotePage.IsVisible())
     {
       promotePage.SetContent(content);
-      promotePage.SetPageTag(state);
+      promotePage.SetPageTag(pageTag);
       promotePage.ShowModal();
     }
   }
