@@ -100,23 +100,23 @@ public class CareerManager
 
 		// A stored array replaces the default as is, so its length is whatever was saved;
 		// UpdateLoseFirstGame checks the length before indexing.
-		byte[] array = PlayerSettingsManager.Instance().GetByteArray(CAREER_FIRST_LEVEL_LOSE);
-		if (array != null)
+		byte[] firstLoseLevelCount = PlayerSettingsManager.Instance().GetByteArray(CAREER_FIRST_LEVEL_LOSE);
+		if (firstLoseLevelCount != null)
 		{
-			mFirstLoseLevelCount = array;
+			mFirstLoseLevelCount = firstLoseLevelCount;
 		}
 
 		SystemCaller.Instance().Log("========== During HotBloodRacing Init 001_005==========");
 
-		byte[] array2 = PlayerSettingsManager.Instance().GetByteArray(CAREER_MATCH_RESULT_SUCC);
-		if (array2 != null)
+		byte[] matchResultSucc = PlayerSettingsManager.Instance().GetByteArray(CAREER_MATCH_RESULT_SUCC);
+		if (matchResultSucc != null)
 		{
-			mMatchResultSucc = array2;
+			mMatchResultSucc = matchResultSucc;
 		}
-		byte[] array3 = PlayerSettingsManager.Instance().GetByteArray(CAREER_MATCH_RESULT_FAIL);
-		if (array3 != null)
+		byte[] matchResultFail = PlayerSettingsManager.Instance().GetByteArray(CAREER_MATCH_RESULT_FAIL);
+		if (matchResultFail != null)
 		{
-			mMatchResultFail = array3;
+			mMatchResultFail = matchResultFail;
 		}
 	}
 
@@ -259,12 +259,12 @@ public class CareerManager
 		{
 			return;
 		}
-		string text = GetModeName(ccd.mMatchType) + ":" + ccd.mMapDesc;
+		string toast = GetModeName(ccd.mMatchType) + ":" + ccd.mMapDesc;
 		if (TestDriveManager.Instance().GetCurrentCanTestDrive())
 		{
-			text += "\n" + GameMessageManager.Instance().GetString(1125);
+			toast += "\n" + GameMessageManager.Instance().GetString(1125);
 		}
-		SystemCaller.Instance().CreateToast(text);
+		SystemCaller.Instance().CreateToast(toast);
 	}
 
 	/// <summary>
@@ -359,12 +359,12 @@ public class CareerManager
 		CareerData career = GetCareer(levelId);
 		if (career != null && career.mChildData != null)
 		{
-			int num = 0;
-			CareerChildData[] mChildData = career.mChildData;
-			int num2 = mChildData.Length;
-			for (int i = 0; i < num2; i++)
+			int passedCount = 0;
+			CareerChildData[] children = career.mChildData;
+			int childCount = children.Length;
+			for (int i = 0; i < childCount; i++)
 			{
-				CareerChildData childData = mChildData[i];
+				CareerChildData childData = children[i];
 				if (childData != null)
 				{
 					// One unpassed stage ends the check early; null entries leave the counter
@@ -373,10 +373,10 @@ public class CareerManager
 					{
 						return false;
 					}
-					num++;
+					passedCount++;
 				}
 			}
-			return num2 == num;
+			return childCount == passedCount;
 		}
 		return false;
 	}
@@ -398,22 +398,22 @@ public class CareerManager
 
 	public virtual int GetCareerChildPassCount(int levelId)
 	{
-		int num = 0;
+		int passCount = 0;
 		CareerData career = GetCareer(levelId);
 		if (career != null)
 		{
-			CareerChildData[] mChildData = career.mChildData;
-			int num2 = mChildData.Length;
-			for (int i = 0; i < num2; i++)
+			CareerChildData[] children = career.mChildData;
+			int childCount = children.Length;
+			for (int i = 0; i < childCount; i++)
 			{
-				CareerChildData careerChildData = mChildData[i];
+				CareerChildData careerChildData = children[i];
 				if (careerChildData != null && FINISH_NEED_STAR_COUNT <= GetStarCount(levelId, careerChildData.mChildId))
 				{
-					num++;
+					passCount++;
 				}
 			}
 		}
-		return num;
+		return passCount;
 	}
 
 	public virtual CareerData GetCareer(int levelId)
@@ -514,28 +514,28 @@ public class CareerManager
 		{
 			return;
 		}
-		bool flag = false;
+		bool changed = false;
 		// A stored best of -1, or a time below one second after truncation, counts as no record
 		// and is overwritten.
-		int num = (int)GetBestTime(ccd.mCareerLevel, ccd.mChildId);
-		if (num <= 0)
+		int bestTime = (int)GetBestTime(ccd.mCareerLevel, ccd.mChildId);
+		if (bestTime <= 0)
 		{
 			PlayerSettingsManager.Instance().SetFloat(StringEx.ComposeString(CAREER_TIME_PATH, new int[2] { ccd.mCareerLevel, ccd.mChildId }), time);
-			flag = true;
+			changed = true;
 		}
 		else if (time < GetBestTime(ccd.mCareerLevel, ccd.mChildId))
 		{
 			PlayerSettingsManager.Instance().SetFloat(StringEx.ComposeString(CAREER_TIME_PATH, new int[2] { ccd.mCareerLevel, ccd.mChildId }), time);
-			flag = true;
+			changed = true;
 		}
 		// Stars only ever rise; a worse run keeps the earlier count.
 		if (star > GetStarCount(ccd.mCareerLevel, ccd.mChildId))
 		{
 			PlayerSettingsManager.Instance().SetInt(StringEx.ComposeString(CAREER_STAR_PATH, new int[2] { ccd.mCareerLevel, ccd.mChildId }), star);
-			flag = true;
+			changed = true;
 		}
 		// Writes to disk only when something improved.
-		if (flag)
+		if (changed)
 		{
 			PlayerSettingsManager.Instance().Save();
 		}
@@ -801,7 +801,7 @@ public class CareerManager
 		{
 			return false;
 		}
-		List<CareerChildData> list = new List<CareerChildData>();
+		List<CareerChildData> childList = new List<CareerChildData>();
 		for (int i = 0; i < childCount; i++)
 		{
 			CareerChildData careerChildData = new CareerChildData();
@@ -848,9 +848,9 @@ public class CareerManager
 				careerChildData.mReward[k] = csv.ReadInt();
 			}
 			csv.NextLine();
-			list.Add(careerChildData);
+			childList.Add(careerChildData);
 		}
-		cd.mChildData = list.ToArray();
+		cd.mChildData = childList.ToArray();
 		return true;
 	}
 
