@@ -91,12 +91,12 @@ public class PlayerInfoManager
         mIsPresentInitGift = PlayerSettingsManager.Instance().GetBoolean("PlayerInfoManager_IsPresentInitGift", false);
         mIsOnceBuyItem = PlayerSettingsManager.Instance().GetBoolean("PlayerInfoManager_IsOnceBuyItem", false);
 
-        var enumType = Enum.GetValues(typeof (EPropertyType));
-        if (enumType != null)
-            for (var index = 0; index < enumType.Length; index++)
+        var propTypes = Enum.GetValues(typeof (EPropertyType));
+        if (propTypes != null)
+            for (var index = 0; index < propTypes.Length; index++)
             {
-                var obj = Convert.ToInt32(enumType.GetValue(index));
-                mPropDict.Add(obj.ToString(), "0");
+                var propId = Convert.ToInt32(propTypes.GetValue(index));
+                mPropDict.Add(propId.ToString(), "0");
             }
 
         // The dictionary is seeded with "0" for every EPropertyType value before the load, and
@@ -1016,8 +1016,8 @@ public class PlayerInfoManager
         BuyItem(mAutoBuyProp, 10);
         mAutoBuyProp = 0;
 
-        var str = GameMessageManager.Instance().GetString(1015).ComposeString(10, prop);
-        SystemCaller.Instance().CreateToast(str, 3);
+        var toast = GameMessageManager.Instance().GetString(1015).ComposeString(10, prop);
+        SystemCaller.Instance().CreateToast(toast, 3);
 
         SetToBuyItem(0);
         Singleton<PauseManager>.Instance().Resume();
@@ -1093,8 +1093,8 @@ public class PlayerInfoManager
             {
                 // The second dialog needs IAP unit 10002 for its extra text. If it is missing, the
                 // flow resumes the game and returns.
-                var miao = PurchaseManager.Instance().GetIAPUnit(10002);
-                if (miao == null)
+                var iapUnit = PurchaseManager.Instance().GetIAPUnit(10002);
+                if (iapUnit == null)
                 {
                     Singleton<PauseManager>.Instance().Resume();
                     return;
@@ -1105,7 +1105,7 @@ public class PlayerInfoManager
                 dialog.mOKText = GameMessageManager.Instance().GetString(1115);
                 dialog.mCancelText = GameMessageManager.Instance().GetString(1066);
                 dialog.mExText = GameMessageManager.Instance().GetString(1147)
-                    .ComposeString(miao.mValue, miao.mDesc);
+                    .ComposeString(iapUnit.mValue, iapUnit.mDesc);
                 dialog.mExOperatorType = EIAPAction.PurchaseGem_Meal_B;
                 dialog.mOKCallBack = GotoPurchaseInGame;
                 dialog.mCancelCallBack = OnPauseGameCancelBuyInGame;
