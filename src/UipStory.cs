@@ -111,7 +111,7 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		for (int i = 0; i < mCareerBox.Length; i++)
 		{
 			mCareerBox[i].SetSelected(false);
-			((UiControl)mCareerBox[i]).StopAllActions();
+			mCareerBox[i].StopAllActions();
 			mCareerBox[i].ResetPos();
 		}
 	}
@@ -244,7 +244,7 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 			// actions.
 			UiSequence action = UiSequence.Create(UiJumpBy.Create(mJumpTime, new Vector2(0, 0), mJumpHeight, (uint)mJumpCount), UiDelayTime.Create(mJumpDelay));
 			careerBox.SetSelected(true);
-			((UiControl)careerBox).RunUiAction(UiRepeatForever.Create(UiEaseSineIn.Create(action)));
+			careerBox.RunUiAction(UiRepeatForever.Create(UiEaseSineIn.Create(action)));
 			// The fleet id doubles as the star count, so career 3 lights stars 0 to 2.
 			PlayStarAnim(fleetId);
 		}
@@ -293,15 +293,15 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		{
 			UiBox uiBox = mCareerStar[i];
 			uiBox.SetAlpha(0);
-			((UiControl)uiBox).StopAllActions();
+			uiBox.StopAllActions();
 			if (starCnt <= i)
 			{
 				continue;
 			}
-			((UiControl)uiBox).SetPivotScale(mScaleFrom, mScaleFrom);
+			uiBox.SetPivotScale(mScaleFrom, mScaleFrom);
 			UiDelayTime action = UiDelayTime.Create(mStarDeltaTime * (float)i);
 			UiEaseExpIn action2 = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
-			((UiControl)uiBox).RunUiAction(UiSequence.Create(action, action2));
+			uiBox.RunUiAction(UiSequence.Create(action, action2));
 		}
 	}
 
@@ -309,9 +309,9 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		for (int i = 0; i < mCareerBox.Length; i++)
 		{
 			UiCareerBox careerBox = mCareerBox[i];
-			((UiControl)careerBox).SetAlpha(0f);
-			((UiControl)careerBox).StopAllActions();
-			((UiControl)careerBox).SetPivotScale(mScaleFrom, mScaleFrom);
+			careerBox.SetAlpha(0f);
+			careerBox.StopAllActions();
+			careerBox.SetPivotScale(mScaleFrom, mScaleFrom);
 			UiDelayTime action = UiDelayTime.Create(mStarDeltaTime * (float)i);
 			UiEaseExpIn action2 = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
 			// Only the last box, which also starts latest, carries the callback, so AfterShowAnim
@@ -320,11 +320,11 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 			{
 				UiCallFunc callFunc = UiCallFunc.Create(this);
 				callFunc.mCallFunc = AfterShowAnim;
-				((UiControl)careerBox).RunUiAction(UiSequence.Create(action, action2, callFunc));
+				careerBox.RunUiAction(UiSequence.Create(action, action2, callFunc));
 			}
 			else
 			{
-				((UiControl)careerBox).RunUiAction(UiSequence.Create(action, action2));
+				careerBox.RunUiAction(UiSequence.Create(action, action2));
 			}
 		}
 	}
@@ -355,7 +355,7 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		UiEaseExpIn action = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
 		UiCallFunc callFunc = UiCallFunc.Create(this);
 		callFunc.mCallFunc = AfterFacebookAnim;
-		((UiControl)mCareerImg).RunUiAction(UiSequence.Create(action, callFunc));
+		mCareerImg.RunUiAction(UiSequence.Create(action, callFunc));
 	}
 
 	private void AfterFacebookAnim(){
