@@ -131,31 +131,31 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 		{
 			return;
 		}
-		string text = string.Empty;
+		string stateText = string.Empty;
 		if (CareerManager.Instance().GetCareerIsLock(fleetId))
 		{
-			text = GameMessageManager.Instance().GetString(1099);
+			stateText = GameMessageManager.Instance().GetString(1099);
 			careerBox.SetLock(true);
-			careerBox.SetCareerState(text);
+			careerBox.SetCareerState(stateText);
 		}
 		else
 		{
 			careerBox.SetLock(false);
 			CareerData career = CareerManager.Instance().GetCareer(fleetId);
-			int mChildCount = career.mChildCount;
+			int childCount = career.mChildCount;
 			int careerChildPassCount = CareerManager.Instance().GetCareerChildPassCount(fleetId);
 			// When every child stage is passed the box shows only the finish text, which is empty
 			// until the career counts as finished; the composed count text is not used there.
-			if (mChildCount == careerChildPassCount)
+			if (childCount == careerChildPassCount)
 			{
-				string text2 = (!CareerManager.Instance().IsFinishCareer(fleetId)) ? string.Empty : GameMessageManager.Instance().GetString(1100);
-				text = StringEx.ComposeString(GameMessageManager.Instance().GetString(1101), careerChildPassCount, mChildCount, text2);
-				careerBox.SetCareerState(text2);
+				string finishText = (!CareerManager.Instance().IsFinishCareer(fleetId)) ? string.Empty : GameMessageManager.Instance().GetString(1100);
+				stateText = StringEx.ComposeString(GameMessageManager.Instance().GetString(1101), careerChildPassCount, childCount, finishText);
+				careerBox.SetCareerState(finishText);
 			}
 			else
 			{
-				text = StringEx.ComposeString(GameMessageManager.Instance().GetString(1102), careerChildPassCount, mChildCount);
-				careerBox.SetCareerState(text);
+				stateText = StringEx.ComposeString(GameMessageManager.Instance().GetString(1102), careerChildPassCount, childCount);
+				careerBox.SetCareerState(stateText);
 			}
 		}
 	}
@@ -300,8 +300,8 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 			}
 			uiBox.SetPivotScale(mScaleFrom, mScaleFrom);
 			UiDelayTime action = UiDelayTime.Create(mStarDeltaTime * (float)i);
-			UiEaseExpIn action2 = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
-			uiBox.RunUiAction(UiSequence.Create(action, action2));
+			UiEaseExpIn showAction = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
+			uiBox.RunUiAction(UiSequence.Create(action, showAction));
 		}
 	}
 
@@ -313,18 +313,18 @@ public class UipStory : UiPageValteLin, IUnlockAllLevel, ITutorial {
 			careerBox.StopAllActions();
 			careerBox.SetPivotScale(mScaleFrom, mScaleFrom);
 			UiDelayTime action = UiDelayTime.Create(mStarDeltaTime * (float)i);
-			UiEaseExpIn action2 = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
+			UiEaseExpIn showAction = UiEaseExpIn.Create(UiSpawn.Create(UiScaleTo.Create(mAnimTime, 1f), UiFadeIn.Create(mAnimTime)));
 			// Only the last box, which also starts latest, carries the callback, so AfterShowAnim
 			// runs once after all boxes have appeared.
 			if (i == mCareerBox.Length - 1)
 			{
 				UiCallFunc callFunc = UiCallFunc.Create(this);
 				callFunc.mCallFunc = AfterShowAnim;
-				careerBox.RunUiAction(UiSequence.Create(action, action2, callFunc));
+				careerBox.RunUiAction(UiSequence.Create(action, showAction, callFunc));
 			}
 			else
 			{
-				careerBox.RunUiAction(UiSequence.Create(action, action2));
+				careerBox.RunUiAction(UiSequence.Create(action, showAction));
 			}
 		}
 	}
