@@ -49,9 +49,8 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	protected override void OnShow()
 	{
-		UipRaceReady uipRaceReady = this;
-		uipRaceReady.SetChanllengeData(Singleton<RaceReadyManager>.Instance().GetChanllengeData());
-		uipRaceReady.ReFlashItemPrice();
+		SetChanllengeData(Singleton<RaceReadyManager>.Instance().GetChanllengeData());
+		ReFlashItemPrice();
 		ReFlashDriverInfo();
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
@@ -59,7 +58,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		}
 		PlayerInfoManager.Instance().RegisterNotify(this);
 		WalletManager.Instance().RegisterNotify(this);
-		uipRaceReady.ReFlashPropNum();
+		ReFlashPropNum();
 		RaidManager.Instance().RegisterNotify(this);
 		TaskManager.Instance().RegisterNotify(this);
 		AchievementManager.Instance().RegisterNotify(this);
@@ -91,7 +90,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		{
 			mRRRightPad.mTitle.SetText(string.Empty);
 		}
-		uipRaceReady.ReFlashPerformance();
+		ReFlashPerformance();
 		mCarView.ShowCraft(GarageManager.Instance().GetSelectedCarId());
 		mCarView.ShowPet((int)PetManager.Instance().GetCurPetID());
 		int characterId = 0;
@@ -281,34 +280,33 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	private bool DoButtonAction(UiControl button)
 	{
-		UipRaceReady uipRaceReady = this;
 		if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mAccPropBtn))
 		{
-			uipRaceReady.SelectAccProp();
+			SelectAccProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mAttackPropBtn))
 		{
-			uipRaceReady.SelectAttackProp();
+			SelectAttackProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mShadowPropBtn))
 		{
-			uipRaceReady.SelectShadowProp();
+			SelectShadowProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mShieldPropBtn))
 		{
-			uipRaceReady.SelectShieldProp();
+			SelectShieldProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mCarShopBtn))
 		{
-			uipRaceReady.GoCarShop();
+			GoCarShop();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mGoOnBtn))
 		{
-			uipRaceReady.StartNewMatch();
+			StartNewMatch();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRRightPad.mGotoDriverBtn))
 		{
-			uipRaceReady.GoDriverPage();
+			GoDriverPage();
 		}
 		return false;
 	}
@@ -479,10 +477,9 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public override void OnButtonClick(UiButton button, int type)
 	{
-		UipRaceReady uipRaceReady = this;
 		if (type == 0)
 		{
-			uipRaceReady.DoButtonAction(button);
+			DoButtonAction(button);
 		}
 	}
 
@@ -492,14 +489,12 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 
 	public virtual void OnChangeWallet(int curValue)
 	{
-		UipRaceReady uipRaceReady = this;
-		uipRaceReady.ReFlashItemPrice();
+		ReFlashItemPrice();
 	}
 
 	public virtual void OnChangeGem(int curValue)
 	{
-		UipRaceReady uipRaceReady = this;
-		uipRaceReady.ReFlashItemPrice();
+		ReFlashItemPrice();
 	}
 
 	/// <summary>
