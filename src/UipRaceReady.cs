@@ -76,9 +76,9 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 				string job = ccd.mCareerLevel.ToString();
 				// The child id is shown one-based, so id 0 appears as "-1" after the career level.
 				string number = (ccd.mChildId + 1).ToString();
-				string text = QuickMatchManager.Instance().GetModeName(ccd.mMatchType);
-				string text2 = ccd.mMapDesc;
-				mRRRightPad.mTitle.SetText(job + "-" + number + "  " + text + "  " + text2);
+				string modeName = QuickMatchManager.Instance().GetModeName(ccd.mMatchType);
+				string mapDesc = ccd.mMapDesc;
+				mRRRightPad.mTitle.SetText(job + "-" + number + "  " + modeName + "  " + mapDesc);
 				mRRRightPad.mRecPerformance.SetCurValue(ccd.mRecommandScores);
 			}
 			else
@@ -122,15 +122,15 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	private void ReFlashItemPrice()
 	{
-		int num = 200000;
+		int price = 200000;
 		if (!WalletManager.Instance().CanFristPurchase())
 		{
-			num = (int)(0.8f * (float)num);
+			price = (int)(0.8f * (float)price);
 		}
-		mRRLeftPad.mAccPropBtn.SetText(num.ToString());
-		mRRLeftPad.mAttackPropBtn.SetText(num.ToString());
-		mRRLeftPad.mShadowPropBtn.SetText(num.ToString());
-		mRRLeftPad.mShieldPropBtn.SetText(num.ToString());
+		mRRLeftPad.mAccPropBtn.SetText(price.ToString());
+		mRRLeftPad.mAttackPropBtn.SetText(price.ToString());
+		mRRLeftPad.mShadowPropBtn.SetText(price.ToString());
+		mRRLeftPad.mShieldPropBtn.SetText(price.ToString());
 	}
 
 	private void ReFlashPerformance()
@@ -175,21 +175,21 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		{
 			mRRRightPad.mDriverBg.SetTexture(ObjectLoader.LoadTexture2D(curCharacter.GetHeadPicPath()));
 			curCharacter.ReachMaxLevel();
-			int num = 0;
+			int labelIndex = 0;
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(curCharacter.mSkillList);
 			while (enumerator.MoveNext())
 			{
 				SkillInfo item = (SkillInfo)enumerator.Current;
 				string skillDesc = item.GetSkillDesc();
-				mRRRightPad.mDriverAttrValue[num].SetText(StringEx.ComposeString(skillDesc, item.GetCurRatio()));
-				num++;
+				mRRRightPad.mDriverAttrValue[labelIndex].SetText(StringEx.ComposeString(skillDesc, item.GetCurRatio()));
+				labelIndex++;
 			}
 		}
 		else
 		{
 			mRRRightPad.mDriverBg.SetTexture(mUnkonwDriverBg);
-			int num2 = mRRRightPad.mDriverAttrValue.Length;
-			for (int i = 0; i < num2; i++)
+			int labelCount = mRRRightPad.mDriverAttrValue.Length;
+			for (int i = 0; i < labelCount; i++)
 			{
 				mRRRightPad.mDriverAttrValue[i].SetText(string.Empty);
 			}
@@ -253,22 +253,21 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public virtual void OnChangeProperty(int propType, int count)
 	{
-		int num = propType;
-		if (num == 1)
+		if (propType == 1)
 		{
 			mRRLeftPad.mAccPropCount.SetCurValue(count);
 		}
-		else if (num == 2)
+		else if (propType == 2)
 		{
 			mRRLeftPad.mAttackPropCount.SetCurValue(count);
 		}
 		else
 		{
-			if (num == 3)
+			if (propType == 3)
 			{
 				mRRLeftPad.mShadowPropCount.SetCurValue(count);
 			}
-			else if (num == 4)
+			else if (propType == 4)
 			{
 				mRRLeftPad.mShieldPropCount.SetCurValue(count);
 			}
@@ -439,22 +438,22 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		{
 			// Types 0, 1 and 2 set this page as the one to reopen before or after starting; type 3
 			// only requests the raid and continues in UpdateRaidState.
-			int mType = mCD.mType;
-			if (mType == 1)
+			int challengeType = mCD.mType;
+			if (challengeType == 1)
 			{
 				QuickMatchManager.Instance().QuickBegin(mCD);
 				Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetOpenPage(typeof(UipRaceReady));
 			}
-			else if (mType == 0)
+			else if (challengeType == 0)
 			{
 				CareerManager.Instance().CareerBegin(mCD);
 				Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetOpenPage(typeof(UipRaceReady));
 			}
-			else if (mType == 3)
+			else if (challengeType == 3)
 			{
 				RaidManager.Instance().PageRequestStartRaid();
 			}
-			else if (mType == 2)
+			else if (challengeType == 2)
 			{
 				Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetOpenPage(typeof(UipRaceReady));
 				PlayerRankerManager.Instance().BeginMatch();
@@ -541,8 +540,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public virtual void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
 	{
-		uint num = msgCode;
-		if (num == 1008u)
+		if (msgCode == 1008u)
 		{
 			if (3 == mCD.mType && IsVisible())
 			{
