@@ -540,7 +540,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public virtual void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
 	{
-		if (msgCode == 1008u)
+		if (msgCode == (uint)_MsgCode.MC_GET_RAID_ALLOW_START)
 		{
 			if (3 == mCD.mType && IsVisible())
 			{
