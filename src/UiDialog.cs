@@ -196,11 +196,10 @@ public class UiDialog :  UiPage {
 			GUI.Label(new Rect(0,0,0,0), string.Empty );
 		}
 		
-		UiDialog self = this;
 		// The screen is darkened before the resolution matrix and the page scale are applied.
 		// DrawDark also forces the identity matrix so the overlay covers the whole physical
 		// screen.
-		self.DrawDark();
+		DrawDark();
 						
 		if(IsScaleWithResolution())
 		{	
@@ -276,7 +275,7 @@ public class UiDialog :  UiPage {
 					{
 						// Only the left button starts a drag, but both buttons capture the page so
 						// the mouse-up comes back here.
-						if(Event.current.button == 0 && self.IsMouseInDragRect())
+						if(Event.current.button == 0 && IsMouseInDragRect())
 						{
 							_IsDraging = true;
 						}
