@@ -265,13 +265,12 @@ public class InputManager
 
     public virtual void ResetInputState()
     {
-        InputManager this_ = this;
         int i = 0;
 
         // A reset requested by ResetInputAxes is applied here at frame end. Until then, the
         // guarded queries report nothing.
-        if (this_.IsResetInputAxes()) this_.ResetInputReal();
-        this_.SetResetInputAxes(false);
+        if (IsResetInputAxes()) ResetInputReal();
+        SetResetInputAxes(false);
 
         // dpad input
         if (null != mInputDPadState)
@@ -289,7 +288,7 @@ public class InputManager
         {
             // Screen state is copied but not cleared. A button stays pressed until
             // SetScreenInput(false) or ResetScreenInputState.
-            for (i = 0; i < this_.mScreenInputCount; i++)
+            for (i = 0; i < mScreenInputCount; i++)
             {
                 mScreenDPadLastState[i] = mScreenDPadState[i];
             }
@@ -316,8 +315,7 @@ public class InputManager
     /// </summary>
     public virtual void ResetInputAxes()
     {
-        InputManager this_ = this;
-        this_.SetResetInputAxes(true);
+        SetResetInputAxes(true);
     }
 
     private void ResetInputReal()
@@ -450,9 +448,8 @@ public class InputManager
     /// </summary>
     public virtual bool GetGameKeyPressed(EGameKey key)
     {
-        InputManager this_ = this;
         if (mBlockInput)  return false;
-        if (!this_.IsValidGameKey(key))  return false;
+        if (!IsValidGameKey(key))  return false;
         for(int i=0; i<mGameKeyMapping.Length; ++i)
         {
             KeyCode kc = mGameKeyMapping[i].GetKey(key);
@@ -477,9 +474,8 @@ public class InputManager
 
     public virtual bool GetGameKeyRelease(EGameKey key)
     {
-        InputManager this_ = this;
         if (mBlockInput)  return false;
-        if (!this_.IsValidGameKey(key)) return false;
+        if (!IsValidGameKey(key)) return false;
 
         for(int i=0; i<mGameKeyMapping.Length; ++i)
         {
@@ -520,9 +516,8 @@ public class InputManager
     /// </summary>
     public virtual bool GetGameKeyDown(EGameKey key)
     {
-        InputManager this_ = this;
         if (mBlockInput)  return false;
-        if (!this_.IsValidGameKey(key)) return false;
+        if (!IsValidGameKey(key)) return false;
 
         for(int i=0; i<mGameKeyMapping.Length; ++i)
         {
@@ -538,7 +533,7 @@ public class InputManager
             EScreenKey kc = mScreenToGameKeyMapping[i].GetKey(key);
             if(kc == EScreenKey.None)
                 continue;
-            EState pressed = this_.GetScreenInputState(kc);
+            EState pressed = GetScreenInputState(kc);
             if(pressed == EState.Pressed)
                 return true;
         }
@@ -547,10 +542,9 @@ public class InputManager
 
     public virtual bool GetGameKeyUp(EGameKey key)
     {
-        InputManager this_ = this;
 
         if (mBlockInput)  return false;
-        if (!this_.IsValidGameKey(key)) return false;
+        if (!IsValidGameKey(key)) return false;
 
         for(int i=0; i<mGameKeyMapping.Length; ++i)
         {
@@ -566,7 +560,7 @@ public class InputManager
             EScreenKey kc = mScreenToGameKeyMapping[i].GetKey(key);
             if(kc == EScreenKey.None)
                 continue;
-            EState pressed = this_.GetScreenInputState(kc);
+            EState pressed = GetScreenInputState(kc);
             if(pressed == EState.Pressed)
                 return false;
         }
@@ -580,8 +574,7 @@ public class InputManager
 
     public virtual void SetScreenInput(EScreenKey screenKey, bool press)
     {
-        InputManager this_ = this;
-        if (!this_.IsValidScreenKey(screenKey))
+        if (!IsValidScreenKey(screenKey))
             return;
         if(press)
             mScreenDPadState[(int)screenKey] = EState.Pressed;
@@ -591,14 +584,12 @@ public class InputManager
 
     public virtual bool IsScreenInputPress(EScreenKey screenKey)
     {
-        InputManager this_ = this;
-        return  ( ( this_.IsValidScreenKey(screenKey) ) && mScreenDPadState[(int)screenKey] == EState.Pressed ) ;
+        return  ( ( IsValidScreenKey(screenKey) ) && mScreenDPadState[(int)screenKey] == EState.Pressed ) ;
     }
 
     private EState GetScreenInputState(EScreenKey screenKey)
     {
-        InputManager this_ = this;
-        return ( this_.IsValidScreenKey(screenKey) ) ? mScreenDPadState[(int)screenKey] : EState.None;
+        return ( IsValidScreenKey(screenKey) ) ? mScreenDPadState[(int)screenKey] : EState.None;
     }
 
     public static Vector2 GetMousePosition()
@@ -629,10 +620,9 @@ public class InputManager
 
     public virtual bool IsAnyKeyPressed()
     {
-        InputManager this_ = this;
         if (mBlockInput) return false;
         // While a reset is pending, every non-_Force query reports no input.
-        if (this_.IsResetInputAxes()) return false;
+        if (IsResetInputAxes()) return false;
         for (int i = 0; i < mKeyCode.Length; i++)
         {
             if (UnityEngine.Input.GetKeyDown(mKeyCode[i])) return true;
@@ -642,32 +632,27 @@ public class InputManager
 
     public virtual bool GetKeyPressed(KeyCode keyCode)
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? UnityEngine.Input.GetKeyDown(keyCode) : false : false;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? UnityEngine.Input.GetKeyDown(keyCode) : false : false;
     }
 
     public virtual bool GetKeyRelease(KeyCode keyCode)
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? UnityEngine.Input.GetKeyUp(keyCode) : false : false;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? UnityEngine.Input.GetKeyUp(keyCode) : false : false;
     }
 
     public virtual bool GetKeyHold(KeyCode keyCode)
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? UnityEngine.Input.GetKey(keyCode) : false : false;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? UnityEngine.Input.GetKey(keyCode) : false : false;
     }
 
     public virtual float GetKeyMoveX()
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? mKeyMoveXValue : 0 : 0;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? mKeyMoveXValue : 0 : 0;
     }
 
     public virtual float GetKeyMoveY()
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? mKeyMoveYValue : 0 : 0;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? mKeyMoveYValue : 0 : 0;
     }
 
     //////////////////////////////////////////////////////////////////////////
@@ -700,9 +685,8 @@ public class InputManager
 
     public virtual bool IsAnyMousePressed()
     {
-        InputManager this_ = this;
         if (IsBlock()) return false;
-        if (this_.IsResetInputAxes()) return false;
+        if (IsResetInputAxes()) return false;
         for (int i = 0; i < this.mMouseButtonCount; i++)
         {
             if (IsMousePressed(EUnityMouseBtn.Left) ||
@@ -723,11 +707,10 @@ public class InputManager
     }
     public virtual bool IsMousePressed(EUnityMouseBtn button)
     {
-        InputManager this_ = this;
         if (IsBlock()) return false;
-        if (this_.IsResetInputAxes()) return false;
+        if (IsResetInputAxes()) return false;
         int key = (int)button;
-        if (!this_.IsValidMouseButton(key)) return false;
+        if (!IsValidMouseButton(key)) return false;
         // Edge test: pressed now and not pressed in the previous frame.
         bool ret = (mMouseButtonState[key] == EState.Pressed);
         if (ret) ret = (mMouseButtonLastState[key] == EState.None);
@@ -736,40 +719,35 @@ public class InputManager
 
     public virtual bool IsMouseRelease(EUnityMouseBtn button)
     {
-        InputManager this_ = this;
         if (IsBlock()) return false;
-        if (this_.IsResetInputAxes()) return false;
+        if (IsResetInputAxes()) return false;
         int key = (int)button;
-        if (!this_.IsValidMouseButton(key)) return false;
+        if (!IsValidMouseButton(key)) return false;
         bool ret = (mMouseButtonState[key] == EState.None);
         if (ret) ret = (mMouseButtonLastState[key] == EState.Pressed);
         return ret;
     }
     public virtual bool IsMouseHold(EUnityMouseBtn button)
     {
-        InputManager this_ = this;
         if (IsBlock()) return false;
-        if (this_.IsResetInputAxes()) return false;
+        if (IsResetInputAxes()) return false;
         int key = (int)button;
-        return (!this_.IsValidMouseButton(key)) ? false : (mMouseButtonState[key] == EState.Pressed);
+        return (!IsValidMouseButton(key)) ? false : (mMouseButtonState[key] == EState.Pressed);
     }
 
     public virtual float GetMouseScrollWheel()
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? mMouseScollWheelValue : 0 : 0;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? mMouseScollWheelValue : 0 : 0;
     }
 
     public virtual float GetMouseMoveX()
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? mMouseMoveXValue : 0 : 0;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? mMouseMoveXValue : 0 : 0;
     }
 
     public virtual float GetMouseMoveY()
     {
-        InputManager this_ = this;
-        return (!IsBlock()) ? (!this_.IsResetInputAxes()) ? mMouseMoveYValue : 0 : 0;
+        return (!IsBlock()) ? (!IsResetInputAxes()) ? mMouseMoveYValue : 0 : 0;
     }
 
     //////////////////////////////////////////////////////////////////////////
@@ -794,10 +772,9 @@ public class InputManager
     /// </summary>
     public virtual bool IsMousePressed_Force(EUnityMouseBtn button)
     {
-        InputManager this_ = this;
         if (IsBlock()) return false;
         int key = (int)button;
-        if (!this_.IsValidMouseButton(key)) return false;
+        if (!IsValidMouseButton(key)) return false;
 
         bool ret = (mMouseButtonState[key] == EState.Pressed);
         if (ret)  ret = (mMouseButtonLastState[key] == EState.None);
