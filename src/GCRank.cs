@@ -122,11 +122,11 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		{
 			// A lap count of 0 in the rank data means "not set", so the mode's total round count
 			// is used instead.
-			int num = (this.mGCData.mTotalLap != 0) ? this.mGCData.mTotalLap : dataRankMode.mTotalRound;
+			int totalLap = (this.mGCData.mTotalLap != 0) ? this.mGCData.mTotalLap : dataRankMode.mTotalRound;
 			Singleton<LevelManager>.Instance().LoadSPLevel(levelData.GetLevelID(), true);
 			Singleton<SceneDirectorManager>.Instance().CreateLevelDirector(this.mGCData.mCCD);
 			Singleton<SceneDirectorManager>.Instance().OnScenceInit();
-			Singleton<RaceManager>.Instance().ReadyNewRace(num);
+			Singleton<RaceManager>.Instance().ReadyNewRace(totalLap);
 			IndicatorManager.Instance().LoadIndicator(levelData.mSettingName);
 			RandomSceneItemManager.Instance().LoadItems(levelData.GetLevelID(), false, true);
 			// A null player is only logged; the later SetPlayerCraft call would still dereference
@@ -203,7 +203,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 					startPoint.mPoint = point;
 					traceHostPlayerPlayerCraft.SetPosition(startPoint.GetPoint());
 					traceHostPlayerPlayerCraft.ResetDirection(startPoint.GetRotation());
-					traceHostPlayerPlayerCraft.CalculateTrace(true, startPoint, num);
+					traceHostPlayerPlayerCraft.CalculateTrace(true, startPoint, totalLap);
 				}
 				// Holds the craft still until OnMatchBeginCountDown releases it.
 				traceHostPlayerPlayerCraft.SetWaitForStart(true);
@@ -308,7 +308,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			global::UnityEngine.Debug.Log("EState mot MatchOver!! Cur State: " + this.GetState());
 			return;
 		}
-		bool flag = false;
+		bool isWin = false;
 		int hostPlayerRank = 0;
 		Player hostPlayer = Singleton<PlayerManager>.Instance().GetHostPlayer();
 		if (hostPlayer != null && hostPlayer.GetRaceInfo().IsFinish())
@@ -322,7 +322,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			// check.
 			if (hostPlayerRank <= 3)
 			{
-				flag = true;
+				isWin = true;
 			}
 		}
 		if (this.mUipInGame)
@@ -333,7 +333,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			}
 			this.mUipInGame.ClearUi();
 		}
-		if (flag)
+		if (isWin)
 		{
 			Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.Finish);
 		}
@@ -365,7 +365,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		// Calls the timer handler directly with code 2 to enter FinishEnd at once, so a touch can
 		// now leave.
 		this.OnRaceWaitTimer(2);
-		if (flag)
+		if (isWin)
 		{
 			AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_Victor, 1u);
 			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 13, 1u);
@@ -381,10 +381,10 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 	/// </summary>
 	private int CalculateAdditionMoney(int getMoney)
 	{
-		int num = PrivilegeManager.Instance().CalculateRaceReward(EAdditionReward.AR_GoldCoin, getMoney) - getMoney;
+		int addition = PrivilegeManager.Instance().CalculateRaceReward(EAdditionReward.AR_GoldCoin, getMoney) - getMoney;
 		// The float result is cut toward zero when cast back to int.
-		num = (int)((float)num + (float)getMoney * CharacterManager.Instance().GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd));
-		return num;
+		addition = (int)((float)addition + (float)getMoney * CharacterManager.Instance().GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd));
+		return addition;
 	}
 
 	/// <summary>
