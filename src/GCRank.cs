@@ -607,7 +607,6 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 	/// </summary>
 	public virtual void OnRaceWaitTimer(int userData)
 	{
-		GCRank rank = this;
 		switch (userData)
 		{
 		case 0:
@@ -621,10 +620,10 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			}
 			// A 2.5 second black screen, then code 1 starts the countdown.
 			this.mRaceWaitTimer.Begin(2.5f, 1);
-			rank.ShowToast();
+			this.ShowToast();
 			Singleton<LevelManager>.Instance().PlayCurLevelMusic();
 			Singleton<SceneDirectorManager>.Instance().Start(ESCENE_EFFECT_CONTROL_TYPE.All);
-			rank.SetState(GCRank.EState.WaitCountDown);
+			this.SetState(GCRank.EState.WaitCountDown);
 			break;
 		}
 		case 1:
@@ -641,16 +640,16 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			// 10001 is the parameter table passed to the start-round animation camera, which
 			// targets the host player.
 			ParamTable paramTable = Singleton<AnimCameraManager>.Instance().GetParamTable(10001);
-			paramTable.SetInt("TargetId", ((Player)Singleton<PlayerManager>.Instance().GetHostPlayer()).GetPlayerId());
+			paramTable.SetInt("TargetId", Singleton<PlayerManager>.Instance().GetHostPlayer().GetPlayerId());
 			Singleton<AnimCameraManager>.Instance().CreateAnimCamera(EAnimCamera_Type.StartARoundCamera, paramTable);
-			rank.InitPos();
+			this.InitPos();
 			break;
 		}
 		case 2:
-			rank.SetState(GCRank.EState.FinishEnd);
+			this.SetState(GCRank.EState.FinishEnd);
 			break;
 		case 3:
-			rank.MatchFinish();
+			this.MatchFinish();
 			break;
 		case 4:
 			Singleton<ScreenBillboardManager>.Instance().DestroyBillboard(this.mFinishEffectId);
@@ -658,10 +657,9 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		case 5:
 		{
 			Player[] allPlayerArray = Singleton<PlayerManager>.Instance().GetAllPlayerArray();
-			Player[] array = allPlayerArray;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < allPlayerArray.Length; i++)
 			{
-				Player player = array[i];
+				Player player = allPlayerArray[i];
 				player.GetPlayerCraft().SetFinishMatch(true);
 				if (!player.IsHost())
 				{
@@ -673,7 +671,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 					this.mMatchResult.BeginHide();
 				}
 			}
-			rank.MatchResult();
+			this.MatchResult();
 			Singleton<SceneDirectorManager>.Instance().Stop(ESCENE_EFFECT_CONTROL_TYPE.All);
 			break;
 		}
