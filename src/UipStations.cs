@@ -109,15 +109,15 @@ public class UipStations : UiPageValteLin, IRanker
 		PlayerRankerManager.Instance().RegisterNotify(this);
 		PlayerRankerManager.Instance().RequestInfo();
 		mLeftPad.SetY(-500);
-		(mLeftPad as UiControl).RunUiAction(UiEaseElasticOut.Create(UiSpawn.Create(UiMoveTo.Create(1.2f, new Vector2(0, 0)), UiFadeIn.Create(0.8f)), mTestPeriod));
+		mLeftPad.RunUiAction(UiEaseElasticOut.Create(UiSpawn.Create(UiMoveTo.Create(1.2f, new Vector2(0, 0)), UiFadeIn.Create(0.8f)), mTestPeriod));
 		mRightPad.SetY(GetHeight() + 500);
-		(mRightPad as UiControl).RunUiAction(UiEaseElasticOut.Create(UiSpawn.Create(UiMoveTo.Create(1.2f, new Vector2(0, 0)), UiFadeIn.Create(0.8f)), mTestPeriod));
+		mRightPad.RunUiAction(UiEaseElasticOut.Create(UiSpawn.Create(UiMoveTo.Create(1.2f, new Vector2(0, 0)), UiFadeIn.Create(0.8f)), mTestPeriod));
 		// Each decoration swings between +angle and -angle, bouncing only on the way out; with the
 		// default -35 it moves from -35 to 35 over 3 seconds each way.
 		UiIntervalAction rotateAction = UiSequence.Create(UiEaseBounceIn.Create(UiRotateTo.Create(mDecRotateTime, mDecorateRotate)), UiRotateTo.Create(mDecRotateTime, -mDecorateRotate));
-		(mDecorate1 as UiControl).RunUiAction(UiRepeatForever.Create(rotateAction));
+		mDecorate1.RunUiAction(UiRepeatForever.Create(rotateAction));
 		UiIntervalAction rotateAction2 = UiSequence.Create(UiEaseBounceIn.Create(UiRotateTo.Create(mDecRotateTime2, mDecorateRotate2)), UiRotateTo.Create(mDecRotateTime2, -mDecorateRotate2));
-		(mDecorate2 as UiControl).RunUiAction(UiRepeatForever.Create(rotateAction2));
+		mDecorate2.RunUiAction(UiRepeatForever.Create(rotateAction2));
 	}
 
 	protected override void OnHide()
