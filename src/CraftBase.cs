@@ -775,27 +775,27 @@ public class CraftBase : CraftObject {
   public virtual void UpdateCraftSound(float deltaTime) {
     if (!mPlayCraftSound) return;
     if (mPauseGame) return;
-    // val starts at zero each call, so outside a drift the decay below always clamps to zero and
+    // pitch starts at zero each call, so outside a drift the decay below always clamps to zero and
     // the drift sound plays at pitch zero rather than fading out.
-    float val = 0;
+    float pitch = 0;
     if ((int)ECAR_STATE.DRIFT == (int)mDriftState)
-      val = Mathf.Clamp(Mathf.Abs(mCarAi.DriftSide), 0, 1.5f);
+      pitch = Mathf.Clamp(Mathf.Abs(mCarAi.DriftSide), 0, 1.5f);
     else
-      val = Mathf.Clamp(val - (deltaTime * 3f), 0, 1.5f);
-    PlayDriftSound(val);
+      pitch = Mathf.Clamp(pitch - (deltaTime * 3f), 0, 1.5f);
+    PlayDriftSound(pitch);
     float vSpeed = GetCurShowSpeed();
     // Shown speed is zero for every car whose controller is not a TraceHostPlayerController, so
     // those cars always take this idle branch.
     if (vSpeed <= 0) {
-      val = Mathf.Clamp(val - (deltaTime * 3f), 0, MAX_ENGINE_PITCH);
-      PlayEngineSound(val);
+      pitch = Mathf.Clamp(pitch - (deltaTime * 3f), 0, MAX_ENGINE_PITCH);
+      PlayEngineSound(pitch);
       return;
     }
     // Engine pitch grows linearly from MIN_ENGINE_PITCH by VOL_ENGINE_PITCH per MAX_SPEED_VAL of
     // shown speed, e.g. shown speed 150 gives 150/300*0.4+0.6 = 0.8, and 300 gives 1.0; speeds
     // above 300 push pitch past MAX_ENGINE_PITCH since this branch is not clamped.
-    val = (float)(vSpeed / CraftBase.MAX_SPEED_VAL) * VOL_ENGINE_PITCH + CraftBase.MIN_ENGINE_PITCH;
-    PlayEngineSound(val);
+    pitch = (float)(vSpeed / CraftBase.MAX_SPEED_VAL) * VOL_ENGINE_PITCH + CraftBase.MIN_ENGINE_PITCH;
+    PlayEngineSound(pitch);
   }
 	 
 	public virtual void Update(float deltaTime) {
@@ -832,13 +832,13 @@ public class CraftBase : CraftObject {
       }
       else if (GravityManager.Instance().GetGravity())
       {
-        float val = GravityManager.Instance().GetRawHorizontal();
+        float tilt = GravityManager.Instance().GetRawHorizontal();
         // Tilt inside ±0.1 counts as straight so that small tilt noise does not flip the turn
         // animation.
         float gap = 0.1f;
-        if (val < -gap)
+        if (tilt < -gap)
           playingAnim = ECharacterAnimType.TurnLeft;
-        else if (val > gap)
+        else if (tilt > gap)
           playingAnim = ECharacterAnimType.TurnRight;
       }
       else if (mController.mIsLeftKeyDown)
