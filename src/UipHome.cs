@@ -173,22 +173,22 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 		
 		if(CareerManager.Instance().IsNeedRemindFinish())CareerManager.Instance().RemindFirstFinish();
 		
-		int num = 0;
+		int count = 0;
 		
-		num = (int)AchievementManager.Instance().GetCanAcceptCnt();
-		mExtentDownContainer.mAchievementCount.SetText(num.ToString());
-		mExtentDownContainer.mAchievementCount.SetVisible(num > 0);
-		mExtentDownContainer.mAchievementCountBg.SetVisible(num > 0);
+		count = (int)AchievementManager.Instance().GetCanAcceptCnt();
+		mExtentDownContainer.mAchievementCount.SetText(count.ToString());
+		mExtentDownContainer.mAchievementCount.SetVisible(count > 0);
+		mExtentDownContainer.mAchievementCountBg.SetVisible(count > 0);
 		
-		num = (int)TaskManager.Instance().GetCanAcceptCnt();
-		mExtentDownContainer.mMissionCount.SetText(num.ToString());
-		mExtentDownContainer.mMissionCount.SetVisible(num > 0);
-		mExtentDownContainer.mMissionCountBg.SetVisible(num > 0);
+		count = (int)TaskManager.Instance().GetCanAcceptCnt();
+		mExtentDownContainer.mMissionCount.SetText(count.ToString());
+		mExtentDownContainer.mMissionCount.SetVisible(count > 0);
+		mExtentDownContainer.mMissionCountBg.SetVisible(count > 0);
 		
-		num = (int)ActivityManager.Instance().GetWaitAcceptCount();
-		mExtentDownContainer.mActivityCnt.SetText(num.ToString());
-		mExtentDownContainer.mActivityCnt.SetVisible(num > 0);
-		mExtentDownContainer.mActivityBg.SetVisible(num > 0);
+		count = (int)ActivityManager.Instance().GetWaitAcceptCount();
+		mExtentDownContainer.mActivityCnt.SetText(count.ToString());
+		mExtentDownContainer.mActivityCnt.SetVisible(count > 0);
+		mExtentDownContainer.mActivityBg.SetVisible(count > 0);
 		
 		if(PlayerInfoManager.Instance().GetIsFirstInGame ())
 		{
@@ -199,13 +199,13 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
             {
 							
                 mTalkTutorial = (UipTutorial)Singleton<UiManager>.Instance().GetUiPage(typeof(UipTutorial));
-                string str = string.Empty;
+                string talkText = string.Empty;
                 if (PlayerRankerManager.Instance().IsTel())
-                    str = GameMessageManager.Instance().GetString(1241);
+                    talkText = GameMessageManager.Instance().GetString(1241);
                 else
-                    str = GameMessageManager.Instance().GetString(1176);
+                    talkText = GameMessageManager.Instance().GetString(1176);
 
-                mTalkTutorial.SetupPage(str, 13);
+                mTalkTutorial.SetupPage(talkText, 13);
             }
 		}
 		
@@ -614,11 +614,11 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         {
             if (AchievementManager.Instance().IsAchivSysDisable())
             {
-                CallSysDialog mCallSysDialog = new CallSysDialog();
-                mCallSysDialog.mTitle = GameMessageManager.Instance().GetString(1132);
-                mCallSysDialog.mOKText = GameMessageManager.Instance().GetString(1020);
-                mCallSysDialog.mText = GameMessageManager.Instance().GetString(1207);
-                SystemCaller.Instance().CreateWarningDialog(mCallSysDialog);
+                CallSysDialog callSysDialog = new CallSysDialog();
+                callSysDialog.mTitle = GameMessageManager.Instance().GetString(1132);
+                callSysDialog.mOKText = GameMessageManager.Instance().GetString(1020);
+                callSysDialog.mText = GameMessageManager.Instance().GetString(1207);
+                SystemCaller.Instance().CreateWarningDialog(callSysDialog);
             }
             else
             {
@@ -636,11 +636,11 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
         {
             if (TaskManager.Instance().IsTaskSysDisable())
             {
-                CallSysDialog mCallSysDialog = new CallSysDialog();
-                mCallSysDialog.mTitle = GameMessageManager.Instance().GetString(1132);
-                mCallSysDialog.mOKText = GameMessageManager.Instance().GetString(1020);
-                mCallSysDialog.mText = GameMessageManager.Instance().GetString(1208);
-                SystemCaller.Instance().CreateWarningDialog(mCallSysDialog);
+                CallSysDialog callSysDialog = new CallSysDialog();
+                callSysDialog.mTitle = GameMessageManager.Instance().GetString(1132);
+                callSysDialog.mOKText = GameMessageManager.Instance().GetString(1020);
+                callSysDialog.mText = GameMessageManager.Instance().GetString(1208);
+                SystemCaller.Instance().CreateWarningDialog(callSysDialog);
             }
             else
             {
@@ -844,39 +844,39 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	
 	public virtual void OnAchieveFinished(uint id)
 	{
-		int num = (int)AchievementManager.Instance().GetCanAcceptCnt();
-		mExtentDownContainer.mAchievementCount.SetText(num.ToString());
-		mExtentDownContainer.mAchievementCount.SetVisible(num > 0);
-		mExtentDownContainer.mAchievementCountBg.SetVisible(num > 0);
+		int count = (int)AchievementManager.Instance().GetCanAcceptCnt();
+		mExtentDownContainer.mAchievementCount.SetText(count.ToString());
+		mExtentDownContainer.mAchievementCount.SetVisible(count > 0);
+		mExtentDownContainer.mAchievementCountBg.SetVisible(count > 0);
 		CheckAutoShowUI();
 		RefreshExtendButtonMsg();
 	}
 	
 	public virtual void OnAchieveAccepted(uint id)
 	{
-		int num = (int)AchievementManager.Instance().GetCanAcceptCnt();
-		mExtentDownContainer.mAchievementCount.SetText(num.ToString());
-		mExtentDownContainer.mAchievementCount.SetVisible(num > 0);
-		mExtentDownContainer.mAchievementCountBg.SetVisible(num > 0);
+		int count = (int)AchievementManager.Instance().GetCanAcceptCnt();
+		mExtentDownContainer.mAchievementCount.SetText(count.ToString());
+		mExtentDownContainer.mAchievementCount.SetVisible(count > 0);
+		mExtentDownContainer.mAchievementCountBg.SetVisible(count > 0);
 		RefreshExtendButtonMsg();
 	}
 	
 	public virtual void OnTaskFinished(uint id)
 	{
-		int num = (int)TaskManager.Instance().GetCanAcceptCnt();
-		mExtentDownContainer.mMissionCount.SetText(num.ToString());
-		mExtentDownContainer.mMissionCount.SetVisible(num > 0);
-		mExtentDownContainer.mMissionCountBg.SetVisible(num > 0);
+		int count = (int)TaskManager.Instance().GetCanAcceptCnt();
+		mExtentDownContainer.mMissionCount.SetText(count.ToString());
+		mExtentDownContainer.mMissionCount.SetVisible(count > 0);
+		mExtentDownContainer.mMissionCountBg.SetVisible(count > 0);
 		CheckAutoShowUI();
 		RefreshExtendButtonMsg();
 	}
 	
 	public virtual void OnTaskAccepted(uint id)
 	{
-		int num = (int)TaskManager.Instance().GetCanAcceptCnt();
-		mExtentDownContainer.mMissionCount.SetText(num.ToString());
-		mExtentDownContainer.mMissionCount.SetVisible(num > 0);
-		mExtentDownContainer.mMissionCountBg.SetVisible(num > 0);
+		int count = (int)TaskManager.Instance().GetCanAcceptCnt();
+		mExtentDownContainer.mMissionCount.SetText(count.ToString());
+		mExtentDownContainer.mMissionCount.SetVisible(count > 0);
+		mExtentDownContainer.mMissionCountBg.SetVisible(count > 0);
 		RefreshExtendButtonMsg();
 	}
 	
@@ -899,7 +899,7 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 	{
 		if(PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
-	        string str = string.Empty;
+	        string talkText = string.Empty;
 			if(13 == step)
 			{
 				TutorialMaskManager.Instance().GetUipTutorialMask().AddGuestControl(GetControl("CarShop"));
@@ -910,8 +910,8 @@ public class UipHome : UiPageValteLin , IAchievement , IActivity, IChest, ITask 
 			else if(18 == step)
 			{
 				mTalkTutorial = (UipTutorial)Singleton<UiManager>.Instance().GetUiPage(typeof(UipTutorial));
-				str = GameMessageManager.Instance().GetString(1179);
-				mTalkTutorial.SetupPage(str, 19);
+				talkText = GameMessageManager.Instance().GetString(1179);
+				mTalkTutorial.SetupPage(talkText, 19);
 			}
 			else if(19 == step)
 			{
