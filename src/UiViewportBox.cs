@@ -647,18 +647,18 @@ public class UiViewportBox : UiControl
                     if (mIsMoveAppear)
                     {
                         // Only x is eased, so the drift set on y and the depth on z are kept.
-                        Vector3 light = Vector3.Lerp(mCharacterObject.GetNative().localPosition, mCraftPosition, 0.231f);
+                        Vector3 eased = Vector3.Lerp(mCharacterObject.GetNative().localPosition, mCraftPosition, 0.231f);
                         Vector3 position = mCharacterObject.GetNative().localPosition;
-                        position.x = light.x;
+                        position.x = eased.x;
                         mCharacterObject.GetNative().localPosition = position;
                     }
                     else
                     {
                         // Without the slide-in, x snaps straight to the resting position.
-                        float mCameraPosition1 = mCraftPosition.x;
-                        Vector3 position1 = mCharacterObject.GetNative().localPosition;
-                        position1.x = mCameraPosition1;
-                        mCharacterObject.GetNative().localPosition = position1;
+                        float restX = mCraftPosition.x;
+                        Vector3 position = mCharacterObject.GetNative().localPosition;
+                        position.x = restX;
+                        mCharacterObject.GetNative().localPosition = position;
                     }
                 }
                 else
@@ -667,17 +667,17 @@ public class UiViewportBox : UiControl
                     {
                         if (mIsMoveAppear)
                         {
-                            Vector3 light1 = Vector3.Lerp(mPetObject.GetNative().localPosition, mCraftPosition, 0.231f);
-                            Vector3 position2 = mPetObject.GetNative().localPosition;
-                            position2.x = light1.x;
-                            mPetObject.GetNative().localPosition = position2;
+                            Vector3 eased = Vector3.Lerp(mPetObject.GetNative().localPosition, mCraftPosition, 0.231f);
+                            Vector3 position = mPetObject.GetNative().localPosition;
+                            position.x = eased.x;
+                            mPetObject.GetNative().localPosition = position;
                         }
                         else
                         {
-                            float mCameraPosition2 = mCraftPosition.x;
-                            Vector3 position3 = mPetObject.GetNative().localPosition;
-                            position3.x = mCameraPosition2;
-                            mPetObject.GetNative().localPosition = position3;
+                            float restX = mCraftPosition.x;
+                            Vector3 position = mPetObject.GetNative().localPosition;
+                            position.x = restX;
+                            mPetObject.GetNative().localPosition = position;
                         }
                     }
                     else
@@ -686,17 +686,17 @@ public class UiViewportBox : UiControl
                         {
                             if (mIsMoveAppear)
                             {
-                                Vector3 light2 = Vector3.Lerp(mCurCraftObject.GetNative().localPosition, mCraftPosition, 0.231f);
-                                Vector3 position4 = mCurCraftObject.GetNative().localPosition;
-                                position4.x = light2.x;
-                                mCurCraftObject.GetNative().localPosition = position4;
+                                Vector3 eased = Vector3.Lerp(mCurCraftObject.GetNative().localPosition, mCraftPosition, 0.231f);
+                                Vector3 position = mCurCraftObject.GetNative().localPosition;
+                                position.x = eased.x;
+                                mCurCraftObject.GetNative().localPosition = position;
                             }
                             else
                             {
-                                float mCameraPosition3 = mCraftPosition.x;
-                                Vector3 position5 = mCurCraftObject.GetNative().localPosition;
-                                position5.x = mCameraPosition3;
-                                mCurCraftObject.GetNative().localPosition = position5;
+                                float restX = mCraftPosition.x;
+                                Vector3 position = mCurCraftObject.GetNative().localPosition;
+                                position.x = restX;
+                                mCurCraftObject.GetNative().localPosition = position;
                             }
                         }
                     }
@@ -998,8 +998,8 @@ public class UiViewportBox : UiControl
         i = 0;
         while (i < SHEXIAN_PATH.Length)
         {
-            string path1 = SHEXIAN_PATH[i];
-            node = craft.FindNode("Scene Root/ROOT/carbone/MODE/carmode/carbody/car/effect/" + path1 + "SheXian");
+            string path = SHEXIAN_PATH[i];
+            node = craft.FindNode("Scene Root/ROOT/carbone/MODE/carmode/carbody/car/effect/" + path + "SheXian");
             if (node)
             {
                 effect = ObjectLoader.LoadGameObject("CarEffect/SheXian");
@@ -1028,8 +1028,8 @@ public class UiViewportBox : UiControl
         i = 0;
         while (i < REDSTAR_PATH.Length)
         {
-            string path2 = REDSTAR_PATH[i];
-            node = craft.FindNode("Scene Root/ROOT/carbone/MODE/carmode/carbody/car/effect/" + path2 + "RedStar_UI");
+            string path = REDSTAR_PATH[i];
+            node = craft.FindNode("Scene Root/ROOT/carbone/MODE/carmode/carbody/car/effect/" + path + "RedStar_UI");
             if (node)
             {
                 // A tail-light effect is put on every child of the RedStar_UI node, not on the
