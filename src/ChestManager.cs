@@ -501,12 +501,12 @@ public class ChestManager
 
     public virtual void PopSubmitInfo()
     {
-        var condiction = new CallSysDialog();
-        condiction.mOKCallBack = SubmitUserInfo;
+        var kDialog = new CallSysDialog();
+        kDialog.mOKCallBack = SubmitUserInfo;
         var submitInfoPage = (UipSubmitInfo)Singleton<UiManager>.Instance().GetUiPage(typeof(UipSubmitInfo));
         if (submitInfoPage)
         {
-            submitInfoPage.SetupDialog(condiction);
+            submitInfoPage.SetupDialog(kDialog);
         }
     }
 //    open again
