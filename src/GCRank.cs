@@ -122,11 +122,11 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		{
 			// A lap count of 0 in the rank data means "not set", so the mode's total round count
 			// is used instead.
-			int num = (this.mGCData.mTotalLap != 0) ? this.mGCData.mTotalLap : dataRankMode.mTotalRound;
+			int totalLap = (this.mGCData.mTotalLap != 0) ? this.mGCData.mTotalLap : dataRankMode.mTotalRound;
 			Singleton<LevelManager>.Instance().LoadSPLevel(levelData.GetLevelID(), true);
 			Singleton<SceneDirectorManager>.Instance().CreateLevelDirector(this.mGCData.mCCD);
 			Singleton<SceneDirectorManager>.Instance().OnScenceInit();
-			Singleton<RaceManager>.Instance().ReadyNewRace(num);
+			Singleton<RaceManager>.Instance().ReadyNewRace(totalLap);
 			IndicatorManager.Instance().LoadIndicator(levelData.mSettingName);
 			RandomSceneItemManager.Instance().LoadItems(levelData.GetLevelID(), false, true);
 			// A null player is only logged; the later SetPlayerCraft call would still dereference
@@ -203,7 +203,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 					startPoint.mPoint = point;
 					traceHostPlayerPlayerCraft.SetPosition(startPoint.GetPoint());
 					traceHostPlayerPlayerCraft.ResetDirection(startPoint.GetRotation());
-					traceHostPlayerPlayerCraft.CalculateTrace(true, startPoint, num);
+					traceHostPlayerPlayerCraft.CalculateTrace(true, startPoint, totalLap);
 				}
 				// Holds the craft still until OnMatchBeginCountDown releases it.
 				traceHostPlayerPlayerCraft.SetWaitForStart(true);
@@ -308,7 +308,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			global::UnityEngine.Debug.Log("EState mot MatchOver!! Cur State: " + this.GetState());
 			return;
 		}
-		bool flag = false;
+		bool isWin = false;
 		int hostPlayerRank = 0;
 		Player hostPlayer = Singleton<PlayerManager>.Instance().GetHostPlayer();
 		if (hostPlayer != null && hostPlayer.GetRaceInfo().IsFinish())
@@ -322,7 +322,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			// check.
 			if (hostPlayerRank <= 3)
 			{
-				flag = true;
+				isWin = true;
 			}
 		}
 		if (this.mUipInGame)
@@ -333,7 +333,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			}
 			this.mUipInGame.ClearUi();
 		}
-		if (flag)
+		if (isWin)
 		{
 			Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.Finish);
 		}
@@ -365,7 +365,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		// Calls the timer handler directly with code 2 to enter FinishEnd at once, so a touch can
 		// now leave.
 		this.OnRaceWaitTimer(2);
-		if (flag)
+		if (isWin)
 		{
 			AchievementCollector.Instance().IncAndSyncAchieveData(EAchvDataType.DT_Victor, 1u);
 			TaskDataCollector.Instance().IncAndSynTaskData(ETaskDataType.DT_Match_Victor, 13, 1u);
@@ -381,10 +381,10 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 	/// </summary>
 	private int CalculateAdditionMoney(int getMoney)
 	{
-		int num = PrivilegeManager.Instance().CalculateRaceReward(EAdditionReward.AR_GoldCoin, getMoney) - getMoney;
+		int addition = PrivilegeManager.Instance().CalculateRaceReward(EAdditionReward.AR_GoldCoin, getMoney) - getMoney;
 		// The float result is cut toward zero when cast back to int.
-		num = (int)((float)num + (float)getMoney * CharacterManager.Instance().GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd));
-		return num;
+		addition = (int)((float)addition + (float)getMoney * CharacterManager.Instance().GetCurCharacterSkillRatio(ESkillType.ST_GoldAdd));
+		return addition;
 	}
 
 	/// <summary>
@@ -607,7 +607,6 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 	/// </summary>
 	public virtual void OnRaceWaitTimer(int userData)
 	{
-		GCRank rank = this;
 		switch (userData)
 		{
 		case 0:
@@ -621,10 +620,10 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			}
 			// A 2.5 second black screen, then code 1 starts the countdown.
 			this.mRaceWaitTimer.Begin(2.5f, 1);
-			rank.ShowToast();
+			this.ShowToast();
 			Singleton<LevelManager>.Instance().PlayCurLevelMusic();
 			Singleton<SceneDirectorManager>.Instance().Start(ESCENE_EFFECT_CONTROL_TYPE.All);
-			rank.SetState(GCRank.EState.WaitCountDown);
+			this.SetState(GCRank.EState.WaitCountDown);
 			break;
 		}
 		case 1:
@@ -641,16 +640,16 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 			// 10001 is the parameter table passed to the start-round animation camera, which
 			// targets the host player.
 			ParamTable paramTable = Singleton<AnimCameraManager>.Instance().GetParamTable(10001);
-			paramTable.SetInt("TargetId", ((Player)Singleton<PlayerManager>.Instance().GetHostPlayer()).GetPlayerId());
+			paramTable.SetInt("TargetId", Singleton<PlayerManager>.Instance().GetHostPlayer().GetPlayerId());
 			Singleton<AnimCameraManager>.Instance().CreateAnimCamera(EAnimCamera_Type.StartARoundCamera, paramTable);
-			rank.InitPos();
+			this.InitPos();
 			break;
 		}
 		case 2:
-			rank.SetState(GCRank.EState.FinishEnd);
+			this.SetState(GCRank.EState.FinishEnd);
 			break;
 		case 3:
-			rank.MatchFinish();
+			this.MatchFinish();
 			break;
 		case 4:
 			Singleton<ScreenBillboardManager>.Instance().DestroyBillboard(this.mFinishEffectId);
@@ -658,10 +657,9 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 		case 5:
 		{
 			Player[] allPlayerArray = Singleton<PlayerManager>.Instance().GetAllPlayerArray();
-			Player[] array = allPlayerArray;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < allPlayerArray.Length; i++)
 			{
-				Player player = array[i];
+				Player player = allPlayerArray[i];
 				player.GetPlayerCraft().SetFinishMatch(true);
 				if (!player.IsHost())
 				{
@@ -673,7 +671,7 @@ public class GCRank : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountDown, IN
 					this.mMatchResult.BeginHide();
 				}
 			}
-			rank.MatchResult();
+			this.MatchResult();
 			Singleton<SceneDirectorManager>.Instance().Stop(ESCENE_EFFECT_CONTROL_TYPE.All);
 			break;
 		}

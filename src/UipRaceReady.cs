@@ -49,9 +49,8 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	protected override void OnShow()
 	{
-		UipRaceReady uipRaceReady = this;
-		uipRaceReady.SetChanllengeData(Singleton<RaceReadyManager>.Instance().GetChanllengeData());
-		uipRaceReady.ReFlashItemPrice();
+		SetChanllengeData(Singleton<RaceReadyManager>.Instance().GetChanllengeData());
+		ReFlashItemPrice();
 		ReFlashDriverInfo();
 		if (PlayerInfoManager.Instance().GetIsFirstInGame())
 		{
@@ -59,7 +58,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		}
 		PlayerInfoManager.Instance().RegisterNotify(this);
 		WalletManager.Instance().RegisterNotify(this);
-		uipRaceReady.ReFlashPropNum();
+		ReFlashPropNum();
 		RaidManager.Instance().RegisterNotify(this);
 		TaskManager.Instance().RegisterNotify(this);
 		AchievementManager.Instance().RegisterNotify(this);
@@ -77,9 +76,9 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 				string job = ccd.mCareerLevel.ToString();
 				// The child id is shown one-based, so id 0 appears as "-1" after the career level.
 				string number = (ccd.mChildId + 1).ToString();
-				string text = QuickMatchManager.Instance().GetModeName(ccd.mMatchType);
-				string text2 = ccd.mMapDesc;
-				mRRRightPad.mTitle.SetText(job + "-" + number + "  " + text + "  " + text2);
+				string modeName = QuickMatchManager.Instance().GetModeName(ccd.mMatchType);
+				string mapDesc = ccd.mMapDesc;
+				mRRRightPad.mTitle.SetText(job + "-" + number + "  " + modeName + "  " + mapDesc);
 				mRRRightPad.mRecPerformance.SetCurValue(ccd.mRecommandScores);
 			}
 			else
@@ -91,7 +90,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		{
 			mRRRightPad.mTitle.SetText(string.Empty);
 		}
-		uipRaceReady.ReFlashPerformance();
+		ReFlashPerformance();
 		mCarView.ShowCraft(GarageManager.Instance().GetSelectedCarId());
 		mCarView.ShowPet((int)PetManager.Instance().GetCurPetID());
 		int characterId = 0;
@@ -123,15 +122,15 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	private void ReFlashItemPrice()
 	{
-		int num = 200000;
+		int price = 200000;
 		if (!WalletManager.Instance().CanFristPurchase())
 		{
-			num = (int)(0.8f * (float)num);
+			price = (int)(0.8f * (float)price);
 		}
-		mRRLeftPad.mAccPropBtn.SetText(num.ToString());
-		mRRLeftPad.mAttackPropBtn.SetText(num.ToString());
-		mRRLeftPad.mShadowPropBtn.SetText(num.ToString());
-		mRRLeftPad.mShieldPropBtn.SetText(num.ToString());
+		mRRLeftPad.mAccPropBtn.SetText(price.ToString());
+		mRRLeftPad.mAttackPropBtn.SetText(price.ToString());
+		mRRLeftPad.mShadowPropBtn.SetText(price.ToString());
+		mRRLeftPad.mShieldPropBtn.SetText(price.ToString());
 	}
 
 	private void ReFlashPerformance()
@@ -176,21 +175,21 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		{
 			mRRRightPad.mDriverBg.SetTexture(ObjectLoader.LoadTexture2D(curCharacter.GetHeadPicPath()));
 			curCharacter.ReachMaxLevel();
-			int num = 0;
+			int labelIndex = 0;
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(curCharacter.mSkillList);
 			while (enumerator.MoveNext())
 			{
 				SkillInfo item = (SkillInfo)enumerator.Current;
 				string skillDesc = item.GetSkillDesc();
-				mRRRightPad.mDriverAttrValue[num].SetText(StringEx.ComposeString(skillDesc, item.GetCurRatio()));
-				num++;
+				mRRRightPad.mDriverAttrValue[labelIndex].SetText(StringEx.ComposeString(skillDesc, item.GetCurRatio()));
+				labelIndex++;
 			}
 		}
 		else
 		{
 			mRRRightPad.mDriverBg.SetTexture(mUnkonwDriverBg);
-			int num2 = mRRRightPad.mDriverAttrValue.Length;
-			for (int i = 0; i < num2; i++)
+			int labelCount = mRRRightPad.mDriverAttrValue.Length;
+			for (int i = 0; i < labelCount; i++)
 			{
 				mRRRightPad.mDriverAttrValue[i].SetText(string.Empty);
 			}
@@ -254,22 +253,21 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public virtual void OnChangeProperty(int propType, int count)
 	{
-		int num = propType;
-		if (num == 1)
+		if (propType == 1)
 		{
 			mRRLeftPad.mAccPropCount.SetCurValue(count);
 		}
-		else if (num == 2)
+		else if (propType == 2)
 		{
 			mRRLeftPad.mAttackPropCount.SetCurValue(count);
 		}
 		else
 		{
-			if (num == 3)
+			if (propType == 3)
 			{
 				mRRLeftPad.mShadowPropCount.SetCurValue(count);
 			}
-			else if (num == 4)
+			else if (propType == 4)
 			{
 				mRRLeftPad.mShieldPropCount.SetCurValue(count);
 			}
@@ -281,34 +279,33 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	private bool DoButtonAction(UiControl button)
 	{
-		UipRaceReady uipRaceReady = this;
 		if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mAccPropBtn))
 		{
-			uipRaceReady.SelectAccProp();
+			SelectAccProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mAttackPropBtn))
 		{
-			uipRaceReady.SelectAttackProp();
+			SelectAttackProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mShadowPropBtn))
 		{
-			uipRaceReady.SelectShadowProp();
+			SelectShadowProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRLeftPad.mShieldPropBtn))
 		{
-			uipRaceReady.SelectShieldProp();
+			SelectShieldProp();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mCarShopBtn))
 		{
-			uipRaceReady.GoCarShop();
+			GoCarShop();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mGoOnBtn))
 		{
-			uipRaceReady.StartNewMatch();
+			StartNewMatch();
 		}
 		else if (RuntimeServices.EqualityOperator(button, mRRRightPad.mGotoDriverBtn))
 		{
-			uipRaceReady.GoDriverPage();
+			GoDriverPage();
 		}
 		return false;
 	}
@@ -441,22 +438,22 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 		{
 			// Types 0, 1 and 2 set this page as the one to reopen before or after starting; type 3
 			// only requests the raid and continues in UpdateRaidState.
-			int mType = mCD.mType;
-			if (mType == 1)
+			int challengeType = mCD.mType;
+			if (challengeType == 1)
 			{
 				QuickMatchManager.Instance().QuickBegin(mCD);
 				Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetOpenPage(typeof(UipRaceReady));
 			}
-			else if (mType == 0)
+			else if (challengeType == 0)
 			{
 				CareerManager.Instance().CareerBegin(mCD);
 				Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetOpenPage(typeof(UipRaceReady));
 			}
-			else if (mType == 3)
+			else if (challengeType == 3)
 			{
 				RaidManager.Instance().PageRequestStartRaid();
 			}
-			else if (mType == 2)
+			else if (challengeType == 2)
 			{
 				Singleton<GameCtrlManager>.Instance().GetDataMainMenu().SetOpenPage(typeof(UipRaceReady));
 				PlayerRankerManager.Instance().BeginMatch();
@@ -479,10 +476,9 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public override void OnButtonClick(UiButton button, int type)
 	{
-		UipRaceReady uipRaceReady = this;
 		if (type == 0)
 		{
-			uipRaceReady.DoButtonAction(button);
+			DoButtonAction(button);
 		}
 	}
 
@@ -492,14 +488,12 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 
 	public virtual void OnChangeWallet(int curValue)
 	{
-		UipRaceReady uipRaceReady = this;
-		uipRaceReady.ReFlashItemPrice();
+		ReFlashItemPrice();
 	}
 
 	public virtual void OnChangeGem(int curValue)
 	{
-		UipRaceReady uipRaceReady = this;
-		uipRaceReady.ReFlashItemPrice();
+		ReFlashItemPrice();
 	}
 
 	/// <summary>
@@ -546,8 +540,7 @@ public class UipRaceReady : UiPageValteLin, IAchievement, IRaidMatch, IRanker, I
 	/// </summary>
 	public virtual void UpdateRaidState(G2C_GetRaidInfo info, uint msgCode)
 	{
-		uint num = msgCode;
-		if (num == 1008u)
+		if (msgCode == (uint)_MsgCode.MC_GET_RAID_ALLOW_START)
 		{
 			if (3 == mCD.mType && IsVisible())
 			{
