@@ -62,12 +62,12 @@ public class AnimCameraBaseBehaviour : MonoBehaviour
 
     public virtual Boolean IsVaild()
     {
-        Boolean flag = mCamera != null;
-        if (flag)
+        Boolean valid = mCamera != null;
+        if (valid)
         {
-            flag = !RuntimeServices.EqualityOperator(mAnimCamera, null);
+            valid = !RuntimeServices.EqualityOperator(mAnimCamera, null);
         }
-        return flag;
+        return valid;
     }
 
     public virtual IEnumerator OnPostRender()

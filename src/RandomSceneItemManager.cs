@@ -106,9 +106,9 @@ public class RandomSceneItemManager
             for (index=0; index < sections.Length; index++)
             {
                 if (!sections[index]) continue;
-                MeshCollider component = sections[index].GetComponent<MeshCollider>();
-                if (!component) continue;
-                colliders.Add(component);
+                MeshCollider meshCollider = sections[index].GetComponent<MeshCollider>();
+                if (!meshCollider) continue;
+                colliders.Add(meshCollider);
             }
             
             // Each pass moves checkPoint one random step forward and looks one step further for
@@ -307,9 +307,9 @@ public class RandomSceneItemManager
             for (index = 0; index < sections.Length; index++)
             {
                 if (!sections[index]) continue;
-                MeshCollider component = sections[index].GetComponent<MeshCollider>();
-                if (!component) continue;
-                colliders.Add(component);
+                MeshCollider meshCollider = sections[index].GetComponent<MeshCollider>();
+                if (!meshCollider) continue;
+                colliders.Add(meshCollider);
             }
             int pointCount = 0;
 
@@ -481,7 +481,7 @@ public class RandomSceneItemManager
     }
 
     /// <summary>
-    /// Puts the chest near the middle of the track. With 101 checkpoints, num1 is 50 and num2 is
+    /// Puts the chest near the middle of the track. With 101 checkpoints, halfway is 50 and spread is
     /// 25, so the point is picked from 25 to 74, because the int Range excludes its maximum.
     /// </summary>
     private void CreateChest(Level lv)
@@ -490,10 +490,10 @@ public class RandomSceneItemManager
 
         if (lv == null) return;
 
-        int num = lv.GeCheckPointCount();
-        int num1 = (num - 1) / 2;
-        int num2 = num1 / 2;
-        int mid = num1 + UnityEngine.Random.Range(-num2, num2);
+        int checkPointCount = lv.GeCheckPointCount();
+        int halfway = (checkPointCount - 1) / 2;
+        int spread = halfway / 2;
+        int mid = halfway + UnityEngine.Random.Range(-spread, spread);
         CheckPoint cpData = lv.GetCpData(mid);
 
         if (null == cpData)
@@ -535,10 +535,10 @@ public class RandomSceneItemManager
         Level lv = Singleton<LevelManager>.Instance().GetCurrentLevel();
         if (lv == null) return;
 
-        int num = lv.GeCheckPointCount();
-        int num1 = (num - 1) / 2;
-        int num2 = num1 / 2;
-        int mid = num1 + UnityEngine.Random.Range(-num2, num2);
+        int checkPointCount = lv.GeCheckPointCount();
+        int halfway = (checkPointCount - 1) / 2;
+        int spread = halfway / 2;
+        int mid = halfway + UnityEngine.Random.Range(-spread, spread);
         CheckPoint cpData = lv.GetCpData(mid);
 
         if (null == cpData)

@@ -54,12 +54,12 @@ public class TailMark : Tail {
 			return;
 		}
 		UpdateSkidmark();
-		Transform transform = mObject.transform.Find("SmokeRoot");
-		if (transform) {
+		Transform smokeRoot = mObject.transform.Find("SmokeRoot");
+		if (smokeRoot) {
 			// The anchor's world rotation and position are written into SmokeRoot's local
 			// transform.
-			transform.gameObject.transform.localRotation = mAnchor.rotation;
-			transform.gameObject.transform.localPosition = mAnchor.position;
+			smokeRoot.gameObject.transform.localRotation = mAnchor.rotation;
+			smokeRoot.gameObject.transform.localPosition = mAnchor.position;
 		}
 	}
 	
@@ -99,19 +99,19 @@ public class TailMark : Tail {
 		if (IsNewTerrain(mLastTerrainName, mCraft.GetCarAi().CURRENT_GROUND_NAME)) {
 			StartSkidMark();
 		}
-		float num = 0f;
+		float intensity = 0f;
 		if (mCraft != null) {
 			// Base intensity is 0.3. In car state 1001 it adds 0.1 per unit of drift magnitude, so
 			// DriftSide -2 gives 0.5. Lerp clamps the result to 0..1.
-			num = 0.3f;
+			intensity = 0.3f;
 			if (1001 == (int)mCraft.GetCarAi().CURRENT_CAR_STATE) {
-				num += Mathf.Abs(mCraft.GetCarAi().DriftSide) * 0.1f;
+				intensity += Mathf.Abs(mCraft.GetCarAi().DriftSide) * 0.1f;
 			}
 		}
 		Skidmarks skidmarks = mObject.GetComponentInChildren<Skidmarks>();
 		if (skidmarks) {
 			// The returned index is passed back on the next call.
-			mLastSkid = skidmarks.AddSkidMark(mAnchor.position, mAnchor.up, Mathf.Lerp(0f, 1f, num), mLastSkid);
+			mLastSkid = skidmarks.AddSkidMark(mAnchor.position, mAnchor.up, Mathf.Lerp(0f, 1f, intensity), mLastSkid);
 		}
 		mLastTerrainName = string.Copy(mCraft.GetCarAi().CURRENT_GROUND_NAME);
 	}
@@ -128,44 +128,44 @@ public class TailMark : Tail {
 	}
 	
 	private void InitParticles(CraftBase craftBase) {
-		SpeedParticles[] componentsInChildren = mObject.GetComponentsInChildren<SpeedParticles>();
-		if (componentsInChildren == null) {
+		SpeedParticles[] speedParticles = mObject.GetComponentsInChildren<SpeedParticles>();
+		if (speedParticles == null) {
 			DebugLog.Warning("Missing Particles");
 			return;
 		}
-		for (int i = 0; i < componentsInChildren.Length; i++) {
-			componentsInChildren[i].Init(craftBase);
+		for (int i = 0; i < speedParticles.Length; i++) {
+			speedParticles[i].Init(craftBase);
 		}
 	}
 	
 	private void EnableParticle() {
-		ParticleEmitter[] array = null;
-		array = mObject.GetComponentsInChildren<ParticleEmitter>();
-		if (array != null) {
-			ParticleEmitter[] array2 = array;
-			foreach (ParticleEmitter val in array2) {
-				val.emit = true;
+		ParticleEmitter[] emitters = null;
+		emitters = mObject.GetComponentsInChildren<ParticleEmitter>();
+		if (emitters != null) {
+			ParticleEmitter[] array2 = emitters;
+			foreach (ParticleEmitter emitter in array2) {
+				emitter.emit = true;
 			}
 		}
 		// The Trigger child is toggled together with the emitters.
-		Transform transform = mObject.transform.Find("Trigger");
-		if (transform) {
-			transform.gameObject.SetActiveRecursively(true);
+		Transform trigger = mObject.transform.Find("Trigger");
+		if (trigger) {
+			trigger.gameObject.SetActiveRecursively(true);
 		}
 	}
 	
 	private void DiableParticle() {
-		ParticleEmitter[] array = null;
-		array = mObject.GetComponentsInChildren<ParticleEmitter>();
-		if (array != null) {
-			ParticleEmitter[] array2 = array;
-			foreach (ParticleEmitter val in array2) {
-				val.emit = false;
+		ParticleEmitter[] emitters = null;
+		emitters = mObject.GetComponentsInChildren<ParticleEmitter>();
+		if (emitters != null) {
+			ParticleEmitter[] array2 = emitters;
+			foreach (ParticleEmitter emitter in array2) {
+				emitter.emit = false;
 			}
 		}
-		Transform transform = mObject.transform.Find("Trigger");
-		if (transform) {
-			transform.gameObject.SetActiveRecursively(false);
+		Transform trigger = mObject.transform.Find("Trigger");
+		if (trigger) {
+			trigger.gameObject.SetActiveRecursively(false);
 		}
 	}
 	

@@ -159,43 +159,43 @@ public class UiDraw {
 		        
 		// Aspect ratios are width divided by height. A texture or position with height 0 gives an
 		// infinite or NaN ratio.
-		float num1 = (float)image.width;
-        float num2 = (float)image.height;
-        float num3 = num1 / num2;
-		float num4 = position.width / position.height;
+		float imageWidth = (float)image.width;
+        float imageHeight = (float)image.height;
+        float imageAspect = imageWidth / imageHeight;
+		float positionAspect = position.width / position.height;
 		
         switch (scaleMode)
         {
-            // Example: a 200x100 image (ratio 2) in a 100x100 position (ratio 1) gives num5 = 0.5.
+            // Example: a 200x100 image (ratio 2) in a 100x100 position (ratio 1): sampledWidth 0.5.
             // The texture coordinates become x 0.25 with width 0.5, so the middle half is sampled
             // across the full rect.
             case ScaleMode.ScaleToFit:
-                if (!(num4 > num3))
+                if (!(positionAspect > imageAspect))
                 {
-                    float num5 = num4 / num3;
+                    float sampledWidth = positionAspect / imageAspect;
 					rect = position;
-					texCoords = new Rect(0.5f - num5 * 0.5f, 0.0f, num5, 1f);
+					texCoords = new Rect(0.5f - sampledWidth * 0.5f, 0.0f, sampledWidth, 1f);
 					Graphics.DrawTexture(rect, texture, texCoords, leftBorder, rightBorder, topBorder, bottomBorder, col, mat);
                     break;
                 }
-                float num8 = num3 / num4;
+                float sampledHeight = imageAspect / positionAspect;
 				rect = position;	
-				texCoords = new Rect(0.0f, (1f - num8) * 0.5f, 1f, num8);
+				texCoords = new Rect(0.0f, (1f - sampledHeight) * 0.5f, 1f, sampledHeight);
 				Graphics.DrawTexture(rect, texture, texCoords, leftBorder, rightBorder, topBorder, bottomBorder, col, mat);
                 break;
-            // With the same 200x100 image in 100x100, num6 = 0.5, so the full texture is drawn
+            // With the same image in 100x100, drawnHeight = 0.5, so the full texture is drawn
             // into a rect 100 wide and 50 high, centred vertically.
             case ScaleMode.ScaleAndCrop:
-                if (!(num4 > num3))
+                if (!(positionAspect > imageAspect))
                 {
-                    float num6 = num4 / num3;
-					rect = new Rect(position.xMin, position.yMin + position.height * (1f - num6) * 0.5f, position.width, num6 * position.height);
+                    float drawnHeight = positionAspect / imageAspect;
+					rect = new Rect(position.xMin, position.yMin + position.height * (1f - drawnHeight) * 0.5f, position.width, drawnHeight * position.height);
 					texCoords = new Rect(0.0f, 0.0f, 1f, 1f);
 					Graphics.DrawTexture(rect, texture, texCoords, leftBorder, rightBorder, topBorder, bottomBorder, col, mat);
                     break;
                 }
-                float num7 = num3 / num4;
-				rect = new Rect(position.xMin + position.width * (1f - num7) * 0.5f, position.yMin, num7 * position.width, position.height);
+                float drawnWidth = imageAspect / positionAspect;
+				rect = new Rect(position.xMin + position.width * (1f - drawnWidth) * 0.5f, position.yMin, drawnWidth * position.width, position.height);
 				texCoords = new Rect(0.0f, 0.0f, 1f, 1f);
 				Graphics.DrawTexture(rect, texture, texCoords, leftBorder, rightBorder, topBorder, bottomBorder, col, mat);
                 break;

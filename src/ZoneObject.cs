@@ -53,14 +53,14 @@ public class ZoneObject {
 		Player p = Singleton<PlayerManager>.Instance().GetPlayer((int)mTargetPlayerId);
 		if(p == null)
 			return false;
-		int flag = 1; //Host
-		if(p.IsHost() && (mTemplate.mTargetType & flag) != 0)
+		int targetBit = 1; //Host
+		if(p.IsHost() && (mTemplate.mTargetType & targetBit) != 0)
 			return true;
-		flag = 2; //AI
-		if(p.IsAI() && (mTemplate.mTargetType & flag) != 0)
+		targetBit = 2; //AI
+		if(p.IsAI() && (mTemplate.mTargetType & targetBit) != 0)
 			return true;
-		flag = 4; //Remote
-		if(p.IsRemote() && (mTemplate.mTargetType & flag) != 0)
+		targetBit = 4; //Remote
+		if(p.IsRemote() && (mTemplate.mTargetType & targetBit) != 0)
 			return true;
 		return false;
 	}
