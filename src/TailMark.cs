@@ -104,7 +104,7 @@ public class TailMark : Tail {
 			// Base intensity is 0.3. In car state 1001 it adds 0.1 per unit of drift magnitude, so
 			// DriftSide -2 gives 0.5. Lerp clamps the result to 0..1.
 			intensity = 0.3f;
-			if (1001 == (int)mCraft.GetCarAi().CURRENT_CAR_STATE) {
+			if (mCraft.GetCarAi().CURRENT_CAR_STATE == CarPhy.ECAR_STATE.DRIFT) {
 				intensity += Mathf.Abs(mCraft.GetCarAi().DriftSide) * 0.1f;
 			}
 		}

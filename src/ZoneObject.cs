@@ -53,13 +53,13 @@ public class ZoneObject {
 		Player p = Singleton<PlayerManager>.Instance().GetPlayer((int)mTargetPlayerId);
 		if(p == null)
 			return false;
-		int targetBit = 1; //Host
+		int targetBit = (int)ZoneTargetType.Host;
 		if(p.IsHost() && (mTemplate.mTargetType & targetBit) != 0)
 			return true;
-		targetBit = 2; //AI
+		targetBit = (int)ZoneTargetType.AI;
 		if(p.IsAI() && (mTemplate.mTargetType & targetBit) != 0)
 			return true;
-		targetBit = 4; //Remote
+		targetBit = (int)ZoneTargetType.Remote;
 		if(p.IsRemote() && (mTemplate.mTargetType & targetBit) != 0)
 			return true;
 		return false;

@@ -45,8 +45,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.WaterSurface;
 		t.mColor = Color.red;
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		// Uses a different ID base from the other templates: the sum of two start IDs plus 1.
 		t.mTriggerEffectID = EffectFactory.SO_START_ID + SceneObjectFactory.ZONEEFFECTOR_START_ID + 1;
@@ -59,8 +59,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.AccelerateOnce;
 		t.mColor = Color.blue;
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID+5;
 		mTemplates.Add(t);
@@ -72,8 +72,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.AcceleratePersist;
 		t.mColor = Color.green;
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID+1;
 		mTemplates.Add(t);
@@ -86,7 +86,7 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		t.mType = ZoneType.ResetDelay;
 		// Mask 1 means this zone affects the host only.
 		t.mColor = new Color(1,1,0,1);
-		int targetMask = 1;
+		int targetMask = (int)ZoneTargetType.Host;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID+3;
 		mTemplates.Add(t);
@@ -98,7 +98,7 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.ResetImme;
 		t.mColor = Color.black;
-		int targetMask = 1;
+		int targetMask = (int)ZoneTargetType.Host;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID+4;
 		mTemplates.Add(t);
@@ -110,8 +110,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		t.mType = ZoneType.WaterSurface;
 		// 0.5019608 is 128/255, so matching needs the terrain colour exactly equal to that value.
 		t.mColor = new Color(0.5019608f, 0.5019608f, 0, 1);
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID + 6; //减速水面
 		mTemplates.Add(t);
@@ -123,8 +123,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.MiniN2OOnce;
 		t.mColor = new Color(0, 1, 1, 1);
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID + 8;
 		mTemplates.Add(t);
@@ -136,8 +136,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.GravityPersist;
 		t.mColor = new Color(0, 0.5019608f, 0.5019608f, 1);
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID + 9;
 		mTemplates.Add(t);
@@ -149,8 +149,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.AcceleratePersistHeavy;
 		t.mColor = new Color(1,0, 1, 1);
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID + 10; 
 		mTemplates.Add(t);
@@ -162,8 +162,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.ResetImmeTouch;
 		t.mColor = new Color(0.5019608f, 0, 0.5019608f, 1);
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		// Touch does not start the effect in Initialize, and ZoneObject.Update does not start it
 		// either.
@@ -180,7 +180,7 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		t.mType = ZoneType.HighSkyCamera;
 		// Mask 1 means host only. 0.3921569 is 100/255.
 		t.mColor = new Color(0.3921569f, 0.3921569f, 0, 1);
-		int targetMask = 1;
+		int targetMask = (int)ZoneTargetType.Host;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID + 13; 
 		mTemplates.Add(t);
@@ -191,8 +191,8 @@ public class ZoneObjectManager : Singleton<ZoneObjectManager>
 		ZoneObjectTemplate t = new ZoneObjectTemplate();
 		t.mType = ZoneType.WaterSurface;
 		t.mColor = new Color(0, 0.3921569f, 0.3921569f, 1);
-		int targetMask = 1;
-		targetMask |= 2;
+		int targetMask = (int)ZoneTargetType.Host;
+		targetMask |= (int)ZoneTargetType.AI;
 		t.mTargetType = targetMask;
 		t.mTriggerEffectID = EffectFactory.ZO_START_ID + 16;
 		mTemplates.Add(t);
