@@ -57,8 +57,7 @@ public class RandomSceneItemManager
     /// </summary>
     public virtual void LoadItems(int levelId, bool useHinder, bool isForward)
     {
-        RandomSceneItemManager go = this;
-        go.ClearList();
+        ClearList();
         Level level = Singleton<LevelManager>.Instance().GetCurrentLevel();
         
         if (level == null)
@@ -116,7 +115,7 @@ public class RandomSceneItemManager
             CheckPoint checkPointForward = finalPoint;
             SceneItem sceneItem = null;
 
-            go.CreateChest(level);
+            CreateChest(level);
 
             int mc = 0;
             while (true)
@@ -167,8 +166,8 @@ public class RandomSceneItemManager
                     
                         offset = rotation * (new Vector3(accOffsetX, 1.8f, 0f));
                         mana.transform.position = position + offset;
-                        go.PickGround(mana, mana.transform.position, 0.2f);
-                        go.PutInSection(mana, colliders.ToArray());
+                        PickGround(mana, mana.transform.position, 0.2f);
+                        PutInSection(mana, colliders.ToArray());
                         sceneItem = new SceneItem();
                         sceneItem.mGameObject = mana;
                         accList.Add(sceneItem);
@@ -200,8 +199,8 @@ public class RandomSceneItemManager
                                 item.transform.rotation = rotation;
                                 offset = rotation * (new Vector3(moneyOffsetX + i * 3, 0.7f, 0f));
                                 item.transform.position = position + offset;
-                                go.PickGround(item, item.transform.position, 0.2f);
-                                go.PutInSection(item, colliders.ToArray());
+                                PickGround(item, item.transform.position, 0.2f);
+                                PutInSection(item, colliders.ToArray());
                                 sceneItem = new SceneItem();
                                 sceneItem.mGameObject = item;
                                 sceneItem.mAutoRotate = item.GetComponent<autoRotate>();
@@ -228,7 +227,7 @@ public class RandomSceneItemManager
                                 fragment.transform.rotation = rotation;
                                 offset = rotation * (new Vector3(moneyOffsetX + 0, 0.7f, 0f));
                                 fragment.transform.position = position + offset;
-                                go.PickGround(fragment, fragment.transform.position, 0.2f);
+                                PickGround(fragment, fragment.transform.position, 0.2f);
                                 sceneItem = new SceneItem();
                                 sceneItem.mGameObject = fragment;
                                 sceneItem.mAutoRotate = fragment.GetComponent<autoRotate>();
@@ -269,8 +268,6 @@ public class RandomSceneItemManager
     /// </summary>
     public virtual void LoadGPGoldMode(int levelId, bool isForward)
     {
-        RandomSceneItemManager gPGMode = this;
-
         Level level = Singleton<LevelManager>.Instance().GetCurrentLevel();
         if (level == null) {
             return;
@@ -318,7 +315,7 @@ public class RandomSceneItemManager
             SceneItem sceneItem = null;
             int coinCount = 0;
 
-            gPGMode.CreateChest(level);
+            CreateChest(level);
             
             // Starting phase is random in [0, 2π).
             float phase = UnityEngine.Random.Range((float)0, (float)6.28318548202515);
@@ -368,8 +365,8 @@ public class RandomSceneItemManager
                                 offset = rotation * (new Vector3(Mathf.Sin(phase) * offsetScale, 0.7f, (float)0));
                                 mona.transform.position = position + offset;
                         
-                                gPGMode.PickGround(mona, mona.transform.position, 0.4f);
-                                gPGMode.PutInSection(mona, colliders.ToArray());
+                                PickGround(mona, mona.transform.position, 0.4f);
+                                PutInSection(mona, colliders.ToArray());
                                 sceneItem = new SceneItem();
                                 sceneItem.mGameObject = mona;
                                 sceneItem.mAutoRotate = mona.GetComponent<autoRotate>();
@@ -405,8 +402,7 @@ public class RandomSceneItemManager
 
     public virtual void OnGameDestroy()
     {
-        RandomSceneItemManager go = this;
-        go.ClearList();
+        ClearList();
     }
 
     /// <summary>
@@ -416,36 +412,35 @@ public class RandomSceneItemManager
     /// </summary>
     public virtual void ResetItems(int key)
     {
-        RandomSceneItemManager go = this;
         int index = 0;
 
         if (this.mItemList.ContainsKey((ERANDOM_ITEM_TYPE)key))
         {
-            for (index=0; index < go.mItemList[(ERANDOM_ITEM_TYPE)key].Length; index++)
+            for (index=0; index < mItemList[(ERANDOM_ITEM_TYPE)key].Length; index++)
             {
                 if (key == 1)
                 {
-                    if (go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate)
+                    if (mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate)
                     {
-                        go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.Reset();
+                        mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.Reset();
                     }
                 }
                 else if (key == 3)
                 {
-                    if (go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate && go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.mIsDead)
+                    if (mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate && mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.mIsDead)
                     {
                         //新增采集物---宝箱
-                        go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.Reset();
-                        go.ResetChestPos(go.mItemList[(ERANDOM_ITEM_TYPE)key][index]);
+                        mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.Reset();
+                        ResetChestPos(mItemList[(ERANDOM_ITEM_TYPE)key][index]);
                     }
                 }
                 else if (key == 4) {
-                    if (go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate &&
-                        go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate) {
-                        go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.Reset();
+                    if (mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate &&
+                        mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate) {
+                        mItemList[(ERANDOM_ITEM_TYPE)key][index].mAutoRotate.Reset();
                     }
                 }
-                go.mItemList[(ERANDOM_ITEM_TYPE)key][index].mGameObject.SetActiveRecursively(true);
+                mItemList[(ERANDOM_ITEM_TYPE)key][index].mGameObject.SetActiveRecursively(true);
             }
         }
         // Refreshes section visibility so the reactivated items follow the current section state.
@@ -486,8 +481,6 @@ public class RandomSceneItemManager
     /// </summary>
     private void CreateChest(Level lv)
     {
-        RandomSceneItemManager go = this;
-
         if (lv == null) return;
 
         int checkPointCount = lv.GeCheckPointCount();
@@ -509,7 +502,7 @@ public class RandomSceneItemManager
                 // The lateral jitter is ±5 and it is raised 1.8 along the checkpoint's up axis
                 // before snapping to the ground.
                 chest.transform.position = cpData.GetPoint() + chest.transform.rotation * (new Vector3(UnityEngine.Random.Range(-5.0f, 5.0f), 1.8f));
-                go.PickGround(chest, chest.transform.position, 0.2f);
+                PickGround(chest, chest.transform.position, 0.2f);
                 // Sets the checkpoint rotation again, which overrides the ground-normal tilt
                 // PickGround applied.
                 chest.transform.rotation = cpData.GetRotation();

@@ -139,11 +139,9 @@ public class TailMark : Tail {
 	}
 	
 	private void EnableParticle() {
-		ParticleEmitter[] emitters = null;
-		emitters = mObject.GetComponentsInChildren<ParticleEmitter>();
+		ParticleEmitter[] emitters = mObject.GetComponentsInChildren<ParticleEmitter>();
 		if (emitters != null) {
-			ParticleEmitter[] array2 = emitters;
-			foreach (ParticleEmitter emitter in array2) {
+			foreach (ParticleEmitter emitter in emitters) {
 				emitter.emit = true;
 			}
 		}
@@ -155,11 +153,9 @@ public class TailMark : Tail {
 	}
 	
 	private void DiableParticle() {
-		ParticleEmitter[] emitters = null;
-		emitters = mObject.GetComponentsInChildren<ParticleEmitter>();
+		ParticleEmitter[] emitters = mObject.GetComponentsInChildren<ParticleEmitter>();
 		if (emitters != null) {
-			ParticleEmitter[] array2 = emitters;
-			foreach (ParticleEmitter emitter in array2) {
+			foreach (ParticleEmitter emitter in emitters) {
 				emitter.emit = false;
 			}
 		}

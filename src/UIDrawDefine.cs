@@ -398,10 +398,9 @@ public class UIDrawTextureStyle
     /// </summary>
     public virtual void SetNineSlicingBroder(RectOffset receObj)
     {
-        UIDrawTextureStyle uiDrawTextureStyle = this;
         // A null or all-zero argument skips allocation. An existing border is zeroed instead of
         // dropped.
-        if (receObj != null && !uiDrawTextureStyle.IsRectOffetZero(receObj))
+        if (receObj != null && !IsRectOffetZero(receObj))
         {
             // Created lazily, so an all-zero border never allocates.
             if (null == mNineSlicingBroder) mNineSlicingBroder = new RectOffset(0, 0, 0, 0);
