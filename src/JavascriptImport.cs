@@ -69,11 +69,11 @@ public class UiScrollBar : UiControl {
         _LTButton = new UiButton();
         _LTButton.SetAutoSize(false);
         if (_ScrollBarPrefab._LTButtonNormal) {
-            ((UiControl)(_LTButton)).SetWidth(((float)(_ScrollBarPrefab._LTButtonNormal.width)));
-            ((UiControl)(_LTButton)).SetHeight(((float)(_ScrollBarPrefab._LTButtonNormal.height)));
+            _LTButton.SetWidth(((float)(_ScrollBarPrefab._LTButtonNormal.width)));
+            _LTButton.SetHeight(((float)(_ScrollBarPrefab._LTButtonNormal.height)));
         }
-        ((UiControl)(this)).AddChild(((UiControl)(_LTButton)));
-        ((UiControl)(_LTButton)).Startup(((UiControl)(this)).GetParentPage());
+        AddChild(_LTButton);
+        _LTButton.Startup(GetParentPage());
         _LTButton.SetTextureNormal(_ScrollBarPrefab._LTButtonNormal);
         _LTButton.SetTextureHover(_ScrollBarPrefab._LTButtonHover);
         _LTButton.SetTexturePressed(_ScrollBarPrefab._LTButtonPressed);
@@ -84,11 +84,11 @@ public class UiScrollBar : UiControl {
         _RBButton = new UiButton();
         _RBButton.SetAutoSize(false);
         if (_ScrollBarPrefab._RBButtonNormal) {
-            ((UiControl)(_RBButton)).SetWidth(((float)(_ScrollBarPrefab._RBButtonNormal.width)));
-            ((UiControl)(_RBButton)).SetHeight(((float)(_ScrollBarPrefab._RBButtonNormal.height)));
+            _RBButton.SetWidth(((float)(_ScrollBarPrefab._RBButtonNormal.width)));
+            _RBButton.SetHeight(((float)(_ScrollBarPrefab._RBButtonNormal.height)));
         }
-        ((UiControl)(this)).AddChild(((UiControl)(_RBButton)));
-        ((UiControl)(_RBButton)).Startup(((UiControl)(this)).GetParentPage());
+        AddChild(_RBButton);
+        _RBButton.Startup(GetParentPage());
         _RBButton.SetTextureNormal(_ScrollBarPrefab._RBButtonNormal);
         _RBButton.SetTextureHover(_ScrollBarPrefab._RBButtonHover);
         _RBButton.SetTexturePressed(_ScrollBarPrefab._RBButtonPressed);
@@ -102,11 +102,11 @@ public class UiScrollBar : UiControl {
         _DragButton = new UiButton();
         _DragButton.SetAutoSize(false);
         if (_ScrollBarPrefab._DragButtonNormal) {
-            ((UiControl)(_DragButton)).SetWidth(((float)(_ScrollBarPrefab._DragButtonNormal.width)));
-            ((UiControl)(_DragButton)).SetHeight(((float)(_ScrollBarPrefab._DragButtonNormal.height)));
+            _DragButton.SetWidth(((float)(_ScrollBarPrefab._DragButtonNormal.width)));
+            _DragButton.SetHeight(((float)(_ScrollBarPrefab._DragButtonNormal.height)));
         }
-        ((UiControl)(this)).AddChild(((UiControl)(_DragButton)));
-        ((UiControl)(_DragButton)).Startup(((UiControl)(this)).GetParentPage());
+        AddChild(_DragButton);
+        _DragButton.Startup(GetParentPage());
         _DragButton.SetTextureNormal(_ScrollBarPrefab._DragButtonNormal);
         _DragButton.SetTextureHover(_ScrollBarPrefab._DragButtonHover);
         _DragButton.SetTexturePressed(_ScrollBarPrefab._DragButtonPressed);
@@ -124,26 +124,26 @@ public class UiScrollBar : UiControl {
         CreateDragButton();
         if ((_ScrollType == UiScrollBar.EType.Vertical)) {
             _DragButtonRect.x = 0;
-            _DragButtonRect.y = ((int)(((UiControl)(_LTButton)).GetHeight()));
-            _DragButtonRect.width = ((int)(((UiControl)(_DragButton)).GetWidth()));
+            _DragButtonRect.y = ((int)(_LTButton.GetHeight()));
+            _DragButtonRect.width = ((int)(_DragButton.GetWidth()));
             // If the arrows are taller than the bar, this height goes negative.
-            _DragButtonRect.height = ((int)(((((UiControl)(this)).GetHeight() - ((UiControl)(_LTButton)).GetHeight()) 
-                            - ((UiControl)(_RBButton)).GetHeight())));
-            ((UiControl)(_LTButton)).SetPos(0, 0);
-            ((UiControl)(_RBButton)).SetPos(0, _DragButtonRect.GetBottom());
-            ((UiControl)(_DragButton)).SetPos(0, _DragButtonRect.y);
-            ((UiControl)(this)).SetWidth(((float)(_ScrollBarPrefab._Size.width)));
+            _DragButtonRect.height = ((int)(((GetHeight() - _LTButton.GetHeight()) 
+                            - _RBButton.GetHeight())));
+            _LTButton.SetPos(0, 0);
+            _RBButton.SetPos(0, _DragButtonRect.GetBottom());
+            _DragButton.SetPos(0, _DragButtonRect.y);
+            SetWidth(((float)(_ScrollBarPrefab._Size.width)));
         }
         else {
-            _DragButtonRect.x = ((int)(((UiControl)(_LTButton)).GetWidth()));
+            _DragButtonRect.x = ((int)(_LTButton.GetWidth()));
             _DragButtonRect.y = 0;
-            _DragButtonRect.width = ((int)(((((UiControl)(this)).GetWidth() - ((UiControl)(_LTButton)).GetWidth()) 
-                            - ((UiControl)(_RBButton)).GetWidth())));
-            _DragButtonRect.height = ((int)(((UiControl)(_DragButton)).GetHeight()));
-            ((UiControl)(_LTButton)).SetPos(0, 0);
-            ((UiControl)(_RBButton)).SetPos(_DragButtonRect.GetRight(), 0);
-            ((UiControl)(_DragButton)).SetPos(_DragButtonRect.x, 0);
-            ((UiControl)(this)).SetHeight(((float)(_ScrollBarPrefab._Size.height)));
+            _DragButtonRect.width = ((int)(((GetWidth() - _LTButton.GetWidth()) 
+                            - _RBButton.GetWidth())));
+            _DragButtonRect.height = ((int)(_DragButton.GetHeight()));
+            _LTButton.SetPos(0, 0);
+            _RBButton.SetPos(_DragButtonRect.GetRight(), 0);
+            _DragButton.SetPos(_DragButtonRect.x, 0);
+            SetHeight(((float)(_ScrollBarPrefab._Size.height)));
         }
     }
     
@@ -160,15 +160,15 @@ public class UiScrollBar : UiControl {
             return;
         }
         // Children are drawn inside a group so their positions are relative to this bar's rect.
-        GUI.BeginGroup(((UiControl)(this)).GetRect());
+        GUI.BeginGroup(GetRect());
         if ((_LTButton != null)) {
-            ((UiControl)(_LTButton)).Render(renderState);
+            _LTButton.Render(renderState);
         }
         if ((_RBButton != null)) {
-            ((UiControl)(_RBButton)).Render(renderState);
+            _RBButton.Render(renderState);
         }
         if ((_DragButton != null)) {
-            ((UiControl)(_DragButton)).Render(renderState);
+            _DragButton.Render(renderState);
         }
         GUI.EndGroup();
     }
@@ -196,36 +196,36 @@ public class UiScrollBar : UiControl {
     /// </summary>
     public virtual  void MoveSize(int x, int y, int width, int height) {
         if ((_ScrollType == UiScrollBar.EType.Vertical)) {
-            ((UiControl)(this)).SetX(((float)(x)));
-            ((UiControl)(this)).SetY(((float)(y)));
+            SetX(((float)(x)));
+            SetY(((float)(y)));
             if (((bool)(_ScrollBarPrefab))) {
-                ((UiControl)(this)).SetWidth(((float)(_ScrollBarPrefab._Size.width)));
+                SetWidth(((float)(_ScrollBarPrefab._Size.width)));
             }
-            ((UiControl)(this)).SetHeight(((float)(height)));
+            SetHeight(((float)(height)));
             _DragButtonRect.x = 0;
-            _DragButtonRect.y = ((int)(((UiControl)(_LTButton)).GetHeight()));
-            _DragButtonRect.width = ((int)(((UiControl)(_DragButton)).GetWidth()));
-            _DragButtonRect.height = ((int)(((((UiControl)(this)).GetHeight() - ((UiControl)(_LTButton)).GetHeight()) 
-                            - ((UiControl)(_RBButton)).GetHeight())));
-            ((UiControl)(_LTButton)).SetPos(0, 0);
-            ((UiControl)(_RBButton)).SetPos(0, _DragButtonRect.GetBottom());
-            ((UiControl)(_DragButton)).SetPos(0, _DragButtonRect.y);
+            _DragButtonRect.y = ((int)(_LTButton.GetHeight()));
+            _DragButtonRect.width = ((int)(_DragButton.GetWidth()));
+            _DragButtonRect.height = ((int)(((GetHeight() - _LTButton.GetHeight()) 
+                            - _RBButton.GetHeight())));
+            _LTButton.SetPos(0, 0);
+            _RBButton.SetPos(0, _DragButtonRect.GetBottom());
+            _DragButton.SetPos(0, _DragButtonRect.y);
         }
         else {
-            ((UiControl)(this)).SetX(((float)(x)));
-            ((UiControl)(this)).SetY(((float)(y)));
-            ((UiControl)(this)).SetWidth(((float)(width)));
+            SetX(((float)(x)));
+            SetY(((float)(y)));
+            SetWidth(((float)(width)));
             if (((bool)(_ScrollBarPrefab))) {
-                ((UiControl)(this)).SetHeight(((float)(_ScrollBarPrefab._Size.height)));
+                SetHeight(((float)(_ScrollBarPrefab._Size.height)));
             }
-            _DragButtonRect.x = ((int)(((UiControl)(_LTButton)).GetWidth()));
+            _DragButtonRect.x = ((int)(_LTButton.GetWidth()));
             _DragButtonRect.y = 0;
-            _DragButtonRect.width = ((int)(((((UiControl)(this)).GetWidth() - ((UiControl)(_LTButton)).GetWidth()) 
-                            - ((UiControl)(_RBButton)).GetWidth())));
-            _DragButtonRect.height = ((int)(((UiControl)(_DragButton)).GetHeight()));
-            ((UiControl)(_LTButton)).SetPos(0, 0);
-            ((UiControl)(_RBButton)).SetPos(_DragButtonRect.GetRight(), 0);
-            ((UiControl)(_DragButton)).SetPos(_DragButtonRect.x, 0);
+            _DragButtonRect.width = ((int)(((GetWidth() - _LTButton.GetWidth()) 
+                            - _RBButton.GetWidth())));
+            _DragButtonRect.height = ((int)(_DragButton.GetHeight()));
+            _LTButton.SetPos(0, 0);
+            _RBButton.SetPos(_DragButtonRect.GetRight(), 0);
+            _DragButton.SetPos(_DragButtonRect.x, 0);
         }
     }
     
@@ -328,12 +328,12 @@ public class UiScrollCtrl : UiControl {
                     && (Event.current.type != UnityEngine.EventType.Ignore))) {
             return;
         }
-        GUI.BeginGroup(((UiControl)(this)).GetRect());
+        GUI.BeginGroup(GetRect());
         if ((_VerticalScroll != null)) {
-            ((UiControl)(_VerticalScroll)).Render(renderState);
+            _VerticalScroll.Render(renderState);
         }
         if ((_HorizontalScroll != null)) {
-            ((UiControl)(_HorizontalScroll)).Render(renderState);
+            _HorizontalScroll.Render(renderState);
         }
         UiSize clientSize = GetClientSize();
         // The inner group is shifted by minus the view offset so content drawn at its own
@@ -354,24 +354,24 @@ public class UiScrollCtrl : UiControl {
     /// horizontal bar.
     /// </summary>
     protected virtual  UiSize GetClientSize() {
-        UiSize cxy = new UiSize(((int)(((UiControl)(this)).GetWidth())), 
-                ((int)(((UiControl)(this)).GetHeight())));
-        if (((_VerticalScroll != null) && ((UiControl)(_VerticalScroll)).IsVisible())) {
-            cxy.width = ((int)((cxy.width - ((UiControl)(_VerticalScroll)).GetWidth())));
+        UiSize cxy = new UiSize(((int)(GetWidth())), 
+                ((int)(GetHeight())));
+        if (((_VerticalScroll != null) && _VerticalScroll.IsVisible())) {
+            cxy.width = ((int)((cxy.width - _VerticalScroll.GetWidth())));
         }
-        if (((_HorizontalScroll != null) && ((UiControl)(_HorizontalScroll)).IsVisible())) {
-            cxy.height = ((int)((cxy.height - ((UiControl)(_HorizontalScroll)).GetHeight())));
+        if (((_HorizontalScroll != null) && _HorizontalScroll.IsVisible())) {
+            cxy.height = ((int)((cxy.height - _HorizontalScroll.GetHeight())));
         }
         return cxy;
     }
     
     protected virtual  UiRect GetClientRect() {
-        UiRect rt = ((UiControl)(this)).GetUiRect();
-        if (((_VerticalScroll != null) && ((UiControl)(_VerticalScroll)).IsVisible())) {
-            rt.width = ((int)((rt.width - ((UiControl)(_VerticalScroll)).GetWidth())));
+        UiRect rt = GetUiRect();
+        if (((_VerticalScroll != null) && _VerticalScroll.IsVisible())) {
+            rt.width = ((int)((rt.width - _VerticalScroll.GetWidth())));
         }
-        if (((_HorizontalScroll != null) && ((UiControl)(_HorizontalScroll)).IsVisible())) {
-            rt.height = ((int)((rt.height - ((UiControl)(_HorizontalScroll)).GetHeight())));
+        if (((_HorizontalScroll != null) && _HorizontalScroll.IsVisible())) {
+            rt.height = ((int)((rt.height - _HorizontalScroll.GetHeight())));
         }
         return rt;
     }
@@ -411,7 +411,7 @@ public class UiScrollCtrl : UiControl {
         UiSize cxy = GetClientSize();
         int lim = _ContainSize.GetWidth() - cxy.GetWidth();
         if ((offset.x > lim)) {
-            offset.x = ((int)(((0 <= lim) ? lim : 0)));
+            offset.x = ((0 <= lim) ? lim : 0);
         }
         else {
             if ((offset.x < 0)) {
@@ -420,7 +420,7 @@ public class UiScrollCtrl : UiControl {
         }
         lim = _ContainSize.GetHeight() - cxy.GetHeight();
         if ((offset.y > lim)) {
-            offset.y = ((int)(((0 <= lim) ? lim : 0)));
+            offset.y = ((0 <= lim) ? lim : 0);
         }
         else {
             if ((offset.y < 0)) {
@@ -540,8 +540,8 @@ public class UiScrollCtrl : UiControl {
         _VerticalScroll = new UiScrollBar();
         _VerticalScroll._ScrollType = UiScrollBar.EType.Vertical;
         _VerticalScroll._ScrollBarPrefab = _VerticalBarPrefab;
-        ((UiControl)(_VerticalScroll)).Startup(((UiControl)(this)).GetParentPage());
-        ((UiControl)(this)).AddChild(((UiControl)(_VerticalScroll)));
+        _VerticalScroll.Startup(GetParentPage());
+        AddChild(_VerticalScroll);
     }
     
     /// <summary>
@@ -549,8 +549,8 @@ public class UiScrollCtrl : UiControl {
     /// exists, since it is dereferenced without a check.
     /// </summary>
     protected virtual  void DeleteVerticalBar() {
-        ((UiControl)(_VerticalScroll)).Hide();
-        ((UiControl)(this)).DeleteChild(((UiControl)(_VerticalScroll)));
+        _VerticalScroll.Hide();
+        DeleteChild(_VerticalScroll);
         _VerticalScroll = null;
     }
     
@@ -561,13 +561,13 @@ public class UiScrollCtrl : UiControl {
         _HorizontalScroll = new UiScrollBar();
         _HorizontalScroll._ScrollType = UiScrollBar.EType.Horizontal;
         _HorizontalScroll._ScrollBarPrefab = _HorizontalBarPrefab;
-        ((UiControl)(_HorizontalScroll)).Startup(((UiControl)(this)).GetParentPage());
-        ((UiControl)(this)).AddChild(((UiControl)(_HorizontalScroll)));
+        _HorizontalScroll.Startup(GetParentPage());
+        AddChild(_HorizontalScroll);
     }
     
     protected virtual  void DeleteHorizontalBar() {
-        ((UiControl)(_HorizontalScroll)).Hide();
-        ((UiControl)(this)).DeleteChild(((UiControl)(_HorizontalScroll)));
+        _HorizontalScroll.Hide();
+        DeleteChild(_HorizontalScroll);
         _HorizontalScroll = null;
     }
     
@@ -591,13 +591,13 @@ public class UiScrollCtrl : UiControl {
                 if (!(_AlwaysShowVerticalBar)) {
                     if ((_ViewOffset.y < 0)) {
                         if (((-_ViewOffset.y + _ContainSize.height) 
-                                    <= ((UiControl)(this)).GetHeight())) {
+                                    <= GetHeight())) {
                             showVertical = false;
                         }
                     }
                     else {
                         if (((_ViewOffset.y == 0) 
-                                    && (_ContainSize.height <= ((UiControl)(this)).GetHeight()))) {
+                                    && (_ContainSize.height <= GetHeight()))) {
                             showVertical = false;
                         }
                     }
@@ -610,13 +610,13 @@ public class UiScrollCtrl : UiControl {
                     if (!(_AlwaysShowHorizontalBar)) {
                         if ((_ViewOffset.x < 0)) {
                             if (((-_ViewOffset.x + _ContainSize.width) 
-                                        <= ((UiControl)(this)).GetWidth())) {
+                                        <= GetWidth())) {
                                 showHorizontal = false;
                             }
                         }
                         else {
                             if (((_ViewOffset.x == 0) 
-                                        && (_ContainSize.width <= ((UiControl)(this)).GetWidth()))) {
+                                        && (_ContainSize.width <= GetWidth()))) {
                                 showHorizontal = false;
                             }
                         }
@@ -628,13 +628,13 @@ public class UiScrollCtrl : UiControl {
                         if (!(_AlwaysShowVerticalBar)) {
                             if ((_ViewOffset.y < 0)) {
                                 if (((-_ViewOffset.y + _ContainSize.height) 
-                                            <= ((UiControl)(this)).GetHeight())) {
+                                            <= GetHeight())) {
                                     showVertical = false;
                                 }
                             }
                             else {
                                 if (((_ViewOffset.y == 0) 
-                                            && (_ContainSize.height <= ((UiControl)(this)).GetHeight()))) {
+                                            && (_ContainSize.height <= GetHeight()))) {
                                     showVertical = false;
                                 }
                             }
@@ -643,13 +643,13 @@ public class UiScrollCtrl : UiControl {
                         if (!(_AlwaysShowHorizontalBar)) {
                             if ((_ViewOffset.x < 0)) {
                                 if (((-_ViewOffset.x + _ContainSize.width) 
-                                            <= ((UiControl)(this)).GetWidth())) {
+                                            <= GetWidth())) {
                                     showHorizontal = false;
                                 }
                             }
                             else {
                                 if (((_ViewOffset.x == 0) 
-                                            && (_ContainSize.width <= ((UiControl)(this)).GetWidth()))) {
+                                            && (_ContainSize.width <= GetWidth()))) {
                                     showHorizontal = false;
                                 }
                             }
@@ -670,9 +670,9 @@ public class UiScrollCtrl : UiControl {
             // The vertical bar sits flush against the right edge, spans the full control height
             // and gets width -1, which MoveSize ignores for vertical bars because it takes the
             // width from the prefab.
-            _VerticalScroll.MoveSize(((int)((((UiControl)(this)).GetWidth() - ((UiControl)(_VerticalScroll)).GetWidth()))), 
-                    0, -1, ((int)(((UiControl)(this)).GetHeight())));
-            ((UiControl)(_VerticalScroll)).Show();
+            _VerticalScroll.MoveSize(((int)((GetWidth() - _VerticalScroll.GetWidth()))), 
+                    0, -1, ((int)(GetHeight())));
+            _VerticalScroll.Show();
         }
         if (!(showHorizontal)) {
             if ((_HorizontalScroll != null)) {
@@ -683,19 +683,19 @@ public class UiScrollCtrl : UiControl {
             CreateHorizontalBar();
             // The horizontal bar sits flush against the bottom edge and spans the full control
             // width; the -1 height is ignored in favour of the prefab height.
-            _HorizontalScroll.MoveSize(0, ((int)((((UiControl)(this)).GetHeight() - ((UiControl)(_HorizontalScroll)).GetHeight()))), ((int)(((UiControl)(this)).GetWidth())), -1);
-            ((UiControl)(_HorizontalScroll)).Show();
+            _HorizontalScroll.MoveSize(0, ((int)((GetHeight() - _HorizontalScroll.GetHeight()))), ((int)(GetWidth())), -1);
+            _HorizontalScroll.Show();
         }
     }
     
     public virtual  void SetScrollLine(int cxLine, int cyLine) {
-        _SizeLine.width = CalcLineOrPage(cxLine, ((int)(((UiControl)(this)).GetWidth())), 100);
-        _SizeLine.height = CalcLineOrPage(cyLine, ((int)(((UiControl)(this)).GetHeight())), 100);
+        _SizeLine.width = CalcLineOrPage(cxLine, ((int)(GetWidth())), 100);
+        _SizeLine.height = CalcLineOrPage(cyLine, ((int)(GetHeight())), 100);
     }
     
     public virtual  void SetScrollPage(int cxPage, int cyPage) {
-        _SizePage.width = CalcLineOrPage(cxPage, ((int)(((UiControl)(this)).GetWidth())), 1);
-        _SizePage.height = CalcLineOrPage(cyPage, ((int)(((UiControl)(this)).GetHeight())), 1);
+        _SizePage.width = CalcLineOrPage(cxPage, ((int)(GetWidth())), 1);
+        _SizePage.height = CalcLineOrPage(cyPage, ((int)(GetHeight())), 1);
     }
     
     /// <summary>
@@ -706,10 +706,10 @@ public class UiScrollCtrl : UiControl {
         UiOffset offset = new UiOffset(x, y);
         AdjustScrollOffset(offset);
         _ViewOffset = offset;
-        if ((_HorizontalScroll != null) && ((UiControl)(_HorizontalScroll)).IsVisible()) {
+        if ((_HorizontalScroll != null) && _HorizontalScroll.IsVisible()) {
             _HorizontalScroll.SetPos(_ViewOffset.x);
         }
-        if ((_VerticalScroll != null) && ((UiControl)(_VerticalScroll)).IsVisible()) {
+        if ((_VerticalScroll != null) && _VerticalScroll.IsVisible()) {
             _VerticalScroll.SetPos(_ViewOffset.y);
         }
     }
@@ -726,13 +726,13 @@ public class UiScrollCtrl : UiControl {
         AdjustScrollOffset(offset);
         _ViewOffset = offset;
         UiRect rt = GetClientRect();
-        if ((_HorizontalScroll != null) && ((UiControl)(_HorizontalScroll)).IsVisible()) {
+        if ((_HorizontalScroll != null) && _HorizontalScroll.IsVisible()) {
             _HorizontalScroll.SetMin(0);
             _HorizontalScroll.SetMax((_ContainSize.width - 1));
             _HorizontalScroll.SetPage(rt.width);
             _HorizontalScroll.SetPos(_ViewOffset.x);
         }
-        if ((_VerticalScroll != null) && ((UiControl)(_VerticalScroll)).IsVisible()) {
+        if ((_VerticalScroll != null) && _VerticalScroll.IsVisible()) {
             _VerticalScroll.SetMin(0);
             _VerticalScroll.SetMax((_ContainSize.height - 1));
             _VerticalScroll.SetPage(rt.height);
@@ -825,7 +825,7 @@ public class UiScrollCtrl : UiControl {
         }
         else {
             if ((rect.GetRight() > (_ViewOffset.x + clt.GetRight()))) {
-                x = ((int)((rect.GetRight() - clt.GetRight())));
+                x = rect.GetRight() - clt.GetRight();
             }
         }
         int y = _ViewOffset.y;
@@ -834,7 +834,7 @@ public class UiScrollCtrl : UiControl {
         }
         else {
             if ((rect.GetBottom() > (_ViewOffset.y + clt.GetBottom()))) {
-                y = ((int)((rect.GetBottom() - clt.GetBottom())));
+                y = rect.GetBottom() - clt.GetBottom();
             }
         }
         SetScrollOffset(x, y);

@@ -155,9 +155,9 @@ public class RandomSceneItemManager
 
                 // A boost goes down each time the summed segment length passes 700. The sum then
                 // resets to zero, so the overshoot is not carried over.
-                if (accDistance >= (float)ACC_INTERVAL) {
-                    position = Vector3.MoveTowards(checkPoint.GetPoint(), checkPointForward.GetPoint(), accDistance - (float)ACC_INTERVAL);
-                    rotation = Quaternion.Lerp(checkPointForward.GetRotation(), checkPoint.GetRotation(), (accDistance - (float)ACC_INTERVAL) / segmentLength);
+                if (accDistance >= ACC_INTERVAL) {
+                    position = Vector3.MoveTowards(checkPoint.GetPoint(), checkPointForward.GetPoint(), accDistance - ACC_INTERVAL);
+                    rotation = Quaternion.Lerp(checkPointForward.GetRotation(), checkPoint.GetRotation(), (accDistance - ACC_INTERVAL) / segmentLength);
                     accDistance = 0;
                     accOffsetX = UnityEngine.Random.Range(-6.0f, 6.0f);
                     GameObject mana = ObjectLoader.LoadGameObject(ACC_PATH);
