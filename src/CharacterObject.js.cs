@@ -203,8 +203,6 @@ public partial class CharacterObject : ObjectBase
         {
             //转换坐标系
             Vector3 tmpPos = tmpMesh.vertices[i];//用模型空间坐标
-            // Stored in world space.
-            tmpPos = skmr.transform.TransformPoint(tmpPos);//先存世界坐标
 
             //考虑多骨骼绑定
             //每个顶点对应最多4个骨骼
@@ -232,7 +230,7 @@ public partial class CharacterObject : ObjectBase
                 CG_MESH_BONE tmpMCG_Bone = new CG_MESH_BONE();
                 tmpMCG_Bone.mBone = skmr.bones[tmpIndexArray[j]];
                 tmpMCG_Bone.mWeight = tmpWeightArray[j];
-                tmpMCG_Bone.mDelta = tmpMesh.bindposes[tmpIndexArray[j]].MultiplyPoint3x4(tmpMesh.vertices[i]);
+                tmpMCG_Bone.mDelta = tmpMesh.bindposes[tmpIndexArray[j]].MultiplyPoint3x4(tmpPos);
                 tmpList.Add(tmpMCG_Bone);
             }
             tmpBoneList.Add(tmpList.ToArray());

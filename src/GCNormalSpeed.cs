@@ -443,8 +443,8 @@ public class GCNormalSpeed : GameCtrl, IPetSkillTrigger, INotifyMatchBeginCountD
 		{
 			Singleton<SoundManager>.Instance().PlaySound(ESndGameSound.NotFinish);
 		}
-		// totalMoney starts as the coins collected during the race and ends as the total credited to the
-		// wallet.
+		// totalMoney starts as the coins collected during the race and ends as the total credited
+		// to the wallet.
 		int totalMoney = hostPlayer.GetMoney();
 		int rewardMoney = 0;
 		if (mGCData.mIsStoryMode)

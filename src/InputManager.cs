@@ -618,6 +618,19 @@ public class InputManager
         return UnityEngine.Input.touches;
     }
 
+    /// <summary>
+    /// The index of the touch with this finger id in this frame's touches, or -1.
+    /// </summary>
+    public static int FindTouchIndex(int fingerId)
+    {
+        for (int i = 0; i < UnityEngine.Input.touchCount; i++)
+        {
+            if (UnityEngine.Input.GetTouch(i).fingerId == fingerId)
+                return i;
+        }
+        return -1;
+    }
+
     public virtual bool IsAnyKeyPressed()
     {
         if (mBlockInput) return false;

@@ -235,7 +235,6 @@ public partial class PetObject : ObjectBase
         {
             //vertex
             Vector3 srcPos = itsMesh.vertices[i];
-            srcPos = skmr.transform.TransformPoint(srcPos);
 
             //skin informations
             BoneWeight weight = itsMesh.boneWeights[i];
@@ -254,7 +253,7 @@ public partial class PetObject : ObjectBase
                 meshBone.mWeight = weights[j];
                 // The vertex is stored in each bone's bind-pose space so it can later be rebuilt in
                 // world space from the bone's posed transform.
-                meshBone.mDelta = itsMesh.bindposes[boneIndices[j]].MultiplyPoint3x4(itsMesh.vertices[i]);
+                meshBone.mDelta = itsMesh.bindposes[boneIndices[j]].MultiplyPoint3x4(srcPos);
 
 				meshBones.Add(meshBone);
             }

@@ -377,7 +377,6 @@ public class UiButton : UiControl
 			// The height grows by the same factor as the width. Example: for 100x50 with
 			// mDelScale 1.2, the width grows by 10 on each side, and the y term is (1.2*50 -
 			// 50) / 2 = 5.
-			float	Scale	=	ret.height / ret.width;		//宽高比
 			ret.xMin	-= ( mScaleAnim.mDelScale * ret.width - ret.width ) / 2;
 			ret.yMin	-= ( mScaleAnim.mDelScale * ret.height - ret.height ) / 2;
 			ret.xMax	+= ( mScaleAnim.mDelScale * ret.width - ret.width ) / 2;

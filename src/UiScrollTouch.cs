@@ -369,7 +369,7 @@ public class UiScrollTouch
         {
             // The touch is looked up by its finger id; when that finger is no longer present,
             // tracking ends without a fling.
-            int touchIndex = FindTouchIndex(mCurTouchID);
+            int touchIndex = InputManager.FindTouchIndex(mCurTouchID);
             if (touchIndex < 0)
                 EndTouch();
             else
@@ -514,16 +514,6 @@ public class UiScrollTouch
         }
     }
     //-------------End Tick--------------
-    //Find the index of the touch with this finger id, or -1
-    private int FindTouchIndex(int fingerId)
-    {
-        for (int i = 0, iend = Input.touchCount; i < iend; i++)
-        {
-            if (Input.GetTouch(i).fingerId == fingerId)
-                return i;
-        }
-        return -1;
-    }
     //End Touch
     void EndTouch()
     {

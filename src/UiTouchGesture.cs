@@ -46,17 +46,6 @@ public class UiTouchGesture
         this.mCurTouchID = -1;
         this.mListenRect = new UiRect(0, 0, 0, 0);
     }
-    private int FindTouchIndex(int fingerId)
-    {
-        for (int i = 0; i < Input.touchCount; i++)
-        {
-            if (Input.GetTouch(i).fingerId == fingerId)
-            {
-                return i;
-            }
-        }
-        return -1;
-    }
     public virtual bool IsMoveY()
     {
         return this.IsTouch() && this.mTouchInfo.GetPhase() == TouchPhase.Moved;
@@ -99,13 +88,13 @@ public class UiTouchGesture
                 }
             }
         }
-        else if (this.FindTouchIndex(this.mCurTouchID) == -1)
+        else if (InputManager.FindTouchIndex(this.mCurTouchID) == -1)
         {
             this.EndTouch();
         }
         else
         {
-            Touch touch = Input.GetTouch(this.FindTouchIndex(this.mCurTouchID));
+            Touch touch = Input.GetTouch(InputManager.FindTouchIndex(this.mCurTouchID));
             this.mTouchInfo.MoveTouch(touch);
             if ((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled))
             {
