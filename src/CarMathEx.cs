@@ -10,7 +10,7 @@ public class CarMathEx
 
     /// <summary>
     /// t of 1 or more returns to and t of 0 or less returns from. Otherwise a from above 180 is
-    /// negated before the linear mix, e.g. from 270, to 0, t 0.5 gives -135.
+    /// wrapped by 360 before the linear mix, e.g. from 270, to 0, t 0.5 gives -45.
     /// </summary>
     public static float LerpAngle( float from, float to, float t )
     {
@@ -21,7 +21,7 @@ public class CarMathEx
             return from;
 
         if( !( from <= 180.0f ) )
-            from = -from;
+            from -= 360.0f;
 
         return from + ( ( to - from ) * t );
     }
