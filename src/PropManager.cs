@@ -80,6 +80,7 @@ public class PropManager: Singleton<PropManager>
 			propTemp.mEffectParamFloat0 = rowAsset.GetFloat("EffectParamFloat0");
 			propTemp.mTriggerFrequence = rowAsset.GetFloat("TriggerFrequence");
 			propTemp.mTriggerSubPropID = (int)rowAsset.GetFloat("TriggerSubPropID");
+			propTemp.mTargetType = (int)rowAsset.GetFloat("TargetType");
 				
 			mPropTemplates.Add(propTemp.mID, propTemp);
 		}
