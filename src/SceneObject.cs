@@ -193,14 +193,14 @@ public class SceneObject
 				mActor.transform.rotation = desc.mInitRotation;
 		}
 
-		// Initialize is only called when this code adds the component. A component already on the
-		// prefab keeps a null mSO, so its collision callbacks return early.
+		// A component already on the prefab is used as it is, and either way is initialized with
+		// this object so its collision callbacks reach it.
 		mSOBehaviour = mActor.GetComponent<SceneObjectBehaviour>();
 		if (mSOBehaviour == null)
 		{
 			mSOBehaviour = mActor.AddComponent<SceneObjectBehaviour>();
-			mSOBehaviour.Initialize(this);
 		}
+		mSOBehaviour.Initialize(this);
 
 		mUserParam = desc.mUserParam;
 		return true;
@@ -388,12 +388,12 @@ public class SceneObject
 	{
 		if (!IsTriggerable(triggerType, id))
 			return;
-		// 可触发项目数触发次数限制
-		if (!CheckTargetTriggerTimes(triggerType, id))
-			return;
-
 		// 检测是否已在目标列表中
 		if(CheckTargetIsInside(triggerType, id))
+			return;
+
+		// 可触发项目数触发次数限制
+		if (!CheckTargetTriggerTimes(triggerType, id))
 			return;
 
 		// 创建效果实现交互
