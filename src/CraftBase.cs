@@ -215,10 +215,9 @@ public class CraftBase : CraftObject {
       mCarftBehaviour = tranform.gameObject.GetComponent<CraftBehaviour>();
       if (!mCarftBehaviour) {
         mCarftBehaviour = tranform.gameObject.AddComponent<CraftBehaviour>();
-        // Initialize runs only when the behaviour is newly added; an existing component keeps its
-        // earlier owner.
-        mCarftBehaviour.Initialize(this);
       }
+      // An existing component, as a new one, is initialized with this craft as its owner.
+      mCarftBehaviour.Initialize(this);
     }
     else Debug.Log("Missing Collider " + tranform.name);
 
