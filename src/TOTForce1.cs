@@ -6,12 +6,11 @@ using UnityEngine;
 /// </summary>
 public class TOTForce1 : TOTForce
 {
-    /// <summary>
-    /// Has no tag of its own; it keeps whatever the base class assigns.
-    /// </summary>
     public TOTForce1()
         : base()
     {
+        mTag = "TForce1";
+
 		mTriggerEffectTemplateID = EffectFactory.ZO_START_ID + 12;
     }
 }

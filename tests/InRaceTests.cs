@@ -136,7 +136,8 @@ public class InRaceTests : IDisposable
 	}
 
 	/// <summary>A slow-down box that the car runs into takes from its speed while its effect lasts;
-	/// a force column facing against the car brakes it, one facing along pushes it ahead.</summary>
+	/// a force column facing against the car brakes it, one facing along pushes it ahead, and so
+	/// does a water column.</summary>
 	[Fact]
 	public void ASlowDownBoxAndForceColumnsBrakeOrPushTheHost()
 	{
@@ -153,19 +154,20 @@ public class InRaceTests : IDisposable
 		Drive(host, 2f);
 		Assert.Equal(top, craft.GetCurSpeed(), 1);
 
-		Func<float, float> column = turn =>
+		Func<string, float, float> column = (tag, turn) =>
 		{
-			GameObject go = new GameObject("TForce2");
+			GameObject go = new GameObject(tag);
 			go.transform.rotation = craft.GetRotation() * Quaternion.Euler(0, turn, 0);
-			go.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject("TForce2"));
+			go.AddComponent<TagObjectBehaviour>().Initialize(TagObjectManager.Instance().GetTagObject(tag));
 			go.GetComponent<TagObjectBehaviour>().OnTriggerEnter(car.GetComponent<BoxCollider>());
 			Drive(host, 0.3f);
 			float ahead = Vector3.Dot(craft.GetVelocity(), craft.GetRotation() * Vector3.forward);
 			Drive(host, 2f);
 			return ahead;
 		};
-		Assert.True(column(180f) < top - 5f);
-		Assert.True(column(0f) > top + 5f);
+		Assert.True(column("TForce2", 180f) < top - 5f);
+		Assert.True(column("TForce2", 0f) > top + 5f);
+		Assert.True(column("TForce1", 0f) > top + 5f);
 		NoException();
 		TestGame.Quit(host);
 	}
