@@ -169,7 +169,7 @@ public class UiDraw {
             // Example: a 200x100 image (ratio 2) in a 100x100 position (ratio 1): sampledWidth 0.5.
             // The texture coordinates become x 0.25 with width 0.5, so the middle half is sampled
             // across the full rect.
-            case ScaleMode.ScaleToFit:
+            case ScaleMode.ScaleAndCrop:
                 if (!(positionAspect > imageAspect))
                 {
                     float sampledWidth = positionAspect / imageAspect;
@@ -185,7 +185,7 @@ public class UiDraw {
                 break;
             // With the same image in 100x100, drawnHeight = 0.5, so the full texture is drawn
             // into a rect 100 wide and 50 high, centred vertically.
-            case ScaleMode.ScaleAndCrop:
+            case ScaleMode.ScaleToFit:
                 if (!(positionAspect > imageAspect))
                 {
                     float drawnHeight = positionAspect / imageAspect;
