@@ -70,11 +70,10 @@ public class UiPetItem : UiButton
 		mShowImage.SetTexture(ObjectLoader.LoadTexture2D(petInfo.GetTexturePath()));
 		mPetNameFont.SetText(petInfo.GetPetName());
 		mIntroduceFont.SetText(petInfo.GetPetDescribe());
-		// Rarity is set before SetGrey, so the texture is picked from the grey state left by the
-		// constructor or a previous setup.
-		SetUPRarity(petInfo.GetRarity());
-		
+		// SetGrey comes first, so the rarity texture is picked from this pet's ownership.
 		SetGrey(!PetManager.Instance().IsOwnedPet(petInfo));
+		
+		SetUPRarity(petInfo.GetRarity());
 
 		mPetInfo = petInfo;
 	}
@@ -91,25 +90,25 @@ public class UiPetItem : UiButton
 		switch(rarity)
 		{
 		case EPetRarity.PR_S:
-			if( !GetIsGrey() )
+			if( GetIsGrey() )
 				mLevelImg.SetTexture(mRarityGreyIcon[0]);
 			else
 				mLevelImg.SetTexture(mRarityIcon[0]);
 			break;
 		case EPetRarity.PR_A:
-			if( !GetIsGrey() )
+			if( GetIsGrey() )
 				mLevelImg.SetTexture(mRarityGreyIcon[1]);
 			else
 				mLevelImg.SetTexture(mRarityIcon[1]);
 			break;
 		case EPetRarity.PR_B:
-			if( !GetIsGrey() )
+			if( GetIsGrey() )
 				mLevelImg.SetTexture(mRarityGreyIcon[2]);
 			else
 				mLevelImg.SetTexture(mRarityIcon[2]);
 			break;
 		case EPetRarity.PR_C:
-			if( !GetIsGrey() )
+			if( GetIsGrey() )
 				mLevelImg.SetTexture(mRarityGreyIcon[3]);
 			else
 				mLevelImg.SetTexture(mRarityIcon[3]);

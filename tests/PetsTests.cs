@@ -104,6 +104,20 @@ public class PetsTests
 		// A second run keeps the pet, its level and the selection; the free pet's time is up.
 		host = PetMain(prefs);
 		Assert.Equal(3u, Pets.GetCurPetID());
+		// The gallery badges the owned pet (rarity C) in colour and one not owned (S) in grey.
+		main = TestGame.Page<UipPetMain>();
+		guide = TestGame.Page<UipPetGuide>();
+		for (int i = 0; i < 4; i++)
+		{
+			guide.mUiPetItemTemplet.mRarityIcon[i] = new Texture2D(1, 1);
+			guide.mUiPetItemTemplet.mRarityGreyIcon[i] = new Texture2D(1, 1);
+		}
+		main.OnButtonClick(main.mPetGuideBtn, 0);
+		host.Run(1f);
+		Assert.Same(guide.mUiPetItemTemplet.mRarityIcon[3], guide.mUiPetItem[2].mLevelImg.GetTexture());
+		Assert.Same(guide.mUiPetItemTemplet.mRarityGreyIcon[0], guide.mUiPetItem[0].mLevelImg.GetTexture());
+		guide.OnButtonClick(guide.mCloseBtn, 0);
+		host.Run(1f);
 		Assert.Equal(2, Pets.GetPetData(3).mCurLevel);
 		Assert.Equal(0f, Pets.GetFreePetTimeLeft());
 		award = Award(host);
