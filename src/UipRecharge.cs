@@ -152,11 +152,11 @@ using UnityScript.Lang;
 		
 		
 		/// <summary>
-		/// This walks mRechargeItem, not mBuyCoinItemList.
+		/// This walks the purchase items built in CreateChild.
 		/// </summary>
 		public virtual void SetBonusIsShow( bool isShow )
 		{
-			foreach( UiRecharge ctrl in mRechargeItem )
+			foreach( UiRecharge ctrl in mBuyCoinItemList )
 			{
 				ctrl.VisibleBonus( isShow );
 			}

@@ -26,6 +26,8 @@ public class WalletTests
 		// Gold in tens of thousands, as the shop's meal choice reads it.
 		Assert.Equal("9", pack.mGoldValue.GetText());
 		Assert.Equal("2", pack.mMoneyValue.GetText());
+		// The page shows each pack's bonus.
+		Assert.True(pack.mRechargeBonus.IsVisible());
 
 		shop.OnButtonClick(pack.mRechargeBtn, 0);
 		host.Run(1f);
