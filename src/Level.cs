@@ -27,6 +27,7 @@ public class Level
 		// Order matters: CalculateRestDistance needs the checkpoints loaded, and it must run last.
 		LoadStartPointFromResource(LevelDataManager.STARTPOINT_FILE_PATH+"allStartPoint");
 		LoadCpDataFromResource(LevelDataManager.CHECKPOINT_FILE_PATH+mLevelData.mSettingName);
+		LoadZonePointFromResource("config/zonepoints/"+mLevelData.mSettingName);
 		CreateZonePointObject();
 		CalculateRestDistance();
 	}
@@ -597,7 +598,7 @@ public class Level
 		{
 			CheckPoint nextCheckPoint = GetCpData(id);
 			if(nextCheckPoint == null) return outid;
-			CheckPoint cp = GetCpData(nextCheckPoint.GetPrevPointId(0));
+			CheckPoint cp = GetCpData(random? nextCheckPoint.RandomNextPointId() : nextCheckPoint.GetNextPointId(0));
 			if(cp == null) return outid;
 			
 			while(distanceTotal > distance && count < 500)
