@@ -283,13 +283,14 @@ public class UipStations : UiPageValteLin, IRanker
 	}
 
 	/// <summary>
-	/// Fires on every ranking list update while mReadyGoToChallenge is set; the flag is never
-	/// cleared here, so later updates call DoChanllenge again.
+	/// Goes on with the challenge that a press left waiting for the ranking list; the flag is
+	/// cleared first, so later updates do not start it again.
 	/// </summary>
 	public virtual void UpdateRanker(G2C_TopList lisr)
 	{
 		if (mReadyGoToChallenge)
 		{
+			mReadyGoToChallenge = false;
 			DoChanllenge();
 		}
 	}

@@ -104,6 +104,11 @@ public class OnlineTests
 			Assert.Equal(Text(1216), record.mMsgLbl.GetText());
 			record.mMobileEdit.SetText("13800138000");
 			record.OnButtonClick(record.mOKBtn, 0);
+			// A later list, as a rank page asks for it, starts no challenge unasked.
+			PlayerRankerManager.Instance().RequestRankingList();
+			host.Run(0.5f);
+			Assert.False(TestGame.Page<UipRaceReady>().IsVisible());
+			Assert.True(stations.IsVisible());
 
 			// A rank race's result uploads the score (as GCRank hands it on); the rank list then
 			// shows the player first with it, and the winner list names the player.
