@@ -63,6 +63,8 @@ public class CEECreateSceneObject : CoEffectElement
 		UnityEngine.Quaternion tmpRotation = UnityEngine.Quaternion.identity;
 		if (mOffsetType == 1)//发射点到车偏移
 		{
+			tmpRotation = player.GetRotation();
+			tmpPosition = player.GetPosition() + tmpRotation * mOffsetSpace;
 		}
 		else
 			if (mOffsetType == 2)//获取偏移后的摄影点Location和Rotation
@@ -80,7 +82,7 @@ public class CEECreateSceneObject : CoEffectElement
 		if (anchorEA != null && anchorEA.GetPlayer() != null)
 		{
 		}
-		// With any type other than 2, the object starts at the world origin with no rotation.
+		// With any type other than 1 or 2, the object starts at the world origin with no rotation.
 		soDesc.mInitPosition = tmpPosition;
 		soDesc.mInitRotation = tmpRotation;
 		CreateSceneObject(soDesc);//创建场景对象
