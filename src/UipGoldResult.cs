@@ -75,6 +75,7 @@ public class UipGoldResult : UiPage, IChest, IDoubleReward, IPurchase, IRanker, 
 
 	protected override void OnShow()
 	{
+		mPopTestDrive = false;
 		Singleton<UiPageAnimationManager>.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
 		Singleton<UiPageAnimationManager>.Instance().AnimScalePopup(this, "Show", UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);
 		mBackGroundImage.SetTexture(Singleton<UiManager>.Instance().GetBlackTexture());

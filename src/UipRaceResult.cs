@@ -96,6 +96,7 @@ using UnityEngine;
 
 		protected override void OnShow()
 		{
+		    mPopTestDrive = false;
 		    UiPageAnimationManager.Instance().AnimPageFadeIn(this, "Show", UiPageAnimationManager.EaseType.linear);
 		    UiPageAnimationManager.Instance().AnimScalePopup(this, "Show", 
 		    	UiPageAnimationManager.EaseType.easeInQuad, UiPageAnimationManager.EaseType.easeOutQuad, 80, 60, 30, 30, 0.2f, 0.2f);
